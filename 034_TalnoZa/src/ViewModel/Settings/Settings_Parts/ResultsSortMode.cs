@@ -1,0 +1,14 @@
+namespace TalnoZa.ViewModel.Settings.Settings_Parts
+{
+  public enum ResultsSortMode
+  {
+    /// <summary>
+    /// NameDescending is 0, so it is the mode of an unset value.
+    /// </summary>
+    NameDescending,
+    NameAscending,
+    DateDescending,
+    DateAscending
+  }
+
+}
