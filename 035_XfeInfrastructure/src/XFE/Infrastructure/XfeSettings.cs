@@ -1,0 +1,33 @@
+using System;
+using System.Configuration;
+using System.IO;
+
+namespace XFE.Infrastructure
+{
+    /// <summary>
+    /// Machine and application settings of the instrument programs, read from the program's configuration file
+    /// (appSettings), with the installation's defaults where a key is absent.
+    /// </summary>
+    public static class XfeSettings
+    {
+        /// <summary>The folder of the instrument's data files, ending in a path separator.</summary>
+        public static string DataDirectory
+        {
+            get
+            {
+                string dir = Read("DataDirectory",
+                    Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Syvaren Bioscience", "XF"));
+                if (!dir.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                    dir += Path.DirectorySeparatorChar;
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+
+        private static string Read(string key, string defaultValue)
+        {
+            string value = ConfigurationManager.AppSettings[key];
+            return string.IsNullOrEmpty(value) ? defaultValue : value;
+        }
+    }
+}
