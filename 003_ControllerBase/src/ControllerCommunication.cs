@@ -105,7 +105,7 @@ namespace ControllerBase
             AuditLogManager = auditLogManager;
             _useAuditLog = true;
             _CurrentBoardRevision = 0.0;
-            _InstrumentDescriptor = InstrumentDescriptor.Unknown;
+            _InstrumentDescriptor = InstrumentDescriptor.noInstrument;
             _disabled = false;
             _needReloadFirmware = false;
             _recordToFile = false;
@@ -221,9 +221,9 @@ namespace ControllerBase
                 if (SimulationMode)
                 {
                     if (
-                        (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.ALRETOR) ||
-                        (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe24Plus) ||
-                        (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe8Plus)
+                        (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8) ||
+                        (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe24c) ||
+                        (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8E)
                         )
                     {
                         return 0.50;
@@ -287,9 +287,9 @@ namespace ControllerBase
                 if (SimulationMode)
                 {
                     if (
-                         (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.ALRETOR) ||
-                         (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe24Plus) ||
-                         (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe8Plus)
+                         (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8) ||
+                         (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe24c) ||
+                         (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8E)
                         )
                     {
                         return 0.39;
@@ -484,9 +484,9 @@ namespace ControllerBase
             if (SimulationMode)
             {
                 if (
-                     (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.ALRETOR) ||
-                     (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe24Plus) ||
-                     (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe8Plus)
+                     (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8) ||
+                     (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe24c) ||
+                     (_InstrumentDescriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8E)
                     )
                 {
                     return 0.39;
@@ -751,27 +751,27 @@ namespace ControllerBase
         {
             if (Type.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe24 || Type.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe24E)
             {
-                _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFE24;
+                _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe24;
                 _NumberOfWells = 24;
             }
             else if (Type.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe8 || Type.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe8E)
             {
-                _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.ALRETOR;
+                _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8;
                 _NumberOfWells = 8;
             }
             else if (Type.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.alretor)
             {
-                _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe8Plus;
+                _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8E;
                 _NumberOfWells = 8;
             }
             else if (Type.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe96 || Type.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe96Multi)
             {
-                _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe96Plus;
+                _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe96p;
                 _NumberOfWells = 96;
             }
             else
             {
-                _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XF;
+                _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe96;
                 _NumberOfWells = 96;
             }
             
@@ -856,7 +856,7 @@ namespace ControllerBase
                                         TraceHelper.WriteInfo("ControllerCommunication.FindInstrument; Trying to get firmware revision from board = SUCCESS");
                                         success = true;
                                         TraceHelper.WriteInfo("ControllerCommunication.FindInstrument; Connected on Port {0}", s);
-                                        _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.ALRETOR;
+                                        _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8;
                                         _NumberOfWells = 8;
                                         _needReloadFirmware = true;
                                         _connectionTime = System.DateTime.Now;
@@ -954,22 +954,22 @@ namespace ControllerBase
 
                 if (isXFE24)
                 {
-                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFE24;
+                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe24;
                     _NumberOfWells = 24;
                 }
                 else if (isALRETOR)
                 {
-                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.ALRETOR;
+                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8;
                     _NumberOfWells = 8;
                 }
                 else if (isXFe96Plus)
                 {
-                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe96Plus;
+                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe96p;
                     _NumberOfWells = 96;
                 }
                 else // XFe 96
                 {
-                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XF;
+                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe96;
                     _NumberOfWells = 96;
                 }
                 
@@ -984,31 +984,31 @@ namespace ControllerBase
                 bool isXFe96plus = false;
                 if (Instrument.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe24 || Instrument.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe24E)
                 {
-                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFE24;
+                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe24;
                     _NumberOfWells = 24;
                     isXFE24 = true;
                 }
                 else if (Instrument.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe8 || Instrument.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe8E)
                 {
-                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.ALRETOR;
+                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8;
                     _NumberOfWells = 8;
                     isALRETOR = true;
                 }
                 else if (Instrument.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.alretor)
                 {
-                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe8Plus;
+                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe8E;
                     _NumberOfWells = 8;
                     isALRETOR = true;
                 }
                 else if (Instrument.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe96 || Instrument.Device == XFE.Infrastructure.Interfaces.InstrumentTypeID.xfe96Multi)
                 {
-                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XFe96Plus;
+                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe96p;
                     _NumberOfWells = 96;
                     isXFe96plus = true;
                 }
                 else
                 {
-                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.XF;
+                    _InstrumentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe96;
                     _NumberOfWells = 96;
                     isXFe96 = true;
                 }

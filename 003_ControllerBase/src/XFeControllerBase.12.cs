@@ -207,14 +207,14 @@ namespace ControllerBase
                 DateTime currentTime = DateTime.Now;
                 TimeSpan timeOffset = currentTime - _protocolStartTime;
 
-                CControllerProtocolItemStatus protocolItem = new CControllerProtocolItemStatus(CControllerProtocol.MEASUREMENT, timeOffset, currentTime, CommandIndex, InstructionName, 0);
+                CControllerProtocolItemStatus protocolItem = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.LoopStart, timeOffset, currentTime, CommandIndex, InstructionName, 0);
                 protocolItem.AddLoopStatus(loopStatus);
                 doControllerNextProtocolItem(protocolItem);
 
                 // The half-second pause puts a gap between the two status items so the receiver
-                // sees MEASUREMENT before ASSAY_COMPLETED.
+                // sees the loop start before its end.
                 Thread.Sleep(500);
-                CControllerProtocolItemStatus protocolItemAssayCompleted = new CControllerProtocolItemStatus(CControllerProtocol.ASSAY_COMPLETED, timeOffset, currentTime, CommandIndex, InstructionName, 0);
+                CControllerProtocolItemStatus protocolItemAssayCompleted = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.LoopEnd, timeOffset, currentTime, CommandIndex, InstructionName, 0);
                 protocolItemAssayCompleted.AddLoopStatus(loopStatus);
                 doControllerNextProtocolItem(protocolItemAssayCompleted);
                 return;
@@ -234,7 +234,7 @@ namespace ControllerBase
                     DateTime currentTime = DateTime.Now;
                     TimeSpan timeOffset = currentTime - _protocolStartTime;
 
-                    CControllerProtocolItemStatus protocolItem = new CControllerProtocolItemStatus(CControllerProtocol.MEASUREMENT, timeOffset, currentTime, CommandIndex, InstructionName, 0);
+                    CControllerProtocolItemStatus protocolItem = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.LoopStart, timeOffset, currentTime, CommandIndex, InstructionName, 0);
                     protocolItem.AddLoopStatus(loopStatus);
                     _currentProtocolItemStatus = protocolItem;
                     doControllerNextProtocolItem(protocolItem);
@@ -268,7 +268,7 @@ namespace ControllerBase
                         if (selStroke != 0)
                             _controllerMotor.AgitationStrokeLength = selStroke;
 
-                        CControllerProtocolItemStatus protocolItemMix = new CControllerProtocolItemStatus((int)ControllerProtocol.MIX, timeOffset, currentTime, CommandIndex, InstructionName, 0);
+                        CControllerProtocolItemStatus protocolItemMix = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.Mix, timeOffset, currentTime, CommandIndex, InstructionName, 0);
                         protocolItemMix.AddLoopStatus(loopStatus);
                         doControllerNextProtocolItem(protocolItemMix);
 
@@ -285,7 +285,7 @@ namespace ControllerBase
                         {
                             ControllerCommunication.PublishError("ControllerBase.RunMeasure; Monitor Instrument returned true");
 
-                            doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.MIX, "Command Aborted", -1);
+                            doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Mix, "Command Aborted", -1);
 
                             throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Mix Not completed", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MixFailure);
                         }
@@ -295,7 +295,7 @@ namespace ControllerBase
                             ControllerCommunication.PublishError("ControllerBase.RunMeasure; End operation was asked");
                             _controllerMotor.WaitWhileMoving(XFE.Client.Domain.MotorAxis.lz);
 
-                            doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.MIX, "Command Aborted", -1);
+                            doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Mix, "Command Aborted", -1);
 
                             throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Mix Not completed", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MixFailure);
                         }
@@ -307,12 +307,12 @@ namespace ControllerBase
                         {
                             ControllerCommunication.PublishError("ControllerBase.RunMeasure; Interlock error {0}", lStatus.ToString());
 
-                            doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.MIX, "Interlock error", -1);
+                            doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Mix, "Interlock error", -1);
 
                             throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Mix failure Throw 2", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MixFailure);
                         }
 
-                        doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.MIX, "", -1);
+                        doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Mix, "", -1);
                     }
 
                     // Protocol changes are applied between each mix, wait and measure step, so an
@@ -328,7 +328,7 @@ namespace ControllerBase
                         currentTime = DateTime.Now;
                         timeOffset = currentTime - _protocolStartTime;
 
-                        CControllerProtocolItemStatus protocolItemWait = new CControllerProtocolItemStatus(CControllerProtocol.WAIT, timeOffset, currentTime, CommandIndex, InstructionName, 0);
+                        CControllerProtocolItemStatus protocolItemWait = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.Wait, timeOffset, currentTime, CommandIndex, InstructionName, 0);
                         protocolItemWait.AddLoopStatus(loopStatus);
                         doControllerNextProtocolItem(protocolItemWait);
 
@@ -339,12 +339,12 @@ namespace ControllerBase
                         {
                             ControllerCommunication.PublishError("ControllerBase.RunMeasure; End operation was asked");
 
-                            doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.WAIT, "Command Aborted", -1);
+                            doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Wait, "Command Aborted", -1);
 
                             throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Wait Not completed", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.WaitFailure);
                         }
 
-                        doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.WAIT, "", -1);
+                        doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Wait, "", -1);
                     }
 
                     DoProtocolChanges();
@@ -358,7 +358,7 @@ namespace ControllerBase
                         currentTime = DateTime.Now;
                         timeOffset = currentTime - _protocolStartTime;
 
-                        CControllerProtocolItemStatus protocolItemMeasure = new CControllerProtocolItemStatus(CControllerProtocol.MEASURE, timeOffset, currentTime, CommandIndex, InstructionName, 0);
+                        CControllerProtocolItemStatus protocolItemMeasure = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.Measure, timeOffset, currentTime, CommandIndex, InstructionName, 0);
                         protocolItemMeasure.AddLoopStatus(loopStatus);
                         doControllerNextProtocolItem(protocolItemMeasure);
 
@@ -394,7 +394,7 @@ namespace ControllerBase
                         {
                             ControllerCommunication.PublishError("ControllerBase.RunMeasure; End operation was asked");
 
-                            doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.MEASURE, "Command Aborted", -1);
+                            doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Measure, "Command Aborted", -1);
 
                             throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Measure Not completed", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MeasureFailure);
                         }
@@ -402,7 +402,7 @@ namespace ControllerBase
                         _LastMeasureIsValid = true;
                         _currentAssay.AssayDataSet.RateSpans[_currentAssay.AssayDataSet.RateSpans.Count - 1].ValideRate = true;
 
-                        doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.MEASURE, "", -1);
+                        doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Measure, "", -1);
                     }
 
                     DoProtocolChanges();
@@ -444,7 +444,7 @@ namespace ControllerBase
                         currentTime = DateTime.Now;
                         timeOffset = currentTime - _protocolStartTime;
 
-                        CControllerProtocolItemStatus protocolItemPause = new CControllerProtocolItemStatus(CControllerProtocol.PAUSE, timeOffset, currentTime, CommandIndex, InstructionName, 0);
+                        CControllerProtocolItemStatus protocolItemPause = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.Interrupt, timeOffset, currentTime, CommandIndex, InstructionName, 0);
                         protocolItemPause.AddLoopStatus(loopStatus);
                         doControllerNextProtocolItem(protocolItemPause);
                         TraceHelper.WriteInfo("ControllerBase.RunMeasure; Pause");
@@ -484,7 +484,7 @@ namespace ControllerBase
                         {
                             ControllerCommunication.PublishError("ControllerBase.RunMeasure; End operation was asked");
 
-                            doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.WAIT, "Command Aborted", -1);
+                            doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Wait, "Command Aborted", -1);
 
                             throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Pause Not completed", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.WaitFailure);
                         }
@@ -494,7 +494,7 @@ namespace ControllerBase
 
                         if (bEquilibrate)
                         {
-                            CControllerProtocolItemStatus protocolItemWaitFilled = new CControllerProtocolItemStatus(CControllerProtocol.WAIT_FILLED, timeOffset, currentTime, CommandIndex, InstructionName, 0);
+                            CControllerProtocolItemStatus protocolItemWaitFilled = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.Wait, timeOffset, currentTime, CommandIndex, InstructionName, 0);
                             protocolItemWaitFilled.AddLoopStatus(loopStatus);
                             doControllerNextProtocolItem(protocolItemWaitFilled);
                         }
@@ -502,9 +502,9 @@ namespace ControllerBase
                         // The cartridge conditioning settings are in minutes, and the measure time
                         // is fixed at 0, so this equilibration only mixes and waits and saves no
                         // measurement.
-                        int numberOfCycles = ConfigurationService.Get<int>(ConfSysMenuSetting.CARTRIDGE_CONDITIONING_NUMBER_OF_DIPS);
-                        int cyclesMixTime = ConfigurationService.Get<int>(ConfSysMenuSetting.CARTRIDGE_CONDITIONING_MIXIN_TIME);
-                        int cyclesWaitTime = ConfigurationService.Get<int>(ConfSysMenuSetting.CARTRIDGE_CONDITIONING_WAIT_TIME);
+                        int numberOfCycles = ConfigurationService.Get<int>(ConfigurationSetting.CARTRIDGE_CONDITIONING_NUMBER_OF_DIPS);
+                        int cyclesMixTime = ConfigurationService.Get<int>(ConfigurationSetting.CARTRIDGE_CONDITIONING_MIXIN_TIME);
+                        int cyclesWaitTime = ConfigurationService.Get<int>(ConfigurationSetting.CARTRIDGE_CONDITIONING_WAIT_TIME);
                         int cyclesMeasureTime = 0;
 
                         // Equilibrate returns on a stop instead of throwing. The EndCurrentAction
@@ -516,7 +516,7 @@ namespace ControllerBase
                         {
                             ControllerCommunication.PublishError("ControllerBase.RunMeasure; End operation was asked");
 
-                            doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.WAIT, "Command Aborted", -1);
+                            doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Wait, "Command Aborted", -1);
 
                             throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Equilibrate Not completed", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.WaitFailure);
                         }
@@ -535,7 +535,7 @@ namespace ControllerBase
                     currentTime = DateTime.Now;
                     timeOffset = currentTime - _protocolStartTime;
 
-                    CControllerProtocolItemStatus protocolItemStatus = new CControllerProtocolItemStatus((int)ControllerProtocol.END, timeOffset, currentTime, CommandIndex, InstructionName, 0);
+                    CControllerProtocolItemStatus protocolItemStatus = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.End, timeOffset, currentTime, CommandIndex, InstructionName, 0);
                     protocolItemStatus.AddLoopStatus(loopStatus);
                     doControllerNextProtocolItem(protocolItemStatus);
 
@@ -586,7 +586,7 @@ namespace ControllerBase
             DateTime currentTime = DateTime.Now;
             TimeSpan timeOffset = currentTime - _protocolStartTime;
 
-            CControllerProtocolItemStatus protocolItem = new CControllerProtocolItemStatus(CControllerProtocol.INJECTION, timeOffset, currentTime, CommandIndex, injectCommand.InstructionName, 0);
+            CControllerProtocolItemStatus protocolItem = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.Inject, timeOffset, currentTime, CommandIndex, injectCommand.InstructionName, 0);
             // A pending interrupt request is handled before the INJECTION item is announced, so
             // the pause happens ahead of the injection.
             if (this.NeedToInterruptAssay == true) RunInterrupt(0, false, false);
@@ -596,13 +596,13 @@ namespace ControllerBase
             {
                 ExecuteInject(injectPorts);
 
-                doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.INJECTION, "", -1);
+                doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Inject, "", -1);
             }
             catch (Exception ex)
             {
                 // The completion is sent even when the injection fails, so the UI is not left with
                 // an injection item still open. The result text is empty in both cases.
-                doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.INJECTION, "", -1);
+                doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Inject, "", -1);
                 throw ex;
             }
 
@@ -610,7 +610,7 @@ namespace ControllerBase
             {
                 ControllerCommunication.PublishError("ControllerBase.RunInjection; End operation was asked");
 
-                doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.INJECTION, "Injection Not completed", -1);
+                doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Inject, "Injection Not completed", -1);
 
                 throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Injection Not completed", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.InjectFailure);
             }
@@ -647,7 +647,7 @@ namespace ControllerBase
             _calibrationCommandIndex = CommandIndex;
             if (CommandIndex >= 0)
             {
-                CControllerProtocolItemStatus protocolItem = new CControllerProtocolItemStatus(CControllerProtocol.CALIBRATION, timeOffset, currentTime, CommandIndex, CommandName, 0);
+                CControllerProtocolItemStatus protocolItem = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.CalibrateSensors, timeOffset, currentTime, CommandIndex, CommandName, 0);
                 doControllerNextProtocolItem(protocolItem);
                 // Get the history Index for updating later!
                 iCalCmdIndex = _currentAssay.AssayDataSet.CommandHistory.Count - 1;
@@ -727,7 +727,7 @@ namespace ControllerBase
 
                 if (CommandIndex >= 0)
                 {
-                    doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.CALIBRATION, "Calibration Not completed", iCalCmdIndex);
+                    doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.CalibrateSensors, "Calibration Not completed", iCalCmdIndex);
                 }
 
                 //Now exit the protocol for good!
@@ -754,7 +754,7 @@ namespace ControllerBase
                     this.ControllerCommunication.PublishError("ControllerBase.RunCalibrate; End operation was asked");
                     if (CommandIndex >= 0)
                     {
-                        doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.CALIBRATION, "Command Aborted", iCalCmdIndex);
+                        doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.CalibrateSensors, "Command Aborted", iCalCmdIndex);
                     }
 
                     //Now exit the protocol for good!
@@ -775,7 +775,7 @@ namespace ControllerBase
                     this.ControllerCommunication.PublishError("ControllerBase.RunCalibrate; End operation was asked");
                     if (CommandIndex >= 0)
                     {
-                        doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.CALIBRATION, "Command Aborted", iCalCmdIndex);
+                        doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.CalibrateSensors, "Command Aborted", iCalCmdIndex);
                     }
 
                     //Now exit the protocol for good!
@@ -786,7 +786,7 @@ namespace ControllerBase
             //Tell the UI that the calibration has completed.
             if (CommandIndex >= 0)
             {
-                doControllerProtocolItemCompleted((CalibrationEvent)ControllerProtocol.CALIBRATION, "Success", iCalCmdIndex);
+                doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.CalibrateSensors, "Success", iCalCmdIndex);
             }
 
             // Last Measure is valid....

@@ -22,14 +22,6 @@ namespace ControllerBase
 {
     public abstract partial class XFeControllerBase
     {
-        public delegate void XFEInstrumentControllerExceptionEventHandler(object sender, XFEInstrumentControllerExceptionEventArgs args);
-
-        public delegate void XFEApplicationExceptionEventHandler(object sender, XFEApplicationExceptionEventArgs args);
-
-        public delegate void PlateLoadedEventHandler(object sender, XFEPlateLoadedEventArgs args);
-
-        public delegate void ControllerProtocolItemCompletedEventHandler(object sender, ControllerProtocolItemCompletedEventArgs args);
-
         public delegate void ControllerDeleteLastMeasurementEventHandler(object sender, ControllerDeleteLastMeasurementEventArgs args);
 
 

@@ -200,21 +200,21 @@ namespace ControllerBase.Services
             if (XfeSettings.IsSimulationMode)
             {
                 //we are using a 96p instrument?
-                if (_instrumentType == InstrumentDescriptor.XFe24)
+                if (_instrumentType == InstrumentDescriptor.xfe96)
                 {
                     //check if simulated xfe24? or simulated imx2500?
                     if ((FullControllerName == "ControllerXFe_96P") || (FullControllerName == "ControllerXFe_96PSim"))
                     {
-                        _instrumentType = InstrumentDescriptor.iXFe;
+                        _instrumentType = InstrumentDescriptor.xfe96p;
                     }
                 }
                 //we are using a 8E instrument?
-                if (_instrumentType == InstrumentDescriptor.MX)
+                if (_instrumentType == InstrumentDescriptor.xfe8)
                 {
                     //check if simulated xfe24? or simulated imx2500?
                     if ((FullControllerName == "ControllerXFe_8E") || (FullControllerName == "ControllerXFe_8ESim"))
                     {
-                        _instrumentType = InstrumentDescriptor.XFe;
+                        _instrumentType = InstrumentDescriptor.xfe8E;
                     }
                 }
             }
@@ -225,11 +225,11 @@ namespace ControllerBase.Services
             }
 
             //Find the current instrument object
-            if (_instrumentType == InstrumentDescriptor.XFe24)
+            if (_instrumentType == InstrumentDescriptor.xfe96)
             {
                 foreach (IInstrumentType inst in appAndInstrumentLocator.Instruments)
                 {
-                    if (inst.Device == InstrumentTypeID.XFe)
+                    if (inst.Device == InstrumentTypeID.xfe96)
                     {
                         myInstrument = inst;
                         break;
@@ -237,11 +237,11 @@ namespace ControllerBase.Services
                 }
 
             }
-            else if (_instrumentType == InstrumentDescriptor.iXFe)
+            else if (_instrumentType == InstrumentDescriptor.xfe96p)
             {
                 foreach (IInstrumentType inst in appAndInstrumentLocator.Instruments)
                 {
-                    if (inst.Device == InstrumentTypeID.iMX2000)
+                    if (inst.Device == InstrumentTypeID.plate96)
                     {
                         myInstrument = inst;
                         break;
@@ -249,23 +249,23 @@ namespace ControllerBase.Services
                 }
 
             }
-            else if ((_instrumentType == InstrumentDescriptor.iMS6000)
-                || (_instrumentType == InstrumentDescriptor.iMS4000))
+            else if ((_instrumentType == InstrumentDescriptor.xfe24)
+                || (_instrumentType == InstrumentDescriptor.xfe24c))
             {
                 foreach (IInstrumentType inst in appAndInstrumentLocator.Instruments)
                 {
-                    if (inst.Device == InstrumentTypeID.iMS)
+                    if (inst.Device == InstrumentTypeID.xfe24)
                     {
                         myInstrument = inst;
                         break;
                     }
                 }
             }
-            else if (_instrumentType == InstrumentDescriptor.MX)
+            else if (_instrumentType == InstrumentDescriptor.xfe8)
             {
                 foreach (IInstrumentType inst in appAndInstrumentLocator.Instruments)
                 {
-                    if (inst.Device == InstrumentTypeID.MX2500)
+                    if (inst.Device == InstrumentTypeID.xfe8)
                     {
                         myInstrument = inst;
                         break;
@@ -277,7 +277,7 @@ namespace ControllerBase.Services
             {
                 foreach (IInstrumentType inst in appAndInstrumentLocator.Instruments)
                 {
-                    if (inst.Device == InstrumentTypeID.XFePRO)
+                    if (inst.Device == InstrumentTypeID.xfe8E)
                     {
                         myInstrument = inst;
                         break;

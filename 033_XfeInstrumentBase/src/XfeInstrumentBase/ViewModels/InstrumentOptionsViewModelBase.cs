@@ -406,30 +406,30 @@ namespace XfeInstrumentBase.ViewModels
         private void DoInitialize()
         {
             PortVolume = Get<int>(ConfigurationSetting.PortVolume);
-            MinPortVolume = Get<int>(ConfigurationSetting.PortVolumeMin);
-            MaxPortVolume = Get<int>(ConfigurationSetting.PortVolumeMax);
+            MinPortVolume = Get<int>(ConfigurationSetting.MinPortVolume);
+            MaxPortVolume = Get<int>(ConfigurationSetting.MaxPortVolume);
 
             WellVolume = Get<int>(ConfigurationSetting.WellVolume);
-            MinWellVolume = Get<int>(ConfigurationSetting.WellVolumeMin);
-            MaxWellVolume = Get<int>(ConfigurationSetting.WellVolumeMax);
+            MinWellVolume = Get<int>(ConfigurationSetting.MinWellVolume);
+            MaxWellVolume = Get<int>(ConfigurationSetting.MaxWellVolume);
 
-            MeasurementCycleCount = Get<int>(ConfigurationSetting.MeasurementCycleCount);
-            MinCycleCount = Get<int>(ConfigurationSetting.MeasurementCycleCountMin);
-            MaxCycleCount = Get<int>(ConfigurationSetting.MeasurementCycleCountMax);
+            MeasurementCycleCount = Get<int>(ConfigurationSetting.MixWaitCount);
+            MinCycleCount = Get<int>(ConfigurationSetting.MinMixWaitCount);
+            MaxCycleCount = Get<int>(ConfigurationSetting.MaxMixWaitCount);
 
             MixTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MixTime));
-            MinMixTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MixTimeMin));
-            MaxMixTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MixTimeMax));
+            MinMixTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MinMixTime));
+            MaxMixTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MaxMixTime));
 
-            WaitTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.WaitTime));
-            MinWaitTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.WaitTimeMin));
-            MaxWaitTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.WaitTimeMax));
+            WaitTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.PreMeasureWaitTime));
+            MinWaitTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MinPreMeasureWaitTime));
+            MaxWaitTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MaxPreMeasureWaitTime));
 
-            MeasureTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MeasureTime));
-            MinMeasureTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MeasureTimeMin));
-            MaxMeasureTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MeasureTimeMax));
+            MeasureTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MeasurementTime));
+            MinMeasureTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MinMeasurementTime));
+            MaxMeasureTime = TimeSpan.FromSeconds(Get<int>(ConfigurationSetting.MaxMeasurementTime));
 
-            MeasureAfterInjection = Get<bool>(ConfigurationSetting.MeasureAfterInjection);
+            MeasureAfterInjection = Get<bool>(ConfigurationSetting.WellMeasureOnInjection);
         }
 
         /// <summary>
@@ -443,11 +443,11 @@ namespace XfeInstrumentBase.ViewModels
             {
                 Set(ConfigurationSetting.PortVolume, GetDefault(ConfigurationSetting.PortVolume));
                 Set(ConfigurationSetting.WellVolume, GetDefault(ConfigurationSetting.WellVolume));
-                Set(ConfigurationSetting.MeasurementCycleCount, GetDefault(ConfigurationSetting.MeasurementCycleCount));
+                Set(ConfigurationSetting.MixWaitCount, GetDefault(ConfigurationSetting.MixWaitCount));
                 Set(ConfigurationSetting.MixTime, GetDefault(ConfigurationSetting.MixTime));
-                Set(ConfigurationSetting.WaitTime, GetDefault(ConfigurationSetting.WaitTime));
-                Set(ConfigurationSetting.MeasureTime, GetDefault(ConfigurationSetting.MeasureTime));
-                Set(ConfigurationSetting.MeasureAfterInjection, GetDefault(ConfigurationSetting.MeasureAfterInjection));
+                Set(ConfigurationSetting.PreMeasureWaitTime, GetDefault(ConfigurationSetting.PreMeasureWaitTime));
+                Set(ConfigurationSetting.MeasurementTime, GetDefault(ConfigurationSetting.MeasurementTime));
+                Set(ConfigurationSetting.WellMeasureOnInjection, GetDefault(ConfigurationSetting.WellMeasureOnInjection));
 
                 // Forces Initialize to call DoInitialize again; it skips loading when initialized
                 // is true.
@@ -473,14 +473,14 @@ namespace XfeInstrumentBase.ViewModels
             {
                 Set(ConfigurationSetting.PortVolume, PortVolume.ToString(CultureInfo.InvariantCulture));
                 Set(ConfigurationSetting.WellVolume, WellVolume.ToString(CultureInfo.InvariantCulture));
-                Set(ConfigurationSetting.MeasurementCycleCount,
+                Set(ConfigurationSetting.MixWaitCount,
                     MeasurementCycleCount.ToString(CultureInfo.InvariantCulture));
                 // Times go out as TotalSeconds: 120 seconds is written as "120".
                 Set(ConfigurationSetting.MixTime, MixTime.TotalSeconds.ToString(CultureInfo.InvariantCulture));
-                Set(ConfigurationSetting.WaitTime, WaitTime.TotalSeconds.ToString(CultureInfo.InvariantCulture));
-                Set(ConfigurationSetting.MeasureTime, MeasureTime.TotalSeconds.ToString(CultureInfo.InvariantCulture));
+                Set(ConfigurationSetting.PreMeasureWaitTime, WaitTime.TotalSeconds.ToString(CultureInfo.InvariantCulture));
+                Set(ConfigurationSetting.MeasurementTime, MeasureTime.TotalSeconds.ToString(CultureInfo.InvariantCulture));
                 // bool.ToString writes "True" or "False".
-                Set(ConfigurationSetting.MeasureAfterInjection,
+                Set(ConfigurationSetting.WellMeasureOnInjection,
                     MeasureAfterInjection.ToString(CultureInfo.InvariantCulture));
 
                 IsDirty = false;

@@ -1,0 +1,9 @@
+namespace XFE.Client.Domain
+{
+    public enum BarcodeType
+    {
+        cartridge,
+        plate,
+        snapshot
+    }
+}

@@ -1,0 +1,26 @@
+namespace XFE.Client.Domain
+{
+    public enum MotorStatus
+    {
+        Aborted,
+        Arrived,
+        Blocked,
+        Disconnected,
+        DoorClosed,
+        Failed,
+        HomeStopped,
+        InterlockError,
+        Locked,
+        MotorError,
+        MotorNoResponse,
+        ObstacleDetected,
+        StallDetected,
+        Stalled,
+        Stopped,
+        TimedOut,
+        XCartridgeDetected,
+        XCenter,
+        XHome,
+        XInTransit
+    }
+}

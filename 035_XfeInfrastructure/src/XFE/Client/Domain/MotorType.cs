@@ -1,0 +1,7 @@
+namespace XFE.Client.Domain
+{
+    public enum MotorType
+    {
+        ELECTRIC
+    }
+}

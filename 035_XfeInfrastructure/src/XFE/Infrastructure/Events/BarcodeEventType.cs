@@ -1,0 +1,12 @@
+namespace XFE.Infrastructure.Events
+{
+    public enum BarcodeEventType
+    {
+        barcodeControllerError,
+        barcodeControllerStatus,
+        barcodeTimeout,
+        cartridge,
+        controllerImageReady,
+        plate
+    }
+}

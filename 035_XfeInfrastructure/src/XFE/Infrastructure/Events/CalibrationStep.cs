@@ -1,0 +1,10 @@
+namespace XFE.Infrastructure.Events
+{
+    public enum CalibrationStep
+    {
+        AutoZeroOffset,
+        FoundLED,
+        LEDCalibration,
+        ReferenceGain
+    }
+}

@@ -1,0 +1,11 @@
+namespace XFE.Infrastructure.Events
+{
+    public enum RebootRequestType
+    {
+        Dismiss,
+        DelayReboot,
+        RebootTomorrow,
+        RebootNow,
+        Later
+    }
+}

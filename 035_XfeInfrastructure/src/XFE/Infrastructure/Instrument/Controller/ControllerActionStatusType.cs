@@ -1,0 +1,9 @@
+namespace XFE.Infrastructure.Instrument.Controller
+{
+    public enum ControllerActionStatusType
+    {
+        StartAction,
+        ProgressAction,
+        EndAction
+    }
+}

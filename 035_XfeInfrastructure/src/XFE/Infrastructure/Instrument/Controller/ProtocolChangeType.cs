@@ -1,0 +1,9 @@
+namespace XFE.Infrastructure.Instrument.Controller
+{
+    public enum ProtocolChangeType
+    {
+        Insert,
+        Delete,
+        Modify
+    }
+}

@@ -1,0 +1,8 @@
+namespace XFE.Infrastructure.Instrument.Controller
+{
+    public enum TemperatureStatus
+    {
+        BackInRange,
+        OutOfRange
+    }
+}

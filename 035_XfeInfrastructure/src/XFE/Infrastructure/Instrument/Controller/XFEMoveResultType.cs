@@ -1,0 +1,35 @@
+namespace XFE.Infrastructure.Instrument.Controller
+{
+    public enum XFEMoveResultType
+    {
+        Success,
+        ActionCanceled,
+        BlankingError,
+        BlockedDevice,
+        CartridgeAlreadyLoaded,
+        CartridgeBarcodeNotRead,
+        DoorOpen,
+        DoorOpened,
+        DriveOvertQuadRails,
+        ErrorIncompatiblePlate,
+        ErrorTrayObstacleDetected,
+        ErrorTrayStallDetected,
+        ErrorUnknown,
+        ErrorXMotorObstacleDetected,
+        ErrorXMotorStallDetected,
+        Failed,
+        MotorErrorHomePosition,
+        MoveAborted,
+        MoveYtoMidPositionError,
+        NoStripError,
+        PlateTypeCouldNotBeFound,
+        StripIsNotBack,
+        WaitForSystemToSettleIsAborted,
+        XInvalidDevice,
+        XMotorErrorTryAgain,
+        XProbesJammed,
+        XProbesMotorNoResponse,
+        XTrayJammed,
+        XTrayMotorNoResponse
+    }
+}

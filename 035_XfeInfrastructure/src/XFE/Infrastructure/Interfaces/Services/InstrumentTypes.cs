@@ -1,0 +1,7 @@
+namespace XFE.Infrastructure.Interfaces.Services
+{
+    public enum InstrumentTypes
+    {
+        XFe24
+    }
+}

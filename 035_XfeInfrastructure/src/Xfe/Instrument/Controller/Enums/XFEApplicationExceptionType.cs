@@ -1,0 +1,31 @@
+namespace Xfe.Instrument.Controller.Enums
+{
+    public enum XFEApplicationExceptionType
+    {
+        AutoLEDFailure,
+        AutoZeroFailure,
+        BarcodeReaderNotConnected,
+        CalibrationNotAcceptedByUser,
+        CommunicationError,
+        CommunicationException,
+        InjectFailure,
+        InjectionTimeout,
+        InjectionZeroFailure,
+        InterruptAborted,
+        InvalidArgument,
+        InvalidParameter,
+        InvalidParameters,
+        LoadCartridgeFailure,
+        LoadPlateFailure,
+        MaximumNumRunsReached,
+        MeasureFailure,
+        MixFailure,
+        MixFailureEndLoader,
+        MotorStatus,
+        MoveError,
+        NoConnection,
+        Timeout,
+        WaitFailure,
+        WrongPlateForCartridge
+    }
+}

@@ -1,0 +1,10 @@
+namespace Xfe.Instrument.Controller.Enums
+{
+    public enum XFEInstrumentControllerExceptionType
+    {
+        LostCommunication,
+        BadMessageLength,
+        MessageCannotBeSent,
+        CommunicationError
+    }
+}
