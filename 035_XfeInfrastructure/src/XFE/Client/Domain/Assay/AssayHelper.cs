@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using XFE.Client.Domain.Assay.Data;
+using XFE.Infrastructure.Interfaces.Services;
+
+namespace XFE.Client.Domain.Assay
+{
+    /// <summary>
+    /// Operations on an assay's recorded data.
+    /// </summary>
+    public static class AssayHelper
+    {
+        /// <summary>
+        /// Drops what a run recorded (ticks, rate spans, command history, analyte calibrations and
+        /// calibration temperatures), so a new calibration starts from an empty data set. The
+        /// protocol, plate, cartridge and data modifiers stay.
+        /// </summary>
+        public static void ClearAssay(XfeAssay assay)
+        {
+            AssayDataSet data = assay.AssayDataSet;
+            data.PlateTickDataSets.Clear();
+            data.RateSpans.Clear();
+            data.CommandHistory.Clear();
+            data.AnalyteCalibrationsByAnalyteName.Clear();
+            data.CalibrationStartTemperature = 0;
+            data.CalibrationEndTemperature = 0;
+        }
+
+        /// <summary>
+        /// Checks that the recorded data hangs together: every rate span lies inside the stored
+        /// ticks and every analyte data set still matches its hash. The data check of ValidateData
+        /// is included. Returns false with the findings in warningMessage.
+        /// </summary>
+        public static bool ValidateAssay(IAppAndInstrumentLocator locator, XfeAssay assay, out string warningMessage)
+        {
+            var warnings = new List<string>();
+            AssayDataSet data = assay.AssayDataSet;
+
+            for (int i = 0; i < data.RateSpans.Count; i++)
+            {
+                RateSpan span = data.RateSpans[i];
+                if (span.StartTickIndex < 0 || span.StartTickIndex > span.EndTickIndex || span.EndTickIndex >= data.PlateTickDataSets.Count)
+                    warnings.Add(string.Format(CultureInfo.InvariantCulture, "Rate {0} spans ticks {1} to {2}, but {3} ticks are stored.",
+                        i + 1, span.StartTickIndex, span.EndTickIndex, data.PlateTickDataSets.Count));
+            }
+
+            for (int tick = 0; tick < data.PlateTickDataSets.Count; tick++)
+            {
+                var analytes = data.PlateTickDataSets[tick].AnalyteDataSetsByAnalyteName;
+                if (analytes == null)
+                    continue;
+                foreach (var pair in analytes)
+                {
+                    if (pair.Value.Hash != pair.Value.ComputeHash())
+                        warnings.Add(string.Format(CultureInfo.InvariantCulture, "Tick {0}: the {1} data does not match its hash.", tick, pair.Key));
+                }
+            }
+
+            string dataWarning;
+            if (!ValidateData(locator, assay, out dataWarning))
+                warnings.Add(dataWarning);
+
+            warningMessage = string.Join("\n", warnings);
+            return warnings.Count == 0;
+        }
+
+        /// <summary>
+        /// Checks the tray temperature of the measured ticks (from the first visible rate span to
+        /// the last valid one) against the set temperature plus or minus the tolerance; a reading
+        /// on a limit passes. Without a set temperature or measured ticks there is nothing to
+        /// check. Returns false with the out-of-range readings in warningMessage.
+        /// </summary>
+        public static bool ValidateData(IAppAndInstrumentLocator locator, XfeAssay assay, out string warningMessage)
+        {
+            warningMessage = "";
+            AssayDataSet data = assay.AssayDataSet;
+            double setTemperature = data.EnvironmentDataModifiers.Temperature;
+            double tolerance = data.EnvironmentDataModifiers.TemperatureTolerance;
+
+            RateSpan first = data.RateSpans.FirstOrDefault(span => span.VisibleRate);
+            RateSpan last = data.RateSpans.LastOrDefault(span => span.ValideRate);
+            if (setTemperature <= 0 || first == null || last == null)
+                return true;
+
+            double low = setTemperature - tolerance;
+            double high = setTemperature + tolerance;
+            int outOfRange = 0;
+            double lowest = double.MaxValue;
+            double highest = double.MinValue;
+            for (int tick = first.StartTickIndex; tick <= last.EndTickIndex && tick < data.PlateTickDataSets.Count; tick++)
+            {
+                double temperature = data.PlateTickDataSets[tick].TrayTemperature;
+                if (temperature < low || temperature > high)
+                {
+                    outOfRange++;
+                    lowest = System.Math.Min(lowest, temperature);
+                    highest = System.Math.Max(highest, temperature);
+                }
+            }
+            if (outOfRange == 0)
+                return true;
+
+            warningMessage = string.Format(CultureInfo.InvariantCulture,
+                "The temperature of {0} measurement(s) was outside {1:F1} to {2:F1} °C (readings from {3:F1} to {4:F1} °C).",
+                outOfRange, low, high, lowest, highest);
+            return false;
+        }
+    }
+}

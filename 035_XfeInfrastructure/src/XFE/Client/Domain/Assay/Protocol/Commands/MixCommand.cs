@@ -1,0 +1,9 @@
+namespace XFE.Client.Domain.Assay.Protocol.Commands
+{
+    /// <summary>
+    /// Agitates the plate for Duration.
+    /// </summary>
+    public class MixCommand : InstrumentCommandBase
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace XFE.Client.Domain.Assay.Protocol
+{
+    /// <summary>
+    /// The injection ports of a cartridge well.
+    /// </summary>
+    public enum PortLocations
+    {
+        A,
+        B,
+        C,
+        D
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using XFE.Client.Domain.Assay.Data;
+using XFE.Client.Domain.Assay.Protocol;
+using XFE.Infrastructure.Interfaces;
+
+namespace XFE.Client.Domain.Assay
+{
+    /// <summary>
+    /// An assay: its protocol, plate and cartridge, and the data set a run fills in.
+    /// </summary>
+    public class XfeAssay : IXfeAssay
+    {
+        public XfeAssay()
+        {
+            AssayDataSet = new AssayDataSet();
+            Protocol = new AssayProtocol();
+            Plate = new XFE.Client.Domain.Plates.Plate();
+            Cartridge = new XFE.Client.Domain.Cartridges.Cartridge();
+        }
+
+        public string FileName { get; set; }
+        /// <summary>Start of the last run; the data's time offsets count from it.</summary>
+        public DateTime? LastRunOn { get; set; }
+        public string CartridgeBarcode { get; set; }
+        public string PlateBarcode { get; set; }
+        public string InstrumentSerialNumber { get; set; }
+        public decimal WellVolume { get; set; }
+        public double AtmosphericPressure { get; set; }
+
+        public AssayProtocol Protocol { get; set; }
+        public XFE.Client.Domain.Plates.Plate Plate { get; set; }
+        public XFE.Client.Domain.Cartridges.Cartridge Cartridge { get; set; }
+        public AssayDataSet AssayDataSet { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace XFE.Client.Domain
+{
+    public enum CalibrationQuality
+    {
+        NotExecuted,
+        Ok,
+        Good,
+        Bad,
+        Fail,
+        Calibrated,
+        Saturated
+    }
+}

@@ -1,0 +1,8 @@
+namespace XFE.Client.Domain
+{
+    public enum O2CalculationMethod
+    {
+        AKOS,
+        LE
+    }
+}

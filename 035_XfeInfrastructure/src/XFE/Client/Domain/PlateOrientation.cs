@@ -1,0 +1,8 @@
+namespace XFE.Client.Domain
+{
+    public enum PlateOrientation
+    {
+        horz,
+        vert
+    }
+}

@@ -1,0 +1,9 @@
+namespace XFE.Infrastructure.Interfaces
+{
+    /// <summary>
+    /// An assay as the services and controllers pass it around; they cast it to XfeAssay.
+    /// </summary>
+    public interface IXfeAssay
+    {
+    }
+}
