@@ -370,12 +370,12 @@ namespace ControllerBase
           // Checks that the loaded plate can still be paired with the current cartridge, taking
           // orientation into account.
           CartridgePlatePairingResult pairingResult = CartridgeBarcodeService.CanPairCartridgeAndPlate(_controllerBarcode.GetCartridgeLot(), _controllerBarcode.GetCartridgeSerial(), _controllerBarcode.GetPlateLot(), _controllerBarcode.GetPlateSerial(), false, _controllerBarcode.GetCurrentOrientation());
-          // In simulation, and for NoUsageRemaining or ValidWithLastRemainingUse, the pairing is
-          // forced to Success. As a result the NoUsageRemaining case and the last-use warning
+          // In simulation, and for ExpirationWarning or FinalUseOfCartridge, the pairing is
+          // forced to NoPairingErrors. As a result the ExpirationWarning case and the last-use warning
           // below are never reached through these values.
-          if (SimulationMode || pairingResult == CartridgePlatePairingResult.NoUsageRemaining || pairingResult == CartridgePlatePairingResult.ValidWithLastRemainingUse)
+          if (SimulationMode || pairingResult == CartridgePlatePairingResult.ExpirationWarning || pairingResult == CartridgePlatePairingResult.FinalUseOfCartridge)
           {
-            pairingResult = CartridgePlatePairingResult.Success;
+            pairingResult = CartridgePlatePairingResult.NoPairingErrors;
           }
 
           XFELoadPlateResultType failureCode = XFELoadPlateResultType.eOK;
@@ -386,22 +386,22 @@ namespace ControllerBase
           // reload loop at the check below.
           switch (pairingResult)
           {
-            case CartridgePlatePairingResult.LastRemainingUseButInvalidRotation:
+            case CartridgePlatePairingResult.PlateExpired:
               isAttention = true;
               break;
-            case CartridgePlatePairingResult.NoUsageRemaining:
+            case CartridgePlatePairingResult.ExpirationWarning:
               isLoadPlateError = true;
               failureCode = XFELoadPlateResultType.eNoPlateBarcode;
               eAllowContinuation = ClientAttentionRequest.ErrorReadingPlateBarcode;
               break;
-            case CartridgePlatePairingResult.ValidCartridgeInvalidRotation:
+            case CartridgePlatePairingResult.MismatchWrongOrientation:
               isAttention = true;
               break;
-            case CartridgePlatePairingResult.ValidWithLastRemainingUse:
+            case CartridgePlatePairingResult.FinalUseOfCartridge:
               isAttention = true;
               break;
-            case CartridgePlatePairingResult.ValidCartridgeAlreadyUsed_CartridgeRemovalNeeded:
-            case CartridgePlatePairingResult.NotCompatible:
+            case CartridgePlatePairingResult.MismatchNotUniqueCartridgeMissing:
+            case CartridgePlatePairingResult.UniqueIdMismatch:
               isAttention = true;
               failureCode = XFELoadPlateResultType.ePlateBarcodeIsInvalid;
               eAllowContinuation = ClientAttentionRequest.ErrorParsingPlateBarcode;
@@ -421,8 +421,8 @@ namespace ControllerBase
           }
 
           // The last-use warning is shown once. A valid rotation then finishes loading, while
-          // LastRemainingUseButInvalidRotation goes on to the orientation prompt and a reload.
-          if (pairingResult == CartridgePlatePairingResult.ValidWithLastRemainingUse || pairingResult == CartridgePlatePairingResult.LastRemainingUseButInvalidRotation)
+          // PlateExpired goes on to the orientation prompt and a reload.
+          if (pairingResult == CartridgePlatePairingResult.FinalUseOfCartridge || pairingResult == CartridgePlatePairingResult.PlateExpired)
           {
             WaitForUserAction("Warning! This is the last time this cartridge can be used. Press OK to continue.", false, ClientAttentionRequest.PlateSerialMatch);            
             if (EndCurrentAction)
@@ -432,13 +432,13 @@ namespace ControllerBase
               throw new XFEApplicationException("Load Plate Failure", XFEApplicationExceptionType.LoadPlateFailure);
             }
 
-            if (pairingResult == CartridgePlatePairingResult.ValidWithLastRemainingUse)
+            if (pairingResult == CartridgePlatePairingResult.FinalUseOfCartridge)
             {
               break;
             }
           }
 
-          if (pairingResult == CartridgePlatePairingResult.ValidCartridgeInvalidRotation || pairingResult == CartridgePlatePairingResult.LastRemainingUseButInvalidRotation)
+          if (pairingResult == CartridgePlatePairingResult.MismatchWrongOrientation || pairingResult == CartridgePlatePairingResult.PlateExpired)
           {
             WaitForUserAction("The plate is not in the right orientation. Press OK to eject the plate, Cancel to Abort", true, ClientAttentionRequest.WrongPlateOrientation);
             if (EndCurrentAction)
@@ -449,7 +449,7 @@ namespace ControllerBase
             }
           }
 
-          if (pairingResult == CartridgePlatePairingResult.ValidCartridgeAlreadyUsed_CartridgeRemovalNeeded || pairingResult == CartridgePlatePairingResult.NotCompatible)
+          if (pairingResult == CartridgePlatePairingResult.MismatchNotUniqueCartridgeMissing || pairingResult == CartridgePlatePairingResult.UniqueIdMismatch)
           {
             WaitForUserAction("Pairing problem between the plate and cartridge", true, ClientAttentionRequest.ErrorParsingPlateBarcode);
             if (EndCurrentAction)

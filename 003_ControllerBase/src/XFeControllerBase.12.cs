@@ -564,17 +564,17 @@ namespace ControllerBase
             TraceHelper.WriteInfo("ControllerBase.RunInjection; RunInjection was called");
 
             List<int> injectPorts = new List<int>();
-            // Port1 to Port4 map to 0-based indexes 0 to 3. Any other port value is left out
+            // Ports A to D map to 0-based indexes 0 to 3. Any other port value is left out
             // without notice, and duplicate ports stay duplicated.
             foreach (XFE.Client.Domain.Assay.Protocol.PortLocations pl in injectCommand.AssociatedPorts)
             {
-                if (pl == XFE.Client.Domain.Assay.Protocol.PortLocations.Port1)
+                if (pl == XFE.Client.Domain.Assay.Protocol.PortLocations.A)
                     injectPorts.Add(0);
-                else if (pl == XFE.Client.Domain.Assay.Protocol.PortLocations.Port2)
+                else if (pl == XFE.Client.Domain.Assay.Protocol.PortLocations.B)
                     injectPorts.Add(1);
-                else if (pl == XFE.Client.Domain.Assay.Protocol.PortLocations.Port3)
+                else if (pl == XFE.Client.Domain.Assay.Protocol.PortLocations.C)
                     injectPorts.Add(2);
-                else if (pl == XFE.Client.Domain.Assay.Protocol.PortLocations.Port4)
+                else if (pl == XFE.Client.Domain.Assay.Protocol.PortLocations.D)
                     injectPorts.Add(3);
             }
             if (IncreaseUsage == true)

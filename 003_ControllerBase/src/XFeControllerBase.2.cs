@@ -507,7 +507,7 @@ namespace ControllerBase
             }
             int NumProbes = ProtocolList.Count;
             List<int> UniquePorts = new List<int>();
-            // Ports map to indexes L1=0, L2=1, M1=2 and M2=3. Repeated ports just add duplicates,
+            // Ports map to indexes A=0, B=1, C=2 and D=3. Repeated ports just add duplicates,
             // which is harmless because only membership is tested below.
             foreach (InstructionBase IB in ProtocolList)
             {
@@ -515,19 +515,19 @@ namespace ControllerBase
                 {
                     foreach (PortLocations PortLoc in ((InjectionInstruction)IB).AssociatedPorts)
                     {
-                        if (PortLoc == PortLocations.L1)
+                        if (PortLoc == PortLocations.A)
                         {
                             UniquePorts.Add(0);
                         }
-                        else if (PortLoc == PortLocations.L2)
+                        else if (PortLoc == PortLocations.B)
                         {
                             UniquePorts.Add(1);
                         }
-                        else if (PortLoc == PortLocations.M1)
+                        else if (PortLoc == PortLocations.C)
                         {
                             UniquePorts.Add(2);
                         }
-                        else if (PortLoc == PortLocations.M2)
+                        else if (PortLoc == PortLocations.D)
                         {
                             UniquePorts.Add(3);
                         }
@@ -535,8 +535,8 @@ namespace ControllerBase
                     }
                 }
             }
-            // On a cartridge with other than four ports, any injection that uses L2 or M1 makes
-            // the assay incompatible. L1 and M2 alone are accepted.
+            // On a cartridge with other than four ports, any injection that uses B or C makes
+            // the assay incompatible. A and D alone are accepted.
             if (UniquePorts.Contains(1) || UniquePorts.Contains(2))
             {
                 isCompatible = false;

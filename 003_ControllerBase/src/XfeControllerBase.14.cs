@@ -294,35 +294,35 @@ namespace ControllerBase
 
                     if (SimulationMode)
                     {
-                        pairingResult = CartridgePlatePairingResult.Ok;
+                        pairingResult = CartridgePlatePairingResult.NoPairingErrors;
                     }
                     XFELoadPlateResultType loadPlateResult = XFELoadPlateResultType.Success;
                     bool OutputMessage = false;
                     bool RetryPlate = false;
                     ClientAttentionRequest ClientMessage = ClientAttentionRequest.EmptyEvent;
 
-                    // Results not listed here, including Ok, leave OutputMessage false and end the
+                    // Results not listed here, including NoPairingErrors, leave OutputMessage false and end the
                     // retry loop with an accepted plate.
                     switch (pairingResult)
                     {
-                        case CartridgePlatePairingResult.OutOfDate_OneUsageRemaining_Ok:
+                        case CartridgePlatePairingResult.FinalUseOfCartridge:
                             OutputMessage = true;
                             break;
                         // An out-of-date cartridge with no usage left is reported to the operator
                         // as a plate barcode failure and always aborts. There is no retry.
-                        case CartridgePlatePairingResult.OutOfDate_UsageCountExceeded:
+                        case CartridgePlatePairingResult.ExpirationWarning:
                             RetryPlate = true;
                             loadPlateResult = XFELoadPlateResultType.LoadPlateBarcodeReadFailure;
                             ClientMessage = ClientAttentionRequest.PlateBarcode;
                             break;
-                        case CartridgePlatePairingResult.BadOrientation_Ok:
+                        case CartridgePlatePairingResult.MismatchWrongOrientation:
                             OutputMessage = true;
                             break;
-                        case CartridgePlatePairingResult.BadOrientation_OneUsageRemaining_WOFLG:
+                        case CartridgePlatePairingResult.PlateExpired:
                             OutputMessage = true;
                             break;
-                        case CartridgePlatePairingResult.LotOrderMismatch:
-                        case CartridgePlatePairingResult.LotMismatch:
+                        case CartridgePlatePairingResult.MismatchNotUniqueCartridgeMissing:
+                        case CartridgePlatePairingResult.UniqueIdMismatch:
                             OutputMessage = true;
                             loadPlateResult = XFELoadPlateResultType.LoadPlatePairFailure;
                             ClientMessage = ClientAttentionRequest.PlateFailedPairing;
@@ -343,8 +343,8 @@ namespace ControllerBase
                     // Both last-usage results warn the operator. The out-of-date variant then
                     // accepts the plate, while the bad-orientation variant goes on to the
                     // orientation prompt.
-                    if (pairingResult == CartridgePlatePairingResult.OutOfDate_OneUsageRemaining_Ok ||
-                        pairingResult == CartridgePlatePairingResult.BadOrientation_OneUsageRemaining_WOFLG)
+                    if (pairingResult == CartridgePlatePairingResult.FinalUseOfCartridge ||
+                        pairingResult == CartridgePlatePairingResult.PlateExpired)
                     {
                         WaitForUserAction("Warning! This is the last time this cartridge can be used. Press OK to continue.", false, ClientAttentionRequest.CartridgeLastUsage, "", true);
                         if (EndCurrentAction)
@@ -353,13 +353,13 @@ namespace ControllerBase
                             doControllerProtocolItemCompleted(ProtocolSubInstruction.LoadPlate, "Command Aborted");
                             throw (new XFEApplicationException("Load Plate Failure", XFEApplicationExceptionType.LoadPlateFailure));
                         }
-                        if (pairingResult == CartridgePlatePairingResult.OutOfDate_OneUsageRemaining_Ok)
+                        if (pairingResult == CartridgePlatePairingResult.FinalUseOfCartridge)
                         {
                             break;
                         }
                     }
-                    if (pairingResult == CartridgePlatePairingResult.BadOrientation_Ok ||
-                        pairingResult == CartridgePlatePairingResult.BadOrientation_OneUsageRemaining_WOFLG)
+                    if (pairingResult == CartridgePlatePairingResult.MismatchWrongOrientation ||
+                        pairingResult == CartridgePlatePairingResult.PlateExpired)
                     {
                         WaitForUserAction("The plate is not in the right orientation. Press OK to eject the plate, Cancel to Abort", true, ClientAttentionRequest.PlateBadOrientation, "", true);
                         if (EndCurrentAction)
@@ -369,8 +369,8 @@ namespace ControllerBase
                             throw (new XFEApplicationException("Load Plate Failure", XFEApplicationExceptionType.LoadPlateFailure));
                         }
                     }
-                    if (pairingResult == CartridgePlatePairingResult.LotMismatch ||
-                        pairingResult == CartridgePlatePairingResult.LotOrderMismatch)
+                    if (pairingResult == CartridgePlatePairingResult.UniqueIdMismatch ||
+                        pairingResult == CartridgePlatePairingResult.MismatchNotUniqueCartridgeMissing)
                     {
                         WaitForUserAction("Pairing problem between the plate and cartridge", true, ClientAttentionRequest.PlateFailedPairing, "", true);
                         if (EndCurrentAction)
