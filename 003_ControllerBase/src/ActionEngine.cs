@@ -1,10 +1,8 @@
 using System;
-using XFE.Domain.Instrument.Controller;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;
 using Microsoft.Practices.ServiceLocation;
 using XFE.Client.Domain;
-using XFE.Infrastructure.Common;
 using XFE.Infrastructure.Instrument.Controller;
 
 namespace ControllerBase

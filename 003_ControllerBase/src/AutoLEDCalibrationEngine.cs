@@ -1200,7 +1200,7 @@ namespace ControllerBase
                 TraceHelper.WriteInfo( "AutoLEDCalibrationEngine.AutoLED; AUTOLED COMPLETED");
                 EndCalibration(true);
 
-                return CalibrationCompletionCode.AutoLEDCompleted;
+                return CalibrationCompletionCode.Success;
             }
             catch (Exception e)
             {
@@ -1939,7 +1939,7 @@ namespace ControllerBase
                 TraceHelper.WriteInfo( "AutoLEDCalibrationEngine.AutoLED2; COMPLETED");
                 EndCalibration(true);
 
-                return CalibrationCompletionCode.AutoLEDCompleted;
+                return CalibrationCompletionCode.Success;
             }
             catch (Exception e)
             {

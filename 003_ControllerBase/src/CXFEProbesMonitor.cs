@@ -120,7 +120,7 @@ namespace ControllerBase
            s.AppendLine(" State " + Status.ToString());
 
 
-            EventAggregator.GetEvent<DeviceStatusChangeEvent_BG>().Publish(new DeviceStatusChange(MotorAxis.Probes, Status));
+            EventAggregator.GetEvent<DeviceStatusChangeEvent_BG>().Publish(new DeviceStatusChange(MotorAxis.Z, Status));
         }
 
 

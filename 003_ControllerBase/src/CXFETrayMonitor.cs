@@ -100,7 +100,7 @@ namespace ControllerBase
                  + " " + System.Threading.Thread.CurrentThread.ManagedThreadId.ToString());
            s.AppendLine(" State " + Status.ToString());
 
-            EventAggregator.GetEvent<DeviceStatusChangeEvent_BG>().Publish(new DeviceStatusChange(MotorAxis.Tray, Status));
+            EventAggregator.GetEvent<DeviceStatusChangeEvent_BG>().Publish(new DeviceStatusChange(MotorAxis.X, Status));
         }
 
     }

@@ -361,7 +361,7 @@ namespace ControllerBase
             _lastCartridgeBarcode = _simulationCartridgeBarcode;
             // Listeners are notified before the previous code is restored, so they always see the
             // preset code.
-            doBarcode(BarcodeType.CartridgeType, _lastCartridgeBarcode);
+            doBarcode(BarcodeType.cartridge, _lastCartridgeBarcode);
             codeReturned = _lastCartridgeBarcode;
             if (KeepPreviousBarcode)
                 _lastCartridgeBarcode = previous;
@@ -530,9 +530,9 @@ namespace ControllerBase
             string previous = _lastPlateBarcode;
 
             _lastPlateBarcode = _simulationPlateBarcode;
-            // Plate reads raise the event with BarcodeType.CartridgePlate, and listeners tell
+            // Plate reads raise the event with BarcodeType.plate, and listeners tell
             // plate codes from cartridge codes by this type.
-            doBarcode(BarcodeType.CartridgePlate, _lastPlateBarcode);
+            doBarcode(BarcodeType.plate, _lastPlateBarcode);
             codeReturned = _lastPlateBarcode;
             if (KeepPreviousBarcode)
                 _lastPlateBarcode = previous;
@@ -626,20 +626,20 @@ namespace ControllerBase
             {
                 // An empty code counts as vertical, while any last character other than V counts
                 // as horizontal.
-                return PlateOrientation.Vertical;
+                return PlateOrientation.vert;
             }
 
             string cVal = PlateBarcode.Substring(PlateBarcode.Length - 1, 1);
             switch (cVal)
             {
                 case "V":
-                    return PlateOrientation.Vertical;
+                    return PlateOrientation.vert;
 
                 case "K":
-                    return PlateOrientation.Horizontal;
+                    return PlateOrientation.horz;
 
                 default:
-                    return PlateOrientation.Horizontal;
+                    return PlateOrientation.horz;
             }
         }
 
@@ -713,9 +713,8 @@ namespace ControllerBase
                             {
                                 val = val * 10.0;
                             }
-                            // When the exponent is 0 the slot stays 0 rather than taking the
-                            // mantissa.
-                            if (n > 0)
+                            // An exponent of 0 leaves the mantissa as it is (the pH values).
+                            if (n >= 0)
                             {
                                 // multiply
                                 cVal[j] = v * val;

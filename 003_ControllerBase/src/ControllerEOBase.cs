@@ -13,6 +13,7 @@ using XFE.Client.Domain.Instrument;
 using ElvaVio.Util;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Infrastructure.Interfaces;
+using XfeInstrumentBase;
 
 namespace ControllerBase
 {
@@ -1444,12 +1445,12 @@ namespace ControllerBase
         public virtual BoardAddress MapBoard(string AnalyteName)
         {
             // The analyte name is matched case-insensitively. Unknown names return
-            // BoardAddress.error, and using that as a board index can fail in the arrays.
+            // BoardAddress.BoardUnknown, and using that as a board index can fail in the arrays.
             if (String.Equals(AnalyteName.ToUpper(), "O2"))
-                return BoardAddress.A;
+                return BoardAddress.EOBoard1;
             if (String.Equals(AnalyteName.ToUpper(), "PH"))
-                return BoardAddress.B;
-            return BoardAddress.error;
+                return BoardAddress.EOBoard2;
+            return BoardAddress.BoardUnknown;
         }
 
         public virtual Int32 MapChannelOnBoard(string AnalyteName, Int32 channel)

@@ -10,6 +10,7 @@ using XFE.Client.Domain;
 using XFE.Client.Domain.Instrument;
 using Xfe.Instrument.Controller.Enums;
 using Xfe.Instrument.Controller.Exceptions;
+using XfeInstrumentBase;
 
 
 namespace ControllerBase
@@ -919,13 +920,13 @@ namespace ControllerBase
       // Invalid fails in the array methods.
       if (string.Equals(AnalyteName.ToUpper(), "O2"))
       {
-        return BoardAddress.EO1;
+        return BoardAddress.EOBoard1;
       }
       if (string.Equals(AnalyteName.ToUpper(), "PH"))
       {
-        return BoardAddress.EO2;
+        return BoardAddress.EOBoard2;
       }
-      return BoardAddress.Invalid;
+      return BoardAddress.BoardUnknown;
     }
 
     //-----------------------------------------------------------------------------

@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using MIRONO.Infrastructure.Instrument.Controller;
+using XFE.Infrastructure.Instrument.Controller;
 
 namespace ControllerBase
 {

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Mirono.Instrument.Controller.Enums;
-using Mirono.Instrument.Controller.Exceptions;
-using MIRONO.Infrastructure.Instrument.Controller;
+using Xfe.Instrument.Controller.Enums;
+using Xfe.Instrument.Controller.Exceptions;
+using XFE.Infrastructure.Instrument.Controller;
 using Microsoft.Practices.Prism.Events;
-using MIRONO.Infrastructure.Events;
-using MIRONO.Client.Domain;
-using Diagnostics = MIRONO.Infrastructure.Diagnostics;
+using XFE.Infrastructure.Events;
+using XFE.Client.Domain;
+using Diagnostics = XFE.Infrastructure.Diagnostics;
 
 namespace ControllerBase
 {
@@ -52,12 +52,12 @@ namespace ControllerBase
             int BaudRate;
             byte[] Send = new byte[4];
             LoadingFirmware = true;
-            BaudRate = ControllerMonitoring.MIRONOCommunication.BaudRate;
+            BaudRate = ControllerMonitoring.XFECommunication.BaudRate;
             // A disconnected link throws before any bytes are sent, but LoadingFirmware has
             // already been set to true.
-            if (ControllerMonitoring.MIRONOCommunication.Connected == false)
+            if (ControllerMonitoring.XFECommunication.Connected == false)
             {
-                throw new MIRONOInstrumentControllerException("Lost communication", MIRONOInstrumentControllerExceptionType.LostCommunication);
+                throw new XFEInstrumentControllerException("Lost communication", XFEInstrumentControllerExceptionType.LostCommunication);
             }
             else
             {
@@ -76,11 +76,11 @@ namespace ControllerBase
             }
             try
             {
-                ControllerMonitoring.MIRONOCommunication.LoaderSend(Board, Send);
+                ControllerMonitoring.XFECommunication.LoaderSend(Board, Send);
             }
             catch
             {
-                throw new MIRONOApplicationException("Communication Error", MIRONOApplicationExceptionType.CommunicationError);
+                throw new XFEApplicationException("Communication Error", XFEApplicationExceptionType.CommunicationError);
             }
             _loodingFirmware = true;
             return false;
@@ -98,14 +98,14 @@ namespace ControllerBase
             // this banner before loading continues.
             if (!boardIsReporting || ForcePowerCycle == true)
             {
-                string OutPutLine = ControllerMonitoring.MIRONOCommunication.ReadLine();
+                string OutPutLine = ControllerMonitoring.XFECommunication.ReadLine();
                 Diagnostics.TraceHelper.WriteDebug("ControllerLoaderBase.LoadFirmware; Outputline " + OutPutLine);
                 int i = 0;
                 // Polls up to 50 times at about 400 ms each, roughly 20 s, for the banner.
                 while (OutPutLine.Contains("101567-250") == false & i < 50)
                 {
                     _waitHandle.WaitOne(400);
-                    OutPutLine = ControllerMonitoring.MIRONOCommunication.ReadLine();
+                    OutPutLine = ControllerMonitoring.XFECommunication.ReadLine();
                     i += 1;
                     Diagnostics.TraceHelper.WriteDebug("ControllerLoaderBase.LoadFirmware; Outputline " + OutPutLine);
                 }
@@ -122,15 +122,15 @@ namespace ControllerBase
             }
 
             // Clears leftover banner text so the NET0 reply is read clean.
-            ControllerMonitoring.MIRONOCommunication.ClearPortBuffers();
+            ControllerMonitoring.XFECommunication.ClearPortBuffers();
             // Next, we're going to file away, so first open the file.
             bool boolLoadingFirmwareError = false;
             var MTK0File = System.IO.File.OpenText(FileName);
             Diagnostics.TraceHelper.WriteDebug("ControllerLoaderBase.LoadFirmware; Sending NET0");
             // Selects the board by its numeric address, for example address 3 sends "NET03\n".
-            ControllerMonitoring.MIRONOCommunication.Write("NET0" + ((int)Address).ToString() + "\n");
+            ControllerMonitoring.XFECommunication.Write("NET0" + ((int)Address).ToString() + "\n");
             _waitHandle.WaitOne(400);
-            string OutputLine = ControllerMonitoring.MIRONOCommunication.ReadLine();
+            string OutputLine = ControllerMonitoring.XFECommunication.ReadLine();
             Diagnostics.TraceHelper.WriteDebug("ControllerLoaderBase.LoadFirmware; Outputline " + OutputLine);
             if (!OutputLine.Contains("OK"))
             {
@@ -145,9 +145,9 @@ namespace ControllerBase
 
             Diagnostics.TraceHelper.WriteDebug("ControllerLoaderBase.LoadFirmware; Sending Erase");
 
-            ControllerMonitoring.MIRONOCommunication.Write("ERASE\r");
+            ControllerMonitoring.XFECommunication.Write("ERASE\r");
             _waitHandle.WaitOne(400);
-            OutputLine = ControllerMonitoring.MIRONOCommunication.ReadLine();  // Acknowledgment echo.
+            OutputLine = ControllerMonitoring.XFECommunication.ReadLine();  // Acknowledgment echo.
             if (!OutputLine.Contains("Erasing Flash"))
             {
                 MTK0File.Close();
@@ -164,7 +164,7 @@ namespace ControllerBase
             int OKTimeout = 0;
             while (wait & OKTimeout < 50)
             {
-                OutputLine = ControllerMonitoring.MIRONOCommunication.ReadLine();
+                OutputLine = ControllerMonitoring.XFECommunication.ReadLine();
                 if (OutputLine.Contains("OK"))
                     wait = false;
                 _waitHandle.WaitOne(400);
@@ -215,13 +215,13 @@ namespace ControllerBase
                     Diagnostics.TraceHelper.WriteDebug("ControllerLoaderBase.LoadFirmware; Writing " + line);
                     // Clearing before each record means the board's only reply read afterwards is
                     // the final one.
-                    ControllerMonitoring.MIRONOCommunication.ClearPortBuffers();
-                    ControllerMonitoring.MIRONOCommunication.Write((string)line);
+                    ControllerMonitoring.XFECommunication.ClearPortBuffers();
+                    ControllerMonitoring.XFECommunication.Write((string)line);
                 }
             }
 
             // A single "OK" after the last record decides success for the whole file.
-            line = ControllerMonitoring.MIRONOCommunication.ReadLine();
+            line = ControllerMonitoring.XFECommunication.ReadLine();
             if (!line.Contains("OK"))
             {
                 boolLoadingFirmwareError = true;

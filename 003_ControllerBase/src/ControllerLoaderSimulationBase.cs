@@ -3,9 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Microsoft.Practices.Prism.Events;
-using MIRONO.Client.Domain;
-using MIRONO.Infrastructure.Events;
-using MIRONO.Infrastructure.Instrument.Controller;
+using XFE.Client.Domain;
+using XFE.Infrastructure.Events;
+using XFE.Infrastructure.Instrument.Controller;
 
 namespace ControllerBase
 {

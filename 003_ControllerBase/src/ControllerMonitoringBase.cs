@@ -1,7 +1,7 @@
 using Microsoft.Practices.Prism.Events;
-using MIRONO.Client.Domain;
-using MIRONO.Infrastructure.Events;
-using MIRONO.Infrastructure.Instrument.Controller;
+using XFE.Client.Domain;
+using XFE.Infrastructure.Events;
+using XFE.Infrastructure.Instrument.Controller;
 
 namespace ControllerBase
 {
@@ -35,7 +35,7 @@ namespace ControllerBase
             get => _minimumFirmware;
             set => _minimumFirmware = value;
         }
-        public IControllerCommunication MIRONOCommunication
+        public IControllerCommunication XFECommunication
         {
             get => _controllerCommunication;
             set => _controllerCommunication = value;
@@ -71,7 +71,7 @@ namespace ControllerBase
             {
                 if (_controllerCommunication.Connected == false)
                 {
-                    throw new Mirono.Instrument.Controller.Exceptions.MIRONOInstrumentControllerException("Lost communication (Get StatusSensors)", Mirono.Instrument.Controller.Enums.MIRONOInstrumentControllerExceptionType.LostCommunication);
+                    throw new Xfe.Instrument.Controller.Exceptions.XFEInstrumentControllerException("Lost communication (Get StatusSensors)", Xfe.Instrument.Controller.Enums.XFEInstrumentControllerExceptionType.LostCommunication);
                 }
                 else
                 {
@@ -97,7 +97,7 @@ namespace ControllerBase
         {
             if (_controllerCommunication.Connected == false)
             {
-                throw new Mirono.Instrument.Controller.Exceptions.MIRONOInstrumentControllerException("Lost communication (GetBoardStatus)", Mirono.Instrument.Controller.Enums.MIRONOInstrumentControllerExceptionType.LostCommunication);
+                throw new Xfe.Instrument.Controller.Exceptions.XFEInstrumentControllerException("Lost communication (GetBoardStatus)", Xfe.Instrument.Controller.Enums.XFEInstrumentControllerExceptionType.LostCommunication);
             }
             else
             {
@@ -137,7 +137,7 @@ namespace ControllerBase
         {
             if (_controllerCommunication.Connected == false)
             {
-                throw new Mirono.Instrument.Controller.Exceptions.MIRONOInstrumentControllerException("Lost communication (GetAuxilaryStatus)", Mirono.Instrument.Controller.Enums.MIRONOInstrumentControllerExceptionType.LostCommunication);
+                throw new Xfe.Instrument.Controller.Exceptions.XFEInstrumentControllerException("Lost communication (GetAuxilaryStatus)", Xfe.Instrument.Controller.Enums.XFEInstrumentControllerExceptionType.LostCommunication);
             }
             else
             {
@@ -164,9 +164,9 @@ namespace ControllerBase
         {
             get
             {
-                if (MIRONOCommunication.Connected == false)
+                if (XFECommunication.Connected == false)
                 {
-                    throw new Mirono.Instrument.Controller.Exceptions.MIRONOInstrumentControllerException("Lost communication (Get DoorStatus)", Mirono.Instrument.Controller.Enums.MIRONOInstrumentControllerExceptionType.LostCommunication);
+                    throw new Xfe.Instrument.Controller.Exceptions.XFEInstrumentControllerException("Lost communication (Get DoorStatus)", Xfe.Instrument.Controller.Enums.XFEInstrumentControllerExceptionType.LostCommunication);
                 }
                 else
                 {
@@ -275,7 +275,7 @@ namespace ControllerBase
             // Check that communication is open.
             if (_controllerCommunication.Connected == false)
             {
-                throw new Mirono.Instrument.Controller.Exceptions.MIRONOInstrumentControllerException("Lost communication (GetVoltage)", Mirono.Instrument.Controller.Enums.MIRONOInstrumentControllerExceptionType.LostCommunication);
+                throw new Xfe.Instrument.Controller.Exceptions.XFEInstrumentControllerException("Lost communication (GetVoltage)", Xfe.Instrument.Controller.Enums.XFEInstrumentControllerExceptionType.LostCommunication);
             }
 
             byte[] Buffer = new byte[] { 0x85, 0x00, 0x00, 0x00 };

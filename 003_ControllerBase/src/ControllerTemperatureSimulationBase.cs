@@ -5,7 +5,6 @@ using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Instrument;
 using XFE.Infrastructure.Instrument.Controller;
 using XFE.Client.Domain;
-using XFE.Infrastructure.Instrument.BalanceDevice;
 using XFE.Client.Domain.Instrument;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Infrastructure.Events;

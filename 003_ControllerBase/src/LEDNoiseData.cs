@@ -2,9 +2,7 @@ using System;
 using System.CodeDom;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ControllerBase.Actions;
 using Microsoft.Practices.Prism.Events;
-using ControllerBase.Events;
 
 
 namespace ControllerBase

@@ -1,18 +1,13 @@
 using System;
 using System.Threading;
-using XFE.Diagnostics.Message;
-using XFE.Utilities;
 
 using XFE.Infrastructure.Diagnostics;
-using XFE.Infrastructure.Petrif;
 using XFEInfrastructure= XFE.Infrastructure;
 using Xfe.Instrument.Controller;
-using ContainersDisposed  = Xfe.Instrument.Controller.Enums.Disposable.ContainersDisposed;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Client.Domain;
 using XFE.Client.Domain.Instrument;
-using XFE.Client.Utilities;
 using XFE.Infrastructure.Instrument.Controller;
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Infrastructure;
@@ -54,7 +49,7 @@ namespace ControllerBase
 
                 XFEMoveResultType MoveResult = PerformeMove(new MoveInfo(MotorAxis.X, MotorPosition.Input, false, false, false), false);
                 LastMoveResult = MoveResult;
-                if (MoveResult != XFEMoveResultType.MoveSucceeded)
+                if (MoveResult != XFEMoveResultType.Success)
                 {
                     EndAction(false, 197);
                     RequestDisplayError("Load Plate Failure", XFEMoveResult.XFEMoveResultDescription(MoveResult), ClientAttentionRequest.RepeatOperation);
@@ -78,7 +73,7 @@ namespace ControllerBase
 
                 XFEMoveResultType TrayMoveResult = CheckTrayContent(false);
                 LastMoveResult = TrayMoveResult;
-                if (TrayMoveResult != XFEMoveResultType.MoveSucceeded)
+                if (TrayMoveResult != XFEMoveResultType.Success)
                 {
                     EndAction(false, 97);
                     RequestDisplayError("Load Plate Failure", XFEMoveResult.XFEMoveResultDescription(TrayMoveResult), ClientAttentionRequest.RepeatOperation);

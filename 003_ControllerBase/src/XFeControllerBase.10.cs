@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Instrument.Controller;
-using XFE.Infrastructure.Instrument.Model;
 using System.Windows.Forms;
 using Microsoft.Practices.Prism.PubSubEvents;
 using XFE.Client.Domain;
@@ -103,9 +102,9 @@ namespace ControllerBase
                 // Stripping runs after the barcode loop, whatever result that loop had, whenever a
                 // cartridge was loaded.
                 XFEStripCartridgeResultType result = StripCartridge(true, true);
-                if (result != XFEStripCartridgeResultType.StripCartridgeSucceed)
+                if (result != XFEStripCartridgeResultType.Success)
                 {
-                    ClientAttentionRequest request = ClientAttentionRequest.NONE;
+                    ClientAttentionRequest request = ClientAttentionRequest.None;
                     string description = XFEStripCartridgeResult.XFEStripCartridgeResultDescription(result);
 
                     // Any result not listed here keeps request at NONE, so no error is displayed
@@ -131,7 +130,7 @@ namespace ControllerBase
                             request = ClientAttentionRequest.CARTRIDGE_ID_NOTMATCH_SERIAL;
                             break;
                     }
-                    if (request != ClientAttentionRequest.NONE)
+                    if (request != ClientAttentionRequest.None)
                     {
                         // The error is only displayed; the method does not throw or stop, and the
                         // tray steps below still run.

@@ -29,7 +29,7 @@ namespace ControllerBase
       TraceHelper.WriteInfo("ControllerBase.RunInterrupt; RunInterrupt was called");
 
       ActionEngine Control = new ActionEngine("Pause", ControllerMonitoring, this.ControllerLCD);
-      Control.StartActionProgressMode("Pause");
+      Control.StartActionProgressMode("Pause", -1);
 
       DateTime cdtStart = DateTime.Now;
       TimeSpan timeSinceAssayStart = cdtStart - _protocolStartTime;
@@ -66,9 +66,9 @@ namespace ControllerBase
       do
       {
 
-        MoveInfo info = new MoveInfo(MotorAxis.AxisX, MotorPosition.P1,false, false, false);
-        XFEMoveResultType eMoveResult = PerformeMove(info);
-        if (eMoveResult != XFEMoveResultType.eOK || EndCurrentAction)
+        MoveInfo info = new MoveInfo(MotorAxis.X, MotorPosition.P1,false, false, false);
+        XFEMoveResultType eMoveResult = PerformeMove(info, false);
+        if (eMoveResult != XFEMoveResultType.Success || EndCurrentAction)
         {
           this.ControllerCommunication.PublishError("ControllerBase.RunInterrupt; End operation was asked");
           doControllerProtocolItemCompleted(ProtocolSubInstruction.Interrupt, "Command Aborted");
@@ -116,7 +116,7 @@ namespace ControllerBase
 
       // In OnDuringInterrupt mode the operator gets one more prompt announcing the auto-cancel
       // before the plate is reloaded.
-      if (GetContinueCondition() == ContinueCondition.OnDuringInterrupt)
+      if (GetContinueCondition() == (int)ContinueCondition.OnDuringInterrupt)
       {
         WaitForUserAction("Assay will be canceled in 10 minutes if plate is not returned", true, ClientAttentionRequest.AssayAutoCancel);
 
@@ -135,9 +135,9 @@ namespace ControllerBase
       do
       {
 
-        MoveInfo info = new MoveInfo(MotorAxis.AxisX, MotorPosition.P1, false, false, false);
-        XFEMoveResultType eMoveResult = PerformeMove(info);
-        if (eMoveResult != XFEMoveResultType.eOK || EndCurrentAction)
+        MoveInfo info = new MoveInfo(MotorAxis.X, MotorPosition.P1, false, false, false);
+        XFEMoveResultType eMoveResult = PerformeMove(info, false);
+        if (eMoveResult != XFEMoveResultType.Success || EndCurrentAction)
         {
           this.ControllerCommunication.PublishError("ControllerBase.RunLoadPlate; End operation was asked");
           doControllerProtocolItemCompleted(ProtocolSubInstruction.LoadPlate, "Command Aborted");
@@ -172,10 +172,10 @@ namespace ControllerBase
         // reader reports.
         if (eResult == XFELoadPlateResultType.eNoPlateBarcode)
         {
-          eResult = XFELoadPlateResultType.eOK;
+          eResult = XFELoadPlateResultType.Success;
         }
 
-        if (eResult == XFELoadPlateResultType.eOK)
+        if (eResult == XFELoadPlateResultType.Success)
         {
           string strPlateBarcodeLot = ControllerBarcode.GetPlateLot();
           string strPlateBarcodeSerial = ControllerBarcode.GetPlateSerial();
@@ -202,7 +202,7 @@ namespace ControllerBase
           }
         }
 
-        if (eResult != XFELoadPlateResultType.eOK)
+        if (eResult != XFELoadPlateResultType.Success)
         {
           ClientAttentionRequest attention = ClientAttentionRequest.None;
           switch (eResult)
@@ -365,7 +365,7 @@ namespace ControllerBase
           }
         }
 
-        if (eResult == XFELoadPlateResultType.eOK)
+        if (eResult == XFELoadPlateResultType.Success)
         {
           // Checks that the loaded plate can still be paired with the current cartridge, taking
           // orientation into account.
@@ -378,7 +378,7 @@ namespace ControllerBase
             pairingResult = CartridgePlatePairingResult.NoPairingErrors;
           }
 
-          XFELoadPlateResultType failureCode = XFELoadPlateResultType.eOK;
+          XFELoadPlateResultType failureCode = XFELoadPlateResultType.Success;
           bool isLoadPlateError = false;
           bool isAttention = false;
           ClientAttentionRequest eAllowContinuation = ClientAttentionRequest.None;
@@ -515,7 +515,7 @@ namespace ControllerBase
       TraceHelper.WriteInfo("ControllerBase.RunTemperature; RunTemperature was called");
 
       ActionEngine Control = new ActionEngine("Temperature", ControllerMonitoring, this.ControllerLCD);
-      Control.StartActionProgressMode("Temperature");
+      Control.StartActionProgressMode("Temperature", -1);
 
       DateTime cdtStart = DateTime.Now;
       TimeSpan timeSinceAssayStart = cdtStart - _protocolStartTime;
@@ -618,7 +618,7 @@ namespace ControllerBase
           this.ControllerCommunication.PublishError("ControllerBase.RunEquilibrate; End Operation was asked");
           // On cancel, this waits for the Z axis to stop moving before the item is closed and the
           // exception is thrown.
-          _controllerMotor.WaitWhileMoving(MotorAxis.AxisZ);
+          _controllerMotor.WaitWhileMoving(MotorAxis.Z);
           this.doControllerProtocolItemCompleted(ProtocolSubInstruction.Equilibrate, "Command Aborted");
           throw new XFEApplicationException("Mix Not completed", XFEApplicationExceptionType.MixFailure);
         }

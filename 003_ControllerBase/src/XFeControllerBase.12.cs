@@ -11,23 +11,15 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Xml.Serialization;
 using System.ComponentModel.Composition;
-using Infrastructure.Services.Diagnostics;
-using Infrastructure.Events;
-using Infrastructure.Services.Utilities;
 
 
 using TraceHelper = XFE.Infrastructure.Diagnostics.TraceHelper;
-using XFE.Infrastructure.Services.Diagnostics;
 
 using XF.Firmware.Communications;
 using XFE.Client.Domain.Assay;
 
 using CalibrationEvent = XFE.Infrastructure.Events.ProtocolSubInstruction;
 using XFE.Client.Domain.Assay.Data;
-using Infrastructure.Instrument.Controller;
-using XFE.Client.Services.WCFProxies;
-using XFE.Infrastructure.WCFProxies.Proxies;
-using XfeInfrastructure.wcf.client;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Client.Domain.Instrument;
 using XFE.Infrastructure.Events;
@@ -126,7 +118,7 @@ namespace ControllerBase
                     ControllerCommunication.PublishError("ControllerBase.RunEquilibrate; End Operation was asked");
                     // The lz axis has to finish moving before the action ends, so the run does not
                     // stop with the Z motor still in motion.
-                    _controllerMotor.WaitWhileMoving(XFE.Client.Domain.MotorAxis.lz);
+                    _controllerMotor.WaitWhileMoving(XFE.Client.Domain.MotorAxis.Z);
                     EndAction(false, (int)XFE.Infrastructure.Events.ClientAttentionRequest.MixFailure);
                     return;
                 }
@@ -151,7 +143,7 @@ namespace ControllerBase
                     TraceHelper.WriteInfo("ControllerBase.RunEquilibrate; Measure {0}", lTime);
                     MeasureInfo measureInfo = new MeasureInfo(CalibrationConfig.Descriptors, lTime, 800, false, false, false, false);
                     ExecuteMeasure(measureInfo);
-                    doSaveAssay();
+                    doSaveAssay(false);
 
                     // Check for interruption....
                     if (EndCurrentAction)
@@ -293,14 +285,14 @@ namespace ControllerBase
                         if (EndCurrentAction)
                         {
                             ControllerCommunication.PublishError("ControllerBase.RunMeasure; End operation was asked");
-                            _controllerMotor.WaitWhileMoving(XFE.Client.Domain.MotorAxis.lz);
+                            _controllerMotor.WaitWhileMoving(XFE.Client.Domain.MotorAxis.Z);
 
                             doControllerProtocolItemCompleted((CalibrationEvent)ProtocolSubInstruction.Mix, "Command Aborted", -1);
 
                             throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Mix Not completed", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MixFailure);
                         }
                         //Check if the cell height error occured...
-                        XFE.Client.Domain.MotorStatus lStatus = _controllerMotor.GetMotorStatus(XFE.Client.Domain.MotorAxis.lz);
+                        XFE.Client.Domain.MotorStatus lStatus = _controllerMotor.GetMotorStatus(XFE.Client.Domain.MotorAxis.Z);
                         // A motor interlock error on the lz axis after mixing is treated as a mix
                         // failure and aborts the whole protocol.
                         if (lStatus == XFE.Client.Domain.MotorStatus.InterlockError)
@@ -388,7 +380,7 @@ namespace ControllerBase
                         }
                         TraceHelper.WriteInfo("ControllerBase.RunMeasure; Measure {0}", measTime);
                         ExecuteMeasure(measureInfo);
-                        doSaveAssay();
+                        doSaveAssay(false);
 
                         if (EndCurrentAction)
                         {

@@ -116,11 +116,11 @@ namespace ControllerBase
 
                 // FOR TEST only in SIMULATION MODE
                 if (res == XFELoadCartridgeResultType.ReadingBarcodeError && this.ControllerCommunication.SimulationMode)
-                    res = XFELoadCartridgeResultType.Ok;
+                    res = XFELoadCartridgeResultType.Success;
                 // END OF TEST
 
                 // Warn if barcode for expired cartridge was obtained.The user can decide to continue or not.
-                if (res == XFELoadCartridgeResultType.Ok &&
+                if (res == XFELoadCartridgeResultType.Success &&
                     ControllerBarcode.CurrentCartridgeBarcode.Length > 0 &&
                     ControllerBarcode.IsCartridgeExpired())
                 {
@@ -143,7 +143,7 @@ namespace ControllerBase
                     ControllerCommunication.AddEntryToAuditLog(XFE.Infrastructure.Diagnostics.AuditLogEntryType.UserIntervention_Warning, "Cartridge is expired. Expiration date = " + ControllerBarcode.GetExpirationDate().ToShortDateString());
                 }
 
-                if (res == XFELoadCartridgeResultType.Ok)
+                if (res == XFELoadCartridgeResultType.Success)
                 {
                     // Success leaves the retry loop. The failure block after the loop is skipped
                     // because res is Ok.
@@ -350,11 +350,11 @@ namespace ControllerBase
                         throw new XFEApplicationException("Load Plate Failure", XFEApplicationExceptionType.LoadPlateFailure);
                     }
                 } while (_controllerMotor.XMotorPosition != MotorPosition.Loading);
-            } while (res != XFELoadCartridgeResultType.Ok);
+            } while (res != XFELoadCartridgeResultType.Success);
 
             // Reached only through the no-retry break. A loop that ends normally always has res
             // equal to Ok.
-            if (res != XFELoadCartridgeResultType.Ok)
+            if (res != XFELoadCartridgeResultType.Success)
             {
                 RequestDisplayError("Load Cartridge Failure",
                                     XFELoadCartridgeResult.XFELoadCartridgeResultDescription(res), controllerReq);
@@ -452,7 +452,7 @@ namespace ControllerBase
                 plateRes = ReadPlateBarcode();
                 // Ok and WrongTargetFormat_OverridenByUser both continue with the load. Every
                 // other plate result ends the action and throws.
-                if (plateRes != XFELoadPlateResultType.Ok &&
+                if (plateRes != XFELoadPlateResultType.Success &&
                     plateRes != XFELoadPlateResultType.WrongTargetFormat_OverridenByUser)
                 {
                     EndAction(false, 98);
@@ -469,10 +469,10 @@ namespace ControllerBase
 
                 // FOR TEST only in SIMULATION MODE
                 if (res == XFELoadCartridgeResultType.ReadingBarcodeError && this.ControllerCommunication.SimulationMode)
-                    res = XFELoadCartridgeResultType.Ok;
+                    res = XFELoadCartridgeResultType.Success;
                 // END OF TEST
 
-                if (res == XFELoadCartridgeResultType.Ok)
+                if (res == XFELoadCartridgeResultType.Success)
                 {
                     break;
                 }
@@ -647,10 +647,10 @@ namespace ControllerBase
                         throw new XFEApplicationException("Load Plate Failure", XFEApplicationExceptionType.LoadPlateFailure);
                     }
                 } while (_controllerMotor.XMotorPosition != MotorPosition.Loading);
-            } while (res != XFELoadCartridgeResultType.Ok);
+            } while (res != XFELoadCartridgeResultType.Success);
 
             // Reached only through the no-retry break after a failed load.
-            if (res != XFELoadCartridgeResultType.Ok)
+            if (res != XFELoadCartridgeResultType.Success)
             {
                 RequestDisplayError("Load Cartridge Failure",
                     XFELoadCartridgeResult.XFELoadCartridgeResultDescription(res), controllerReq);

@@ -11,7 +11,6 @@ using XFE.Infrastructure.Events;
 using Microsoft.Win32;
 using XFECore;
 using Xfe.Instrument.Controller.Enums;
-using XFE.Client.Domain.Assay.Result;
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Infrastructure.Interfaces.Services;
 using Microsoft.Practices.Prism;
@@ -179,8 +178,8 @@ namespace ControllerBase
                     }
 
 
-                    MoveInfo PlateHomeMove = new MoveInfo(MotorAxis.PLT, MotorPosition.HOME);
-                    PerformeMove(PlateHomeMove);
+                    MoveInfo PlateHomeMove = new MoveInfo(MotorAxis.X, MotorPosition.Home);
+                    PerformeMove(PlateHomeMove, false);
                 }
                 try
                 {
@@ -197,8 +196,8 @@ namespace ControllerBase
                         if (line is CalibrationInstruction)
                         {
                             //first code in fist CalibrationInstruction
-                            MoveInfo PlateReaderMove = new MoveInfo(MotorAxis.PLT, MotorPosition.READER);
-                            PerformeMove(PlateReaderMove);
+                            MoveInfo PlateReaderMove = new MoveInfo(MotorAxis.X, MotorPosition.READER);
+                            PerformeMove(PlateReaderMove, false);
                             //detect cartrige
                             CartridgeDetected = DetectCartridge("O2", 0, 0, false, 5000);
                             // An unexpected cartridge is unloaded unless _keepLoadedCartridge is

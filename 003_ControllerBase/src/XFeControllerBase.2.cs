@@ -6,23 +6,17 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using Microsoft.Practices.Prism;
 
-using Microsoft.Practices.Prism.Logging;
 using Microsoft.Practices.Prism.Events;
 
 using XFE.Infrastructure;
-using XFE.Infrastructure.EventAggregation;
-using XFE.Infrastructure.Controller;
-using XFE.Infrastructure.Model;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Instrument.Controller;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Logging;
 
 
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Client.Domain.Assay.Data;
-using XFE.Client.Domain.Assay.Results;
 
 using XFE.Client.Domain;
 
@@ -557,7 +551,7 @@ namespace ControllerBase
         
         public bool IsTrayOpen()
 		{
-            if (_TrayMonitor.Status == TrayMonitoring.OPEN)
+            if (_TrayMonitor.Status == DeviceStatusChangeEventType.TrayOpenHere)
             {
                 return true;
             }
@@ -810,7 +804,7 @@ namespace ControllerBase
             InstrumentConfigurationData.VersionsSettings.MainBoard = this.ControllerCommunication.FirmwareRevision;
             // Only the first EO board's revision is stored in the configuration, even when there
             // are several boards.
-            InstrumentConfigurationData.VersionsSettings.EOBoard = this.ControllerCommunication.GetEOFirmwareRevision(BoardAddress.ADDRESS1);
+            InstrumentConfigurationData.VersionsSettings.EOBoard = this.ControllerCommunication.GetEOFirmwareRevision(BoardAddress.EOBoard1);
             
             FileVersionInfo version = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
             InstrumentConfigurationData.VersionsSettings.Version = version.ProductVersion;

@@ -15,14 +15,11 @@ using XFE.Client.Domain.Assay;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Instrument.Controller;
 using XFE.Infrastructure.Interfaces;
-using EnumHelper = XFE.Infrastructure.Utility.EnumHelper;
 using TimeSpan = System.TimeSpan;
 using XFE.Infrastructure.Diagnostics;
-using XFE.Infrastructure.Utility;
 using Xfe.Instrument.Controller.Exceptions;
 using XFE.Infrastructure.Exceptions;
 using Xfe.Instrument.Controller.Enums;
-using Messaging = XFE.Infrastructure.Messaging;
 
 namespace ControllerBase
 {
@@ -536,7 +533,7 @@ namespace ControllerBase
 
       switch (e.Axis)
       {
-        case MotorAxis.Tray:
+        case MotorAxis.X:
           XFE.Infrastructure.Events.DeviceStatusChangeEventType TrayType = XFE.Infrastructure.Events.DeviceStatusChangeEventType.UnknownTray;
           // Movement is checked before status, so a moving axis never reports an arrival or an
           // error.
@@ -586,7 +583,7 @@ namespace ControllerBase
           XFETrayMonitor.SetStatus(TrayType, Error, false, XFEMotorErrorDescription.MotorErrorDescription(e.Status));
           break;
 
-        case MotorAxis.Probes:
+        case MotorAxis.Z:
           XFE.Infrastructure.Events.DeviceStatusChangeEventType ProbesType = XFE.Infrastructure.Events.DeviceStatusChangeEventType.UnknownProbes;
           //detect moving first to take in account READ (only pass one time)
           if (!e.Moving)

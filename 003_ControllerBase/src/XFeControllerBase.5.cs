@@ -11,19 +11,12 @@ namespace ControllerBase
     using XFE.Client.Domain;
     using XFE.Client.Domain.Assay;
     using XFE.Client.Domain.Assay.Data;
-    using XFE.Client.Domain.Enums;
-    using XFE.Client.Domain.Observable;
-    using XFE.Client.Domain.Protocol;
-    using XFE.Infrastructure.Constants;
     using XFE.Infrastructure.Diagnostics;
     using XFE.Infrastructure.Events;
     using XFE.Infrastructure.Exceptions;
     using XFE.Infrastructure.Helpers;
     using XFE.Infrastructure.Instrument.Controller;
     using XFE.Infrastructure.Interfaces;
-    using XFE.Infrastructure.Tools;
-    using XFE.Infrastructure.Tools.AutoZero;
-    using XFE.Infrastructure.Tools.ServiceLocator;
 // @formatter:on
 
     public abstract partial class XFeControllerBase
@@ -218,7 +211,7 @@ namespace ControllerBase
             var PDOff = ControllerEO.GetHighGainPINDiodeData(Board, Channel);
             var ledValue = ControllerEO.GetLEDValue(Board, Position, Probe);
             ControllerEO.SetLEDValue(Board, Position, Probe, LEDPower);
-            ControllerEO.SetLEDStatus(Board, Position, Probe);
+            ControllerEO.SetLEDStatus(Board, Position, Probe, true);
             resetEvent.Reset();
             resetEvent.WaitOne(800);
             var PDOn = ControllerEO.GetHighGainPINDiodeData(Board, Channel);
@@ -229,7 +222,7 @@ namespace ControllerBase
             if (PDOn == 65535)
             {
                 ControllerEO.SetLEDValue(Board, Position, Probe, LEDPower / 2);
-                ControllerEO.SetLEDStatus(Board, Position, Probe);
+                ControllerEO.SetLEDStatus(Board, Position, Probe, true);
                 resetEvent.Reset();
                 resetEvent.WaitOne(800);
                 PDOn = ControllerEO.GetHighGainPINDiodeData(Board, Channel);
@@ -515,7 +508,7 @@ namespace ControllerBase
                 ControllerCommunication.PublishError("XFeControllerBase.Agitate; Exception Caught. Ending Assay  {0} {1}", 
                     ex.Message, ex.InnerException);                    
                 
-                EndAction(false, (int)ApplicationExceptionType.AgitateFailure);
+                EndAction(false, (int)XFEApplicationExceptionType.AgitateFailure);
                 TraceHelper.WriteError("ControllerBase.ExecuteSetAgitateStatus; Value of endoperation " + EndCurrentAction.ToString());
                 var retval = ReportInstrumentControlerAndApplicationExceptions(ex);
                 ReportLocalApplicationException("Mix failure", XFEApplicationExceptionType.MeasureFailure);
@@ -602,7 +595,7 @@ namespace ControllerBase
             TraceHelper.WriteInfo("ControllerBase.PreLoadCartridgeOperation; PreLoadCartridge was called");
             if (!ControllerCommunication.Connected)
             {
-                EndAction(false, (int)ApplicationExceptionType.PreLoadCartridgeFailure);
+                EndAction(false, (int)XFEApplicationExceptionType.PreLoadCartridgeFailure);
                 return XFELoadCartridgeResultType.PreLoadCartridgeFailure;
             }
 
@@ -634,7 +627,7 @@ namespace ControllerBase
                         var moveresult = PerformeMove(mv, false);
                         // The tray is driven to Open again even after the move reported success.
                         ControllerMotor.XMotorPosition = MotorPosition.Open;
-                        if (EndCurrentAction || moveresult != XFEMoveResultType.NoError)
+                        if (EndCurrentAction || moveresult != XFEMoveResultType.Success)
 
                         {
                             throw new XFEApplicationException("Load Cartridge failure",
@@ -674,7 +667,7 @@ namespace ControllerBase
                     ControllerMotor.XMotorPosition = MotorPosition.Home;
                 }
 
-                EndAction(false, (int)ApplicationExceptionType.PreLoadCartridgeFailure);
+                EndAction(false, (int)XFEApplicationExceptionType.PreLoadCartridgeFailure);
                 // A tray left open after the failure is sent home.
                 if (ControllerMotor.XMotorPosition == MotorPosition.Open)
                 {
@@ -685,7 +678,7 @@ namespace ControllerBase
                 return XFELoadCartridgeResultType.PreLoadCartridgeCanceled;
             }
 
-            return XFELoadCartridgeResultType.NoError;
+            return XFELoadCartridgeResultType.Success;
         }
 
         public void ExecuteLoadCartridge(object LoadInfo)
@@ -693,7 +686,7 @@ namespace ControllerBase
             try
             {
                 var currentinfo = (LoadCartridgeInfo)LoadInfo;
-                var striplCartridgeResult = XFEStripCartridgeResultType.NoError;
+                var striplCartridgeResult = XFEStripCartridgeResultType.Success;
 
 
                 AskForBarcode = false;
@@ -703,14 +696,14 @@ namespace ControllerBase
                 // preload on later passes.
                 while (true)
                 {
-                    var preLoadResult = XFELoadCartridgeResultType.NoError;
+                    var preLoadResult = XFELoadCartridgeResultType.Success;
                     if (currentinfo.DoPreload && BarcodeFromUser.Length == 0)
                     {
                         preLoadResult = PreLoadCartridgeOperation(currentinfo.AskCalibrant, currentinfo.NeedUser, currentinfo.Request, currentinfo.Message);
                         LastLoadCartridgeResult = preLoadResult;
                     }
 
-                    if (preLoadResult != XFELoadCartridgeResultType.NoError)
+                    if (preLoadResult != XFELoadCartridgeResultType.Success)
                     {
                         return;
                     }
@@ -718,7 +711,7 @@ namespace ControllerBase
                     var mainLoadResult = XFELoadCartridgeResultType.CartridgeWasFound;
                     // After a failed strip, the load is not retried, and the result stays
                     // CartridgeWasFound, which is reported as still loaded.
-                    if (striplCartridgeResult == XFEStripCartridgeResultType.NoError)
+                    if (striplCartridgeResult == XFEStripCartridgeResultType.Success)
                     {
                         LoadCartridge(currentinfo.EjectSupportPlate, currentinfo.ReadBarcode, true, true, currentinfo.BarcodeImage, currentinfo.FailOnBarcode);
                         mainLoadResult = LastLoadCartridgeResult;
@@ -726,7 +719,7 @@ namespace ControllerBase
 
 
                     // The expiry warning is skipped in tests; if the user cancels, the load fails.
-                    if ((mainLoadResult == XFELoadCartridgeResultType.NoError) &
+                    if ((mainLoadResult == XFELoadCartridgeResultType.Success) &
                         (ControllerBarcode.CurrentCartridgeBarcode.Length > 0) &&
                          (ControllerBarcode.IsCartridgeExpired()) && (!RunningTests))
                     {
@@ -746,10 +739,10 @@ namespace ControllerBase
                     if ((mainLoadResult == XFELoadCartridgeResultType.CantFindSensorCartidge) &
                         ControllerCommunication.SimulationMode)
                     {
-                        mainLoadResult = XFELoadCartridgeResultType.NoError;
+                        mainLoadResult = XFELoadCartridgeResultType.Success;
                     }
 
-                    if ((mainLoadResult == XFELoadCartridgeResultType.NoError) ||
+                    if ((mainLoadResult == XFELoadCartridgeResultType.Success) ||
                         (!currentinfo.ReportErrors) ||
                         (!currentinfo.NeedUser))
                     {
@@ -820,7 +813,7 @@ namespace ControllerBase
 
                         if (!EndCurrentAction)
                         {
-                            if (LastMoveResult != XFEMoveResultType.NoError)
+                            if (LastMoveResult != XFEMoveResultType.Success)
                                 RequestDisplayError("Load Cartridge Failure",
                                     XFEMoveResult.XFEMoveResultDescription(LastMoveResult),
                                     ClientAttentionRequest.RetryMotionError);

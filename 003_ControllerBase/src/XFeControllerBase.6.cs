@@ -204,7 +204,7 @@ namespace ControllerBase
 
                                 CalibrationCompletionCode EAutoZeroStatus = AutoZeroCalibrationEngine.DoAutozero(ControllerTemperature.CurrentSampleTrayTemperature, analytesToCalibrate, calibrateDescription.ManualOffsetCalibration, null, calibrateDescription.UseNewCalibration);
 
-                                if (EAutoZeroStatus != CalibrationCompletionCode.Successful)
+                                if (EAutoZeroStatus != CalibrationCompletionCode.Success)
                                 {
                                     ControllerCommunication.PublishError("ControllerBase.Calibrate; Autozero returned an error {0}", EAutoZeroStatus);
                                     EndAction(false, 12);
@@ -272,7 +272,7 @@ namespace ControllerBase
 
                                 this.InstrumentType.SaveCalibrationSettings();
 
-                                if (EAutoLEDStatus != CalibrationCompletionCode.Successful)
+                                if (EAutoLEDStatus != CalibrationCompletionCode.Success)
                                 {
                                     ControllerCommunication.PublishError("ControllerBase.Calibrate; AutoLED returned an error");
                                     ControllerEO.AllLEDOff();
@@ -395,7 +395,7 @@ namespace ControllerBase
                             }
 
                             TimeSpan calDuration = DateTime.Now - calStarTime;
-                            doControllerCalibrationCompleted(true, CalibrationCompletionCode.Successful, "Duration : " + calDuration.TotalMinutes.ToString("F2") + "min", false, Calibration);
+                            doControllerCalibrationCompleted(true, CalibrationCompletionCode.Success, "Duration : " + calDuration.TotalMinutes.ToString("F2") + "min", false, Calibration);
                         }
 
                         Calibrating = false;
@@ -733,10 +733,10 @@ namespace ControllerBase
             {
                 if (ControllerBarcode.Connected)
                 {
-                    MoveInfo moveToQSensor = new MoveInfo(MotorAxis.Tray, MotorPosition.InAnalyzerPosition);
+                    MoveInfo moveToQSensor = new MoveInfo(MotorAxis.X, MotorPosition.InAnalyzerPosition);
 
                     XFEMoveResultType resultType = PerformeMove(moveToQSensor, false);
-                    if (resultType != XFEMoveResultType.Successful)
+                    if (resultType != XFEMoveResultType.Success)
                     {
                         return resultType;
                     }
@@ -805,7 +805,7 @@ namespace ControllerBase
 
                 // Exceptions are mapped to motor faults, with the tray checked before X. If
                 // neither axis shows a stall or obstacle, the result is ErrorUnknown.
-                MotorStatus motorStatus = ControllerMotor.GetMotorStatus(MotorAxis.Tray);
+                MotorStatus motorStatus = ControllerMotor.GetMotorStatus(MotorAxis.X);
                 MotorStatus motorStatus1 = ControllerMotor.GetMotorStatus(MotorAxis.X);
                 if (motorStatus == MotorStatus.StallDetected)
                 {
@@ -825,7 +825,7 @@ namespace ControllerBase
                 }
                 return XFEMoveResultType.ErrorUnknown;
             }
-            return XFEMoveResultType.Successful;
+            return XFEMoveResultType.Success;
         }
     }
 }

@@ -1,27 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using XFE.Instrument.ProtocolOperation;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
-using XFE.Client.WorkFlow.IProtocol;
 using XFE.Client.Domain;
-using XFE.Infrastructure.Environment.Operation;
-using Xfe.Infrastructure.Instrument.Controller.RalsarexTestManager;
-using Xfe.Client.Constants.EventConstants;
 using XFE.Infrastructure.Events;
 using Xfe.Instrument.Controller.Enums;
-using XFE.Client.Domain.Variables;
 using XFE.Infrastructure.Instrument.Controller;
-using XFE.OperationSDK.ProtocolExecution.Instructions;
-using XFE.Client.Domain.QualityControl;
-using XFE.Client.Domain.Settings;
 using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Protocol;
-using XFE.Infrastructure.Utility;
-using XFE.Client.Domain.FileLocation;
-using XFE.Client.Domain.Session;
-using XFE.Client.Domain.Settings.Policy;
 using XFECore;
 
 namespace ControllerBase
@@ -171,7 +158,7 @@ namespace ControllerBase
             // Recording the barcode is the last step, so a failed read or check does not count
             // toward the reuse limit.
             CartridgeBarcodeService.AddBarcode(savedBarcode, manual);
-            return XFELoadCartridgeResultType.XSuccessful;
+            return XFELoadCartridgeResultType.Success;
         }
 
         #endregion XFeControllerBase (cartridge barcode operations)
@@ -250,7 +237,7 @@ namespace ControllerBase
             ControllerMotor.CurrentPlateHeightOffset = HeightOffsetFromPlate(ControllerBarcode.GetPlateType());
             AKOSPlateInfoFromType(ControllerBarcode.GetPlateType());
             PlateBarcodeService.Add(savedBarcode);
-            return XFELoadPlateResultType.XSuccessful;
+            return XFELoadPlateResultType.Success;
         }
 
         #endregion XFeControllerBase (plate barcode operations)
@@ -332,8 +319,8 @@ namespace ControllerBase
                 XFEMoveResultType result = MoveProbes(info);
                 switch (result)
                 {
-                    case XFEMoveResultType.XSuccessful:
-                    case XFEMoveResultType.XMoveAborted:
+                    case XFEMoveResultType.Success:
+                    case XFEMoveResultType.MoveAborted:
                         break;
                     default:
                         if (info.DisplayErrors == true)
@@ -386,11 +373,11 @@ namespace ControllerBase
                     {
                         EndAction(true, -1);
                     }
-                    return XFEMoveResultType.XSuccessful;
+                    return XFEMoveResultType.Success;
                 }
 
                 //  if not home or if explicit request to move home
-                if ((ControllerMotor.GetMotorStatus(XFE.Client.Domain.MotorAxis.Probes) != MotorStatus.XHome) && (ControllerMotor.ZMotorPosition != MotorPosition.Home) || (Info.HomeBeforeMove == true))
+                if ((ControllerMotor.GetMotorStatus(XFE.Client.Domain.MotorAxis.Z) != MotorStatus.XHome) && (ControllerMotor.ZMotorPosition != MotorPosition.Home) || (Info.HomeBeforeMove == true))
                 {
                     ControllerMotor.ZMotorPosition = MotorPosition.Home;
                     // EndCurrentAction is checked after every motor command, so a user abort stops
@@ -403,7 +390,7 @@ namespace ControllerBase
                         {
                             EndAction(false, 27);
                         }
-                        return XFEMoveResultType.XMoveAborted;
+                        return XFEMoveResultType.MoveAborted;
                     }
                 }
 
@@ -412,7 +399,7 @@ namespace ControllerBase
                 if ((ControllerMotor.XMotorPosition != MotorPosition.Cartridge) && (Info.PositionToGo != MotorPosition.Home) && (ControllerMotor.XMotorPosition != MotorPosition.Cartridge))
                 {
                     XFEMoveResultType result = CheckTrayContent(false);
-                    if (result != XFEMoveResultType.XSuccessful)
+                    if (result != XFEMoveResultType.Success)
                     {
                         if (ShowAction == true)
                         {
@@ -431,7 +418,7 @@ namespace ControllerBase
                             {
                                 EndAction(false, 27);
                             }
-                            return XFEMoveResultType.XMoveAborted;
+                            return XFEMoveResultType.MoveAborted;
                         }
 
                     }
@@ -452,7 +439,7 @@ namespace ControllerBase
                     {
                         EndAction(false, 27);
                     }
-                    return XFEMoveResultType.XMoveAborted;
+                    return XFEMoveResultType.MoveAborted;
                 }
             }
 
@@ -466,8 +453,8 @@ namespace ControllerBase
                 }
 
                 //  get motor status for both motors
-                MotorStatus TrayMtrStatus = ControllerMotor.GetMotorStatus(MotorAxis.Tray);
-                MotorStatus ProbeMtrStatus = ControllerMotor.GetMotorStatus(MotorAxis.Probes);
+                MotorStatus TrayMtrStatus = ControllerMotor.GetMotorStatus(MotorAxis.X);
+                MotorStatus ProbeMtrStatus = ControllerMotor.GetMotorStatus(MotorAxis.Z);
 
                 if (TrayMtrStatus == MotorStatus.MotorNoResponse)
                 {
@@ -507,7 +494,7 @@ namespace ControllerBase
             {
                 EndAction(true, -1);
             }
-            return XFEMoveResultType.XSuccessful;
+            return XFEMoveResultType.Success;
         }
 
         /// <summary>
@@ -525,7 +512,7 @@ namespace ControllerBase
                 do
                 {
                     result = MoveTray(info);
-                    if ((result == XFEMoveResultType.XSuccessful) || (result == XFEMoveResultType.XMoveAborted) || (info.DisplayErrors == false))
+                    if ((result == XFEMoveResultType.Success) || (result == XFEMoveResultType.MoveAborted) || (info.DisplayErrors == false))
                     {
                         break;
                     }
@@ -550,9 +537,9 @@ namespace ControllerBase
         /// </summary>
         public virtual XFEMoveResultType MoveTray(MoveInfo Info, bool ShowAction=true)
         {
-            if (Info.Axis != MotorAxis.Tray)
+            if (Info.Axis != MotorAxis.X)
             {
-                return XFEMoveResultType.XSuccessful;
+                return XFEMoveResultType.Success;
             }
 
             TraceHelper.WriteInfo("ControllerBase (MoveTray) was called {0}", Info.PositionToGo.ToString());
@@ -581,7 +568,7 @@ namespace ControllerBase
 
                 MotorPosition currentMotorPosition = ControllerMotor.XMotorPosition;
                 //  if not home or if explicit request to move home
-                if ((ControllerMotor.GetMotorStatus(XFE.Client.Domain.MotorAxis.Tray) != MotorStatus.XHome) && (ControllerMotor.XMotorPosition != MotorPosition.Home) || (Info.HomeBeforeMove == true))
+                if ((ControllerMotor.GetMotorStatus(XFE.Client.Domain.MotorAxis.X) != MotorStatus.XHome) && (ControllerMotor.XMotorPosition != MotorPosition.Home) || (Info.HomeBeforeMove == true))
                 {
                     NeedToHome = true;
                 }
@@ -604,11 +591,11 @@ namespace ControllerBase
                         {
                             EndAction(false, 27);
                         }
-                        return XFEMoveResultType.XMoveAborted;
+                        return XFEMoveResultType.MoveAborted;
                     }
                 }
 
-                if ((ControllerMotor.GetMotorStatus(XFE.Client.Domain.MotorAxis.Tray) != MotorStatus.XHome) && (ControllerMotor.XMotorPosition != MotorPosition.Home) || (Info.HomeBeforeMove == true))
+                if ((ControllerMotor.GetMotorStatus(XFE.Client.Domain.MotorAxis.X) != MotorStatus.XHome) && (ControllerMotor.XMotorPosition != MotorPosition.Home) || (Info.HomeBeforeMove == true))
                 {
                     ControllerMotor.XMotorPosition = MotorPosition.Home;
                     if (EndCurrentAction == true)
@@ -618,7 +605,7 @@ namespace ControllerBase
                         {
                             EndAction(false, 27);
                         }
-                        return XFEMoveResultType.XMoveAborted;
+                        return XFEMoveResultType.MoveAborted;
                     }
                 }
 
@@ -628,7 +615,7 @@ namespace ControllerBase
                     if (Info.CheckTrayContent == true)
                     {
                         XFEMoveResultType result = CheckTrayContent(false);
-                        if ((result != XFEMoveResultType.XSuccessful) || (EndCurrentAction == true))
+                        if ((result != XFEMoveResultType.Success) || (EndCurrentAction == true))
                         {
                             if (ShowAction == true)
                             {
@@ -647,7 +634,7 @@ namespace ControllerBase
                     {
                         EndAction(false, 27);
                     }
-                    return XFEMoveResultType.XMoveAborted;
+                    return XFEMoveResultType.MoveAborted;
                 }
             }
 
@@ -661,8 +648,8 @@ namespace ControllerBase
                 }
 
                 //  get motor status for both motors
-                MotorStatus TrayMtrStatus = ControllerMotor.GetMotorStatus(MotorAxis.Tray);
-                MotorStatus ProbeMtrStatus = ControllerMotor.GetMotorStatus(MotorAxis.Probes);
+                MotorStatus TrayMtrStatus = ControllerMotor.GetMotorStatus(MotorAxis.X);
+                MotorStatus ProbeMtrStatus = ControllerMotor.GetMotorStatus(MotorAxis.Z);
 
                 if (TrayMtrStatus == MotorStatus.MotorNoResponse)
                 {
@@ -691,7 +678,7 @@ namespace ControllerBase
                 // A detected cartridge during a tray fault is reported as an abort, not as a jam.
                 if (TrayMtrStatus == MotorStatus.XCartridgeDetected)
                 {
-                    return XFEMoveResultType.XMoveAborted;
+                    return XFEMoveResultType.MoveAborted;
                 }
                 if ((ProbeMtrStatus == MotorStatus.XHome) || (ProbeMtrStatus == MotorStatus.XInTransit))
                 {
@@ -707,7 +694,7 @@ namespace ControllerBase
             {
                 EndAction(true, -1);
             }
-            return XFEMoveResultType.XSuccessful;
+            return XFEMoveResultType.Success;
         }
 
         #endregion XFeControllerBase (Move Probes)
@@ -778,7 +765,7 @@ namespace ControllerBase
                 return XFELoadPlateResultType.XUnknown;
             }
 
-            return XFELoadPlateResultType.XSuccessful;
+            return XFELoadPlateResultType.Success;
         }
 
         //*************************************************************
@@ -789,10 +776,10 @@ namespace ControllerBase
             {
                 LoadPlateInfo info = (LoadPlateInfo)data;
                 LastLoadPlateResult = PreLoadPlateOperation(info.Message, info.Request);
-                if (LastLoadPlateResult == XFELoadPlateResultType.XSuccessful)
+                if (LastLoadPlateResult == XFELoadPlateResultType.Success)
                 {
                     XFEMoveResultType result = CheckTrayContent(true);
-                    if (result != XFEMoveResultType.XSuccessful)
+                    if (result != XFEMoveResultType.Success)
                     {
                         RequestDisplayError("Load Plate Failure", XFEMoveResult.XFEMoveResultDescription(result), ClientAttentionRequest.LoadPlateFailure);
                         EndAction(false, 27);
@@ -865,7 +852,7 @@ namespace ControllerBase
                 if (ReadBarcode)
                 {
                     XFELoadPlateResultType RS = ReadPlateBarcode(ReadBarcode);
-                    if (RS != XFELoadPlateResultType.XSuccessful)
+                    if (RS != XFELoadPlateResultType.Success)
                     {
                         // The barcode read has already ended the action on failure, so this
                         // returns without another EndAction.
@@ -953,7 +940,7 @@ namespace ControllerBase
             }
 
             EndAction(true, -1);
-            return XFELoadPlateResultType.XSuccessful;
+            return XFELoadPlateResultType.Success;
         }
 
         /// <summary>
@@ -1063,10 +1050,10 @@ namespace ControllerBase
                 CControllerProtocolItemStatus subInstructionDataLoad = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.PreLoad, RunningTimeSpan, dTime, 0, "Load Plate", 0);
                 doControllerNextProtocolItem(subInstructionDataLoad, true);
 
-                MoveInfo mDispenserInfo = new MoveInfo(MotorAxis.Probes, MotorPosition.DispenserLoadOutP, false, false, false);
+                MoveInfo mDispenserInfo = new MoveInfo(MotorAxis.Z, MotorPosition.DispenserLoadOutP, false, false, false);
                 // A failed dispenser move marks the pre-load step as completed with "Load was
                 // aborted", then throws so the protocol run stops.
-                if (PerformeMove(mDispenserInfo, false) != XFEMoveResultType.XSuccessful)
+                if (PerformeMove(mDispenserInfo, false) != XFEMoveResultType.Success)
                 {
                     ControllerCommunication.PublishError("ControllerBase.RunLoadCartridge; End operation was asked");
                     doControllerProtocolItemCompleted(ProtocolSubInstruction.PreLoad, "Load was aborted", -1);

@@ -6,7 +6,6 @@ using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Instrument.Controller;
-using XFE.Infrastructure.Instrument.Controller.LowLevelCommunication;
 using Xfe.Instrument.Controller.Enums;
 using Xfe.Instrument.Controller.Exceptions;
 namespace ControllerBase
@@ -96,7 +95,7 @@ namespace ControllerBase
             {
                 // When not connected, the action is ended without having been started here and the
                 // plain Failed result is returned.
-                this.EndAction(exitOk: false, 53);
+                this.EndAction(false, 53);
                 return XFELoadPlateResultType.Failed;
             }
             try
@@ -109,7 +108,7 @@ namespace ControllerBase
                 }
                 this.ActionCanBeRetried = false;
                 this.AskForBarcode = false;
-                MoveInfo moveInfo = new MoveInfo(MotorAxis.X, MotorPosition.Front, showHomeDlg: false, showAskForBarcodeDlg: false, false);
+                MoveInfo moveInfo = new MoveInfo(MotorAxis.X, MotorPosition.Front, false, false, false);
                 do
                 {
                     if (this.PerformeMove(moveInfo, showAction: false) != XFEMoveResultType.Success)
@@ -122,11 +121,11 @@ namespace ControllerBase
                     // throw and land in the catch below.
                     if (info.Message.Length == 0)
                     {
-                        this.WaitForUserAction(" Please place the the cell plate on the thermal tray. Make sure to remove the lid. Press OK when ready or Cancel to terminate the run.");
+                        this.WaitForUserAction(" Please place the the cell plate on the thermal tray. Make sure to remove the lid. Press OK when ready or Cancel to terminate the run.", true, info.Request);
                     }
                     else
                     {
-                        this.WaitForUserAction(info.Message, showbarcode: true, info.Request);
+                        this.WaitForUserAction(info.Message, true, info.Request);
                     }
                     // A cancel in the dialog sets EndCurrentAction. The throw turns it into the
                     // common failure path in the catch.
@@ -148,7 +147,7 @@ namespace ControllerBase
                 {
                     this.ControllerMotor.ForceStop = false;
                 }
-                this.EndAction(exitOk: false, 53);
+                this.EndAction(false, 53);
                 return XFELoadPlateResultType.LoadOperationFailure;
             }
             return XFELoadPlateResultType.Success;
@@ -197,16 +196,16 @@ namespace ControllerBase
         public virtual void RunMeasure(long measTime)
         {
             // The 800 value is passed to MeasureInfo as given.
-            MeasureInfo info = new MeasureInfo(this.CalibrationConfig.Descriptors, measTime, 800, showHomeDlg: false, showAskForBarcodeDlg: false, showMeasureWhileMovingMsg: false, useLid: true);
+            MeasureInfo info = new MeasureInfo(this.CalibrationConfig.Descriptors, measTime, 800, false, false, false, true);
             this._controllerMotor.XMotorPosition = MotorPosition.HalfWay;
-            if (this.MonitorInstrument(ignoreConnection: false))
+            if (this.MonitorInstrument(false))
             {
                 this.ControllerCommunication.PublishError("ControllerBase.RunCustom; End operation was asked");
                 this.doControllerProtocolItemCompleted(ProtocolSubInstruction.CustomMeasure, "Command Aborted");
                 throw new XFEApplicationException("Measure Not completed", XFEApplicationExceptionType.MeasureFailure);
             }
             this._controllerMotor.ZMotorPosition = MotorPosition.HalfWay;
-            if (this.MonitorInstrument(ignoreConnection: false))
+            if (this.MonitorInstrument(false))
             {
                 this.ControllerCommunication.PublishError("ControllerBase.RunCustom; End operation was asked");
                 this.doControllerProtocolItemCompleted(ProtocolSubInstruction.CustomMeasure, "Command Aborted");
@@ -230,30 +229,30 @@ namespace ControllerBase
                 this.StartAction(command);
                 TraceHelper.WriteInfo("ControllerBase.Mix; Mixing {0}", value);
                 ActionEngine engine = new ActionEngine(command, this.ControllerMonitoring, this.ControllerLCD);
-                MoveInfo info = new MoveInfo(MotorAxis.X, MotorPosition.HalfWay, showHomeDlg: false, showAskForBarcodeDlg: false, false);
+                MoveInfo info = new MoveInfo(MotorAxis.X, MotorPosition.HalfWay, false, false, false);
                 // Codes 70 and 71 tell apart which positioning move failed.
                 if (this.PerformeMove(info, showAction: false) != XFEMoveResultType.Success)
                 {
                     this.ControllerCommunication.PublishError("ControllerBase.Mix; MonitorInstrument returned true.");
-                    this.EndAction(exitOk: false, 70);
+                    this.EndAction(false, 70);
                     throw new XFEApplicationException("Mix Not completed", XFEApplicationExceptionType.MixFailure);
                 }
-                MoveInfo info2 = new MoveInfo(MotorAxis.Z, MotorPosition.Nine, showHomeDlg: false, showAskForBarcodeDlg: false, false);
+                MoveInfo info2 = new MoveInfo(MotorAxis.Z, MotorPosition.Nine, false, false, false);
                 if (this.PerformeMove(info2, showAction: false) != XFEMoveResultType.Success)
                 {
                     this.ControllerCommunication.PublishError("ControllerBase.Mix; MonitorInstrument returned true.");
-                    this.EndAction(exitOk: false, 71);
+                    this.EndAction(false, 71);
                     throw new XFEApplicationException("Mix Not completed", XFEApplicationExceptionType.MixFailure);
                 }
                 // Agitation is switched on only after both moves succeed, and it is switched off
                 // again on normal completion.
-                engine.StartActionProgressMode("Mixing");
+                engine.StartActionProgressMode("Mixing", -1);
                 this._controllerMotor.AgitateStatus = true;
                 bool bMix = true;
                 DateTime dateTime = DateTime.Now;
                 while (bMix && !this.EndCurrentAction)
                 {
-                    if (this.MonitorInstrument(ignoreConnection: false))
+                    if (this.MonitorInstrument(false))
                     {
                         // Returns without ending the action or stopping agitation;
                         // MonitorInstrument is relied on to have dealt with the stop.
@@ -326,12 +325,12 @@ namespace ControllerBase
                 }
                 this._controllerMotor.AgitateStatus = false;
                 TraceHelper.WriteInfo("ControllerBase.Mix; Mixing Completed");
-                this.EndAction(exitOk: true);
+                this.EndAction(true);
             }
             catch (Exception ex)
             {
                 this.ControllerCommunication.PublishError("ControllerBase.Mix; Exception Caught. Ending Assay  {0} {1}", ex.Message, ex.InnerException);
-                this.EndAction(exitOk: false, 8);
+                this.EndAction(false, 8);
                 // The exception is rethrown only when neither report handler has already shown it.
                 // It is reported locally under MeasureFailure.
                 bool exceptionAlreadyReported = this.ReportInstrumentControlerAndApplicationExceptions(ex);
@@ -357,20 +356,20 @@ namespace ControllerBase
                 this.StartAction(command);
                 ActionEngine engine = new ActionEngine(command, this.ControllerMonitoring, this.ControllerLCD);
                 this._controllerMotor.XMotorPosition = MotorPosition.HalfWay;
-                if (this.MonitorInstrument(ignoreConnection: false))
+                if (this.MonitorInstrument(false))
                 {
                     this.ControllerCommunication.PublishError("ControllerBase.Wait; MonitorInstrument returned true.");
-                    this.EndAction(exitOk: false, 80);
+                    this.EndAction(false, 80);
                     return;
                 }
                 this._controllerMotor.ZMotorPosition = MotorPosition.Seven;
-                if (this.MonitorInstrument(ignoreConnection: false))
+                if (this.MonitorInstrument(false))
                 {
                     this.ControllerCommunication.PublishError("ControllerBase.Wait; MonitorInstrument returned true.");
-                    this.EndAction(exitOk: false, 81);
+                    this.EndAction(false, 81);
                     return;
                 }
-                engine.StartActionProgressMode("Waiting");
+                engine.StartActionProgressMode("Waiting", -1);
                 bool bshakewait = true;
                 DateTime StartTime = DateTime.Now;
                 DateTime LastTempTime = DateTime.Now;
@@ -391,7 +390,7 @@ namespace ControllerBase
                     }
                     if (this.MonitorInstrument(temp))
                     {
-                        this.EndAction(exitOk: false, 82);
+                        this.EndAction(false, 82);
                         return;
                     }
                     long ElapsedTimeInSeconds = (long)ts.TotalSeconds;
@@ -443,14 +442,14 @@ namespace ControllerBase
                     engine.SetActionProgress(time);
                 }
                 TraceHelper.WriteInfo("ControllerBase.Wait; Waiting Completed");
-                this.EndAction(exitOk: true);
+                this.EndAction(true);
             }
             catch (Exception ex)
             {
                 this.ControllerCommunication.PublishError("ControllerBase.Wait; Exception Caught. Ending Assay  {0} {1}", ex.Message, ex.InnerException);
                 // Ends with code 9, then the exception is reported under WaitFailure and is
                 // rethrown only when not already reported.
-                this.EndAction(exitOk: false, 9);
+                this.EndAction(false, 9);
                 bool exceptionAlreadyReported = this.ReportInstrumentControlerAndApplicationExceptions(ex);
                 this.ReportLocalApplicationException("Wait failure", XFEApplicationExceptionType.WaitFailure);
                 if (!exceptionAlreadyReported)

@@ -7,7 +7,6 @@ namespace ControllerBase
     using XFE.Infrastructure.Interfaces;
     using XFE.Infrastructure.Diagnostics;
     using Xfe.Instrument.Controller.Enums;
-    using Microsoft.Practices.Prism.Regions;
     using XFE.Infrastructure;
     using System.ComponentModel.Composition;
     using XFE.Infrastructure.Events;
@@ -81,12 +80,12 @@ namespace ControllerBase
                 {
                 
                     // Load the plate
-                    MoveInfo firstMove = new MoveInfo(MotorAxis.XMotor, MotorPosition.Sense, false, false, false);
+                    MoveInfo firstMove = new MoveInfo(MotorAxis.X, MotorPosition.Sense, false, false, false);
                     XFEMoveResultType moveResult = PerformeMove(firstMove, false);
                     
                     // A failed move is handled exactly like a cancel: an error is published and
                     // the action ends.
-                    if (EndCurrentAction || moveResult != XFEMoveResultType.MoveSuccessful)
+                    if (EndCurrentAction || moveResult != XFEMoveResultType.Success)
                     {
                         ControllerCommunication.PublishError("ControllerBase.Interrupt; cancel requested.");
                         EndAction(false, 280);
@@ -121,10 +120,10 @@ namespace ControllerBase
                             // is accepted, so a barcode-read failure alone never stops the flow.
                             if (loadPlateResult == XFELoadPlateResultType.XFELoadPlateResult_NotLoaded)
                             {
-                                loadPlateResult = XFELoadPlateResultType.XFELoadPlateResult_Loaded;
+                                loadPlateResult = XFELoadPlateResultType.Success;
                             }
 
-                            if (loadPlateResult == XFELoadPlateResultType.XFELoadPlateResult_Loaded)
+                            if (loadPlateResult == XFELoadPlateResultType.Success)
                             {
                                 // Then perform pairing checks
                                 string newLot = ControllerBarcode.GetPlateLot();
@@ -156,7 +155,7 @@ namespace ControllerBase
 
                             // From here on, any result other than Loaded is mapped to the prompt
                             // the operator sees.
-                            if (loadPlateResult != XFELoadPlateResultType.XFELoadPlateResult_Loaded)
+                            if (loadPlateResult != XFELoadPlateResultType.Success)
                             {
                                 // A result not listed in the switch leaves Action as Unknown.
                                 ClientAttentionRequest Action = ClientAttentionRequest.Unknown;
@@ -332,7 +331,7 @@ namespace ControllerBase
                             }
 
                             // if we have a valid barcode, check for readiness
-                            if (loadPlateResult == XFELoadPlateResultType.XFELoadPlateResult_Loaded)
+                            if (loadPlateResult == XFELoadPlateResultType.Success)
                             {
                                 // The plate is loaded, so the cartridge and plate barcodes are now
                                 // checked for pairing. Any result not named in the switch, such as
@@ -344,7 +343,7 @@ namespace ControllerBase
                                                                                                                       _controllerBarcode.GetPlateSerial(),
                                                                                                                       false,
                                                                                                                       _controllerBarcode.GetCurrentOrientation());
-                                XFELoadPlateResultType loadResult = XFELoadPlateResultType.XFELoadPlateResult_Loaded;
+                                XFELoadPlateResultType loadResult = XFELoadPlateResultType.Success;
                                 bool checkPairing = false;
                                 bool doNotLand = false;
                                 ClientAttentionRequest Action = ClientAttentionRequest.Unknown;
@@ -558,10 +557,10 @@ namespace ControllerBase
                 {
 
                     // Load the plate
-                    MoveInfo firstMove = new MoveInfo(MotorAxis.XMotor, MotorPosition.Sense, false, false, false);
+                    MoveInfo firstMove = new MoveInfo(MotorAxis.X, MotorPosition.Sense, false, false, false);
                     XFEMoveResultType moveResult = PerformeMove(firstMove, false);
 
-                    if (EndCurrentAction || moveResult != XFEMoveResultType.MoveSuccessful)
+                    if (EndCurrentAction || moveResult != XFEMoveResultType.Success)
                     {
                         ControllerCommunication.PublishError("ControllerBase.Interrupt; cancel requested.");
                         EndAction(false, 280);
@@ -601,10 +600,10 @@ namespace ControllerBase
                     // comparison decides whether the plate is accepted.
                     if (loadPlateResult == XFELoadPlateResultType.XFELoadPlateResult_NotLoaded)
                     {
-                        loadPlateResult = XFELoadPlateResultType.XFELoadPlateResult_Loaded;
+                        loadPlateResult = XFELoadPlateResultType.Success;
                     }
 
-                    if (loadPlateResult == XFELoadPlateResultType.XFELoadPlateResult_Loaded)
+                    if (loadPlateResult == XFELoadPlateResultType.Success)
                     {
                         // Then perform pairing checks
                         string newLot = ControllerBarcode.GetPlateLot();
@@ -630,7 +629,7 @@ namespace ControllerBase
                         }
                     }
 
-                    if (loadPlateResult != XFELoadPlateResultType.XFELoadPlateResult_Loaded)
+                    if (loadPlateResult != XFELoadPlateResultType.Success)
                     {
                         ClientAttentionRequest Action = ClientAttentionRequest.Unknown;
                         switch (loadPlateResult)
@@ -786,7 +785,7 @@ namespace ControllerBase
                     }
 
                     // if we have a valid barcode, check for readiness
-                    if (loadPlateResult == XFELoadPlateResultType.XFELoadPlateResult_Loaded)
+                    if (loadPlateResult == XFELoadPlateResultType.Success)
                     {
                         // The pairing check is run again on the returned plate.
                         CartridgePlatePairingResult result = CartridgeBarcodeService.CanPairCartridgeAndPlate(_controllerBarcode.GetCartridgeLot(),
@@ -800,7 +799,7 @@ namespace ControllerBase
                         if (SimulationMode || (result == CartridgePlatePairingResult.ExpirationWarning || result == CartridgePlatePairingResult.FinalUseOfCartridge))
                             result = CartridgePlatePairingResult.NoPairingErrors;
 
-                        XFELoadPlateResultType loadResult = XFELoadPlateResultType.XFELoadPlateResult_Loaded;
+                        XFELoadPlateResultType loadResult = XFELoadPlateResultType.Success;
                         bool checkPairing = false;
                         bool doNotLand = false;
                         ClientAttentionRequest Action = ClientAttentionRequest.Unknown;

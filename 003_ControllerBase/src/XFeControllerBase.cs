@@ -15,27 +15,17 @@ using XFE.Infrastructure.Diagnostics;
 using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Client.Domain;
-using XFE.Client.Domain.Assay.Analyte;
-using XFE.Client.Domain.Assay.Condition;
-using XFE.Client.Domain.Assay.Calibration;
 using XFE.Client.Domain.Instrument;
-using XFE.Client.Domain.Instrument.Calibration;
-using XFE.Client.Domain.Instrument.Hardware;
-using XFE.Client.Domain.Algorithm;
-using XFE.Client.Domain.Algorithm.Constants;
-using XFE.Client.Domain.Algorithm.Variable;
 
 using XFE.Infrastructure;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Instrument;
-using XFE.Infrastructure.Triage;
 using XFE.Infrastructure.Instrument.Controller;
 using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Infrastructure.Interfaces;
 
 using Microsoft.Practices.Prism.Events;
-using XFE.Client.Domain.Assay.Algorithm.Constants;
 
 
 namespace ControllerBase
@@ -378,7 +368,7 @@ namespace ControllerBase
             // until it is Reset explicitly.
             _waitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
             _runningProtocolList = new List<InstructionBase>();
-            _PreCalibrationStepsSettings = new CXFECalibrationPreSteps();
+            _PreCalibrationStepsSettings = new CXFECalibrationPreSteps(0, 0, 0, 0, 0);
 
             PreviousAttentionRequestArgs = null;
 

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using XFE.Client.Domain;
 using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Data;
-using XFE.Client.Domain.Assay.Hardware;
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
@@ -14,9 +13,7 @@ using XFE.Infrastructure.Instrument.Controller;
 using Microsoft.Practices.ServiceLocation;
 using Xfe.Instrument.Controller.Exceptions;
 using Xfe.Instrument.Controller.Enums;
-using XFE.Client.Domain.Enums;
 using XFE.Infrastructure.Interfaces;
-using XFE.Client.Domain.Utilities;
 using System.Reflection;
 using XFECore;
 
@@ -60,7 +57,7 @@ namespace ControllerBase
             do
             {
                 MoveInfo XMove = new MoveInfo(MotorAxis.X, MotorPosition.Position1, false, false, false);
-                XFEMoveResultType Result = PerformeMove(XMove);
+                XFEMoveResultType Result = PerformeMove(XMove, false);
                 if (EndCurrentAction || Result != XFEMoveResultType.Success)
                 {
                     ControllerCommunication.PublishError("ControllerBase.RunLoadPlate; End operation was asked");

@@ -11,7 +11,6 @@ using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Data;
 using XFE.Client.Domain.Assay.Protocol.Commands;
 using XFE.Client.Domain.Instrument;
-using XFE.Client.Domain.Instrument.Temperature;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;

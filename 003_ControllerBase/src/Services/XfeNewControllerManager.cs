@@ -7,7 +7,6 @@ using System.IO;
 using System.Windows.Forms;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Instrument.Controller;
-using XFE.Infrastructure.Services;
 using XFE.Infrastructure.Events;
 using System.ComponentModel.Composition;
 using Microsoft.Practices.Prism.Events;
@@ -21,7 +20,6 @@ using XFE.Infrastructure.Interfaces.Services;
 using XFE.Infrastructure.Exceptions;
 using XFE.Client.Domain;
 using XFE.Client.Domain.Assay;
-using XFE.Client.Domain.Assay.Outputs;
 using XFE.Client.Domain.Instrument;
 using XFE.Infrastructure.Diagnostics;
 
@@ -605,7 +603,7 @@ namespace ControllerBase.Services
                         {
                             _serviceNotificationSent = true;
                             ClientAttentionRequestedEventArgs eArgs = null;
-                            eArgs = new ClientAttentionRequestedEventArgs(ClientAttentionRequest.ServicedRequired, "Service needed", true, false, null);
+                            eArgs = new ClientAttentionRequestedEventArgs(ClientAttentionRequest.ServiceRequired, "Service needed", true, false, null);
                             EventAggregator.GetEvent<ClientAttentionRequestedEvent_BG>().Publish(eArgs);
 
                         }
@@ -753,7 +751,7 @@ namespace ControllerBase.Services
         {
 
             TraceHelper.WriteInfo("XfeNewControllerManager. MoveTray " + Outside);
-            MoveInfo moveInfo = new MoveInfo(MotorAxis.Tray, MotorPosition.None, true, true, true);
+            MoveInfo moveInfo = new MoveInfo(MotorAxis.X, MotorPosition.None, true, true, true);
 
             if (Outside)
                 moveInfo.PositionToGo = MotorPosition.Outside;
@@ -762,7 +760,7 @@ namespace ControllerBase.Services
 
             GetController().DoMoveTray(moveInfo, true);
 
-            return GetController().ControllerMotor.GetMotorStatus(MotorAxis.Tray);
+            return GetController().ControllerMotor.GetMotorStatus(MotorAxis.X);
         }
         public void StopMotors()
         {
@@ -777,7 +775,7 @@ namespace ControllerBase.Services
         public MotorStatus MoveProbes(bool Up)
         {
             TraceHelper.WriteInfo("XfeNewControllerManager. MoveProbes " + Up);
-            MoveInfo moveInfo = new MoveInfo(MotorAxis.Tray, MotorPosition.None, true, true, true);
+            MoveInfo moveInfo = new MoveInfo(MotorAxis.X, MotorPosition.None, true, true, true);
             if (Up)
             {
                 moveInfo.PositionToGo = MotorPosition.Up;
@@ -789,7 +787,7 @@ namespace ControllerBase.Services
              
             GetController().DoMoveProbes(moveInfo, true);
 
-            return GetController().ControllerMotor.GetMotorStatus(MotorAxis.Probes);
+            return GetController().ControllerMotor.GetMotorStatus(MotorAxis.Z);
         }
         #endregion
 
@@ -934,8 +932,8 @@ namespace ControllerBase.Services
             if (Position != 0)
             {
                 //this goes in hibyte and protocol index goes in lobyte
-                var LoopPosition = GarsanoSpace.Util.BitHelper.HiByte(Position);
-                var ProtocolIndex = GarsanoSpace.Util.BitHelper.LoByte(Position);
+                var LoopPosition = ElvaVio.Util.BitHelper.HiByte(Position);
+                var ProtocolIndex = ElvaVio.Util.BitHelper.LoByte(Position);
 
                 EventAggregator.GetEvent<ProtocolItemInsertInterruptEvent>().Publish(
                                                                                         new ProtocolInsertInterruptEventArgs()

@@ -5,13 +5,14 @@ namespace XfeInstrumentBase
     using System.ComponentModel.Composition;
     using System.Globalization;
     using XFE.Infrastructure.Instrument.Controller;
+    using XFE.Infrastructure.Interfaces;
     using XFE.Infrastructure.Interfaces.Services;
     using XFECore;
 
     /// <summary>
     /// Base class for instrument specific drivers.
     /// </summary>
-    public abstract class InstrumentBase
+    public abstract class InstrumentBase : IInstrumentType
     {
         private IXFECalibrationPreSteps _preSteps;
         private IXFECalibrationConfiguration _calibrationConfig;
@@ -21,6 +22,14 @@ namespace XfeInstrumentBase
         /// Gets the suffix to use when looking up device specific configuration values.
         /// </summary>
         protected abstract string DeviceSuffix { get; }
+
+        /// <summary>
+        /// The model's name, device, well count and EO board count, given by each instrument type.
+        /// </summary>
+        public abstract string Name { get; }
+        public abstract InstrumentTypeID Device { get; }
+        public abstract int NumberOfWells { get; }
+        public abstract int NumEOBoards { get; }
 
         /// <summary>
         /// Gets the wait time before measure.
@@ -160,20 +169,19 @@ namespace XfeInstrumentBase
         /// <summary>
         /// Buffer concentration in g/L
         /// </summary>
-        public double DefaultBufferCapacity => ConfigurationService.Get<double>(ConfigurationSetting.BufferCapacityg);
+        public double DefaultBufferCapacity => Get<double>(ConfigurationSetting.BufferCapacityg);
 
         /// <summary>
-        /// This and the neighbouring buffer settings are read through the service directly, without
-        /// DeviceSuffix, so they are shared by every instrument model. LoadDefaults registers
-        /// BufferCapacityg and Calibrate2_PH with the suffix, so those defaults sit under a
-        /// different key from the one read here.
+        /// Read through the service directly, without DeviceSuffix, so it is shared by every
+        /// instrument model. BufferCapacityg and Calibrate2_PH are read with the suffix, the key
+        /// LoadDefaults registers them under.
         /// </summary>
         public double DefaultBufferFactor => ConfigurationService.Get<double>(ConfigurationSetting.TabMultiplierComputation);
 
         /// <summary>
-        /// Unsuffixed key, like DefaultBufferFactor.
+        /// Suffixed key, like DefaultBufferCapacity.
         /// </summary>
-        public double DefaultCalibrationPH => ConfigurationService.Get<double>(ConfigurationSetting.Calibrate2_PH);
+        public double DefaultCalibrationPH => Get<double>(ConfigurationSetting.Calibrate2_PH);
 
         /// <summary>
         /// Gets the instruments' default well volume (or sample volume) 

@@ -24,6 +24,18 @@ namespace XFE.Infrastructure
             }
         }
 
+        /// <summary>The controller the programs load from the Controllers folder (the ControllerName appSetting).</summary>
+        public static string ControllerName
+        {
+            get { return Read("ControllerName", "ControllerXFe_96"); }
+        }
+
+        /// <summary>True when the programs drive the simulated controller (the SimulationMode appSetting).</summary>
+        public static bool IsSimulationMode
+        {
+            get { return bool.TryParse(Read("SimulationMode", "false"), out bool simulation) && simulation; }
+        }
+
         private static string Read(string key, string defaultValue)
         {
             string value = ConfigurationManager.AppSettings[key];

@@ -1,9 +1,9 @@
 namespace XFE.Client.Domain
 {
-    /// <summary>The boards on the instrument's serial line; the value is the destination byte of a frame (EO boards 1 and 2 index the EO arrays).</summary>
-    public enum BoardAddress : byte
+    /// <summary>The boards on the instrument's serial line; the value is the destination byte of a frame. EO boards 1 and 2 index the EO arrays; an unknown board is -1.</summary>
+    public enum BoardAddress
     {
-        BoardUnknown = 0,
+        BoardUnknown = -1,
         EOBoard1 = 1,
         EOBoard2 = 2,
         XF96 = 3,

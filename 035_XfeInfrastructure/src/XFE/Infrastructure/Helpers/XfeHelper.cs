@@ -19,6 +19,35 @@ namespace XFE.Infrastructure.Helpers
             }
         }
 
+        private const string TimeService = "W32Time";
+
+        /// <summary>True when the Windows Time service runs; false where there is no such service.</summary>
+        public static bool IsTimeServiceRunning()
+        {
+            try
+            {
+                using (var service = new ServiceController(TimeService))
+                    return service.Status == ServiceControllerStatus.Running;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Stops the Windows Time service, so the clock is not stepped during a run.</summary>
+        public static void StopTimeService()
+        {
+            using (var service = new ServiceController(TimeService))
+                service.Stop();
+        }
+
+        public static void StartTimeService()
+        {
+            using (var service = new ServiceController(TimeService))
+                service.Start();
+        }
+
         /// <summary>Restarts the computer after the given delay, with Windows' shutdown command.</summary>
         public static void Reboot(int delaySeconds)
         {

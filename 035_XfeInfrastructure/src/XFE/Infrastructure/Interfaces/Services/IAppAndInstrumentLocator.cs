@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using XFE.Infrastructure.Instrument.Controller;
+
 namespace XFE.Infrastructure.Interfaces.Services
 {
     /// <summary>
@@ -5,5 +8,10 @@ namespace XFE.Infrastructure.Interfaces.Services
     /// </summary>
     public interface IAppAndInstrumentLocator
     {
+        /// <summary>The instrument types found in the Instruments folder.</summary>
+        IEnumerable<IInstrumentType> Instruments { get; }
+
+        /// <summary>The controller of that name (its assembly name) from the Controllers folder.</summary>
+        IInstrumentController GetController(string controllerName);
     }
 }

@@ -2,6 +2,7 @@ namespace Xfe.Instrument.Controller.Enums
 {
     public enum XFEApplicationExceptionType
     {
+        AgitateFailure,
         AutoLEDFailure,
         AutoZeroFailure,
         BarcodeReaderNotConnected,
@@ -21,6 +22,7 @@ namespace Xfe.Instrument.Controller.Enums
         MeasureFailure,
         MixFailure,
         MixFailureEndLoader,
+        PreLoadCartridgeFailure,
         MotorStatus,
         MoveError,
         NoConnection,

@@ -1,7 +1,6 @@
 namespace XFE.Client.Domain
 {
-    public enum TrayMonitoring
+    public interface IBarcodeReadEvent
     {
-        OPEN
     }
 }

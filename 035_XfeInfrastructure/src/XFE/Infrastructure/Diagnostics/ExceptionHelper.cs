@@ -1,0 +1,39 @@
+using System;
+using System.Windows.Forms;
+
+namespace XFE.Infrastructure.Diagnostics
+{
+    /// <summary>Logs the exceptions the programs catch, and shows them to the user where asked.</summary>
+    public static class ExceptionHelper
+    {
+        /// <summary>Logs the exception and its inner exceptions.</summary>
+        public static void HandleException(Exception e)
+        {
+            for (Exception x = e; x != null; x = x.InnerException)
+                TraceHelper.WriteError("{0}: {1}\n{2}", x.GetType().FullName, x.Message, x.StackTrace);
+        }
+
+        /// <summary>Logs what was being done, then the exception.</summary>
+        public static void HandleException(Exception e, string context)
+        {
+            TraceHelper.WriteError(context);
+            HandleException(e);
+        }
+
+        /// <summary>Logs the exception and, in a program with a running message loop, shows it in a message box.</summary>
+        public static void ShowException(Exception e)
+        {
+            HandleException(e);
+            if (Application.MessageLoop)
+                MessageBox.Show(e.Message, e.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>The machine's physical memory, total and available, in megabytes.</summary>
+        public static void GetMemoryStatus(out string total, out string available)
+        {
+            var info = new Microsoft.VisualBasic.Devices.ComputerInfo();
+            total = (info.TotalPhysicalMemory / 1048576).ToString() + "MB";
+            available = (info.AvailablePhysicalMemory / 1048576).ToString() + "MB";
+        }
+    }
+}

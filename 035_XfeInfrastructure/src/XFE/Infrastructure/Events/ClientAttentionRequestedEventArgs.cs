@@ -1,0 +1,27 @@
+using System;
+
+namespace XFE.Infrastructure.Events
+{
+    /// <summary>A request for the user's attention: what is asked, the text shown, and whether Cancel is offered.</summary>
+    public class ClientAttentionRequestedEventArgs : EventArgs
+    {
+        public ClientAttentionRequestedEventArgs(ClientAttentionRequest request, string message, bool showCancel = false, bool runningTests = false, string qualifier = null)
+        {
+            ClientAttentionRequest = request;
+            MessageText = message;
+            ShowCancel = showCancel;
+            RunningTests = runningTests;
+            Qualifier = qualifier;
+        }
+
+        public ClientAttentionRequest ClientAttentionRequest { get; private set; }
+
+        public string MessageText { get; private set; }
+
+        public bool ShowCancel { get; private set; }
+
+        public bool RunningTests { get; private set; }
+
+        public string Qualifier { get; private set; }
+    }
+}

@@ -1,0 +1,9 @@
+using Microsoft.Practices.Prism.Events;
+using System;
+
+namespace XFE.Infrastructure.Events
+{
+    public class ConfigurationChangedEvent : CompositePresentationEvent<DateTime>
+    {
+    }
+}

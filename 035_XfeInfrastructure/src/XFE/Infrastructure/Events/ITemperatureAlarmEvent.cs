@@ -1,0 +1,6 @@
+namespace XFE.Infrastructure.Events
+{
+    public interface ITemperatureAlarmEvent
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace XFE.Infrastructure.Instrument.Controller
+{
+    /// <summary>Injects the cartridge ports' compounds into the wells.</summary>
+    public interface IControllerInjection
+    {
+        void Inject(List<int> Ports, DateTime ExperimentStartTime);
+
+        void InitDefaultsForInstrument(double TargetPressure, int OpenTimeInSeconds, int TimeoutInSeconds);
+    }
+}

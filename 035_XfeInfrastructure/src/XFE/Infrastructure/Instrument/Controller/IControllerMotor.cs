@@ -1,0 +1,69 @@
+using XFE.Client.Domain;
+
+namespace XFE.Infrastructure.Instrument.Controller
+{
+    /// <summary>
+    /// The tray (X) and probe (Z) motors, the agitator and the door. Setting XMotorPosition or ZMotorPosition moves
+    /// the axis to that position.
+    /// </summary>
+    public interface IControllerMotor
+    {
+        MotorType MotorType { get; }
+
+        MotorPosition XMotorPosition { get; set; }
+
+        MotorPosition ZMotorPosition { get; set; }
+
+        int XMotorPositionValue { get; }
+
+        int ZMotorPositionValue { get; }
+
+        bool AgitateStatus { get; set; }
+
+        int AgitationSpeed { get; set; }
+
+        int AgitationStrokeLength { get; set; }
+
+        bool AutoSave { get; set; }
+
+        bool ForceStop { get; set; }
+
+        bool MotionError { get; }
+
+        bool DoWaitWhileMoving { get; }
+
+        bool AutomaticClosing { get; }
+
+        int CurrentCartridgeOffset { get; set; }
+
+        int CurrentPlateHeightOffset { get; set; }
+
+        MotorStatus GetMotorStatus(MotorAxis Axis);
+
+        bool HomeAxis(MotorAxis Axis);
+
+        void WaitWhileMoving(MotorAxis Axis);
+
+        void StopMotors();
+
+        void AutomaticCloseDoor();
+
+        void EndOpenDoorTimer();
+
+        void ResetDoorTimer();
+
+        void CloseDoorNow();
+
+        void InitDefaultsForInstrument(int XStallCurrent, int ZStallCurrent, int XOperationCurrent, int ZOperationCurrent);
+
+        void InitXDefaultPositions(int Home, int Load, int Calibrate, int Measure, int Barcode);
+
+        void InitZDefaultPositions(int Home, int Load, int Measure, int Calibrate, int Barcode, int Strip, int Inject, int Wait, int TopMix, int BottomMix, int Calibrate2);
+
+        void InitXDefaultPositionsOffsets(int Home, int Load, int Calibrate, int Measure, int Barcode);
+
+        void InitZDefaultPositionsOffsets(int Home, int Load, int Measure, int Calibrate, int Barcode, int Strip, int Inject, int Wait, int TopMix, int BottomMix, int Calibrate2);
+
+        void InitAgitatorDefaultsForInstrument(int DWell, int Speed, int StrokeLength);
+    }
+}

@@ -1,0 +1,14 @@
+using System.Text.RegularExpressions;
+
+namespace XFE.Infrastructure.Instrument.Controller
+{
+    /// <summary>The text shown to the user for a cartridge load result.</summary>
+    public static class XFELoadCartridgeResult
+    {
+        /// <summary>The result's name in words, e.g. "Tray Jammed" for XTrayJammed.</summary>
+        public static string XFELoadCartridgeResultDescription(XFELoadCartridgeResultType result)
+        {
+            return Regex.Replace(Regex.Replace(result.ToString(), "^(X|e)(?=[A-Z])", ""), "(?<=[a-z0-9])(?=[A-Z])|_", " ").Trim();
+        }
+    }
+}

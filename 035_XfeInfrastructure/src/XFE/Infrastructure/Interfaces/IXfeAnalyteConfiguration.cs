@@ -1,0 +1,6 @@
+namespace XFE.Infrastructure.Interfaces
+{
+    public interface IXfeAnalyteConfiguration
+    {
+    }
+}

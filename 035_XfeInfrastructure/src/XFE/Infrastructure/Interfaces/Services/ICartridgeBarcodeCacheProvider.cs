@@ -1,0 +1,17 @@
+using XFE.Client.Domain;
+
+namespace XFE.Infrastructure.Interfaces.Services
+{
+    /// <summary>The cartridges seen by the instrument: their usage counts and the plates they were paired with.</summary>
+    public interface ICartridgeBarcodeCacheProvider
+    {
+        void AddBarcode(string barcode, bool manual);
+
+        int GetCartridgeUsgaeCount(string cartridgeSerial, string cartridgeLot);
+
+        void IncrementUsageCount(string cartridgeSerial, string cartridgeLot, string plateSerial, PlateBarcodeInfo plate);
+
+        CartridgePlatePairingResult CanPairCartridgeAndPlate(string cartridgeLot, string cartridgeSerial, string plateLot, string plateSerial,
+            bool userEntered, PlateOrientation orientation);
+    }
+}

@@ -1,0 +1,6 @@
+namespace XFE.Infrastructure.Interfaces.Services
+{
+    public interface IXFeVersionInfo
+    {
+    }
+}

@@ -1,0 +1,16 @@
+namespace XFE.Infrastructure.Interfaces.Services
+{
+    /// <summary>The sensor cartridge types: their probes, ports, default KSV and height offset.</summary>
+    public interface IXfeCartridgeService
+    {
+        bool IsCartridgeTypeAvailable(string cartridgeType);
+
+        int NumProbesFromCartridgeType(string cartridgeType);
+
+        int NumPortsFromCartridgeType(string cartridgeType);
+
+        double DefaultKsvFromCartridgeType(string cartridgeType);
+
+        int OffsetFromCartridgeType(string cartridgeType);
+    }
+}

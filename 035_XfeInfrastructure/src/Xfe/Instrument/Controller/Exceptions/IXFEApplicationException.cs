@@ -1,0 +1,6 @@
+namespace Xfe.Instrument.Controller.Exceptions
+{
+    public interface IXFEApplicationException
+    {
+    }
+}
