@@ -1,8 +1,13 @@
+using System.ComponentModel.Composition;
 using System.Data.Entity;
 using XFE.Infrastructure.Exceptions;
 
 namespace Cyclone.Database
 {   
+     /// <summary>
+     /// One context per MEF container, shared by the operations it builds; the caller saves it.
+     /// </summary>
+     [Export]
      public partial class CycloneContext : CycloneContextBase
     {
         /// <summary>

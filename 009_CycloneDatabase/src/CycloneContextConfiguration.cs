@@ -58,7 +58,7 @@ namespace Cyclone.Database
         /// </summary>
         private static string GenerateConnectionString(string filepath)
         {
-            var cstring = ConfigurationManager.ConnectionStrings[CSTEMPLATE].ConnectionString;
+            var cstring = ConfigurationManager.ConnectionStrings[CSTEMPLATE]?.ConnectionString;
             if (cstring == null)
             {
                 throw new ApplicationException("FATAL ERROR: Missing connection string template in configuration.");

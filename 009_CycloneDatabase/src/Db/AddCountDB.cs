@@ -11,6 +11,7 @@ namespace Cyclone.Database.Db
     public class AddCountDB : CycloneDBQueryObject, IAddCountDB
     {
         private readonly CycloneContext _ctx;
+        [ImportingConstructor]
         public AddCountDB(CycloneContext ctx)
         {
             _ctx = ctx;

@@ -12,6 +12,7 @@ namespace Cyclone.Database.Db
     public class AddImageDB : CycloneDBQueryObject, IAddImageDB
     {
         private readonly CycloneContext _ctx;
+        [ImportingConstructor]
         public AddImageDB(CycloneContext ctx)
         {
             _ctx = ctx;

@@ -14,7 +14,7 @@ namespace Cyclone.Database.Db
     public class AddImageSetDB : CycloneDBQueryObject, IAddImageSetDB
     {
         /// <summary>
-        /// Uses the inherited Context property, which the caller must set first.
+        /// Uses the inherited Context property, which MEF imports (or the caller sets).
         /// </summary>
         public ICycloneImageSet AddImageSet(ICycloneImageSet imset)
         {

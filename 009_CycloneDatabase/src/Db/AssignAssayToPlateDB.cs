@@ -10,6 +10,7 @@ namespace Cyclone.Database.Db
     public class AssignAssayToPlateDB : IAssignAssayToPlateDB
     {
         private readonly CycloneContext _context;
+        [ImportingConstructor]
         public AssignAssayToPlateDB(CycloneContext ctx)
         {
             _context = ctx;

@@ -1,3 +1,4 @@
+using System.ComponentModel.Composition;
 using XFE.Infrastructure.Interfaces.Services.Cyclone;
 
 namespace Cyclone.Database.Db
@@ -6,8 +7,9 @@ namespace Cyclone.Database.Db
     {
 
         /// <summary>
-        /// Must be assigned before use; nothing in this class sets it.
+        /// MEF sets it to the container's shared CycloneContext; a caller that builds the object itself assigns it.
         /// </summary>
+        [Import]
         public CycloneContext Context { get; set; }
 
     }

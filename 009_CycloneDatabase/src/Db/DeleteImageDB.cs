@@ -10,6 +10,7 @@ namespace Cyclone.Database.Db
     public class DeleteImageDB : IDeleteImageDB
     {
         private readonly CycloneContext _ctx;
+        [ImportingConstructor]
         public DeleteImageDB(CycloneContext ctx)
         {
             _ctx = ctx;

@@ -10,6 +10,7 @@ namespace Cyclone.Database.Db
     public class DeleteImageSetDB : IDeleteImageSetDB
     {
         private readonly CycloneContext _ctx;
+        [ImportingConstructor]
         public DeleteImageSetDB(CycloneContext ctx)
         {
             _ctx = ctx;

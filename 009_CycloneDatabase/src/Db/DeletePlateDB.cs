@@ -11,6 +11,7 @@ namespace Cyclone.Database.Db
     public class DeletePlateDB : IDeletePlateDB
     {
         private readonly CycloneContext _ctx;
+        [ImportingConstructor]
         public DeletePlateDB(CycloneContext ctx)
         {
             _ctx = ctx;

@@ -11,6 +11,7 @@ namespace Cyclone.Database.Db
     public class DeletePlatesDB : IDeletePlatesDB
     {
         private readonly CycloneContext _ctx;
+        [ImportingConstructor]
         public DeletePlatesDB(CycloneContext ctx)
         {
             _ctx = ctx;
@@ -19,15 +20,13 @@ namespace Cyclone.Database.Db
         #region IDeletePlatesDB Members
 
         /// <summary>
-        /// Removes every plate that has at least one scan strictly before the cutoff, even if it
-        /// also has later scans. Scans with a null time never match.
+        /// Removes every plate whose latest scan is strictly before the cutoff. Scans with a null
+        /// time are not counted, and a plate without a timed scan never matches.
         /// </summary>
         public void DeletePlates(DateTime latestScanCutoff)
         {
             var plates = _ctx.PlateDBs
-               .Join(_ctx.PlateScanDBs, p => p.Barcode, w => w.PlateID, (p, w) => new { p, w })
-               .Where(w => latestScanCutoff > w.w.Scanned)
-               .Select(p => p.p);
+               .Where(p => latestScanCutoff > p.PlateScans.Max(w => w.Scanned));
             
             _ctx.PlateDBs.RemoveRange(plates);
         }

@@ -12,6 +12,7 @@ namespace Cyclone.Database.Db
     public class FlagWellDB : IFlagWellDB
     {
         private readonly CycloneContext _ctx;
+        [ImportingConstructor]
         public FlagWellDB(CycloneContext ctx)
         {
             _ctx = ctx;

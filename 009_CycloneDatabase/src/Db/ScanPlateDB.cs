@@ -15,6 +15,7 @@ namespace Cyclone.Database.Db
         /// </summary>
         CycloneContext _ctx = null;
 
+        [ImportingConstructor]
         public ScanPlateDB(CycloneContext ctx)
         {
             this._ctx = ctx;
