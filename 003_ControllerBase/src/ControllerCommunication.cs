@@ -103,7 +103,7 @@ namespace ControllerBase
             _LastCommand = 0x00;
             _LastCommand2 = 0x00;
             AuditLogManager = auditLogManager;
-            _useAuditLog = true;
+            _useAuditLog = auditLogManager != null;
             _CurrentBoardRevision = 0.0;
             _InstrumentDescriptor = InstrumentDescriptor.noInstrument;
             _disabled = false;

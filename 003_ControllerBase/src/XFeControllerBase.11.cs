@@ -167,7 +167,7 @@ namespace ControllerBase
       do
       {
         XFELoadPlateResultType eResult = this.LoadPlate(true);
-        // A plate whose barcode cannot be read is accepted here as eOK, so an unreadable barcode
+        // A plate whose barcode cannot be read is accepted here as Success, so an unreadable barcode
         // never stops the reload by itself. The comparison below then runs on whatever the barcode
         // reader reports.
         if (eResult == XFELoadPlateResultType.eNoPlateBarcode)

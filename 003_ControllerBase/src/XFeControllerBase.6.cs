@@ -725,7 +725,7 @@ namespace ControllerBase
 
         /// <summary>
         /// Checks are done only when the barcode reader is connected. Without it, the method
-        /// returns Successful without moving the tray.
+        /// returns Success without moving the tray.
         /// </summary>
         public XFEMoveResultType CheckTrayContent(bool CheckPlate = false)
         {

@@ -116,7 +116,7 @@ namespace ControllerBase
                             // only by a break when the plate is accepted, or by a return.
                             XFELoadPlateResultType loadPlateResult = LoadPlate(true);
                             // A NotLoaded result, meaning no barcode was read, is promoted to
-                            // Loaded. The identity comparison below then decides whether the plate
+                            // Success. The identity comparison below then decides whether the plate
                             // is accepted, so a barcode-read failure alone never stops the flow.
                             if (loadPlateResult == XFELoadPlateResultType.XFELoadPlateResult_NotLoaded)
                             {
@@ -153,7 +153,7 @@ namespace ControllerBase
                                 }
                             }
 
-                            // From here on, any result other than Loaded is mapped to the prompt
+                            // From here on, any result other than Success is mapped to the prompt
                             // the operator sees.
                             if (loadPlateResult != XFELoadPlateResultType.Success)
                             {
@@ -596,7 +596,7 @@ namespace ControllerBase
                 {
 
                     XFELoadPlateResultType loadPlateResult = LoadPlate(true);
-                    // As earlier, a missing barcode read is promoted to Loaded, and the identity
+                    // As earlier, a missing barcode read is promoted to Success, and the identity
                     // comparison decides whether the plate is accepted.
                     if (loadPlateResult == XFELoadPlateResultType.XFELoadPlateResult_NotLoaded)
                     {
