@@ -1,5 +1,6 @@
 namespace XFE.Client.Domain
 {
+    /// <summary>What the barcode reader is set to read.</summary>
     public enum BarcodeType
     {
         cartridge,

@@ -1,5 +1,6 @@
 namespace XFE.Client.Domain
 {
+    /// <summary>The connections whose state the controller reports.</summary>
     public enum ConnectionDescriptor
     {
         MAINBOARD

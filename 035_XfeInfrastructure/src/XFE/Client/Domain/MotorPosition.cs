@@ -1,5 +1,6 @@
 namespace XFE.Client.Domain
 {
+    /// <summary>The positions the controller sends the tray (X) and probe (Z) motors to, as the code names them.</summary>
     public enum MotorPosition
     {
         Barcode,

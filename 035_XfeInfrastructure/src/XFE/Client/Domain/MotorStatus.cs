@@ -1,5 +1,6 @@
 namespace XFE.Client.Domain
 {
+    /// <summary>The states a motor reports.</summary>
     public enum MotorStatus
     {
         Aborted,

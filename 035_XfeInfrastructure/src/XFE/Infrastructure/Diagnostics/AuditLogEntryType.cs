@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Diagnostics
 {
+    /// <summary>The kinds of audit log entries.</summary>
     public enum AuditLogEntryType
     {
         CONNECT,

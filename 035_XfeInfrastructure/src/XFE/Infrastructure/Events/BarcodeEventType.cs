@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Events
 {
+    /// <summary>What a barcode event reports.</summary>
     public enum BarcodeEventType
     {
         barcodeControllerError,

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Events
 {
+    /// <summary>Where a barcode came from.</summary>
     public enum BarcodeSourceType
     {
         unknown,

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Events
 {
+    /// <summary>The step of a calibration a result belongs to.</summary>
     public enum CalibrationStep
     {
         AutoZeroOffset,

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Events
 {
+    /// <summary>What the controller asks of the user, or tells the user.</summary>
     public enum ClientAttentionRequest
     {
         None,

@@ -3,6 +3,7 @@ using System;
 
 namespace XFE.Infrastructure.Events
 {
+    /// <summary>Prism event carrying a DateTime.</summary>
     public class ConfigurationChangedEvent : CompositePresentationEvent<DateTime>
     {
     }

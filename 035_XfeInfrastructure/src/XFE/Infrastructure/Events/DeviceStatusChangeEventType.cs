@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Events
 {
+    /// <summary>The states of the tray and the probes.</summary>
     public enum DeviceStatusChangeEventType
     {
         Agitating,

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Events
 {
+    /// <summary>A change of the instrument's busy state.</summary>
     public interface IControllerBusyStatusChangedEvent
     {
     }

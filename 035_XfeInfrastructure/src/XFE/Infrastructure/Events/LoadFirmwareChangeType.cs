@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Events
 {
+    /// <summary>The steps of a firmware load.</summary>
     public enum LoadFirmwareChangeType
     {
         Count,

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Events
 {
+    /// <summary>The answers to the reboot reminder.</summary>
     public enum RebootRequestType
     {
         Dismiss,

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Events
 {
+    /// <summary>The kinds of system status changes.</summary>
     public enum SystemStatusChangeEventType
     {
         ActionEnd,

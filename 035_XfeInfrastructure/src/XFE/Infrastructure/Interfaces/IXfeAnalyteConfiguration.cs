@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Interfaces
 {
+    /// <summary>The analytes an instrument measures and their boards.</summary>
     public interface IXfeAnalyteConfiguration
     {
     }

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Instrument.Controller
 {
+    /// <summary>How a calibration step ended.</summary>
     public enum CalibrationCompletionCode
     {
         Success,

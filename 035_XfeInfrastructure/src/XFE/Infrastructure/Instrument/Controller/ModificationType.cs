@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Instrument.Controller
 {
+    /// <summary>What a change of a running protocol modifies.</summary>
     public enum ModificationType
     {
         ChangePorts,

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Instrument.Controller
 {
+    /// <summary>The kinds of changes to a running protocol.</summary>
     public enum ProtocolChangeType
     {
         Insert,

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Instrument.Controller
 {
+    /// <summary>How a cartridge load ended.</summary>
     public enum XFELoadCartridgeResultType
     {
         Success,

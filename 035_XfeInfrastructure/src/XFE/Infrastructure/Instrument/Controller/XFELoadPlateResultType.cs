@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Instrument.Controller
 {
+    /// <summary>How a plate load ended.</summary>
     public enum XFELoadPlateResultType
     {
         Success,

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Instrument.Controller
 {
+    /// <summary>How a move ended.</summary>
     public enum XFEMoveResultType
     {
         Success,

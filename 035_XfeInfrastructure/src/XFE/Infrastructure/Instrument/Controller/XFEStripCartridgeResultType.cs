@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Instrument.Controller
 {
+    /// <summary>How a cartridge unload ended.</summary>
     public enum XFEStripCartridgeResultType
     {
         Success,

@@ -1,5 +1,6 @@
 namespace XFE.Infrastructure.Interfaces.Services
 {
+    /// <summary>The controller service the programs use (MEF export of ControllerBase).</summary>
     public interface IXFEServiceProxy
     {
     }

@@ -1,5 +1,6 @@
 namespace Xfe.Instrument.Controller.Enums
 {
+    /// <summary>The kinds of communication errors of the controller.</summary>
     public enum XFEInstrumentControllerExceptionType
     {
         LostCommunication,

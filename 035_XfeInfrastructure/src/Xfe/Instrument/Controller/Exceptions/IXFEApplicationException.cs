@@ -1,5 +1,6 @@
 namespace Xfe.Instrument.Controller.Exceptions
 {
+    /// <summary>An application error of the controller.</summary>
     public interface IXFEApplicationException
     {
     }
