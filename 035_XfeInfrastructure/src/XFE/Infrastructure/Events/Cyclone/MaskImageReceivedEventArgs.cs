@@ -1,0 +1,9 @@
+using System;
+
+namespace XFE.Infrastructure.Events.Cyclone
+{
+    public class MaskImageReceivedEventArgs : EventArgs
+    {
+        public string MaskImageData { get; set; }
+    }
+}

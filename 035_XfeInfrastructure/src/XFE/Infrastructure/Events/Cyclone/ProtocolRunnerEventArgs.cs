@@ -1,0 +1,9 @@
+using System;
+
+namespace XFE.Infrastructure.Events.Cyclone
+{
+    public class ProtocolRunnerEventArgs : EventArgs
+    {
+        public ProtocolRunnerStatusType EventType { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace XFE.Infrastructure.Events.Cyclone
+{
+    public class TrayMoveEventArgs : EventArgs
+    {
+        public TrayStatus Status { get; set; }
+    }
+}
