@@ -12,7 +12,7 @@ namespace Cyclone.Services.PlateReader.Gen5
 
         private void OnPlateReadEvent(global::Gen5.Gen5ReadStatus gr)
         {
-			EventAggregator.GetEvent<PlateReadStatusEvent>().Publish(new PlateReadStatusEventArgs() { ReadStatus = gr });
+			EventAggregator.GetEvent<PlateReadStatusEvent>().Publish(new PlateReadStatusEventArgs() { ReadStatus = (PlateReadStatus)gr });
         }
 
         #region Constructor

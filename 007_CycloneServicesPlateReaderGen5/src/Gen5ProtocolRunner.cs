@@ -134,8 +134,9 @@ namespace Cyclone.Services.PlateReader.Gen5
                 case PlateReadStatus.Abort:
                 case PlateReadStatus.Error:
                     // Setting all three flags lets StopAndKill terminate every remaining monitor.
-                    // Masks are not fetched on this path, and Cleanup then moves Status from
-                    // Aborted to Idle.
+                    // Masks are not fetched on this path, nor by a monitor's handler running at the
+                    // same time, and Cleanup then moves Status from Aborted to Idle.
+                    _masksretrieved = true;
                     _plateReadComplete = true;
                     _wellAcquisitionComplete = true;
                     _plateReading = false;
@@ -224,6 +225,8 @@ namespace Cyclone.Services.PlateReader.Gen5
                 return;
             }
 
+            // Without a well list the partial plate is empty, and the protocol's whole plate is read.
+            desiredWells = desiredWells ?? new string[0];
             foreach (string well in desiredWells)
             {
                 TraceHelper.WriteInfo("Overriding well " + well);
@@ -489,9 +492,16 @@ namespace Cyclone.Services.PlateReader.Gen5
 
         public void Abort()
         {            
+            // A start that failed before the plate was taken has no read to abort: the run ends here.
+            if (_gen5Plate == null)
+            {
+                Status = ProtocolRunnerStatusType.Aborted;
+                Cleanup();
+                return;
+            }
             try
             {
-                _gen5Plate?.AbortRead();
+                _gen5Plate.AbortRead();
             }
             catch (COMException e)
             {

@@ -46,8 +46,7 @@ namespace Cyclone.Services.PlateReader.Gen5
         {
             try
             {
-                System.Type APPTYPE = System.Type.GetTypeFromCLSID(new Guid("9B3B05F7-143C-4DAF-93D8-726A7BA3321A"));
-                gen5App = (Application)Activator.CreateInstance(APPTYPE);
+                gen5App = (Application)ComActivator.CreateInstance(new Guid("9B3B05F7-143C-4DAF-93D8-726A7BA3321A"));
                 if (gen5App == null)
                 {
                     ServiceLocator.Current.GetInstance<IDialogService>().ShowMessage("Gen5 is not installed on this XFe Controller. Please contact Agilent Technologies Support", "");
