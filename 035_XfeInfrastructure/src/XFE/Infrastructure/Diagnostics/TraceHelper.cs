@@ -1,31 +1,28 @@
-using System;
 using System.Diagnostics;
 
 namespace XFE.Infrastructure.Diagnostics
 {
-    /// <summary>
-    /// The programs' log: each line goes to the trace listeners with its time and level.
-    /// </summary>
+    /// <summary>Writes the programs' log lines to the configured trace listeners.</summary>
     public static class TraceHelper
     {
-        public static void WriteInfo(string message)
+        public static void WriteInfo(string format, params object[] args)
         {
-            Write("Info", message);
+            Trace.TraceInformation(Format(format, args));
         }
 
-        public static void WriteWarning(string message)
+        public static void WriteWarning(string format, params object[] args)
         {
-            Write("Warning", message);
+            Trace.TraceWarning(Format(format, args));
         }
 
-        public static void WriteError(string message)
+        public static void WriteError(string format, params object[] args)
         {
-            Write("Error", message);
+            Trace.TraceError(Format(format, args));
         }
 
-        private static void Write(string level, string message)
+        private static string Format(string format, object[] args)
         {
-            Trace.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + message, level);
+            return args == null || args.Length == 0 ? format : string.Format(format, args);
         }
     }
 }
