@@ -746,7 +746,7 @@ namespace ControllerBase
             String Version = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).ProductVersion;
             
             String AuditMessage;
-            if (Connection == ConnectionDescriptor.MAINBOARD)
+            if (Connection == ConnectionDescriptor.Instrument)
             {
                 AuditMessage = Connection.ToString() + " Version: " + Version + " Serial: " + InstrumentSerialNumber;
                 if (Success)

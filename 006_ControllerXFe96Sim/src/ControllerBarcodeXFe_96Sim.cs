@@ -3,7 +3,6 @@ using Microsoft.Practices.Prism.Events;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Services.Events;
 
 namespace Controller.XFe_96Sim
 {

@@ -7,6 +7,7 @@ using XFE.Infrastructure.Interfaces.Services;
 using XFE.Client.Domain;
 using Xfe.Instrument.Controller.Exceptions;
 using Xfe.Instrument.Controller.Enums;
+using XfeInstrumentBase;
 
 namespace Controller.XFe_96Sim
 {
@@ -34,8 +35,8 @@ namespace Controller.XFe_96Sim
 		{
 			// Comparison is case-insensitive because the name is upper-cased first, so "ph" and
 			// "pH" both match.
-			if (string.Equals(AnalyteName.ToUpper(), "O2")) return BoardAddress.BrdEO1;
-			if (string.Equals(AnalyteName.ToUpper(), "PH")) return BoardAddress.BrdEO2;
+			if (string.Equals(AnalyteName.ToUpper(), "O2")) return BoardAddress.EOBoard1;
+			if (string.Equals(AnalyteName.ToUpper(), "PH")) return BoardAddress.EOBoard2;
 			
 			// Unknown analytes yield a value outside the named board addresses, not an exception.
 			return (BoardAddress)(-1);

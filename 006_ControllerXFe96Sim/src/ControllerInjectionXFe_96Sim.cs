@@ -1,10 +1,8 @@
 using XFE.Infrastructure.Instrument.Controller;
 using ControllerBase;
 using XFE.Infrastructure.Diagnostics;
-using XFE.Infrastructure.Instrument.Controller.API;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
-using Xfe.Instrument.Controller.Types;
 using XFE.Client.Domain;
 
 namespace Controller.XFe_96Sim

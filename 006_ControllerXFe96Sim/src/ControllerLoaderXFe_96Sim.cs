@@ -4,9 +4,6 @@ using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
 using Microsoft.Practices.Prism.Events;
-using XFE.Infrastructure.Interfaces.Services.MessageService;
-using XFE.Infrastructure.Services.Modules.MessageService;
-using Xfe.Instrument.Controller.Types;
 using XFE.Client.Domain;
 using Xfe.Instrument.Controller.Exceptions;
 

@@ -1,10 +1,8 @@
 using System.Threading;
 using XFE.Infrastructure.Instrument.Controller;
-using XFE.Infrastructure.Instrument.Controller.Enums;
 using ControllerBase;
 using XFE.Infrastructure.Diagnostics;
 using Microsoft.Practices.Prism.Events;
-using Xfe.Instrument.Controller.Types;
 using Xfe.Instrument.Controller.Exceptions;
 using Xfe.Instrument.Controller.Enums;
 

@@ -1,5 +1,4 @@
 using XFE.Infrastructure.Instrument.Controller;
-using XFE.Infrastructure.Instrument.Controller.Enums;
 using ControllerBase;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Interfaces.Services;
@@ -99,7 +98,7 @@ namespace Controller.XFe_96Sim
 			if (base.PreMoveAction(Axis, Position, PositionToGo))
 				return true;
 			// if door is open move z axis is forbidden
-			if ((ControllerMonitoring.DoorStatus) && (Axis == MotorAxis.zAxis))
+			if ((ControllerMonitoring.DoorStatus) && (Axis == MotorAxis.Z))
 				return true;
 			// if cover is not on, move is not allowed
 		    if ((((XFe_96Sim.ControllerMonitoringXFe_96Sim) ControllerMonitoring)).CoverStatus)
@@ -108,11 +107,11 @@ namespace Controller.XFe_96Sim
 			_engageStripper = false;
 			switch (Axis)				// if x is in the process of move always disengage to strip
 			{
-				case MotorAxis.xAxis:
+				case MotorAxis.X:
 					if ((((XFe_96Sim.ControllerMonitoringXFe_96Sim)ControllerMonitoring)).StripperStatus)
 					    (((XFe_96Sim.ControllerMonitoringXFe_96Sim)ControllerMonitoring)).StripperStatus = false;
 					break;
-				case MotorAxis.zAxis:                 // stripper operation during move from home to top of the rack
+				case MotorAxis.Z:                 // stripper operation during move from home to top of the rack
                     // A nonzero encoder position means Z is away from home, which is the only case
                     // that engages the stripper.
                     long currentEncoderTickValue = ZMotorPositionValue;

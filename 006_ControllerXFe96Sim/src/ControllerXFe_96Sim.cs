@@ -7,7 +7,6 @@ using Microsoft.Practices.Prism.Events;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Instrument.Controller;
 using XFE.Infrastructure.Interfaces;
-using XFE.Infrastructure.Interfaces.Prism;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Infrastructure.Events;
 using XFE.Client.Domain;
@@ -15,7 +14,6 @@ using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Data;
 using ControllerBase;
 using XFECore;
-using XFE.Infrastructure.Interfaces.Services.Management;
 
 namespace Controller.XFe_96Sim
 {
@@ -90,11 +88,11 @@ namespace Controller.XFe_96Sim
 				LoadCalibrationSettingsFromService();
 				LoadPowerSettingsFromService();
 
-				_AutozeroCalibrationEngine = new AutoZeroCalibrationEngine(ControllerEO, ControllerMonitoring, ControllerLCD,
+				AutoZeroCalibrationEngine = new AutoZeroCalibrationEngine(ControllerEO, ControllerMonitoring, ControllerLCD,
 										Calibration, 30000, 60000, 45000,
 										(int)CalibrationConfig.DarkTarget, EventAggregator);
 
-				_AutoLEDCalibrationEngine = new AutoLEDCalibrationEngine(ControllerEO, ControllerMonitoring, ControllerLCD,
+				AutoLEDCalibrationEngine = new AutoLEDCalibrationEngine(ControllerEO, ControllerMonitoring, ControllerLCD,
 									Calibration, true, 8, CalibrationConfig, EventAggregator);
 
 				ControllerEO.AllLEDOff();
@@ -430,7 +428,7 @@ namespace Controller.XFe_96Sim
 				ActionEngine theEngine = new ActionEngine("LoadCartridge", ControllerMonitoring, ControllerLCD);
 				if (DetectCartridge())
 				{
-					LastLoadCartridgeResult = XFELoadCartridgeResultType.CartridgeAlreadyLoaded;
+					LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeAlreadyLoaded;
 					return;
 				}
 			
@@ -443,7 +441,7 @@ namespace Controller.XFe_96Sim
 				if (moveToCounterResult != XFEMoveResultType.Success)
 				{
 					EndAction(false, 27);
-					LastLoadCartridgeResult = XFELoadCartridgeResultType.MoveByProbesFailure;
+					LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
 					return;
 				}
 				if (ReadBarcode)
@@ -451,7 +449,7 @@ namespace Controller.XFe_96Sim
 					XFELoadCartridgeResultType barcodeResult =
 						ReadCartridgeBarcode(ReadCalibrationTargets, RunningProtocolList);
 
-					if ((barcodeResult == XFELoadCartridgeResultType.BarcodeReadFailure) && FailOnBarcode)
+					if ((barcodeResult == XFELoadCartridgeResultType.XCartridgeBarcodeReadFailure) && FailOnBarcode)
 					{
 						EndAction(false, 27);
 						LastLoadCartridgeResult = barcodeResult;
@@ -461,7 +459,7 @@ namespace Controller.XFe_96Sim
 					switch (barcodeResult)
 					{
 						case XFELoadCartridgeResultType.Success:
-						case XFELoadCartridgeResultType.BarcodeReadFailure:
+						case XFELoadCartridgeResultType.XCartridgeBarcodeReadFailure:
 							break;
 
 						default:
@@ -515,7 +513,7 @@ namespace Controller.XFe_96Sim
 				{
 					ControllerCommunication.PublishError("ControllerXFe_96Sim.LoadCartridge; Home Z Error.");
 					EndAction(false, 49);
-					LastLoadCartridgeResult = XFELoadCartridgeResultType.MoveByProbesFailure;
+					LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
 					return;
 				}
 
@@ -543,7 +541,7 @@ namespace Controller.XFe_96Sim
 				{
 					ControllerCommunication.PublishError("ControllerXFe_96Sim.LoadCartridge; No Cartridge Detected.");
 					EndAction(false, 50);
-					LastLoadCartridgeResult = XFELoadCartridgeResultType.CartridgeNotDetected;
+					LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeNoCartridgeFound;
 					return;
 				}
 				CartridgeOnTray = false;
@@ -567,7 +565,7 @@ namespace Controller.XFe_96Sim
 				{
 					ControllerCommunication.PublishError("ControllerXFe_96Sim.LoadCartridge; MonitorInstrument returned TRUE.");
 					EndAction(false, 52);
-					LastLoadCartridgeResult = XFELoadCartridgeResultType.Failure;
+					LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeFailure;
 					return;
 				}
 			} catch (Exception theException)
@@ -581,7 +579,7 @@ namespace Controller.XFe_96Sim
 				    ((Xfe.Instrument.Controller.Exceptions.XFEApplicationException) theException).XFEApplicationExceptionType ==
 				    Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.PlateNotInLoadPosition)
 				{
-					LastLoadCartridgeResult = XFELoadCartridgeResultType.MoveByProbesFailure;
+					LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
 				}
 				else
 				{
@@ -621,7 +619,7 @@ namespace Controller.XFe_96Sim
 				{
 					ControllerCommunication.PublishError("ControllerXFe_96Sim(StripCartridge) MonitorInstrument returned true.");
 					EndAction(false, 60);
-					return XFEStripCartridgeResultType.MoveByProbesFailure;
+					return XFEStripCartridgeResultType.XFEStripCartridgeMoveError;
 				}
 
 
@@ -630,7 +628,7 @@ namespace Controller.XFe_96Sim
 				{
 					ControllerCommunication.PublishError("ControllerXFe_96Sim(StripCartridge) MonitorInstrument returned true.");
 					EndAction(false, 61);
-					return XFEStripCartridgeResultType.MoveByProbesFailure;
+					return XFEStripCartridgeResultType.XFEStripCartridgeMoveError;
 				}
 
 				ControllerMotor.ZMotorPosition = MotorPosition.Strip;
@@ -638,7 +636,7 @@ namespace Controller.XFe_96Sim
 				{
 					ControllerCommunication.PublishError("ControllerXFe_96Sim(StripCartridge) MonitorInstrument returned true.");
 					EndAction(false, 61);
-					return XFEStripCartridgeResultType.MoveByProbesFailure;
+					return XFEStripCartridgeResultType.XFEStripCartridgeMoveError;
 				}
 
 				((ControllerMonitoringXFe_96Sim)ControllerMonitoring).GripperStatus = true;
@@ -674,14 +672,14 @@ namespace Controller.XFe_96Sim
 				{
 					ControllerCommunication.PublishError("ControllerXFe_96Sim(StripCartridge) Home error.");
 					EndAction(false, 3);
-					return XFEStripCartridgeResultType.ZHomeFailure;
+					return XFEStripCartridgeResultType.XFEStripCartridgeHomingError;
 				}
 
 				if (CartridgeDetected)
 				{
 					ControllerCommunication.PublishError("ControllerXFe_96Sim(StripCartridge) a cartridge is still detected.");
 					EndAction(false, 99);
-					return XFEStripCartridgeResultType.CartridgeStillDetected;
+					return XFEStripCartridgeResultType.XFEStripCartridgeCartridgeNotRemoved;
 				}
 
 				((ControllerMonitoringXFe_96Sim)ControllerMonitoring).StripperStatus = false;
@@ -699,7 +697,7 @@ namespace Controller.XFe_96Sim
 				{
 					EndAction(false, 64);
 					ControllerCommunication.PublishError("ControllerXFe_96Sim(StripCartridge) MonitorInstrument returned true.");
-					return XFEStripCartridgeResultType.MoveByProbesFailure;
+					return XFEStripCartridgeResultType.XFEStripCartridgeMoveError;
 				}
 
 			}
@@ -708,7 +706,7 @@ namespace Controller.XFe_96Sim
 				ControllerCommunication.PublishError("ControllerXFe_96Sim Exception Caught in StripCartridge. Ending Assay  {0} {1}", theException.Message, theException.InnerException);
 
 				EndAction(false, 4);
-				return XFEStripCartridgeResultType.CommunicationError;
+				return XFEStripCartridgeResultType.XFEStripCartridgeCommunicationError;
 			}
 
 			// On success EndAction is skipped when CallEndAction is false, which Connect uses.
@@ -919,7 +917,7 @@ namespace Controller.XFe_96Sim
 				List<string> correctAnalytes = new List<string>();
 				foreach (string aString in MeasureData.AnalytesToMeasure)
 				{
-					if (ControllerEO.MapBoard(aString) != BoardAddress.InvalidBoardAddress)
+					if (ControllerEO.MapBoard(aString) != BoardAddress.BoardUnknown)
 						correctAnalytes.Add(aString);
 				}
 
@@ -960,7 +958,7 @@ namespace Controller.XFe_96Sim
 					NewTick.SetTickData(aNewTick);
 
 					//Read Reference_OFF
-					((ControllerEOXFe_96Sim)ControllerEO).DoArgusADC(theBoard, ADCType.Reference);
+					((ControllerEOXFe_96Sim)ControllerEO).DoArgusADC(theBoard, ADCType.ADC_REFERENCE);
 					((ControllerEOXFe_96Sim)ControllerEO).WaitWhileBoardBusy(theBoard);
 					((ControllerEOXFe_96Sim)ControllerEO).GetADC(theBoard, adcbuffer);
 
@@ -973,7 +971,7 @@ namespace Controller.XFe_96Sim
 						}
 					}
 					//Read Emission_OFF;
-					((ControllerEOXFe_96Sim)ControllerEO).DoArgusADC(theBoard, ADCType.Emission);
+					((ControllerEOXFe_96Sim)ControllerEO).DoArgusADC(theBoard, ADCType.ADC_SAMPLE);
 					((ControllerEOXFe_96Sim)ControllerEO).WaitWhileBoardBusy(theBoard);
 					((ControllerEOXFe_96Sim)ControllerEO).GetADC(theBoard, adcbuffer);
 					for (int i = 0; i < rows; i++)
@@ -1019,7 +1017,7 @@ namespace Controller.XFe_96Sim
 
 					foreach (string anAnalyte in correctAnalytes)
 					{
-						long AutoLEDCalibrationTarget = _AutoLEDCalibrationEngine.GetLEDTarget(anAnalyte);
+						long AutoLEDCalibrationTarget = AutoLEDCalibrationEngine.GetLEDTarget(anAnalyte);
 						CXFENewTickData aNewTick = new CXFENewTickData(anAnalyte, 96);
 						aNewTick.Temperature = NewTickPlate.Temperature;
 						aNewTick.EnvTemperature = NewTickPlate.EnvTemperature;
@@ -1157,7 +1155,7 @@ namespace Controller.XFe_96Sim
 							theWaitHandle.WaitOne(MeasureData.DwellTime);
 
 							//Read Reference_On
-							((ControllerEOXFe_96Sim)ControllerEO).DoArgusADC(theBoard, ADCType.Reference);
+							((ControllerEOXFe_96Sim)ControllerEO).DoArgusADC(theBoard, ADCType.ADC_REFERENCE);
 							((ControllerEOXFe_96Sim)ControllerEO).WaitWhileBoardBusy(theBoard);
 							((ControllerEOXFe_96Sim)ControllerEO).GetADC(theBoard, adcbuffer);
 
@@ -1168,7 +1166,7 @@ namespace Controller.XFe_96Sim
 							}
 
 							//Read Emission_ON
-							((ControllerEOXFe_96Sim)ControllerEO).DoArgusADC(theBoard, ADCType.Emission);
+							((ControllerEOXFe_96Sim)ControllerEO).DoArgusADC(theBoard, ADCType.ADC_SAMPLE);
 							((ControllerEOXFe_96Sim)ControllerEO).WaitWhileBoardBusy(theBoard);
 							((ControllerEOXFe_96Sim)ControllerEO).GetADC(theBoard, adcbuffer);
 							for (int q = 0; q < channels; q++)
@@ -1212,7 +1210,7 @@ namespace Controller.XFe_96Sim
 
 										// Skip wells whose LED calibration is already done
 										if (Calibration.GetCalibrationData(anAnalyte).LEDCalibrationQuality[jointIndex] ==
-											CalibrationQuality.Success)
+											CalibrationQuality.Calibrated)
 											continue;
 
 										long theLedValue = Calibration.GetCalibrationData(anAnalyte).LEDValues[jointIndex];
@@ -1392,7 +1390,7 @@ namespace Controller.XFe_96Sim
 					TraceHelper.WriteDebug("ControllerXFe_96Sim.Measure; Do any post processing required");
 					foreach (string anAnalyte in correctAnalytes)
 					{
-						long AutoLEDCalibrationTarget = _AutoLEDCalibrationEngine.GetLEDTarget(anAnalyte);
+						long AutoLEDCalibrationTarget = AutoLEDCalibrationEngine.GetLEDTarget(anAnalyte);
 						TraceHelper.WriteDebug("ControllerXFe_96Sim.Measure; Measure Calibration Completion : " + anAnalyte);
 						BoardAddress theBoard = ControllerEO.MapBoard(anAnalyte);
 						for (int acq = 0; acq < rows; acq++)
@@ -1400,7 +1398,7 @@ namespace Controller.XFe_96Sim
 							for (int q = 0; q < channels; q++)
 							{
 								int jointIndex = acq * channels + q;
-								if (Calibration.GetCalibrationData(anAnalyte).LEDCalibrationQuality[jointIndex] == CalibrationQuality.Success)
+								if (Calibration.GetCalibrationData(anAnalyte).LEDCalibrationQuality[jointIndex] == CalibrationQuality.Calibrated)
 									continue;
 
 								// After the loop ends, each well that has not already succeeded
@@ -1540,7 +1538,7 @@ namespace Controller.XFe_96Sim
 
 		}
 
-		public override void WaitForUserAction(string Message, bool Cancel, ClientAttentionRequest Type, string Qualifier = "")
+		public override void WaitForUserAction(string Message, bool Cancel, ClientAttentionRequest Type, string Qualifier = "", bool Wait = true)
 		{
 
 			IgnoreError = false;
@@ -1621,7 +1619,7 @@ namespace Controller.XFe_96Sim
 
 		public override InstrumentDescriptor Descriptor
 		{
-			get { return InstrumentDescriptor.XFE96; }
+			get { return InstrumentDescriptor.xfe96; }
 		}
 
 		public override Boolean SimulationMode
@@ -2051,7 +2049,7 @@ namespace Controller.XFe_96Sim
 			return MonitorInstrument(ReadTemperature);
 		}
 
-		bool IInstrumentController.AskForProtocolChange(object RequestedChange)
+		short IInstrumentController.AskForProtocolChange(object RequestedChange)
 		{
 			return AskForProtocolChange(RequestedChange);
 		}

@@ -35,6 +35,14 @@ namespace XFECore
             PlateBarcode = "";
         }
 
+        public long NumTicks => RawData.Count;
+
+        /// <summary>Appends a plate tick (FirstTick: the first of its measurement).</summary>
+        public void AddTick(CXFE_PlateTickData Tick, bool FirstTick)
+        {
+            RawData.Add(Tick);
+        }
+
         public void AddInjection(CXFEInjectionInfo Info)
         {
             Injections.Add(Info);

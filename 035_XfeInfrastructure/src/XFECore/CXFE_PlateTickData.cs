@@ -24,6 +24,12 @@ namespace XFECore
         public double Temperature { get; set; }
         public double EnvTemperature { get; set; }
 
+        /// <summary>Sets the readings of the tick data's analyte, replacing earlier ones.</summary>
+        public void SetTickData(CXFENewTickData TickData)
+        {
+            _tickData[TickData.Analyte] = TickData;
+        }
+
         public IXFE_NewTickData GetTickData(string Analyte)
         {
             IXFE_NewTickData data;

@@ -3,6 +3,7 @@ namespace XFE.Client.Domain
     /// <summary>The connections whose state the controller reports.</summary>
     public enum ConnectionDescriptor
     {
-        MAINBOARD
+        BarcodeReader,
+        Instrument
     }
 }

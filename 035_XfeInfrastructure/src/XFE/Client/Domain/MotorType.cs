@@ -3,6 +3,11 @@ namespace XFE.Client.Domain
     /// <summary>The kind of probe motor, which decides the Z currents.</summary>
     public enum MotorType
     {
-        ELECTRIC
+        Advanced_I,
+        Advanced_I_New,
+        ELECTRIC,
+        Fe96,
+        Fe96_New,
+        Hercules
     }
 }

@@ -3,6 +3,7 @@ namespace XFE.Infrastructure.Events
     /// <summary>What the controller asks of the user, or tells the user.</summary>
     public enum ClientAttentionRequest
     {
+        HomeTray,
         None,
         AskForInputOrderNumber,
         AskUserForPlateBarcode,
@@ -162,6 +163,9 @@ namespace XFE.Infrastructure.Events
         REMOVE_CARTRIDGE_AND_PUT_BACK_PLATE,
         REMOVE_CARTRIDGE_PLATE,
         RebootingWarning,
+        RecloseCover,
+        RecloseCoverAndDoor,
+        RecloseDoor,
         RemoveCartridge,
         RemovePlate,
         RepeatOperation,
@@ -181,6 +185,10 @@ namespace XFE.Infrastructure.Events
         TrayStoragePositionNotEmpty,
         TrayTempError,
         TurnPowerOffBeforeBootload,
+        UnCheckCoverAndDoorToFinishTempoSetting,
+        UnCheckCoverAndDoorToHomeTray,
+        UnCheckDoorToFinishTempoSetting,
+        UnCheckDoorToHomeTray,
         Unknown,
         UnknownServiceFault,
         VERIFY_CARTRIDGE_N_BARCODE_N_REPEAT,

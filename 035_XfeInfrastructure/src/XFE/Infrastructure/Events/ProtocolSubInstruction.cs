@@ -27,6 +27,7 @@ namespace XFE.Infrastructure.Events
         Mix,
         OffsetCalibrate,
         PreLoad,
+        Temperature,
         TemperatureAlarm,
         UnloadCartridge,
         Wait,

@@ -18,6 +18,8 @@ namespace XFE.Infrastructure.Interfaces
 
         void AbortCalibration();
 
+        long GetLEDTarget(string AnalyteName);
+
         CalibrationCompletionCode DoAutoLED(object Boards, bool ManualCalibration = false, bool AcceptSaturation = false, bool NewCalibration = false);
     }
 }

@@ -1,8 +1,10 @@
 namespace XFE.Client.Domain.Instrument
 {
-    /// <summary>The thermal tray's target temperature.</summary>
+    /// <summary>The thermal tray's target temperature and the environmental heater's offset above it.</summary>
     public class TemperatureSettings
     {
         public double trayTargetTemperature { get; set; }
+
+        public double environmentalTargetOffset { get; set; }
     }
 }

@@ -9,11 +9,15 @@ namespace XFE.Client.Domain.Instrument
 
         public CalibrationSettings Calibration { get; set; } = new CalibrationSettings();
 
+        public CurrentSettings CurrentSettings { get; set; } = new CurrentSettings();
+
         public InjectionSettings InjectionSettings { get; set; } = new InjectionSettings();
 
         public InstrumentManifest InstrumentManifest { get; set; } = new InstrumentManifest();
 
         public LedSettings LedSettings { get; set; } = new LedSettings();
+
+        public PowerSettings PowerSettings { get; set; } = new PowerSettings();
 
         public ReferenceGains ReferenceGains { get; set; } = new ReferenceGains();
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace XFE.Client.Domain.Plates
 {
     /// <summary>
@@ -8,6 +10,8 @@ namespace XFE.Client.Domain.Plates
         public int RowCount { get; set; }
         public int ColumnCount { get; set; }
         public string Barcode { get; set; }
+        /// <summary>The wells, row by row.</summary>
+        public List<XFE.Client.Domain.Assay.Well> Wells { get; } = new List<XFE.Client.Domain.Assay.Well>();
 
         public void SetBarcode(string barcode)
         {

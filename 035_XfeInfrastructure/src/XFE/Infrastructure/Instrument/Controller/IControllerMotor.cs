@@ -34,6 +34,8 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         bool AutomaticClosing { get; }
 
+        bool HomZBeforeMovingX { get; set; }
+
         int CurrentCartridgeOffset { get; set; }
 
         int CurrentPlateHeightOffset { get; set; }
@@ -42,11 +44,15 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         bool HomeAxis(MotorAxis Axis);
 
+        bool IsMotorMoving(MotorAxis Axis);
+
         void WaitWhileMoving(MotorAxis Axis);
 
         void StopMotors();
 
         void AutomaticCloseDoor();
+
+        void StartOpenDoorTimer();
 
         void EndOpenDoorTimer();
 

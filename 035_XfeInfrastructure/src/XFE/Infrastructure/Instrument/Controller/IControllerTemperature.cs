@@ -11,6 +11,8 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         double CurrentSampleTrayTemperature { get; }
 
+        double CurrentEnvTemperature { get; }
+
         double LastTrayTemperature { get; }
 
         void InitTemperatures();

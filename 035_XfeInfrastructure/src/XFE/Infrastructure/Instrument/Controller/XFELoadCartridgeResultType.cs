@@ -4,6 +4,8 @@ namespace XFE.Infrastructure.Instrument.Controller
     public enum XFELoadCartridgeResultType
     {
         Success,
+        CommunicationError,
+        ErrorDuringAction,
         BarcodeFailure,
         BarcodeReadTimeout,
         BlankLoadCassetteError,

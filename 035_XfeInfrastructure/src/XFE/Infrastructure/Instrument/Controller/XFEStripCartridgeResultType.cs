@@ -4,6 +4,8 @@ namespace XFE.Infrastructure.Instrument.Controller
     public enum XFEStripCartridgeResultType
     {
         Success,
+        GripperOpenFailure,
+        NoConnection,
         CartridgeExpired,
         CartridgeFinishedCause,
         CartridgeIDNotMatchItem,

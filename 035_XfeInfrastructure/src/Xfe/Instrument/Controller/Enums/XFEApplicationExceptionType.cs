@@ -29,6 +29,10 @@ namespace Xfe.Instrument.Controller.Enums
         NoConnection,
         Timeout,
         WaitFailure,
-        WrongPlateForCartridge
+        WrongPlateForCartridge,
+        WrongDoorStatus,
+        XFE_INVALID_VALUE,
+        InvalidPointer,
+        PlateNotInLoadPosition
     }
 }

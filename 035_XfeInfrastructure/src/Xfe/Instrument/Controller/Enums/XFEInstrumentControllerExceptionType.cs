@@ -6,6 +6,7 @@ namespace Xfe.Instrument.Controller.Enums
         LostCommunication,
         BadMessageLength,
         MessageCannotBeSent,
-        CommunicationError
+        CommunicationError,
+        InstrumentNotConnected
     }
 }

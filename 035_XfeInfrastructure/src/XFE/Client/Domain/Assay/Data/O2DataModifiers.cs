@@ -12,6 +12,8 @@ namespace XFE.Client.Domain.Assay.Data
         }
 
         public double Ksv { get; set; }
+        /// <summary>Ksv corrected for a tray temperature other than 37 °C (used when DoKsvTempCorrection is set).</summary>
+        public double CorrectedKsv { get; set; }
         public bool DoKsvTempCorrection { get; set; }
         public O2PlateCorrectionData Plate { get; set; }
         public double PlateVolume { get; set; }
