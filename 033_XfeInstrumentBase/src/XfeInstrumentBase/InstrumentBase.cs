@@ -30,6 +30,7 @@ namespace XfeInstrumentBase
         public abstract InstrumentTypeID Device { get; }
         public abstract int NumberOfWells { get; }
         public abstract int NumEOBoards { get; }
+        public abstract IXfeAssay CreateAssay();
 
         /// <summary>
         /// Gets the wait time before measure.

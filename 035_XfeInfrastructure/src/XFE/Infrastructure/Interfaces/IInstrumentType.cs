@@ -17,6 +17,9 @@ namespace XFE.Infrastructure.Interfaces
 
         int NumEOBoards { get; }
 
+        /// <summary>A new assay laid out for this instrument's plate.</summary>
+        IXfeAssay CreateAssay();
+
         TimeSpan MinMixTime { get; }
 
         TimeSpan MinMeasureTime { get; }

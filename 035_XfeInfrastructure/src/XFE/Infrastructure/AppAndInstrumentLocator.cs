@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Linq;
+using XFE.Infrastructure.Instrument.Controller;
+using XFE.Infrastructure.Interfaces;
+using XFE.Infrastructure.Interfaces.Services;
+
+namespace XFE.Infrastructure
+{
+    /// <summary>
+    /// The hosts' way to the plug-ins their MEF container holds: the instrument types (Instruments folder) and the
+    /// controllers (Controllers folder), a controller being asked for by its assembly name.
+    /// </summary>
+    [Export(typeof(IAppAndInstrumentLocator))]
+    [PartCreationPolicy(CreationPolicy.Shared)]
+    public class AppAndInstrumentLocator : IAppAndInstrumentLocator
+    {
+        [ImportMany(typeof(IInstrumentType), AllowRecomposition = true)]
+        public IEnumerable<IInstrumentType> Instruments { get; set; }
+
+        [ImportMany(typeof(IInstrumentController), AllowRecomposition = true)]
+        public IEnumerable<Lazy<IInstrumentController>> Controllers { get; set; }
+
+        /// <summary>The controller whose assembly has that name; null when no such controller was loaded.</summary>
+        public IInstrumentController GetController(string controllerName)
+        {
+            return Controllers.Select(c => c.Value)
+                .FirstOrDefault(c => string.Equals(c.GetType().Assembly.GetName().Name, controllerName, StringComparison.OrdinalIgnoreCase));
+        }
+    }
+}
