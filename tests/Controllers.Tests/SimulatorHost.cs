@@ -70,13 +70,17 @@ namespace Controllers.Tests
 
             Settings = Service<IConfigurationService>(new Configuration(Container));
             Service<IRunTimeCalculator>(new RunTimeCalculator());
+            // The calibration settings of an installed instrument (Config.xml): dark target, LED targets and limits.
+            foreach (var setting in new[] { "DarkTarget=1000", "O2Target=15000", "pHTarget=30000", "MaximumLED=4000",
+                "CalibrationValidityPercentage=10", "CalibrationFinalValidityPercentage=5", "NumCalibrationPoints=1" })
+                Settings.Set(setting.Split('=')[0] + "96", setting.Split('=')[1], "");
             Events = Container.GetExportedValue<IEventAggregator>();
             Locator = Container.GetExportedValue<IAppAndInstrumentLocator>();
 
             Controller = Locator.GetController(controllerName);
             Instrument = Locator.Instruments.First(i => i.Device == device);
             Events.GetEvent<ClientAttentionRequestedEvent_BG>().Subscribe(OnRequest, ThreadOption.BackgroundThread);
-            Events.GetEvent<NewTickEvent_BG>().Subscribe(t => { lock (Ticks) Ticks.Add(t); }, ThreadOption.PublisherThread);
+            Events.GetEvent<NewTickEvent_BG>().Subscribe(OnTick, ThreadOption.PublisherThread);
 
             Controller.InitController(Instrument.CalibrationConfiguration, Settings, Service<IXfeCartridgeService>(new Consumables()),
                 Service<IXfePlateService>(new Consumables()), Service<ICartridgeBarcodeCacheProvider>(new Consumables()),
@@ -98,6 +102,12 @@ namespace Controllers.Tests
                 return found.Value;
             Container.ComposeExportedValue(standIn);
             return standIn;
+        }
+
+        private void OnTick(TickEventData tick)
+        {
+            lock (Ticks)
+                Ticks.Add(tick);
         }
 
         private void OnRequest(ClientAttentionRequestedEventArgs args)

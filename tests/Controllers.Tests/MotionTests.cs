@@ -1,0 +1,77 @@
+using XFE.Client.Domain;
+using XFE.Infrastructure.Events;
+using XFE.Infrastructure.Instrument.Controller;
+using Xunit;
+
+namespace Controllers.Tests
+{
+    /// <summary>Moving the tray and the probes, loading and stripping a cartridge, loading and ejecting a plate.</summary>
+    public class MotionTests
+    {
+        [Fact]
+        public void TrayAndProbesMove()
+        {
+            using (var host = new SimulatorHost())
+            {
+                host.Controller.Connect(host.Instrument);
+                host.Controller.DoMoveTray(new MoveInfo(MotorAxis.X, MotorPosition.Load), false);
+                Assert.Equal(MotorPosition.Load, host.Controller.ControllerMotor.XMotorPosition);
+                Assert.Equal(MotorPosition.Home, host.Controller.ControllerMotor.ZMotorPosition);
+
+                host.Controller.DoMoveProbes(new MoveInfo(MotorAxis.Z, MotorPosition.Measure), false);
+                Assert.Equal(MotorPosition.Measure, host.Controller.ControllerMotor.ZMotorPosition);
+                Assert.Equal(MotorPosition.Cartridge, host.Controller.ControllerMotor.XMotorPosition);
+                Assert.Equal(XFEMoveResultType.Success, host.Controller.LastMoveResult);
+            }
+        }
+
+        [Fact]
+        public void CartridgeLoadsWithItsBarcodeAndStrips()
+        {
+            using (var host = new SimulatorHost())
+            {
+                host.Controller.Connect(host.Instrument);
+                host.Controller.DoLoadCartridge(true, false, false);
+                System.Console.WriteLine(string.Join(",", host.Requests));
+                Assert.Equal(XFELoadCartridgeResultType.Success, host.Controller.LastLoadCartridgeResult);
+                Assert.True(host.Controller.CartridgeDetected);
+                Assert.StartsWith("W80189", host.Controller.ControllerBarcode.CurrentCartridgeBarcode);
+
+                host.Controller.DoStripCartridge(false);
+                Assert.Equal(XFEStripCartridgeResultType.Success, host.Controller.LastStripCartridgeResult);
+                Assert.False(host.Controller.CartridgeDetected);
+            }
+        }
+
+        [Fact]
+        public void PlateLoadsAndEjects()
+        {
+            using (var host = new SimulatorHost())
+            {
+                host.Controller.Connect(host.Instrument);
+                host.Controller.DoLoadPlate(false, "Load the plate", ClientAttentionRequest.LoadSupportPlate);
+                Assert.True(host.Asked(ClientAttentionRequest.LoadSupportPlate));
+                Assert.Equal(XFELoadPlateResultType.Success, host.Controller.LastLoadPlateResult);
+                Assert.Equal(MotorPosition.Cartridge, host.Controller.ControllerMotor.XMotorPosition);
+
+                host.Controller.DoEjectPlate(false, "Remove the plate", ClientAttentionRequest.RemovePlate);
+                Assert.True(host.Asked(ClientAttentionRequest.RemovePlate));
+                Assert.Equal(MotorPosition.Home, host.Controller.ControllerMotor.XMotorPosition);
+            }
+        }
+
+        [Fact]
+        public void TrayTemperatureIsSetAndRead()
+        {
+            using (var host = new SimulatorHost())
+            {
+                host.Controller.Connect(host.Instrument);
+                host.Controller.ControllerTemperature.TrayHeaterSetTemperature = 30;
+                host.Controller.ControllerTemperature.TrayHeaterStatus = true;
+                double t = host.Controller.ControllerTemperature.CurrentSampleTrayTemperature;
+                System.Console.WriteLine(t + " " + host.Controller.MonitorTemperature() + " " + host.Controller.GetCurrentTrayTemperature());
+                Assert.InRange(t, 30, 31);
+            }
+        }
+    }
+}
