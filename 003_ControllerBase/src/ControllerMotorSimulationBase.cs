@@ -167,7 +167,7 @@ namespace ControllerBase
             _moving[a] = false;
             _position[a] = Position;
             _positionValue[a] = target;
-            _status[a] = MotorStatus.InFinalPosition;
+            _status[a] = MotorStatus.Stopped;
             doMotorStateChange(Axis, false, MotorStatus.Arrived, false);
 
             if (PostMoveAction(Axis, Position))

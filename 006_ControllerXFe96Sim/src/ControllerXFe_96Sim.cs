@@ -216,7 +216,7 @@ namespace Controller.XFe_96Sim
 				xms = ControllerMotor.GetMotorStatus(MotorAxis.X);
 				if (isXmoving == false)
 				{
-					if (xms == MotorStatus.InFinalPosition)
+					if (xms == MotorStatus.Stopped)
 					{
 						xmp = ControllerMotor.XMotorPosition;
 						switch (xmp)
@@ -281,7 +281,7 @@ namespace Controller.XFe_96Sim
 				zms = ControllerMotor.GetMotorStatus(MotorAxis.Z);
 				if (iszmoving == false)
 				{
-					if (zms == MotorStatus.InFinalPosition)
+					if (zms == MotorStatus.Stopped)
 					{
 						zmp = ControllerMotor.ZMotorPosition;
 						switch (zmp)

@@ -72,7 +72,7 @@ namespace Controllers.Tests
             Service<IRunTimeCalculator>(new RunTimeCalculator());
             // The calibration settings of an installed instrument (Config.xml): dark target, LED targets and limits.
             foreach (var setting in new[] { "DarkTarget=1000", "O2Target=15000", "pHTarget=30000", "MaximumLED=4000",
-                "CalibrationValidityPercentage=10", "CalibrationFinalValidityPercentage=5", "NumCalibrationPoints=1" })
+                "CalibrationValidityPercentage=10", "CalibrationFinalValidityPercentage=5", "NumCalibrationPoints=1", "InjectSecondsOpen=1" })
                 Settings.Set(setting.Split('=')[0] + "96", setting.Split('=')[1], "");
             Events = Container.GetExportedValue<IEventAggregator>();
             Locator = Container.GetExportedValue<IAppAndInstrumentLocator>();
@@ -133,19 +133,14 @@ namespace Controllers.Tests
             }
         }
 
+        /// <summary>Whether the controller asked this of the user (prompts arrive on background threads: waits a little).</summary>
         public bool Asked(ClientAttentionRequest request)
         {
-            lock (Requests)
-                return Requests.Contains(request);
-        }
-
-        /// <summary>Waits until the controller's action thread has ended (RunningProtocol and the busy flag clear).</summary>
-        public void WaitIdle(int seconds = 60)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            Thread.Sleep(300);
-            while ((Controller.RunningProtocol || Controller.ControllerMonitoring.Busy) && DateTime.Now < end)
-                Thread.Sleep(50);
+            for (int i = 0; i < 40; i++, Thread.Sleep(50))
+                lock (Requests)
+                    if (Requests.Contains(request))
+                        return true;
+            return false;
         }
 
         public void Dispose()
@@ -202,8 +197,8 @@ namespace Controllers.Tests
             public int MixStrokeLengthFromPlateType(string plateType) => 0;
             public O2CalculationMethod O2CalcMethodFromPlateType(string plateType) => O2CalculationMethod.AKOS;
             public bool HasLeapParameters(string plateType) => false;
-            public IO2PlateCorrectionData AKOSPlateInfoFromPlateType(string plateType) => null;
-            public IO2TaberPlateCorrectionData TaberPlateInfoFromPlateType(string plateType) => null;
+            public IO2PlateCorrectionData AKOSPlateInfoFromPlateType(string plateType) => new O2PlateCorrectionData();
+            public IO2TaberPlateCorrectionData TaberPlateInfoFromPlateType(string plateType) => new O2PlateCorrectionData();
             public void AddBarcode(string barcode, bool manual) { }
             public int GetCartridgeUsgaeCount(string cartridgeSerial, string cartridgeLot) => 0;
             public void IncrementUsageCount(string cartridgeSerial, string cartridgeLot, string plateSerial, PlateBarcodeInfo plate) { }

@@ -12,7 +12,6 @@ namespace XFE.Client.Domain
         EnableHomeFailure,
         Failed,
         HomeStopped,
-        InFinalPosition,
         InterlockError,
         Locked,
         MotorError,
