@@ -13,6 +13,7 @@ namespace ControllerBase.Tests
         /// <summary>Cartridge types W (96 probes, 4 ports) and C (24 probes, 2 ports); plate types V (96 wells) and P (24).</summary>
         private class Consumables : IXfeCartridgeService, IXfePlateService
         {
+            public List<string> AvailableTypes => new List<string> { "W", "C" };
             public bool IsCartridgeTypeAvailable(string t) => t == "W" || t == "C";
             public int NumProbesFromCartridgeType(string t) => t == "W" ? 96 : 24;
             public int NumPortsFromCartridgeType(string t) => t == "W" ? 4 : 2;

@@ -92,6 +92,7 @@ namespace XFE.Infrastructure.Interfaces.Services
         TrayTemperatureMonitoringEnable,
         TrayTemperatureMonitoringThreshold,
         UseNewCalibrationMethod,
+        UtilityLocalContentPath,
         WellMeasureOnInjection,
         WellVolume,
         XBarcode,

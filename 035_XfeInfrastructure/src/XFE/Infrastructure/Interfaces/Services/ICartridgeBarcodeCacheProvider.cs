@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using XFE.Client.Domain;
 
 namespace XFE.Infrastructure.Interfaces.Services
@@ -6,6 +7,9 @@ namespace XFE.Infrastructure.Interfaces.Services
     public interface ICartridgeBarcodeCacheProvider
     {
         void AddBarcode(string barcode, bool manual);
+
+        /// <summary>The lots of the cartridges seen.</summary>
+        List<string> GetLotNumbers();
 
         int GetCartridgeUsgaeCount(string cartridgeSerial, string cartridgeLot);
 

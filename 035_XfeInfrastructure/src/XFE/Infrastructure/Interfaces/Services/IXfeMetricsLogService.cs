@@ -1,4 +1,5 @@
 using System;
+using XFE.Infrastructure.Diagnostics;
 using XFE.Client.Domain.Assay.Data;
 
 namespace XFE.Infrastructure.Interfaces.Services
@@ -22,5 +23,8 @@ namespace XFE.Infrastructure.Interfaces.Services
         void WriteIdleTime(double idleHours);
 
         void WriteRebootWarning(DateTime time, string answer);
+
+        /// <summary>Adds an entry to the service log; TimeSinceLastService counts from the last one.</summary>
+        void WriteFSEEntry(ServiceLogEntry entry);
     }
 }

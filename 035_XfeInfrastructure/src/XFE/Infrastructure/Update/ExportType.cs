@@ -1,0 +1,9 @@
+namespace XFE.Infrastructure.Update
+{
+    /// <summary>The file formats of the export packages.</summary>
+    public enum ExportType
+    {
+        Excel,
+        GraphPadPrism
+    }
+}

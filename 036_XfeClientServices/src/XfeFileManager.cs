@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using XFE.Client.Domain;
+using XFE.Client.Domain.Assay;
+using XFE.Infrastructure;
+using XFE.Infrastructure.Diagnostics;
+using XFE.Infrastructure.Interfaces;
+using XFE.Infrastructure.Interfaces.Services;
+
+namespace XFE.Client.Services
+{
+    /// <summary>
+    /// The assay files. A running assay is kept in its runtime file (Runtime\*.runtime under the data directory); when
+    /// the run ends the runtime file becomes the analysis file (Assays\*.asyr) and goes away, so a runtime file left
+    /// over is a run that never ended.
+    /// </summary>
+    [Export(typeof(IXfeFileManager))]
+    [PartCreationPolicy(CreationPolicy.Shared)]
+    public class XfeFileManager : IXfeFileManager
+    {
+        public const string RuntimeExtension = ".runtime";
+        public const string AnalysisExtension = ".asyr";
+
+        private readonly object _lock = new object();
+        private readonly Dictionary<IXfeAssay, string> _runtimeFiles = new Dictionary<IXfeAssay, string>();
+        private readonly List<IXfeAssay> _openAssays = new List<IXfeAssay>();
+
+        [Import]
+        public IXfeExportService ExportService { get; set; }
+
+        public bool FromUtility { get; set; }
+
+        public static string RuntimeDirectory
+        {
+            get { return Directory.CreateDirectory(Path.Combine(XfeSettings.DataDirectory, "Runtime")).FullName; }
+        }
+
+        public static string AssaysDirectory
+        {
+            get { return Directory.CreateDirectory(Path.Combine(XfeSettings.DataDirectory, "Assays")).FullName; }
+        }
+
+        public bool SaveRuntimeFile(IXfeAssay assay)
+        {
+            try
+            {
+                AssayFile.Write((XfeAssay)assay, RuntimeFileOf(assay));
+                return true;
+            }
+            catch (Exception ex)
+            {
+                TraceHelper.WriteError("XfeFileManager.SaveRuntimeFile; {0}", ex.Message);
+                return false;
+            }
+        }
+
+        /// <summary>Writes the assay's last state as its analysis file and removes its runtime file.</summary>
+        public string ConvertRuntimeFileToAnalysisFileAndSaveToAssaysDirectory(IXfeAssay assay)
+        {
+            var xfeAssay = (XfeAssay)assay;
+            string analysisFile = FreeName(AssaysDirectory, BaseName(xfeAssay), AnalysisExtension);
+            AssayFile.Write(xfeAssay, analysisFile);
+            lock (_lock)
+            {
+                string runtimeFile;
+                if (_runtimeFiles.TryGetValue(assay, out runtimeFile))
+                {
+                    File.Delete(runtimeFile);
+                    _runtimeFiles.Remove(assay);
+                }
+            }
+            return analysisFile;
+        }
+
+        /// <summary>
+        /// Writes the assay to fileName: with setFileName it becomes the assay's file; a template (asTemplate) or a
+        /// save without includeData drops what the runs recorded; keepBackup keeps the file it replaces as .bak. The
+        /// analysis options (baseline, normalization, background wells, error type, export type) are those of an
+        /// export: an assay file keeps the recorded data, which they do not change. Returns false when the file cannot
+        /// be written, or throws with throwOnError.
+        /// </summary>
+        public bool Save(IXfeAssay assay, string fileName, bool setFileName = true, bool asTemplate = false, bool createDirectory = false,
+            bool keepBackup = false, bool includeData = true, List<int> baselineRates = null, string normalizationUnit = "",
+            List<double> normalizationValues = null, List<int> backgroundWells = null, ErrorType errorType = ErrorType.standardError,
+            double normalizationScale = 1.0, List<int> excludedWells = null, string exportTypeId = null, bool throwOnError = false)
+        {
+            try
+            {
+                var xfeAssay = (XfeAssay)assay;
+                string directory = Path.GetDirectoryName(Path.GetFullPath(fileName));
+                if (createDirectory)
+                    Directory.CreateDirectory(directory);
+                if (keepBackup && File.Exists(fileName))
+                    File.Copy(fileName, fileName + ".bak", true);
+
+                XfeAssay toWrite = xfeAssay;
+                if (asTemplate || !includeData)
+                {
+                    toWrite = AssayFile.Copy(xfeAssay);
+                    AssayHelper.ClearAssay(toWrite);
+                    if (asTemplate)
+                    {
+                        toWrite.LastRunOn = null;
+                        toWrite.CartridgeBarcode = toWrite.PlateBarcode = null;
+                        toWrite.Cartridge.SetBarcode(null);
+                        toWrite.Plate.SetBarcode(null);
+                    }
+                }
+                if (setFileName)
+                    toWrite.FileName = fileName;
+                AssayFile.Write(toWrite, fileName);
+                if (setFileName)
+                    xfeAssay.FileName = fileName;
+                return true;
+            }
+            catch (Exception ex)
+            {
+                TraceHelper.WriteError("XfeFileManager.Save; {0}: {1}", fileName, ex.Message);
+                if (throwOnError)
+                    throw;
+                return false;
+            }
+        }
+
+        /// <summary>Reads an assay file; clearData drops what its runs recorded.</summary>
+        public IXfeAssay Open(string fileName, FileAccess access, bool clearData)
+        {
+            XfeAssay assay = AssayFile.Read(fileName);
+            assay.FileName = fileName;
+            if (clearData)
+                AssayHelper.ClearAssay(assay);
+            lock (_lock)
+                _openAssays.Add(assay);
+            return assay;
+        }
+
+        /// <summary>saveChanges writes the assay back to its file first.</summary>
+        public void Close(IXfeAssay assay, bool saveChanges)
+        {
+            if (assay == null)
+                return;
+            if (saveChanges && !string.IsNullOrEmpty(((XfeAssay)assay).FileName))
+                Save(assay, ((XfeAssay)assay).FileName, throwOnError: true);
+            lock (_lock)
+                _openAssays.Remove(assay);
+        }
+
+        public void Export(IXfeAssay assay, string fileName, bool doBackgroundCorrection, bool overwrite)
+        {
+            if (!overwrite && File.Exists(fileName))
+                throw new IOException("The export file exists: " + fileName);
+            ExportService.ExportAssay(assay, fileName, doBackgroundCorrection);
+        }
+
+        /// <summary>The runtime files no assay of this program is running in.</summary>
+        public bool CheckForAbandonedRunFiles(out List<string> files)
+        {
+            lock (_lock)
+            {
+                var running = new HashSet<string>(_runtimeFiles.Values, StringComparer.OrdinalIgnoreCase);
+                files = Directory.GetFiles(RuntimeDirectory, "*" + RuntimeExtension).Where(file => !running.Contains(file)).OrderBy(file => file).ToList();
+            }
+            return files.Count > 0;
+        }
+
+        /// <summary>With recover, each runtime file becomes an analysis file; then it is deleted. False when one fails.</summary>
+        public bool RecoverRunfiles(List<string> files, bool recover)
+        {
+            bool allDone = true;
+            foreach (string file in files)
+            {
+                try
+                {
+                    if (recover)
+                    {
+                        XfeAssay assay = AssayFile.Read(file);
+                        AssayFile.Write(assay, FreeName(AssaysDirectory, Path.GetFileNameWithoutExtension(file), AnalysisExtension));
+                    }
+                    File.Delete(file);
+                }
+                catch (Exception ex)
+                {
+                    TraceHelper.WriteError("XfeFileManager.RecoverRunfiles; {0}: {1}", file, ex.Message);
+                    allDone = false;
+                }
+            }
+            return allDone;
+        }
+
+        /// <summary>The runtime file of a running assay, named once, at its first save.</summary>
+        private string RuntimeFileOf(IXfeAssay assay)
+        {
+            lock (_lock)
+            {
+                string file;
+                if (!_runtimeFiles.TryGetValue(assay, out file))
+                {
+                    file = FreeName(RuntimeDirectory, BaseName((XfeAssay)assay), RuntimeExtension);
+                    _runtimeFiles[assay] = file;
+                }
+                return file;
+            }
+        }
+
+        /// <summary>The assay file's name, or the start of its run.</summary>
+        private static string BaseName(XfeAssay assay)
+        {
+            if (!string.IsNullOrEmpty(assay.FileName))
+                return Path.GetFileNameWithoutExtension(assay.FileName);
+            DateTime started = assay.LastRunOn ?? DateTime.Now;
+            return "Assay_" + started.ToString("yyyyMMdd_HHmmss", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>directory\name.ext, or name (2).ext, name (3).ext, ... when it is taken.</summary>
+        private static string FreeName(string directory, string name, string extension)
+        {
+            string file = Path.Combine(directory, name + extension);
+            for (int n = 2; File.Exists(file); n++)
+                file = Path.Combine(directory, string.Format(CultureInfo.InvariantCulture, "{0} ({1}){2}", name, n, extension));
+            return file;
+        }
+    }
+}
