@@ -13,19 +13,21 @@ namespace BarcodeUtility
 
         /// <summary>
         /// Sets the read and decode buttons from the scanner's connection state. EnableTab sets the
-        /// same three buttons from the caller's flag.
+        /// same four buttons from the caller's flag.
         /// </summary>
         public void Fill()
         {
             if (!Program.mf.MyBarcode.Connected)
             {
                 buttonTrigger.Enabled = false;
+                buttonTrigger2.Enabled = false;
                 buttonDecodePlate.Enabled = false;
                 buttonDecodeCartridge.Enabled = false;
             }
             else
             {
                 buttonTrigger.Enabled = true;
+                buttonTrigger2.Enabled = true;
                 buttonDecodePlate.Enabled = true;
                 buttonDecodeCartridge.Enabled = true;
             }
@@ -36,6 +38,7 @@ namespace BarcodeUtility
             Program.SetEnabled(buttonDecodeCartridge, Enable);
             Program.SetEnabled(buttonDecodePlate, Enable);
             Program.SetEnabled(buttonTrigger, Enable);
+            Program.SetEnabled(buttonTrigger2, Enable);
         }
 
         private void buttonTrigger_Click(object sender, EventArgs e)

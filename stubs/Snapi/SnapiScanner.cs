@@ -128,7 +128,8 @@ namespace MotoSnapi
                     return;
                 }
                 int timeout = parameters[136] * 100;
-                new Thread(() => { Thread.Sleep(timeout); Post(() => TimedOut?.Invoke(this, EventArgs.Empty)); }) { IsBackground = true }.Start();
+                // A scanner released before its timeout reports nothing more.
+                new Thread(() => { Thread.Sleep(timeout); Post(() => { if (isClaimed) TimedOut?.Invoke(this, EventArgs.Empty); }); }) { IsBackground = true }.Start();
             }
         }
 

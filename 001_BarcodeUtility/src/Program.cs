@@ -1,0 +1,31 @@
+using System;
+using System.Windows.Forms;
+
+namespace BarcodeUtility
+{
+    static class Program
+    {
+        /// <summary>The main form, which holds the tabs and the barcode reader.</summary>
+        public static MainForm mf;
+
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            mf = new MainForm();
+            Application.Run(mf);
+        }
+
+        /// <summary>Sets a control's Enabled state from any thread.</summary>
+        public static void SetEnabled(Control control, bool enabled)
+        {
+            if (control.InvokeRequired)
+            {
+                control.Invoke(new Action<Control, bool>(SetEnabled), control, enabled);
+                return;
+            }
+            control.Enabled = enabled;
+        }
+    }
+}
