@@ -3,7 +3,7 @@ namespace XFE.Client.Domain.Assay.Data
     /// <summary>
     /// One point of a data series: the series (a well index, a group ordinal, -1 for a group summary), the
     /// measurement period (1-based), the x value (Data1, time in minutes) and the y value (Data2) with their errors,
-    /// and the confidence it is drawn with.
+    /// and the confidence it is drawn with (DataConfidence, which the data-QC charts read).
     /// </summary>
     public class DataPoint
     {
@@ -12,11 +12,11 @@ namespace XFE.Client.Domain.Assay.Data
         }
 
         public DataPoint(DataPoint source)
-            : this(source.SeriesID, source.MeasurementPeriod, source.Data1, source.Data2, source.DataError1, source.DataError2, source.Confidence)
+            : this(source.SeriesID, source.MeasurementPeriod, source.Data1, source.Data2, source.DataError1, source.DataError2, source.DataConfidence)
         {
         }
 
-        public DataPoint(int seriesID, int measurementPeriod, double data1, double data2, double dataError1, double dataError2, double confidence)
+        public DataPoint(int seriesID, int measurementPeriod, double data1, double data2, double dataError1, double dataError2, double dataConfidence)
         {
             SeriesID = seriesID;
             MeasurementPeriod = measurementPeriod;
@@ -24,7 +24,7 @@ namespace XFE.Client.Domain.Assay.Data
             Data2 = data2;
             DataError1 = dataError1;
             DataError2 = dataError2;
-            Confidence = confidence;
+            DataConfidence = dataConfidence;
         }
 
         public int SeriesID { get; set; }
@@ -33,6 +33,6 @@ namespace XFE.Client.Domain.Assay.Data
         public double Data2 { get; set; }
         public double DataError1 { get; set; }
         public double DataError2 { get; set; }
-        public double Confidence { get; set; }
+        public double DataConfidence { get; set; }
     }
 }
