@@ -75,7 +75,7 @@ namespace CalibrationQCTest
                         Results.SetTestValue("Calibration", "pH",
                                              wellIndex, 0, 0, 0, "");
                 }
-            CompleteTest(TestResult.Completed, "");
+            CompleteTest(TestResult.Passed, "");
         }
 
         public override List<string> GetWellSubTestErrorDetails(string SubTestName, int WellIndex,

@@ -10,19 +10,12 @@ using Microsoft.Practices.Prism.Mvvm;
 using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Client.Domain.Assay.Data;
-using XFE.Client.Domain.Assay.Analysis;
-using XFE.Client.Domain.Assay.Analysis.Regression;
-using XFE.Client.Domain.Logger;
-using XFE.Client.Domain.Device;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Interfaces;
-using XFE.Infrastructure.Interfaces.Exceptions;
 using XFE.Infrastructure.Interfaces.Services;
 using System.Xml;
 using Microsoft.Practices.Prism.Events;
-using XFE.Client.Domain.Services;
-using XFE.Client.Domain.Device.Reader;
 using System.Reflection;
 
 namespace DataQCTestBase {
@@ -511,7 +504,7 @@ namespace DataQCTestBase {
 		public virtual void DoTest(Object Data)
         {
 			BeginTest(true);
-			CompleteTest(TestResult.Pass, "Test passed");
+			CompleteTest(TestResult.Passed, "Test passed");
 		}
 
 		public bool CanStartNextTest()
@@ -664,7 +657,7 @@ namespace DataQCTestBase {
 
 		}
 
-		public virtual void CompleteTest(TestResult TResult = TestResult.Pass, string RDescription = "")
+		public virtual void CompleteTest(TestResult TResult = TestResult.Passed, string RDescription = "")
 		{
 			TraceHelper.WriteInfo("COMPLETEST " + RDescription);
 
@@ -675,7 +668,7 @@ namespace DataQCTestBase {
                 EventAggregator.GetEvent<DataQCTestStatusChanged>()
 					.Publish(new DataQCTestStatusChange(_id, System.IO.Path.GetFileName(Assay.FileName), 
 				DataQCTestStatusChangeEventType.Aborted, null, RDescription));
-			else if (TResult == TestResult.Pass)
+			else if (TResult == TestResult.Passed)
 				EventAggregator.GetEvent<DataQCTestStatusChanged>()
 					.Publish(new DataQCTestStatusChange(_id, System.IO.Path.GetFileName(Assay.FileName),
 				DataQCTestStatusChangeEventType.Completed, _results, RDescription));

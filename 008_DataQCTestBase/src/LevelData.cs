@@ -1,5 +1,4 @@
 using System;
-using XFE.Client.Domain.MethodAssets;
 
 namespace DataQCTestBase
 {

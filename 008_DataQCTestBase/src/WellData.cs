@@ -1,4 +1,3 @@
-using XFE.Client.Domain.MethodAssets;
 
 namespace DataQCTestBase
 {

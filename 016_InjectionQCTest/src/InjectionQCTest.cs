@@ -10,7 +10,6 @@ using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Interfaces;
-using XFE.Infrastructure.Interfaces.Helpers;
 using XFE.Infrastructure.Interfaces.Services;
 
 namespace InjectionQCTest
@@ -145,7 +144,7 @@ namespace InjectionQCTest
             DoPostInjectionTest4(preInjectionRates, earlyInjectionRates, postInjectionRates);
             DoEarlyInjectionTest2(preInjectionRates);
 
-            CompleteTest(TestResult.Completed, "");
+            CompleteTest(TestResult.Passed, "");
         }
 
         /// <summary>

@@ -84,7 +84,7 @@ namespace LevelQCTest
         /// <summary>
         /// DoTest returns immediately when BeginTest(true) is true. Otherwise it runs the range
         /// check, then the spike check, for each eligible group, and completes with
-        /// TestResult.NotSet.
+        /// TestResult.Passed.
         /// </summary>
         public override void DoTest(object Data)
         {
@@ -241,10 +241,10 @@ namespace LevelQCTest
                         // A range failure is recorded only when the well's O2 LED calibration
                         // status is GOOD. Wells with any other calibration status produce no Range
                         // Test entry at all, not even a pass.
-                        if(O2fail==0 && o2Cal.LedStatusValues[AssayHelper.RowIndexFromWellIndex(this.Assay, ld.Well)][AssayHelper.ColumnIndexFromWellIndex(this.Assay, ld.Well)] == CalibrationQuality.GOOD)
+                        if(O2fail==0 && o2Cal.LedStatusValues[AssayHelper.RowIndexFromWellIndex(this.Assay, ld.Well)][AssayHelper.ColumnIndexFromWellIndex(this.Assay, ld.Well)] == CalibrationQuality.Good)
 
                             Results.SetTestValue("Range Test", "O2", ld.Well, ld.Tick, ld.O2, 0);
-                        if (pHfail == 0 && phCal.LedStatusValues[AssayHelper.RowIndexFromWellIndex(this.Assay, ld.Well)][AssayHelper.ColumnIndexFromWellIndex(this.Assay, ld.Well)] == CalibrationQuality.GOOD)
+                        if (pHfail == 0 && phCal.LedStatusValues[AssayHelper.RowIndexFromWellIndex(this.Assay, ld.Well)][AssayHelper.ColumnIndexFromWellIndex(this.Assay, ld.Well)] == CalibrationQuality.Good)
                             Results.SetTestValue("Range Test", "pH", ld.Well, ld.Tick, ld.Ph, 0);
 					}
 				}
@@ -276,7 +276,7 @@ namespace LevelQCTest
 							DataChange = Math.Abs(diff) / 0.5 * 100.0;
 						}
 						else DataChange = Math.Abs(diff) / Math.Abs(variance[j]) * 100.0;
-						if (phCal.LedStatusValues[AssayHelper.RowIndexFromWellIndex(this.Assay, wellidx)][AssayHelper.ColumnIndexFromWellIndex(this.Assay, wellidx)] == CalibrationQuality.GOOD)
+						if (phCal.LedStatusValues[AssayHelper.RowIndexFromWellIndex(this.Assay, wellidx)][AssayHelper.ColumnIndexFromWellIndex(this.Assay, wellidx)] == CalibrationQuality.Good)
 						{
 							// Above the max spike limit the result is an error with confidence 0.
 							// Below the min spike limit it passes with confidence 1. Nothing is
@@ -319,7 +319,7 @@ namespace LevelQCTest
 							DataChange = Math.Abs(diff) / 0.5 * 100.0;
 						}
 						else DataChange = Math.Abs(diff) / Math.Abs(variance[j]) * 100.0;
-						if (o2Cal.LedStatusValues[AssayHelper.RowIndexFromWellIndex(this.Assay, wellidx)][AssayHelper.ColumnIndexFromWellIndex(this.Assay, wellidx)] == CalibrationQuality.GOOD)
+						if (o2Cal.LedStatusValues[AssayHelper.RowIndexFromWellIndex(this.Assay, wellidx)][AssayHelper.ColumnIndexFromWellIndex(this.Assay, wellidx)] == CalibrationQuality.Good)
 						{
 							if (DataChange > maxO2Spike)
 							{
@@ -348,7 +348,7 @@ namespace LevelQCTest
 				TraceHelper.WriteInfo(ts.TotalMilliseconds.ToString());
 			}
 
-			this.CompleteTest(TestResult.NotSet);
+			this.CompleteTest(TestResult.Passed);
 
 		}
 

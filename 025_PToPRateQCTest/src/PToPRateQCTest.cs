@@ -52,7 +52,7 @@ namespace PToPRateQCTest
                 return;
             }
 
-            CompleteTest(TestResult.Pass, "");
+            CompleteTest(TestResult.Passed, "");
         }
 
         /// <summary>

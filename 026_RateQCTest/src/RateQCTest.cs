@@ -5,17 +5,9 @@ using System.Linq;
 
 using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Data;
-using XFE.Client.Domain.Assay.Data.Calculations;
-using XFE.Client.Domain.Assay.Instrument;
-using XFE.Client.Domain.Assay.Recipe;
 using XFE.Client.Domain.Assay.Groups;
-using XFE.Client.Domain.Assay.Workload;
-using XFE.Client.Domain.Assay.Plate;
-using XFE.Client.Domain.Assay.Plate.Types;
 
 using XFE.Infrastructure.Interfaces;
-using XFE.Infrastructure.Interfaces.Assay;
-using XFE.Infrastructure.Interfaces.Assay.Calculations;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Diagnostics;

@@ -152,7 +152,7 @@ namespace TemperatureDataTest
 
             // The test always reports Pass here; failures reach the user through the per-well
             // values set above.
-            CompleteTest(TestResult.Pass, "");
+            CompleteTest(TestResult.Passed, "");
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace TemperatureDataTest
 
             // Chart times are minutes from the first tick of the first visible span, so that tick
             // is always 0.0.
-            DateTime startTime = base.Assay.AssayDataSet.PlateTickDataSets[firstTick].TimeStamp;
+            TimeSpan startTime = base.Assay.AssayDataSet.PlateTickDataSets[firstTick].TimeStamp;
             int wellPointsCount = 0;
 
             // Data for measured temperature (the 'actual' temperature of the plate, rather than set temperature)

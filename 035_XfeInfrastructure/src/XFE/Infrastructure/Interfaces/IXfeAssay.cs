@@ -5,5 +5,7 @@ namespace XFE.Infrastructure.Interfaces
     /// </summary>
     public interface IXfeAssay
     {
+        string FileName { get; }
+        double AtmosphericPressure { get; }
     }
 }

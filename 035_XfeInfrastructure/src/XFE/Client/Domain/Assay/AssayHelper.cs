@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using XFE.Client.Domain.Assay.Data;
+using XFE.Client.Domain.Assay.Groups;
+using XFE.Client.Domain.Assay.Protocol;
+using XFE.Client.Domain.Assay.Protocol.Commands;
 using XFE.Infrastructure.Interfaces.Services;
 
 namespace XFE.Client.Domain.Assay
@@ -105,6 +108,64 @@ namespace XFE.Client.Domain.Assay
                 "The temperature of {0} measurement(s) was outside {1:F1} to {2:F1} °C (readings from {3:F1} to {4:F1} °C).",
                 outOfRange, low, high, lowest, highest);
             return false;
+        }
+
+        /// <summary>The text of a well from its index (row-major): row letter and 2-digit column, e.g. 16 on a 12-column plate is "B05".</summary>
+        public static string GetWellText(XfeAssay assay, int wellIndex)
+        {
+            int row = RowIndexFromWellIndex(assay, wellIndex);
+            int column = ColumnIndexFromWellIndex(assay, wellIndex);
+            return string.Format("{0}{1:00}", (char)('A' + row), column + 1);
+        }
+
+        public static int RowIndexFromWellIndex(XfeAssay assay, int wellIndex)
+        {
+            return wellIndex / assay.Plate.ColumnCount;
+        }
+
+        public static int ColumnIndexFromWellIndex(XfeAssay assay, int wellIndex)
+        {
+            return wellIndex % assay.Plate.ColumnCount;
+        }
+
+        /// <summary>The group of the well at that index, or null when it belongs to none.</summary>
+        public static WellGroup GetGroupForWell(XfeAssay assay, int wellIndex)
+        {
+            return assay.Plate.Wells[wellIndex].ParentGroup;
+        }
+
+        /// <summary>The wells of the group with that ordinal, in plate order.</summary>
+        public static List<Well> GetWellsForGroup(XfeAssay assay, int groupOrdinal)
+        {
+            return assay.Plate.Wells.Where(w => w.ParentGroup != null && w.ParentGroup.Ordinal == groupOrdinal).ToList();
+        }
+
+        /// <summary>The indexes of the background wells, less those listed in excludedWells.</summary>
+        public static List<int> GetBackgroundWells(XfeAssay assay, List<int> excludedWells = null)
+        {
+            var wells = new List<int>();
+            for (int i = 0; i < assay.Plate.Wells.Count; i++)
+            {
+                if (assay.Plate.Wells[i].IsBackground && (excludedWells == null || !excludedWells.Contains(i)))
+                    wells.Add(i);
+            }
+            return wells;
+        }
+
+        /// <summary>The groups by ordinal.</summary>
+        public static List<WellGroup> OrderGroup(List<WellGroup> groups)
+        {
+            return groups.OrderBy(g => g.Ordinal).ToList();
+        }
+
+        /// <summary>
+        /// True for a hypoxia assay: its protocol recalculates the data of a hypoxia group, through the calculation
+        /// command of a custom cycle (see HypoxiaSettingPayload).
+        /// </summary>
+        public static bool IsHypoxiaAssay(XfeAssay assay)
+        {
+            return assay.Protocol.Instructions.OfType<CustomCycleInstruction>()
+                .Any(instruction => instruction.InstrumentCommands.Any(command => command is CalculationCommand));
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using XFE.Client.Domain.Assay.Data;
+using XFE.Client.Domain.Assay.Groups;
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Infrastructure.Interfaces;
 
@@ -16,6 +18,8 @@ namespace XFE.Client.Domain.Assay
             Protocol = new AssayProtocol();
             Plate = new XFE.Client.Domain.Plates.Plate();
             Cartridge = new XFE.Client.Domain.Cartridges.Cartridge();
+            Groups = new List<WellGroup>();
+            VersionStamp = "";
         }
 
         public string FileName { get; set; }
@@ -26,10 +30,15 @@ namespace XFE.Client.Domain.Assay
         public string InstrumentSerialNumber { get; set; }
         public decimal WellVolume { get; set; }
         public double AtmosphericPressure { get; set; }
+        /// <summary>The version of the software that wrote the assay, "major.minor[.build...]".</summary>
+        public string VersionStamp { get; set; }
+        /// <summary>The user's notes on the data-QC results (RTF or plain text).</summary>
+        public string DataQCNotes { get; set; }
 
         public AssayProtocol Protocol { get; set; }
         public XFE.Client.Domain.Plates.Plate Plate { get; set; }
         public XFE.Client.Domain.Cartridges.Cartridge Cartridge { get; set; }
         public AssayDataSet AssayDataSet { get; set; }
+        public List<WellGroup> Groups { get; set; }
     }
 }

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using XFE.Client.Domain.Assay;
+
 namespace XFE.Client.Domain.Plates
 {
     /// <summary>
@@ -5,9 +8,16 @@ namespace XFE.Client.Domain.Plates
     /// </summary>
     public class Plate
     {
+        public Plate()
+        {
+            Wells = new List<Well>();
+        }
+
         public int RowCount { get; set; }
         public int ColumnCount { get; set; }
         public string Barcode { get; set; }
+        /// <summary>The wells row by row (index = row * ColumnCount + column).</summary>
+        public List<Well> Wells { get; set; }
 
         public void SetBarcode(string barcode)
         {

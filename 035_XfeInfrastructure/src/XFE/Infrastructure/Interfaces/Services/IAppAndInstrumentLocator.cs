@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using XFE.Infrastructure.Instrument.Controller;
 
@@ -13,5 +14,11 @@ namespace XFE.Infrastructure.Interfaces.Services
 
         /// <summary>The controller of that name (its assembly name) from the Controllers folder.</summary>
         IInstrumentController GetController(string controllerName);
+
+        /// <summary>The data-QC tests found in the DataQCTests folder.</summary>
+        IEnumerable<IDataQCTestInterface> DataQCTests { get; }
+
+        /// <summary>The data-QC test with that id, or null.</summary>
+        IDataQCTestInterface GetDataQCTest(Guid testId);
     }
 }

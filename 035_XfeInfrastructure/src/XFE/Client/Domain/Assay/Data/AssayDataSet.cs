@@ -18,6 +18,8 @@ namespace XFE.Client.Domain.Assay.Data
             O2DataModifiers = new O2DataModifiers();
             pHDataModifiers = new pHDataModifiers();
             EnvironmentDataModifiers = new EnvironmentDataModifiers();
+            DataQCWellActions = new SerializableDictionary<string, DataQCWellAction>();
+            DataQCIgnoreWellFlags = new SerializableDictionary<string, bool>();
         }
 
         public List<PlateTickDataSet> PlateTickDataSets { get; set; }
@@ -36,5 +38,17 @@ namespace XFE.Client.Domain.Assay.Data
         public int CalibrationNumPoints { get; set; }
         /// <summary>1 for the classic calibration, 2 for the new one.</summary>
         public int CalibrationMethod { get; set; }
+
+        /// <summary>What the user chose to do with each well the data QC flagged, by well text ("A01") or "Temperature".</summary>
+        public SerializableDictionary<string, DataQCWellAction> DataQCWellActions { get; set; }
+        /// <summary>The wells (by well text, or "Temperature") whose data-QC flags the user ignores.</summary>
+        public SerializableDictionary<string, bool> DataQCIgnoreWellFlags { get; set; }
+
+        /// <summary>Finds the rate span that holds the tick; false, with index -1, when none does.</summary>
+        public bool GetRateSpanIndexByTickIndex(int tickIndex, out int rateSpanIndex)
+        {
+            rateSpanIndex = RateSpans.FindIndex(span => tickIndex >= span.StartTickIndex && tickIndex <= span.EndTickIndex);
+            return rateSpanIndex >= 0;
+        }
     }
 }
