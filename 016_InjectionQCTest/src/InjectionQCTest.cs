@@ -139,7 +139,7 @@ namespace InjectionQCTest
             var earlyInjectionRates = new Dictionary<int, List<int>>();
             var postInjectionRates = new Dictionary<int, List<int>>();
 
-            // The leak check runs first and fills the pre-injection rates that the failure check
+            // The failure check runs first and fills the pre-injection rates that the leak check
             // then reads.
             DoPostInjectionTest4(preInjectionRates, earlyInjectionRates, postInjectionRates);
             DoEarlyInjectionTest2(preInjectionRates);
