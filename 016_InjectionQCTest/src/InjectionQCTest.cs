@@ -369,9 +369,7 @@ namespace InjectionQCTest
             foreach (KeyValuePair<int, QCResult> eachResult in lWellsResults[WellIndex].QCResults)
             {
                 var lQCResult = eachResult.Value;
-                // Warning periods are reported one higher than error periods, which report
-                // RateOrTick unchanged.
-                int lrate = eachResult.Value.RateOrTick + 1;
+                int lrate = eachResult.Value.RateOrTick;
                 double lConfidenceLevel = eachResult.Value.Confidence;
                 // Confidence strictly between 0 and 1 marks a warning; 0 is an error and 1 or
                 // above is a pass.
@@ -429,9 +427,7 @@ namespace InjectionQCTest
             foreach (KeyValuePair<int, QCResult> eachResult in lWellsResults[WellIndex].QCResults)
             {
                 var lQCResult = eachResult.Value;
-                // Same one-higher period numbering as the warning text, so the two lists stay in
-                // step.
-                int lrate = eachResult.Value.RateOrTick + 1;
+                int lrate = eachResult.Value.RateOrTick;
                 double lConfidenceLevel = eachResult.Value.Confidence;
                 if (lConfidenceLevel > 0 && lConfidenceLevel < 1)
                 {

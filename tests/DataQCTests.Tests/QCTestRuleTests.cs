@@ -44,7 +44,7 @@ namespace DataQCTests.Tests
             Assert.Equal(6, results.GetWellsResults("O2:Range Test")[12].QCResults.Count(r => r.Value.Confidence == 0));
             Assert.Empty(results.GetWellsResults("O2:Range Test")[13].QCResults);
             Assert.StartsWith("O2 is 90 mmHg at 0 min.", test.GetWellSubTestErrorDetails("Range Test", "O2", 12).First());
-            // Spike: +15 against the others' -5 is 6000 % of the floor deviation 0.5: an error; 4.5 off is 900 %: a warning at 0.5.
+            // Spike: +15 against the others' -5 is 4000 % of the floor deviation 0.5: an error; 4.5 off is 900 %: a warning at 0.5.
             Assert.Equal(0, results.GetWellConfidence("O2:Spike Test", 5, 8));
             Assert.Equal(1, results.GetWellConfidence("O2:Spike Test", 5, 9));
             Assert.Equal(0.5, results.GetWellConfidence("O2:Spike Test", 6, 11), 6);
@@ -65,8 +65,9 @@ namespace DataQCTests.Tests
             Assert.Equal(0, results.GetWellConfidence("OCR:Injection Leak", 3, 3));
             Assert.Equal(1, results.GetWellConfidence("OCR:Injection Leak", 3, 1));
             // Its fall after the injection, from 60 to 50, is a third of the group's half: between 0.2 and 0.4.
-            double leakWellChange = results.GetWellConfidence("OCR:Injection Failure", 3, 4);
-            Assert.InRange(leakWellChange, 0.01, 0.99);
+            Assert.InRange(results.GetWellConfidence("OCR:Injection Failure", 3, 4), 0.01, 0.99);
+            Assert.Equal("OCR at Measurement period 4 shows signs of a possible failed injection.", test.GetWellSubTestWarningDetails("Injection Failure", "OCR", 3).First());
+            Assert.Equal(new[] { 4, 5, 6 }, test.GetWellSubTestMeasWarningList("Injection Failure", "OCR", 3));
             Assert.Equal(1, results.GetWellConfidence("GlobalResults", 16));
             Assert.Equal(new[] { 3, 15 }, results.ErrorWellsList.OrderBy(w => w));
             Assert.Contains("OCR at Measurement period 4 shows signs of a failed injection.", test.GetWellSubTestErrorDetails("Injection Failure", "OCR", 15));
