@@ -29,7 +29,7 @@ namespace XFE.Infrastructure
         }
 
         /// <summary>The sheet and first cell a defined name points at; null when the workbook has no such name.</summary>
-        public object GetDefinedNameByKey(string key)
+        public DefinedNameVal GetDefinedNameByKey(string key)
         {
             DefinedName definedName = Document.WorkbookPart.Workbook.DefinedNames?.Elements<DefinedName>()
                 .FirstOrDefault(d => d.Name == key);
@@ -51,7 +51,7 @@ namespace XFE.Infrastructure
         /// <summary>The cell a defined name points at, made when it does not exist and create is set.</summary>
         public Cell GetCell(string definedName, bool create)
         {
-            var place = (DefinedNameVal)GetDefinedNameByKey(definedName);
+            var place = GetDefinedNameByKey(definedName);
             if (place == null)
                 return null;
             return GetCell(place.SheetName, place.StartColumn, uint.Parse(place.StartRow), create);
@@ -90,7 +90,7 @@ namespace XFE.Infrastructure
 
         public void SetValueForNamedRange(string name, object value, UInt32Value style = null)
         {
-            var place = (DefinedNameVal)GetDefinedNameByKey(name);
+            var place = GetDefinedNameByKey(name);
             SetValue(place.SheetName, place.StartColumn, uint.Parse(place.StartRow), value, style);
         }
 
