@@ -101,36 +101,65 @@ namespace DataQCTests.Tests
             assay.AssayDataSet.AnalyteCalibrationsByAnalyteName[analyte].LedStatusValues[well / Columns][well % Columns] = quality;
         }
 
-        /// <summary>The levels and rates of the assay, as the calculation service gives them.</summary>
+        /// <summary>The QC tests' view of the assay, its levels and rates from the calculation service.</summary>
         public static DataQCCalculator Calculator(XfeAssay assay)
         {
-            var levels = new List<LevelData>();
-            for (int t = 0; t < Ticks; t++)
+            return new DataQCCalculator(new Calculations(), assay, true, null);
+        }
+
+        /// <summary>
+        /// Stands in for the assay calculation service (036): hands out the assay's levels (one point per tick) and
+        /// rates (one point per measurement) well by well.
+        /// </summary>
+        private class Calculations : IAssayCalculationService, IAssayCalculator
+        {
+            public void LoadAssay(IXfeAssay assay) { }
+            public IAssayCalculator GetCalculator() => new Calculations();
+            public SourceType Source { get; set; }
+            public CalculationType DataType { get; set; }
+            public ErrorType ErrorType { get; set; }
+            public int MeasurementPeriod { get; set; }
+            public void SetBackgroundWells(bool doCorrection, List<int> wells) { }
+            public void SetBaseLineRates(List<int> measurements) { }
+            public void SetNormalizationRates(int scale, List<double> values) { }
+
+            public void GetData(Action<ICalculatedData, Exception> callback)
             {
-                int inPeriod = (t + 2) % 3;   // 0 on the first tick of a period
-                TimeSpan time = assay.AssayDataSet.PlateTickDataSets[t].TimeStamp;
-                for (int w = 0; w < Wells; w++)
-                {
-                    double o2 = 160 - 5 * inPeriod;
-                    if (w == 5 && (t == 8 || t == 9)) o2 += 20;
-                    if (w == 6 && t >= 11 && t <= 12) o2 += 4.5;
-                    if (w == 12 || w == 13) o2 -= 70;
-                    levels.Add(new LevelData { Tick = t, Well = w, TimeStamp = time, O2 = o2, Ph = 7.4 - 0.01 * inPeriod });
-                }
-                levels.Add(new LevelData { Tick = t, Well = (int)AssayLogWell.WellTemperature, TimeStamp = time, WellTemperature = assay.AssayDataSet.PlateTickDataSets[t].TrayTemperature });
+                bool level = DataType == CalculationType.O2Level || DataType == CalculationType.pHLevel;
+                var matrix = Enumerable.Range(0, Wells).Select(w => Enumerable.Range(level ? 0 : 1, level ? Ticks : Periods)
+                    .Select(i => new DataPoint(w, i, 0, Value(w, i), 0, 0, 1)).ToList()).ToList();
+                callback(new Data { DataType = DataType, DataMatrix = matrix }, null);
             }
 
-            var rates = new List<WellData>();
-            for (int p = 1; p <= Periods; p++)
-                for (int w = 0; w < Wells; w++)
+            private double Value(int w, int i)
+            {
+                int t = i, p = i, inPeriod = (t + 2) % 3;   // 0 on the first tick of a period
+                double noise = w % 2 == 0 ? 1 : -1;
+                bool responds = p > 3 && w != 15;
+                switch (DataType)
                 {
-                    double noise = w % 2 == 0 ? 1 : -1;
-                    bool responds = p > 3 && w != 15;
-                    double ocr = (responds ? 50 : 100) + noise, ecar = (responds ? 45 : 30) + noise / 2;
-                    if (w == 3 && (p == 2 || p == 3)) ocr = 60 + noise;
-                    rates.Add(new WellData { WellIndex = w, MeasurementPeriod = p, OCR = ocr, ECAR = ecar });
+                    case CalculationType.O2Level:
+                        double o2 = 160 - 5 * inPeriod;
+                        if (w == 5 && (t == 8 || t == 9)) o2 += 20;
+                        if (w == 6 && t >= 11 && t <= 12) o2 += 4.5;
+                        if (w == 12 || w == 13) o2 -= 70;
+                        return o2;
+                    case CalculationType.pHLevel:
+                        return 7.4 - 0.01 * inPeriod;
+                    case CalculationType.OCR:
+                        return w == 3 && (p == 2 || p == 3) ? 60 + noise : (responds ? 50 : 100) + noise;
+                    case CalculationType.ECAR:
+                        return (responds ? 45 : 30) + noise / 2;
+                    default:
+                        return 0;
                 }
-            return new DataQCCalculator(assay, levels, rates, null);
+            }
+        }
+
+        private class Data : ICalculatedData
+        {
+            public CalculationType DataType { get; set; }
+            public List<List<DataPoint>> DataMatrix { get; set; }
         }
     }
 }

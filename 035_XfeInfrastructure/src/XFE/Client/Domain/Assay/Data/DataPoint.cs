@@ -1,28 +1,38 @@
 namespace XFE.Client.Domain.Assay.Data
 {
     /// <summary>
-    /// A point of a data-QC chart: the well (-1 for a group mean or an expected line), its measurement period,
-    /// x (Data1) and y (Data2), a third value, the standard deviation and the QC confidence (or marker size).
+    /// One point of a data series: the series (a well index, a group ordinal, -1 for a group summary), the
+    /// measurement period (1-based), the x value (Data1, time in minutes) and the y value (Data2) with their errors,
+    /// and the confidence it is drawn with (DataConfidence, which the data-QC charts read).
     /// </summary>
     public class DataPoint
     {
-        public DataPoint(int well, int measurementPeriod, double data1, double data2, double data3, double standardDeviation, double dataConfidence)
+        public DataPoint()
         {
-            Well = well;
+        }
+
+        public DataPoint(DataPoint source)
+            : this(source.SeriesID, source.MeasurementPeriod, source.Data1, source.Data2, source.DataError1, source.DataError2, source.DataConfidence)
+        {
+        }
+
+        public DataPoint(int seriesID, int measurementPeriod, double data1, double data2, double dataError1, double dataError2, double dataConfidence)
+        {
+            SeriesID = seriesID;
             MeasurementPeriod = measurementPeriod;
             Data1 = data1;
             Data2 = data2;
-            Data3 = data3;
-            StandardDeviation = standardDeviation;
+            DataError1 = dataError1;
+            DataError2 = dataError2;
             DataConfidence = dataConfidence;
         }
 
-        public int Well { get; private set; }
-        public int MeasurementPeriod { get; private set; }
-        public double Data1 { get; private set; }
-        public double Data2 { get; private set; }
-        public double Data3 { get; private set; }
-        public double StandardDeviation { get; private set; }
-        public double DataConfidence { get; private set; }
+        public int SeriesID { get; set; }
+        public int MeasurementPeriod { get; set; }
+        public double Data1 { get; set; }
+        public double Data2 { get; set; }
+        public double DataError1 { get; set; }
+        public double DataError2 { get; set; }
+        public double DataConfidence { get; set; }
     }
 }
