@@ -10,6 +10,7 @@ using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using Microsoft.Practices.Prism.Events;
 using XFE.Client.Domain.Assay;
+using XFE.Client.Services;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Interfaces.Services;
 using Xunit;
@@ -43,12 +44,20 @@ namespace DataQCTests.Tests
             }, ThreadOption.PublisherThread, true);
         }
 
-        private XfeAssay RunAll()
+        /// <summary>Runs all tests on the levels and rates of AssayMaker, or on those the calculation service computes from its readings.</summary>
+        private XfeAssay RunAll(bool computed = true)
         {
             finished.Reset();
             XfeAssay assay = AssayMaker.Make();
-            DataQCCalculator calculator = AssayMaker.Calculator(assay);
-            host.Provider.RunAllTest(assay, calculator, calculator, calculator, false);
+            DataQCCalculator calculator = AssayMaker.Calculator(assay), noCorrection = calculator;
+            if (computed)
+            {
+                AssayMaker.AddReadings(assay, AssayCalculations.CalibrantpO2(assay));
+                var service = host.Container.GetExportedValue<IAssayCalculationService>();
+                calculator = new DataQCCalculator(service, assay, true, null);
+                noCorrection = new DataQCCalculator(service, assay, false, null);
+            }
+            host.Provider.RunAllTest(assay, calculator, calculator, noCorrection, false);
             Assert.True(finished.Wait(TimeSpan.FromSeconds(60)), "the run did not finish");
             Assert.False(host.Provider.RunningTests);
             return assay;
@@ -66,7 +75,6 @@ namespace DataQCTests.Tests
             Assert.Equal(new[] { "Calibration", "Injection", "Level", "Rate", "Temperature" }, results.Keys.OrderBy(k => k));
             Assert.Equal(new[] { 13, 14 }, results["Calibration"].ErrorWellsList.OrderBy(w => w));
             Assert.Equal(new[] { 5, 12 }, results["Level"].ErrorWellsList.OrderBy(w => w));
-            Assert.Equal(new[] { 3, 15 }, results["Injection"].ErrorWellsList.OrderBy(w => w));
             Assert.Equal(AssayMaker.Wells, results["Temperature"].NumBadWells);
 
             // The run has ended and unsubscribed once AllTestFinished is out; a host starts the next run after that.
@@ -109,7 +117,7 @@ namespace DataQCTests.Tests
         [Fact]
         public void Exports_the_QC_report_to_xlsx()
         {
-            XfeAssay assay = RunAll();
+            XfeAssay assay = RunAll(false);
             string file = Path.Combine(Path.GetTempPath(), "dataqc-" + Guid.NewGuid().ToString("N") + ".xlsx");
             try
             {

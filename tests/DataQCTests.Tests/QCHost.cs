@@ -11,6 +11,7 @@ using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Data;
 using XFE.Client.Domain.Assay.Groups;
 using XFE.Client.Domain.Assay.Protocol;
+using XFE.Client.Services;
 using XFE.Infrastructure.Instrument.Controller;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
@@ -18,8 +19,9 @@ using XFE.Infrastructure.Interfaces.Services;
 namespace DataQCTests.Tests
 {
     /// <summary>
-    /// The host's part: composes the QC tests from out/DataQCTests with the provider, the event aggregator and a
-    /// locator that lists the tests (the host program's AppAndInstrumentLocator).
+    /// The host's part: composes the QC tests from out/DataQCTests with the provider, the event aggregator, the
+    /// client services (the assay calculation service) and a locator that lists the tests (the host program's
+    /// AppAndInstrumentLocator).
     /// </summary>
     internal class QCHost
     {
@@ -28,7 +30,8 @@ namespace DataQCTests.Tests
 
         public QCHost()
         {
-            var catalog = new AggregateCatalog(new DirectoryCatalog(PluginFolder), new TypeCatalog(typeof(Locator), typeof(MefEventAggregator)));
+            var catalog = new AggregateCatalog(new DirectoryCatalog(PluginFolder), new TypeCatalog(typeof(Locator), typeof(MefEventAggregator)),
+                new AssemblyCatalog(typeof(AssayCalculationService).Assembly));
             Container = new CompositionContainer(catalog);
         }
 
@@ -53,7 +56,8 @@ namespace DataQCTests.Tests
     /// the levels and rates of every well. Its faults: O2 level of well 5 jumps at tick 8 (spike), well 6 moves
     /// less at tick 11 (near-spike), well 12 reads O2 90 mmHg (range), well 13 too but its O2 calibration is bad,
     /// well 14's pH calibration saturated, well 3's OCR drops before the injection (leak), well 15 does not respond
-    /// to it (failure), the tray reads 39.5 C at tick 8 and 35 C at tick 14 (set 37 +/- 1).
+    /// to it (failure), the tray reads 39.5 C at tick 8 and 35 C at tick 14 (set 37 +/- 1). The rule tests take
+    /// these levels and rates as they are; AddReadings gives the assay the readings to compute the levels from.
     /// </summary>
     internal static class AssayMaker
     {
@@ -101,6 +105,59 @@ namespace DataQCTests.Tests
             assay.AssayDataSet.AnalyteCalibrationsByAnalyteName[analyte].LedStatusValues[well / Columns][well % Columns] = quality;
         }
 
+        /// <summary>A level of a well at a tick, or its rate in a measurement (1-based).</summary>
+        public static double Value(CalculationType type, int w, int i)
+        {
+            int t = i, p = i, inPeriod = (t + 2) % 3;   // 0 on the first tick of a period
+            double noise = w % 2 == 0 ? 1 : -1;
+            bool responds = p > 3 && w != 15;
+            switch (type)
+            {
+                case CalculationType.O2Level:
+                    double o2 = 160 - 5 * inPeriod;
+                    if (w == 5 && (t == 8 || t == 9)) o2 += 20;
+                    if (w == 6 && t >= 11 && t <= 12) o2 += 4.5;
+                    if (w == 12 || w == 13) o2 -= 70;
+                    return o2;
+                case CalculationType.pHLevel:
+                    return 7.4 - 0.01 * inPeriod;
+                case CalculationType.OCR:
+                    return w == 3 && (p == 2 || p == 3) ? 60 + noise : (responds ? 50 : 100) + noise;
+                case CalculationType.ECAR:
+                    return (responds ? 45 : 30) + noise / 2;
+                default:
+                    return 0;
+            }
+        }
+
+        /// <summary>
+        /// The readings (corrected emissions) the calibration service computes the same levels from: O2 through the
+        /// Stern-Volmer relation with Ksv 0.02 from a calibration emission of 20000 at the calibrant's pO2, pH through
+        /// a gain of 1000 counts per pH unit from a calibration emission of 20000 at pH 7.4.
+        /// </summary>
+        public static void AddReadings(XfeAssay assay, double calibrantpO2)
+        {
+            const double ksv = 0.02, calibrationEmission = 20000, gain = 1000;
+            AssayDataSet data = assay.AssayDataSet;
+            data.O2DataModifiers.Ksv = ksv;
+            data.O2DataModifiers.KVolume = 30;
+            data.AnalyteCalibrationsByAnalyteName["pH"].GainEquation.C4 = gain;
+            foreach (AnalyteCalibration calibration in data.AnalyteCalibrationsByAnalyteName.Values)
+                for (int r = 0; r < Rows; r++)
+                    calibration.CalibrationEmissionValues.Add(Enumerable.Repeat(calibrationEmission, Columns).ToList());
+            for (int t = 0; t < Ticks; t++)
+            {
+                PlateTickDataSet tick = data.PlateTickDataSets[t];
+                var o2 = Enumerable.Range(0, Wells).Select(w => calibrationEmission * (1 + ksv * calibrantpO2) / (1 + ksv * Value(CalculationType.O2Level, w, t))).ToList();
+                var ph = Enumerable.Range(0, Wells).Select(w => calibrationEmission + (Value(CalculationType.pHLevel, w, t) - 7.4) * gain).ToList();
+                tick.AnalyteDataSetsByAnalyteName = new XFE.Infrastructure.SerializableDictionary<string, AnalyteDataSet>
+                {
+                    { "O2", new AnalyteDataSet("O2", tick.TimeStamp, null, Wells, tick.TrayTemperature, true, null, null, null, null, null, o2) },
+                    { "pH", new AnalyteDataSet("pH", tick.TimeStamp, null, Wells, tick.TrayTemperature, true, null, null, null, null, null, ph) }
+                };
+            }
+        }
+
         /// <summary>The QC tests' view of the assay, its levels and rates from the calculation service.</summary>
         public static DataQCCalculator Calculator(XfeAssay assay)
         {
@@ -127,32 +184,8 @@ namespace DataQCTests.Tests
             {
                 bool level = DataType == CalculationType.O2Level || DataType == CalculationType.pHLevel;
                 var matrix = Enumerable.Range(0, Wells).Select(w => Enumerable.Range(level ? 0 : 1, level ? Ticks : Periods)
-                    .Select(i => new DataPoint(w, i, 0, Value(w, i), 0, 0, 1)).ToList()).ToList();
+                    .Select(i => new DataPoint(w, i, 0, Value(DataType, w, i), 0, 0, 1)).ToList()).ToList();
                 callback(new Data { DataType = DataType, DataMatrix = matrix }, null);
-            }
-
-            private double Value(int w, int i)
-            {
-                int t = i, p = i, inPeriod = (t + 2) % 3;   // 0 on the first tick of a period
-                double noise = w % 2 == 0 ? 1 : -1;
-                bool responds = p > 3 && w != 15;
-                switch (DataType)
-                {
-                    case CalculationType.O2Level:
-                        double o2 = 160 - 5 * inPeriod;
-                        if (w == 5 && (t == 8 || t == 9)) o2 += 20;
-                        if (w == 6 && t >= 11 && t <= 12) o2 += 4.5;
-                        if (w == 12 || w == 13) o2 -= 70;
-                        return o2;
-                    case CalculationType.pHLevel:
-                        return 7.4 - 0.01 * inPeriod;
-                    case CalculationType.OCR:
-                        return w == 3 && (p == 2 || p == 3) ? 60 + noise : (responds ? 50 : 100) + noise;
-                    case CalculationType.ECAR:
-                        return (responds ? 45 : 30) + noise / 2;
-                    default:
-                        return 0;
-                }
             }
         }
 
