@@ -126,17 +126,22 @@ namespace LevelQCTest
                 idx++;
             }
             if (firstRateIndex < 0)
+            {
+                CompleteTest(TestResult.Passed);
                 return;
+            }
 
             // Rate span 0 is never used as the first span here. The first visible span is moved
             // past index 0, so readings from the first span are excluded from both checks.
             if (firstRateIndex == 0)
                 firstRateIndex++;
 
-            // If moving past span 0 leaves no span to start from, the test ends without calling
-            // CompleteTest.
+            // If moving past span 0 leaves no span to start from, there is nothing to check.
             if (TestCalculator.Assay.AssayDataSet.RateSpans.Count <= firstRateIndex)
+            {
+                CompleteTest(TestResult.Passed);
                 return;
+            }
 
 
             int firstTick = TestCalculator.Assay.AssayDataSet.RateSpans[firstRateIndex].StartTickIndex;

@@ -45,10 +45,11 @@ namespace DataQCTests.Tests
         }
 
         /// <summary>Runs all tests on the levels and rates of AssayMaker, or on those the calculation service computes from its readings.</summary>
-        private XfeAssay RunAll(bool computed = true)
+        private XfeAssay RunAll(bool computed = true, Action<XfeAssay> change = null)
         {
             finished.Reset();
             XfeAssay assay = AssayMaker.Make();
+            change?.Invoke(assay);
             DataQCCalculator calculator = AssayMaker.Calculator(assay), noCorrection = calculator;
             if (computed)
             {
@@ -84,6 +85,14 @@ namespace DataQCTests.Tests
             RunAll();
             Assert.Equal(statuses, changes.Select(c => c.Status));
             Assert.Equal(new[] { 5, 12 }, results["Level"].ErrorWellsList.OrderBy(w => w));
+        }
+
+        [Fact]
+        public void Finishes_the_run_when_the_assay_has_no_measurement_to_check()
+        {
+            RunAll(false, assay => assay.AssayDataSet.RateSpans.ForEach(span => span.VisibleRate = false));
+            Assert.Equal(5, changes.Count(c => c.Status == DataQCTestStatusChangeEventType.Completed));
+            Assert.Equal(0, results["Level"].NumBadWells + results["Temperature"].NumBadWells);
         }
 
         [Fact]
