@@ -8,9 +8,7 @@ using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.ServiceLocation;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Events;
-using XFE.Infrastructure.Services;
 using XFE.Infrastructure.Diagnostics;
-using XFE.Infrastructure.DataProcessing;
 using XFE.Infrastructure.Interfaces.Services;
 using System.ServiceModel;
 using XFE.Infrastructure.Events.AutomationService;
@@ -109,11 +107,11 @@ namespace XFeAutomationService
 
         public bool OpenTray()
         {
-            // AssayDone accepts an open request only while TrayStatus is Closed, so a second call
+            // WaitingForReadyToStripCartridge accepts an open request only while TrayStatus is Closed, so a second call
             // after the tray was marked Open is rejected.
-            if (stateMachine.State == XFeState.WaitForCartridgeTrayOpen ||
-                stateMachine.State ==  XFeState.WaitForPlateTrayOpen ||
-                (stateMachine.State == XFeState.AssayDone && TrayStatus == TrayStatus.Closed))
+            if (stateMachine.State == XFeState.WaitingForReadyToLoadCartridgeAndCalibrantPlate ||
+                stateMachine.State ==  XFeState.WaitingForReadyToLoadCellPlate ||
+                (stateMachine.State == XFeState.WaitingForReadyToStripCartridge && TrayStatus == TrayStatus.Closed))
             {
                 TraceHelper.WriteInfo("Open Tray: Automation Service Calling Continue Assay");
                 // Opening the tray is done by continuing the assay. No state transition is
@@ -133,12 +131,12 @@ namespace XFeAutomationService
         public bool LoadCartridge()
         {
   
-            if (stateMachine.State == XFeState.WaitForCartridgeInsert)
+            if (stateMachine.State == XFeState.WaitingForLoadCartridgeAndCalibrantPlate)
             {
                 TraceHelper.WriteInfo("Load Cartridge: Automation Service Calling Continue Assay");
                 ServiceProxy.ContinueAssay(0);
                 // ContinueAssay is called before the transition is requested. If the proxy throws,
-                // the state stays at WaitForCartridgeInsert and the call can be retried.
+                // the state stays at WaitingForLoadCartridgeAndCalibrantPlate and the call can be retried.
                 stateMachine.Request(AutomationTransition.CartridgeLoaded);
                 // TrayStatus is set to Closed by assumption, without asking the proxy, because
                 // continuing after a load is taken to close the tray.
@@ -154,7 +152,7 @@ namespace XFeAutomationService
 
         public bool LoadCellPlate()
         {
-          if (stateMachine.State == XFeState.WaitForPlateInsert)
+          if (stateMachine.State == XFeState.WaitingForLoadCellPlate)
             {
                 TraceHelper.WriteInfo("Load Cell Plate: Automation Service Calling Continue Assay");
                 ServiceProxy.ContinueAssay(0);
@@ -172,7 +170,7 @@ namespace XFeAutomationService
         }
         public bool UnloadCartridge()
         {
-            if (stateMachine.State == XFeState.WaitForCartridgeUnload)
+            if (stateMachine.State == XFeState.WaitingForStripCartridge)
             {
                 TraceHelper.WriteInfo("Unload Cartridge: Automation Service Calling Continue Assay");
                 ServiceProxy.ContinueAssay(0);
@@ -199,9 +197,9 @@ namespace XFeAutomationService
 
         public bool Run()
         {
-            // Only WaitingCommand starts a run. In any other state the error goes to ErrorList,
+            // Only Ready starts a run. In any other state the error goes to ErrorList,
             // but this method still returns true, so callers must check GetErrors.
-            if (stateMachine.State == XFeState.WaitingCommand)
+            if (stateMachine.State == XFeState.Ready)
             {
                 AutomationStateChangeEventType status = AutomationStateChangeEventType.StartAssay;
                 // The state does not change here. It moves to running only when a StartAssay

@@ -49,7 +49,7 @@ namespace XFeAutomationService
                         goodTransition = false;
                     break;
                 case XFeState.Ready:
-                    if (action != AutomationTransition.OL_Launched)
+                    if (action != AutomationTransition.AssayStarted)
                         goodTransition = false;
                     break;
                 case XFeState.AssayDone:

@@ -12,8 +12,8 @@ using System.Security.Principal;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
 using System.Security;
+using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
-using XFE.Infrastructure.Utility;
 
 namespace XFeAutomationService
 {
@@ -86,7 +86,7 @@ namespace XFeAutomationService
             else
             {
                 binding.Security.Mode = SecurityMode.None;
-                httpServiceAddress = string.Format("http://{0}:8000/CellAnalysisServices/", machineName);
+                httpServiceAddress = string.Format("http://{0}:{1}/CellAnalysisServices/", machineName, XfeSettings.AutomationServicePort);
             }
 
             TraceHelper.WriteInfo("Hosting Automation Service with address of: {0}", httpServiceAddress);
@@ -116,7 +116,10 @@ namespace XFeAutomationService
 
                 // Discovery
                 selfHost.Description.Behaviors.Add(new ServiceDiscoveryBehavior());
-                selfHost.AddServiceEndpoint(new UdpDiscoveryEndpoint());
+                // Mono's ServiceHost refuses the UDP discovery endpoint (its contract is not the service's), so under
+                // Mono the service is not announced.
+                if (Type.GetType("Mono.Runtime") == null)
+                    selfHost.AddServiceEndpoint(new UdpDiscoveryEndpoint());
 
                 selfHost.Open();
                 retVal = true;

@@ -36,6 +36,12 @@ namespace XFE.Infrastructure
             get { return bool.TryParse(Read("SimulationMode", "false"), out bool simulation) && simulation; }
         }
 
+        /// <summary>The port of the automation service's HTTP address (the AutomationServicePort appSetting).</summary>
+        public static int AutomationServicePort
+        {
+            get { return int.Parse(Read("AutomationServicePort", "8000")); }
+        }
+
         private static string Read(string key, string defaultValue)
         {
             string value = ConfigurationManager.AppSettings[key];

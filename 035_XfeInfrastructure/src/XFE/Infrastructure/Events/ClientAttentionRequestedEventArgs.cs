@@ -5,7 +5,7 @@ namespace XFE.Infrastructure.Events
     /// <summary>A request for the user's attention: what is asked, the text shown, and whether Cancel is offered.</summary>
     public class ClientAttentionRequestedEventArgs : EventArgs
     {
-        public ClientAttentionRequestedEventArgs(ClientAttentionRequest request, string message, bool showCancel = false, bool runningTests = false, string qualifier = null)
+        public ClientAttentionRequestedEventArgs(ClientAttentionRequest request, string message = "", bool showCancel = false, bool runningTests = false, string qualifier = null)
         {
             ClientAttentionRequest = request;
             MessageText = message;

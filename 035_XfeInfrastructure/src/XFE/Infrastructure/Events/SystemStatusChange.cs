@@ -3,16 +3,16 @@ namespace XFE.Infrastructure.Events
     /// <summary>A change of the system's status, with its text and the id it concerns.</summary>
     public class SystemStatusChange
     {
-        public SystemStatusChange(SystemStatusChangeEventType type, string information = "", string id = "")
+        public SystemStatusChange(SystemStatusChangeEventType status, string message = "", string id = "")
         {
-            Type = type;
-            Information = information;
+            Status = status;
+            Message = message;
             Id = id;
         }
 
-        public SystemStatusChangeEventType Type { get; private set; }
+        public SystemStatusChangeEventType Status { get; private set; }
 
-        public string Information { get; private set; }
+        public string Message { get; private set; }
 
         public string Id { get; private set; }
     }

@@ -3,12 +3,19 @@ namespace XFE.Infrastructure.Events
     /// <summary>The kinds of system status changes.</summary>
     public enum SystemStatusChangeEventType
     {
+        Aborting,
         ActionEnd,
         ActionStart,
         AssayCancelled,
         AssayStarted,
         BarcodeConnected,
         BarcodeNotConnectedAtStartup,
+        Barcode_NotConnected,
+        Busy,
+        BusyError,
+        BusyInfo,
+        BusySuccessInfo,
+        BusyWarning,
         DisconnectAndReconnect,
         EndActionNotification,
         Error,
@@ -17,7 +24,11 @@ namespace XFE.Infrastructure.Events
         InformationWithId,
         InstrumentConnectFailedAtStartup,
         InstrumentConnected,
+        NotConnected,
         Offline,
+        Ready,
+        ReceivedBarcode,
+        SucessInfo,
         SystemAbort,
         Warning
     }

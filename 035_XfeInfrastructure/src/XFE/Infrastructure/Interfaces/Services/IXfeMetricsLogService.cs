@@ -22,5 +22,8 @@ namespace XFE.Infrastructure.Interfaces.Services
         void WriteIdleTime(double idleHours);
 
         void WriteRebootWarning(DateTime time, string answer);
+
+        /// <summary>Adds a line to the service record.</summary>
+        void WriteFSEEntry(ServiceLogEntry entry);
     }
 }
