@@ -1,4 +1,5 @@
 using System;
+using XFE.Infrastructure.Diagnostics;
 using XFE.Client.Domain.Assay.Data;
 
 namespace XFE.Infrastructure.Interfaces.Services
@@ -23,7 +24,7 @@ namespace XFE.Infrastructure.Interfaces.Services
 
         void WriteRebootWarning(DateTime time, string answer);
 
-        /// <summary>Adds a line to the service record.</summary>
+        /// <summary>Adds an entry to the service log; TimeSinceLastService counts from the last one.</summary>
         void WriteFSEEntry(ServiceLogEntry entry);
     }
 }

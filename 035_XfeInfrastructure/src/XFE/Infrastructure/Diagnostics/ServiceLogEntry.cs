@@ -1,6 +1,6 @@
-namespace XFE.Infrastructure.Interfaces.Services
+namespace XFE.Infrastructure.Diagnostics
 {
-    /// <summary>One line of the metrics log's service record: when, who, what.</summary>
+    /// <summary>One entry of the service log: when, who (the field service engineer or the user) and what was done.</summary>
     public class ServiceLogEntry
     {
         public string Date { get; set; }
