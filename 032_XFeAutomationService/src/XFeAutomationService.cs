@@ -132,7 +132,7 @@ namespace XFeAutomationService
 
                 TraceHelper.WriteError(errmsg);
 
-                selfHost.Abort();
+                selfHost?.Abort();
                 AuditLogEntry auditEntry = new AuditLogEntry();
                 auditEntry.TimeStamp = DateTime.Now;
                 auditEntry.LogType = AuditLogEntryType.Error;

@@ -35,13 +35,14 @@ namespace AutomationService.Tests
         private readonly CompositionContainer container;
         private ChannelFactory<IAutomationService> factory;
 
-        public Host()
+        public Host(bool controller = true)
         {
             // Attention requests count only after a Ready status; each test starts as a freshly started program.
             typeof(XFeAutomationService.AutomationService).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             container = new CompositionContainer(new AggregateCatalog(new AssemblyCatalog(typeof(MefEventAggregator).Assembly),
                 new AssemblyCatalog(typeof(XfeAutomationService).Assembly)));
-            container.ComposeExportedValue<IXFEServiceProxy>(Proxy);
+            if (controller)
+                container.ComposeExportedValue<IXFEServiceProxy>(Proxy);
             container.ComposeExportedValue<IConfigurationService>(new Settings());
             container.ComposeExportedValue<IXfeMetricsLogService>(Logs);
             container.ComposeExportedValue<IAuditLogFileManager>(Logs);

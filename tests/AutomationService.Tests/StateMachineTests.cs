@@ -129,6 +129,16 @@ namespace AutomationService.Tests
         }
 
         [Fact]
+        public void AStartWithoutTheControllerIsAudited()
+        {
+            using (var host = new Host(controller: false))
+            {
+                Assert.False(host.Service.Start());
+                Assert.StartsWith("Automation Service Did not start.", Assert.Single(host.Logs.Audit).Details);
+            }
+        }
+
+        [Fact]
         public void AStartThatCannotOpenIsAudited()
         {
             var taken = new TcpListener(IPAddress.Any, XfeSettings.AutomationServicePort);
