@@ -44,6 +44,11 @@ namespace XFE.Client.Services
             get { return Directory.CreateDirectory(Path.Combine(XfeSettings.DataDirectory, "Assays")).FullName; }
         }
 
+        public static string TemplatesDirectory
+        {
+            get { return Directory.CreateDirectory(Path.Combine(XfeSettings.DataDirectory, "Templates")).FullName; }
+        }
+
         public bool SaveRuntimeFile(IXfeAssay assay)
         {
             try
@@ -154,6 +159,58 @@ namespace XFE.Client.Services
             if (!overwrite && File.Exists(fileName))
                 throw new IOException("The export file exists: " + fileName);
             ExportService.ExportAssay(assay, fileName, doBackgroundCorrection);
+        }
+
+        public bool FileExists(string fileName, string directory)
+        {
+            return File.Exists(Path.Combine(string.IsNullOrEmpty(directory) ? TemplatesDirectory : directory, fileName));
+        }
+
+        public bool ImportAssayTemplate(string templateFile)
+        {
+            return Copy(templateFile, Path.Combine(TemplatesDirectory, Path.GetFileName(templateFile)));
+        }
+
+        public bool ExportAssayTemplate(string templateFile, string targetFile)
+        {
+            return Copy(templateFile, targetFile);
+        }
+
+        public bool RemoveAssayTemplate(string templateFile)
+        {
+            try
+            {
+                File.Delete(templateFile);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                TraceHelper.WriteError("XfeFileManager.RemoveAssayTemplate; {0}: {1}", templateFile, ex.Message);
+                return false;
+            }
+        }
+
+        public IXfeAssay CreateAssayFromTemplate(string templateFile)
+        {
+            XfeAssay assay = AssayFile.Read(templateFile);
+            AssayHelper.ClearAssay(assay);
+            assay.FileName = null;
+            assay.LastRunOn = null;
+            return assay;
+        }
+
+        private static bool Copy(string source, string target)
+        {
+            try
+            {
+                File.Copy(source, target, true);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                TraceHelper.WriteError("XfeFileManager; copying {0} to {1}: {2}", source, target, ex.Message);
+                return false;
+            }
         }
 
         /// <summary>The runtime files no assay of this program is running in.</summary>

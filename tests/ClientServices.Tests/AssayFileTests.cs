@@ -102,6 +102,32 @@ namespace ClientServices.Tests
             Assert.Equal(6, assay.AssayDataSet.PlateTickDataSets.Count);
         }
 
+        [Fact]
+        public void ATemplateIsImportedExportedUsedForANewAssayAndRemoved()
+        {
+            var files = Services.Get<IXfeFileManager>();
+            string drive = Directory.CreateDirectory(Path.Combine(XfeSettings.DataDirectory, "Drive")).FullName;
+            string onDrive = Path.Combine(drive, "Mito.asyr");
+            Assert.True(files.Save(TestAssays.Make(), onDrive, false, true));
+            string local = Path.Combine(XfeFileManager.TemplatesDirectory, "Mito.asyr");
+            if (File.Exists(local))
+                File.Delete(local);
+
+            Assert.False(files.FileExists("Mito.asyr", ""));
+            Assert.True(files.ImportAssayTemplate(onDrive));
+            Assert.True(files.FileExists("Mito.asyr", ""));
+            Assert.True(files.ExportAssayTemplate(local, Path.Combine(drive, "Copy.asyr")));
+            Assert.True(files.FileExists("Copy.asyr", drive));
+
+            var created = (XfeAssay)files.CreateAssayFromTemplate(local);
+            Assert.Null(created.FileName);
+            Assert.Single(created.Protocol.Instructions);
+            Assert.Empty(created.AssayDataSet.PlateTickDataSets);
+            Assert.True(files.RemoveAssayTemplate(local));
+            Assert.False(files.FileExists("Mito.asyr", ""));
+            Assert.False(files.ImportAssayTemplate(Path.Combine(drive, "Missing.asyr")));
+        }
+
         private static List<List<string>> Rows(SpreadsheetDocument document, string sheetName)
         {
             WorkbookPart workbook = document.WorkbookPart;

@@ -31,6 +31,20 @@ namespace XFE.Infrastructure.Interfaces.Services
         /// <summary>Exports the assay to the format its file name's extension names, through the export service.</summary>
         void Export(IXfeAssay assay, string fileName, bool doBackgroundCorrection, bool overwrite);
 
+        /// <summary>True when the templates directory (directory empty) or directory holds a file of that name.</summary>
+        bool FileExists(string fileName, string directory);
+
+        /// <summary>Copies a template file into the templates directory; false when it cannot.</summary>
+        bool ImportAssayTemplate(string templateFile);
+
+        /// <summary>Copies a template file to targetFile; false when it cannot.</summary>
+        bool ExportAssayTemplate(string templateFile, string targetFile);
+
+        bool RemoveAssayTemplate(string templateFile);
+
+        /// <summary>A new assay: the template's protocol, plate and cartridge without a file or run data.</summary>
+        IXfeAssay CreateAssayFromTemplate(string templateFile);
+
         /// <summary>True when runtime files of runs that never ended are found; their names in files.</summary>
         bool CheckForAbandonedRunFiles(out List<string> files);
 
