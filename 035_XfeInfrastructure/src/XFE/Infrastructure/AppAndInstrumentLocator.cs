@@ -9,8 +9,9 @@ using XFE.Infrastructure.Interfaces.Services;
 namespace XFE.Infrastructure
 {
     /// <summary>
-    /// The hosts' way to the plug-ins their MEF container holds: the instrument types (Instruments folder) and the
-    /// controllers (Controllers folder), a controller being asked for by its assembly name.
+    /// The hosts' way to the plug-ins their MEF container holds: the instrument types (Instruments folder), the
+    /// controllers (Controllers folder), a controller being asked for by its assembly name, and the data-QC tests
+    /// (DataQCTests folder), a test by its id.
     /// </summary>
     [Export(typeof(IAppAndInstrumentLocator))]
     [PartCreationPolicy(CreationPolicy.Shared)]
@@ -21,6 +22,14 @@ namespace XFE.Infrastructure
 
         [ImportMany(typeof(IInstrumentController), AllowRecomposition = true)]
         public IEnumerable<Lazy<IInstrumentController>> Controllers { get; set; }
+
+        [ImportMany(typeof(IDataQCTestInterface), AllowRecomposition = true)]
+        public IEnumerable<IDataQCTestInterface> DataQCTests { get; set; }
+
+        public IDataQCTestInterface GetDataQCTest(Guid testId)
+        {
+            return DataQCTests.FirstOrDefault(t => t.Id == testId);
+        }
 
         /// <summary>The controller whose assembly has that name; null when no such controller was loaded.</summary>
         public IInstrumentController GetController(string controllerName)

@@ -1,18 +1,27 @@
+using XFE.Client.Domain.Assay.Groups;
+
 namespace XFE.Client.Domain.Assay
 {
-    /// <summary>A well of the assay's plate: its place in the grid and the group it belongs to (none when unassigned).</summary>
+    /// <summary>A well of the plate, at its row and column (0-based), and the group it belongs to, if any.</summary>
     public class Well
     {
+        public Well()
+        {
+        }
+
         public Well(int RowIndex, int ColumnIndex)
         {
             this.RowIndex = RowIndex;
             this.ColumnIndex = ColumnIndex;
         }
 
-        public int RowIndex { get; private set; }
-
-        public int ColumnIndex { get; private set; }
-
+        public int RowIndex { get; set; }
+        public int ColumnIndex { get; set; }
         public WellGroup ParentGroup { get; set; }
+
+        public bool IsBackground
+        {
+            get { return ParentGroup != null && ParentGroup.IsBackground; }
+        }
     }
 }
