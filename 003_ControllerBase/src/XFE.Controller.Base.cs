@@ -221,7 +221,7 @@ namespace ControllerBase
                 // A move error in an exception is reported as a load failure; any other exception
                 // is reported as an error.
                 if (ex is XFEApplicationException &&
-                    ((XFEApplicationException)ex).XFEApplicationExceptionType == XFEApplicationExceptionType.MoveError)
+                    ((XFEApplicationException)ex).XFEApplicationExceptionType == XFEApplicationExceptionType.MotionError)
                     _lastCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeFailure;
                 else
                     _lastCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeError;

@@ -209,7 +209,7 @@ namespace ControllerBase
             {
                 ControllerCommunication.PublishError("ControllerBase.RunHomeCommand; EndOperation was asked.");
                 doControllerProtocolItemCompleted(ProtocolSubInstruction.Home, "Home Failure", -1);
-                throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Home Failure", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MoveError);
+                throw new Xfe.Instrument.Controller.Exceptions.XFEApplicationException("Home Failure", Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MotionError);
             }
 
             // Z is checked before X; if both are not Stopped, only the Z status is reported.

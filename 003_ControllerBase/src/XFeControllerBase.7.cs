@@ -932,7 +932,7 @@ namespace ControllerBase
                 // A MoveError application exception maps to XMoveError. Every other exception is
                 // reported as XInvalidDevice.
                 Xfe.Instrument.Controller.Exceptions.XFEApplicationException applicationException = e as Xfe.Instrument.Controller.Exceptions.XFEApplicationException;
-                if ((applicationException != null) && (applicationException.XFEApplicationExceptionType == Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MoveError))
+                if ((applicationException != null) && (applicationException.XFEApplicationExceptionType == Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MotionError))
                 {
                     return XFELoadPlateResultType.XMoveError;
                 }

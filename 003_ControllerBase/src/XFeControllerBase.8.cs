@@ -313,7 +313,7 @@ namespace ControllerBase
                     engine.SetActionProgress(time);
                     // A blocked Z motor during agitation aborts the mix through the catch.
                     XFE.Client.Domain.MotorStatus motorStatus = this._controllerMotor.GetMotorStatus(MotorAxis.Z);
-                    if (motorStatus == XFE.Client.Domain.MotorStatus.Blocked)
+                    if (motorStatus == XFE.Client.Domain.MotorStatus.BLOCKED)
                     {
                         this.ControllerCommunication.PublishError("ControllerBase.Mix; MIX MOTOR STATUS {0}", motorStatus.ToString());
                         throw new XFEApplicationException("Mix failure Throw 1", XFEApplicationExceptionType.MixFailure);

@@ -147,7 +147,7 @@ namespace Controller.XFe_24
             set
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Set StripHeaterStatus)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Set StripHeaterStatus)", XFEInstrumentControllerExceptionType.LostCommunication);
                 // Setting the same value again sends nothing; the cached flag is taken as the
                 // board state, so it must only change after a successful send.
                 if (_StripHeaterStatus == value)
@@ -166,7 +166,7 @@ namespace Controller.XFe_24
                 
                 try
                 {
-                    ControllerMonitoring.XFECommunication.Send(BoardAddress.TemperatureController, write);
+                    ControllerMonitoring.XFECommunication.Send(BoardAddress.TemperatureCard, write);
                 }
                 catch
                 {
@@ -184,7 +184,7 @@ namespace Controller.XFe_24
             set
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Set EnvHeaterStatus)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Set EnvHeaterStatus)", XFEInstrumentControllerExceptionType.LostCommunication);
                 // As with the strip heater, repeating the current value sends no command and the
                 // cache is updated only after a successful send.
                 if (_EnvHeaterStatus == value)
@@ -201,7 +201,7 @@ namespace Controller.XFe_24
 
                 try
                 {
-                    ControllerMonitoring.XFECommunication.Send(BoardAddress.TemperatureController, write);
+                    ControllerMonitoring.XFECommunication.Send(BoardAddress.TemperatureCard, write);
                 }
                 catch
                 {
@@ -216,7 +216,7 @@ namespace Controller.XFe_24
             get
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Get EnvOverTemp)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Get EnvOverTemp)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] temperaturebyte = new byte[3];
                 // The buffer allocated above is replaced by the array that GetBoardStatus returns;
@@ -233,7 +233,7 @@ namespace Controller.XFe_24
             get
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Get PlenumOverTemp)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Get PlenumOverTemp)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] temperaturebyte = new byte[3];
                 temperaturebyte = ControllerMonitoring.GetBoardStatus();
@@ -246,7 +246,7 @@ namespace Controller.XFe_24
             get
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Get TrayOverTemp)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Get TrayOverTemp)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                byte[] temperaturebyte = new byte[3];
                 temperaturebyte = ControllerMonitoring.GetBoardStatus();
@@ -259,7 +259,7 @@ namespace Controller.XFe_24
             get
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Get EnvTempWorkingStatus)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Get EnvTempWorkingStatus)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] temperaturebyte = new byte[3];
                 temperaturebyte = ControllerMonitoring.GetBoardStatus();
@@ -278,7 +278,7 @@ namespace Controller.XFe_24
             set
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Set TrayHeaterSetTemperature)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Set TrayHeaterSetTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
                 // The environment target follows the tray target plus the stored offset, e.g. tray
                 // 37.0 with offset 2.5 writes 39.5 to the board. This runs before the base setter,
                 // so if the board write throws, the tray setpoint is left unchanged.
@@ -293,7 +293,7 @@ namespace Controller.XFe_24
             get
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Get EnvHeaterSetTemperature)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Get EnvHeaterSetTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 // The target is read back from the board on each access, not cached, so this needs
                 // a live connection and throws when disconnected.
@@ -309,7 +309,7 @@ namespace Controller.XFe_24
                 EnvHeaterStatus = false;
 
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Set EnvHeaterSetTemperature)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Set EnvHeaterSetTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 TraceHelper.WriteInfo("Calling Env Set Temperature Command with {0}", value);
                 // The target is written as a single-precision float, so a double setpoint loses
@@ -327,7 +327,7 @@ namespace Controller.XFe_24
             get
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Get CurrentPlenumTemperature)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Get CurrentPlenumTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 return ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float(CurrentPlenumTemperatureAddress);
             }
@@ -338,7 +338,7 @@ namespace Controller.XFe_24
             get
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Get CurrentStripTemperature)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Get CurrentStripTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 return ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float(CurrentStripTemperatureAddress);
             }
@@ -349,7 +349,7 @@ namespace Controller.XFe_24
             get
             {
                 if (!ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (Get CurrentAmbientTemperature)", XFEInstrumentControllerExceptionType.CommunicationTimeOutOrLost);
+                    throw new XFEInstrumentControllerException("Lost communication (Get CurrentAmbientTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 return ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float(CurrentAmbientTemperatureAddress);
             }

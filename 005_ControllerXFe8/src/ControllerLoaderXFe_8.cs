@@ -21,7 +21,7 @@ namespace Controller.XFe_8
     /// by board address.
     /// </summary>
     [Export(typeof(IControllerLoader))]
-    [Model(BoardAddress.HC12, typeof(IControllerLoader))]
+    [Model(BoardAddress.XF, typeof(IControllerLoader))]
     public class ControllerLoaderXFe_8 : ControllerBase.ControllerLoaderBase
     {
         private EventWaitHandle _waitHandle;
@@ -211,7 +211,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (PutHC12InLoaderMode)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (PutHC12InLoaderMode)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -225,11 +225,11 @@ namespace Controller.XFe_8
             byte[] DataToSend = new byte[4] { 0x11, 0, 0, 0x01 };
             try
             {
-                ControllerMonitoring.XFECommunication.Send(BoardAddress.EOHC12, DataToSend);
+                ControllerMonitoring.XFECommunication.Send(BoardAddress.EOBoard1, DataToSend);
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (PutHC12InLoaderMode)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (PutHC12InLoaderMode)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -247,7 +247,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (ReturnToApplication)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (ReturnToApplication)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -314,7 +314,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (CommencePIC24Download)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (CommencePIC24Download)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -333,7 +333,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (EndPIC24Download)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (EndPIC24Download)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -352,7 +352,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (JumpToPIC24Application)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (JumpToPIC24Application)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 

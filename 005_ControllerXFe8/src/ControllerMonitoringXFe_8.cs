@@ -16,7 +16,7 @@ namespace Controller.XFe_8
     /// Exported to MEF as the monitoring service for the HC12 board model.
     /// </summary>
     [Export(typeof(IControllerMonitoring))]
-    [Model(BoardAddress.HC12, typeof(IControllerMonitoring))]
+    [Model(BoardAddress.XF, typeof(IControllerMonitoring))]
     public class ControllerMonitoringXFe_8 : ControllerBase.ControllerMonitoringBase
     {
         private EventWaitHandle _waitHandle;
@@ -513,7 +513,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (GoOffline)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (GoOffline)", XFEApplicationExceptionType.CommunicationError);
             }
         }
     }

@@ -125,7 +125,7 @@ namespace Controller.XFe_8
 
                 // now send the command
                 //
-                this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.BOARD_MOTORS, sendBuff, recBuff, true);
+                this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.MotorBoard, sendBuff, recBuff, true);
 
                 // A nonzero second reply byte means the board rejected the command.
                 if (recBuff[1] != 0)
@@ -136,7 +136,7 @@ namespace Controller.XFe_8
                     //
                     doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
-                    throw new XFEApplicationException("Communication Error (MoveMotorNumStepsSlowly)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (MoveMotorNumStepsSlowly)", XFEApplicationExceptionType.CommunicationError);
                 }
 
                 try
@@ -151,7 +151,7 @@ namespace Controller.XFe_8
                     //
                     doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
-                    throw new XFEApplicationException("Communication Error (MoveMotorNumStepsSlowly)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (MoveMotorNumStepsSlowly)", XFEApplicationExceptionType.CommunicationError);
                 }
 
                 // did the move stall?
@@ -172,7 +172,7 @@ namespace Controller.XFe_8
                 //
                 doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
-                throw new XFEApplicationException("Communication Error (MoveMotorNumStepsSlowly)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                throw new XFEApplicationException("Communication Error (MoveMotorNumStepsSlowly)", XFEApplicationExceptionType.CommunicationError);
 
             }
 
@@ -198,7 +198,7 @@ namespace Controller.XFe_8
             // nothing to do if lost connection
             //
             if (!this.ControllerMonitoring.XFECommunication.Connected)
-                throw new XFEInstrumentControllerException("Lost communication (MoveAbsolute)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                throw new XFEInstrumentControllerException("Lost communication (MoveAbsolute)", XFEInstrumentControllerExceptionType.LostCommunication);
 
             // perform pre move action
             //
@@ -231,7 +231,7 @@ namespace Controller.XFe_8
 
                 // now send the command
                 //
-                this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.BOARD_MOTORS, sendBuff, recBuff, true);
+                this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.MotorBoard, sendBuff, recBuff, true);
 
                 if (recBuff[1] != 0)
                 {
@@ -241,7 +241,7 @@ namespace Controller.XFe_8
                     //
                     doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
-                    throw new XFEApplicationException("Communication Error (MoveAbsolute)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (MoveAbsolute)", XFEApplicationExceptionType.CommunicationError);
                 }
 
                 try
@@ -256,7 +256,7 @@ namespace Controller.XFe_8
                     //
                     doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
-                    throw new XFEApplicationException("Communication Error (MoveAbsolute)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (MoveAbsolute)", XFEApplicationExceptionType.CommunicationError);
                 }
 
                 // did the move stall?
@@ -285,7 +285,7 @@ namespace Controller.XFe_8
                 doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
 
-                throw new XFEApplicationException("Communication Error (MoveAbsolute)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                throw new XFEApplicationException("Communication Error (MoveAbsolute)", XFEApplicationExceptionType.CommunicationError);
 
             }
 
@@ -312,7 +312,7 @@ namespace Controller.XFe_8
             // nothing to do if lost connection
             //
             if (!this.ControllerMonitoring.XFECommunication.Connected)
-                throw new XFEInstrumentControllerException("Lost communication (MoveAbsoluteSlowly)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                throw new XFEInstrumentControllerException("Lost communication (MoveAbsoluteSlowly)", XFEInstrumentControllerExceptionType.LostCommunication);
 
             // perform pre move action
             //
@@ -342,7 +342,7 @@ namespace Controller.XFe_8
 
                 // now send the command
                 //
-                this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.BOARD_MOTORS, sendBuff, recBuff, true);
+                this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.MotorBoard, sendBuff, recBuff, true);
 
                 if (recBuff[1] != 0)
                 {
@@ -352,7 +352,7 @@ namespace Controller.XFe_8
                     //
                     doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
-                    throw new XFEApplicationException("Communication Error (MoveAbsoluteSlowly)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (MoveAbsoluteSlowly)", XFEApplicationExceptionType.CommunicationError);
                 }
 
                 try
@@ -367,7 +367,7 @@ namespace Controller.XFe_8
                     //
                     doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
-                    throw new XFEApplicationException("Communication Error (MoveAbsoluteSlowly)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (MoveAbsoluteSlowly)", XFEApplicationExceptionType.CommunicationError);
                 }
 
                 // did the move stall?
@@ -393,7 +393,7 @@ namespace Controller.XFe_8
                 doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
 
-                throw new XFEApplicationException("Communication Error (MoveAbsoluteSlowly)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                throw new XFEApplicationException("Communication Error (MoveAbsoluteSlowly)", XFEApplicationExceptionType.CommunicationError);
 
             }
 
@@ -433,7 +433,7 @@ namespace Controller.XFe_8
             get 
             {
                 if (!this.ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (XAutoHome)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                    throw new XFEInstrumentControllerException("Lost communication (XAutoHome)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] recBuf = new byte[3];
     
@@ -456,11 +456,11 @@ namespace Controller.XFe_8
                 //
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.BOARD_MOTORS, sendBuff);
+                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.MotorBoard, sendBuff);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Set XAutoHome)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Set XAutoHome)", XFEApplicationExceptionType.CommunicationError);
                 }
 
                 // Nothing in this class ever sets the handle, so Reset then WaitOne acts as a
@@ -478,11 +478,11 @@ namespace Controller.XFe_8
                 //
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.BOARD_MOTORS, sendBuff);
+                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.MotorBoard, sendBuff);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Set XAutoHome)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Set XAutoHome)", XFEApplicationExceptionType.CommunicationError);
                 }
 
             }
@@ -498,7 +498,7 @@ namespace Controller.XFe_8
             get 
             {
                 if (!this.ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (ZAutoHome)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                    throw new XFEInstrumentControllerException("Lost communication (ZAutoHome)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] recBuf = new byte[3];
     
@@ -520,11 +520,11 @@ namespace Controller.XFe_8
                 //
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.BOARD_MOTORS, sendBuff);
+                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.MotorBoard, sendBuff);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Set ZAutoHome)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Set ZAutoHome)", XFEApplicationExceptionType.CommunicationError);
                 }
 
                 _waitHandle.Reset();
@@ -540,11 +540,11 @@ namespace Controller.XFe_8
                 //
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.BOARD_MOTORS, sendBuff);
+                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.MotorBoard, sendBuff);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Set ZAutoHome)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Set ZAutoHome)", XFEApplicationExceptionType.CommunicationError);
                 }
 
 
@@ -560,7 +560,7 @@ namespace Controller.XFe_8
             get 
             {
                 if (!this.ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (XAutoCorrection)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                    throw new XFEInstrumentControllerException("Lost communication (XAutoCorrection)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] recBuf = new byte[3];
     
@@ -582,11 +582,11 @@ namespace Controller.XFe_8
                 //
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.BOARD_MOTORS, sendBuff);
+                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.MotorBoard, sendBuff);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Set XAutoCorrection)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Set XAutoCorrection)", XFEApplicationExceptionType.CommunicationError);
                 }
 
                 _waitHandle.Reset();
@@ -602,11 +602,11 @@ namespace Controller.XFe_8
                 //
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.BOARD_MOTORS, sendBuff);
+                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.MotorBoard, sendBuff);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Set XAutoCorrection)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Set XAutoCorrection)", XFEApplicationExceptionType.CommunicationError);
                 }
 
 
@@ -622,7 +622,7 @@ namespace Controller.XFe_8
             get 
             {
                 if (!this.ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (ZAutoCorrection)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                    throw new XFEInstrumentControllerException("Lost communication (ZAutoCorrection)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] recBuf = new byte[3];
     
@@ -644,11 +644,11 @@ namespace Controller.XFe_8
                 //
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.BOARD_MOTORS, sendBuff);
+                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.MotorBoard, sendBuff);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Set ZAutoCorrection)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Set ZAutoCorrection)", XFEApplicationExceptionType.CommunicationError);
                 }
 
                 _waitHandle.Reset();
@@ -664,11 +664,11 @@ namespace Controller.XFe_8
                 //
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.BOARD_MOTORS, sendBuff);
+                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.MotorBoard, sendBuff);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Set ZAutoCorrection)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Set ZAutoCorrection)", XFEApplicationExceptionType.CommunicationError);
                 }
 
 
@@ -684,7 +684,7 @@ namespace Controller.XFe_8
         public bool EncoderError(MotorAxis Axis)
         {
             if (!this.ControllerMonitoring.XFECommunication.Connected)
-                throw new XFEInstrumentControllerException("Lost communication (EncoderError)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                throw new XFEInstrumentControllerException("Lost communication (EncoderError)", XFEInstrumentControllerExceptionType.LostCommunication);
 
             byte[] recBuf = new byte[3];
 
@@ -718,7 +718,7 @@ namespace Controller.XFe_8
         public bool RepositionError(MotorAxis Axis)
         {
             if (!this.ControllerMonitoring.XFECommunication.Connected)
-                throw new XFEInstrumentControllerException("Lost communication (RepositionError)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                throw new XFEInstrumentControllerException("Lost communication (RepositionError)", XFEInstrumentControllerExceptionType.LostCommunication);
 
             byte[] recBuf = new byte[3];
 
@@ -751,7 +751,7 @@ namespace Controller.XFe_8
             get
             {
                 if (!this.ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (XMotorEnable)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                    throw new XFEInstrumentControllerException("Lost communication (XMotorEnable)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 // Command 223 with code 0x75 reads the enable byte. In reply byte 2, bit 0 set
                 // means X is disabled and bit 1 set means Z is disabled, which is why the result
@@ -763,13 +763,13 @@ namespace Controller.XFe_8
                 ////
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.BOARD_MOTORS, sendBuff, recBuf, true);
+                    this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.MotorBoard, sendBuff, recBuf, true);
 
                     return !this.ControllerMonitoring.BitStatus(0, recBuf[2]);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Get XMotorEnable)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Get XMotorEnable)", XFEApplicationExceptionType.CommunicationError);
 
                 }
             }
@@ -779,7 +779,7 @@ namespace Controller.XFe_8
 		        // Command 223 with code 0x74 writes both axes at once. The current Z state is read
 		        // first, so setting X does not change Z. This costs one extra round trip.
 		        if (!this.ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (XMotorEnable)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                    throw new XFEInstrumentControllerException("Lost communication (XMotorEnable)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] sendBuff = { 223, 0x74, 0x00, 0x00 };
 
@@ -801,11 +801,11 @@ namespace Controller.XFe_8
                 ////
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.BOARD_MOTORS, sendBuff);
+                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.MotorBoard, sendBuff);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Set XMotorEnable)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Set XMotorEnable)", XFEApplicationExceptionType.CommunicationError);
                 }
             }
         }
@@ -818,7 +818,7 @@ namespace Controller.XFe_8
             get
             {
                 if (!this.ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (ZMotorEnable)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                    throw new XFEInstrumentControllerException("Lost communication (ZMotorEnable)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] sendBuff = { 223, 0x75, 0x00, 0x00 };
                 byte[] recBuf = new byte[4];
@@ -827,13 +827,13 @@ namespace Controller.XFe_8
                 ////
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.BOARD_MOTORS, sendBuff, recBuf, true);
+                    this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.MotorBoard, sendBuff, recBuf, true);
 
                     return !this.ControllerMonitoring.BitStatus(1, recBuf[2]);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Get ZMotorEnable)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Get ZMotorEnable)", XFEApplicationExceptionType.CommunicationError);
 
                 }
             }
@@ -841,7 +841,7 @@ namespace Controller.XFe_8
             set
             {
 		        if (!this.ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (ZMotorEnable)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                    throw new XFEInstrumentControllerException("Lost communication (ZMotorEnable)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] sendBuff = { 223, 0x74, 0x00, 0x00 };
 
@@ -863,11 +863,11 @@ namespace Controller.XFe_8
                 ////
                 try
                 {
-                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.BOARD_MOTORS, sendBuff);
+                    this.ControllerMonitoring.XFECommunication.Send(BoardAddress.MotorBoard, sendBuff);
                 }
                 catch
                 {
-                    throw new XFEApplicationException("Communication Error (Set ZMotorEnable)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                    throw new XFEApplicationException("Communication Error (Set ZMotorEnable)", XFEApplicationExceptionType.CommunicationError);
                 }
             }
         }
@@ -906,7 +906,7 @@ namespace Controller.XFe_8
                 double recvValue = 0;
 
                 if (!this.ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (MotorBoardRevision)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                    throw new XFEInstrumentControllerException("Lost communication (MotorBoardRevision)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] sendBuff =  { 243, 0x00, 0x00, 0x00 };
                 byte[] recBuf = new byte[4]; 
@@ -915,7 +915,7 @@ namespace Controller.XFe_8
                 ////
                 try 
                 {
-                    if (this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.BOARD_MOTORS, sendBuff, recBuf, false))
+                    if (this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.MotorBoard, sendBuff, recBuf, false))
                         return recvValue;
                 }
                 catch
@@ -958,7 +958,7 @@ namespace Controller.XFe_8
                 double recvValue = 0;
 
                 if (!this.ControllerMonitoring.XFECommunication.Connected)
-                    throw new XFEInstrumentControllerException("Lost communication (MotorBootBlockRevision)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                    throw new XFEInstrumentControllerException("Lost communication (MotorBootBlockRevision)", XFEInstrumentControllerExceptionType.LostCommunication);
 
                 byte[] sendBuff = { 244, 0x00, 0x00, 0x00 };
                 byte[] recBuf = new byte[4];
@@ -967,7 +967,7 @@ namespace Controller.XFe_8
                 ////
                 try 
                 {
-                    if (this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.BOARD_MOTORS, sendBuff, recBuf, false))
+                    if (this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.MotorBoard, sendBuff, recBuf, false))
                         return recvValue;
                 }
                 catch
@@ -1103,7 +1103,7 @@ namespace Controller.XFe_8
             // nothing to do if lost connection
             //
             if (!this.ControllerMonitoring.XFECommunication.Connected)
-                throw new XFEInstrumentControllerException("Lost communication (MoveToPosition)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                throw new XFEInstrumentControllerException("Lost communication (MoveToPosition)", XFEInstrumentControllerExceptionType.LostCommunication);
 
             try
             {
@@ -1371,7 +1371,7 @@ namespace Controller.XFe_8
             long retVal = 0;
 
             if (!this.ControllerMonitoring.XFECommunication.Connected)
-                throw new XFEInstrumentControllerException("Lost communication (GetPositionValue)", XFEInstrumentControllerExceptionType.InstrumentControllerCommunicationLost);
+                throw new XFEInstrumentControllerException("Lost communication (GetPositionValue)", XFEInstrumentControllerExceptionType.LostCommunication);
 
             // get the status
             // Don't know why it was called since we ignore the result.  
@@ -1393,7 +1393,7 @@ namespace Controller.XFe_8
 
                 // Now get data you wanted.
                 //
-                this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.BOARD_MOTORS, sendBuff, recBuff, true);
+                this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.MotorBoard, sendBuff, recBuff, true);
 
                 // The three reply bytes are joined big-endian, and the cast to short keeps the low
                 // 16 bits as a signed value. Example: bytes 0x00 0xFF 0xF6 give 0xFFF6, which is
@@ -1410,7 +1410,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (GetPositionValue)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                throw new XFEApplicationException("Communication Error (GetPositionValue)", XFEApplicationExceptionType.CommunicationError);
 
             }
  
@@ -1548,7 +1548,7 @@ namespace Controller.XFe_8
 
                         // now send the command
                         //
-                        this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.BOARD_MOTORS, sendBuff, recBuff, true);
+                        this.ControllerMonitoring.XFECommunication.SendAndGet(BoardAddress.MotorBoard, sendBuff, recBuff, true);
 
 
                         // Any nonzero second reply byte is an acceptance error. It is rethrown by
@@ -1564,7 +1564,7 @@ namespace Controller.XFe_8
                             doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
 
-                            throw new XFEApplicationException("Communication Error (HomeAxis)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                            throw new XFEApplicationException("Communication Error (HomeAxis)", XFEApplicationExceptionType.CommunicationError);
                         }
 
                         try
@@ -1580,7 +1580,7 @@ namespace Controller.XFe_8
                             doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
                             TraceHelper.WriteError("ControllerMotorXFe_8.HomeAxis; HOME AXIS WaitForMotorToStop exception");
-                            throw new XFEApplicationException("Communication Error (HomeAxis)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                            throw new XFEApplicationException("Communication Error (HomeAxis)", XFEApplicationExceptionType.CommunicationError);
                         }
                     }
 
@@ -1593,7 +1593,7 @@ namespace Controller.XFe_8
                         doMotorStateChange(Axis, false, GetMotorStatus(Axis), false);
 
                           TraceHelper.WriteError("ControllerMotorXFe_8.HomeAxis; HOME AXIS general exception");
-                        throw new XFEApplicationException("Communication Error (HomeAxis)", XFEApplicationExceptionType.MotorControllerComunicationError);
+                        throw new XFEApplicationException("Communication Error (HomeAxis)", XFEApplicationExceptionType.CommunicationError);
                     }
 
                     // State change

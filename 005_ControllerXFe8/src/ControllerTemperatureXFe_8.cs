@@ -85,7 +85,7 @@ namespace Controller.XFe_8
                 // Throws rather than reporting false while disconnected.
                 if (ControllerMonitoring.XFECommunication.Connected == false)
                 {
-                    throw new XFEInstrumentControllerException("Lost communication (Get TrayOverTemp)", XFEInstrumentControllerExceptionType.InstrumentCommunicationsTimeOut);
+                    throw new XFEInstrumentControllerException("Lost communication (Get TrayOverTemp)", XFEInstrumentControllerExceptionType.LostCommunication);
                 }
                 //if error will look like it is not
                 if (ControllerMonitoring.XFECommunication.FirmwareRevision >= 0.49)
@@ -138,7 +138,7 @@ namespace Controller.XFe_8
             {
                 if (ControllerMonitoring.XFECommunication.Connected == false)
                 {
-                    throw new XFEInstrumentControllerException("Lost communication (Set ManifoldHeaterStatus)", XFEInstrumentControllerExceptionType.InstrumentCommunicationsTimeOut);
+                    throw new XFEInstrumentControllerException("Lost communication (Set ManifoldHeaterStatus)", XFEInstrumentControllerExceptionType.LostCommunication);
                 }
                 // Repeating the current state sends nothing.
                 if (_ManifoldHeaterStatus == value)
@@ -187,7 +187,7 @@ namespace Controller.XFe_8
             {
                 if (ControllerMonitoring.XFECommunication.Connected == false)
                 {
-                    throw new XFEInstrumentControllerException("Lost communication (Set TrayHeaterSetTemperature)", XFEInstrumentControllerExceptionType.InstrumentCommunicationsTimeOut);
+                    throw new XFEInstrumentControllerException("Lost communication (Set TrayHeaterSetTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
                 }
                 base.TrayHeaterSetTemperature = value;
             }
@@ -207,7 +207,7 @@ namespace Controller.XFe_8
                 base.TrayHeaterStatus = value;
                 if (ControllerMonitoring.XFECommunication.Connected == false)
                 {
-                    throw new XFEInstrumentControllerException("Lost communication (Set TrayHeaterSetTemperature)", XFEInstrumentControllerExceptionType.InstrumentCommunicationsTimeOut);
+                    throw new XFEInstrumentControllerException("Lost communication (Set TrayHeaterSetTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
                 }
                 if (_configurationService.Get<bool>(ConfigurationSetting.AllowManifoldHeater) == true)
                 {
@@ -225,7 +225,7 @@ namespace Controller.XFe_8
             {
                 if (ControllerMonitoring.XFECommunication.Connected == false)
                 {
-                    throw new XFEInstrumentControllerException("Lost communication (Get ManifoldHeaterSetTemperature)", XFEInstrumentControllerExceptionType.InstrumentCommunicationsTimeOut);
+                    throw new XFEInstrumentControllerException("Lost communication (Get ManifoldHeaterSetTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
                 }
                 // For example, tray 40 with offset 2 gives 42.
                 return TrayHeaterSetTemperature + ManifoldHeaterOffset;

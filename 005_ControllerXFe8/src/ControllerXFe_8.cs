@@ -764,7 +764,7 @@ namespace Controller.XFe_8
             EventWaitHandle waitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
             // Reference gain adjustment needs EO firmware 0.4 or later. On older firmware it
             // returns with no change to calibration data.
-            if (base.ControllerCommunication.GetEOFirmwareRevision(BoardAddress.EOBoard) < 0.4)
+            if (base.ControllerCommunication.GetEOFirmwareRevision(BoardAddress.EOBoard1) < 0.4)
             {
                 return;
             }
@@ -791,11 +791,11 @@ namespace Controller.XFe_8
                         // reads go ahead without selecting a gain.
                         if (string.Equals("O2", analyte))
                         {
-                            base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain");
+                            base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain");
                         }
                         else if (string.Equals("pH", analyte))
                         {
-                            base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain");
+                            base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain");
                         }
                         darkReferences.Add(base.ControllerEO.GetReferencePINDiodeData(board, channel));
                         well++;
@@ -810,14 +810,14 @@ namespace Controller.XFe_8
                         IXfePoint2D point = base.ControllerEO.MapAnalyteOnBoard(analyte, row, column);
                         int channel = base.ControllerEO.MapChannelOnBoard(analyte, row, column);
                         int currentGain = base.ControllerEO.GetReferenceGain(board, channel);
-                        base.ControllerEO.SetLEDValue(BoardAddress.EOBoard, point.Row, point.Column, base.Calibration.GetCalibrationData(analyte).LEDValues[well]);
-                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard, point.Row, point.Column, true);
+                        base.ControllerEO.SetLEDValue(BoardAddress.EOBoard1, point.Row, point.Column, base.Calibration.GetCalibrationData(analyte).LEDValues[well]);
+                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard1, point.Row, point.Column, true);
                         waitHandle.Reset();
                         // 800 ms with the LED on lets the reference photodiode settle before it is
                         // sampled. The dark passes wait only 400 ms.
                         waitHandle.WaitOne(800);
                         long reference = base.ControllerEO.GetReferencePINDiodeData(board, channel);
-                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard, point.Row, point.Column, false);
+                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard1, point.Row, point.Column, false);
                         // Worked example: reference 44000 at current gain 2 gives (44000 - 32768)
                         // / 2 = 5616 counts per unit of gain, so the ratio is 22232 / 5616 ≈ 3.96.
                         double unitSignal = (double)(reference - 32768L) / (double)currentGain;
@@ -875,11 +875,11 @@ namespace Controller.XFe_8
                         int channel = base.ControllerEO.MapChannelOnBoard(analyte, row, column);
                         if (string.Equals("O2", analyte))
                         {
-                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain", gains[well]);
+                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain", gains[well]);
                         }
                         else if (string.Equals("pH", analyte))
                         {
-                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain", gains[well]);
+                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain", gains[well]);
                         }
                         waitHandle.Reset();
                         waitHandle.WaitOne(400);
@@ -897,18 +897,18 @@ namespace Controller.XFe_8
                         int channel = base.ControllerEO.MapChannelOnBoard(analyte, row, column);
                         if (string.Equals("O2", analyte))
                         {
-                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain", gains[well]);
+                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain", gains[well]);
                         }
                         else if (string.Equals("pH", analyte))
                         {
-                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain", gains[well]);
+                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain", gains[well]);
                         }
-                        base.ControllerEO.SetLEDValue(BoardAddress.EOBoard, point.Row, point.Column, base.Calibration.GetCalibrationData(analyte).LEDValues[well]);
-                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard, point.Row, point.Column, true);
+                        base.ControllerEO.SetLEDValue(BoardAddress.EOBoard1, point.Row, point.Column, base.Calibration.GetCalibrationData(analyte).LEDValues[well]);
+                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard1, point.Row, point.Column, true);
                         waitHandle.Reset();
                         waitHandle.WaitOne(800);
-                        long reference = base.ControllerEO.GetReferencePINDiodeData(BoardAddress.EOBoard, channel);
-                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard, point.Row, point.Column, false);
+                        long reference = base.ControllerEO.GetReferencePINDiodeData(BoardAddress.EOBoard1, channel);
+                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard1, point.Row, point.Column, false);
                         // Final pass: each well is measured at its own chosen gain. The delta
                         // stored here becomes InitialReferenceDeltas, which Measure later uses to
                         // normalise the emission.
@@ -1213,10 +1213,10 @@ namespace Controller.XFe_8
                 int numColumns = 1;
                 int numAcquisitions = numRows;
                 List<string> analytes = new List<string>();
-                BoardAddress board = BoardAddress.EOBoard;
+                BoardAddress board = BoardAddress.EOBoard1;
                 foreach (string analyte in MeasureData.AnalytesToMeasure)
                 {
-                    if (base.ControllerEO.MapBoard(analyte) != BoardAddress.None)
+                    if (base.ControllerEO.MapBoard(analyte) != BoardAddress.BoardUnknown)
                     {
                         analytes.Add(analyte);
                     }
@@ -1414,11 +1414,11 @@ namespace Controller.XFe_8
                                 {
                                     if (analyte == "O2")
                                     {
-                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain", gain);
+                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain", gain);
                                     }
                                     else if (analyte == "pH")
                                     {
-                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain", gain);
+                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain", gain);
                                     }
                                 }
                             }
@@ -1756,10 +1756,10 @@ namespace Controller.XFe_8
                 int numColumns = 1;
                 int numAcquisitions = numRows;
                 List<string> analytes = new List<string>();
-                BoardAddress board = BoardAddress.EOBoard;
+                BoardAddress board = BoardAddress.EOBoard1;
                 foreach (string analyte in MeasureData.AnalytesToMeasure)
                 {
-                    if (base.ControllerEO.MapBoard(analyte) != BoardAddress.None)
+                    if (base.ControllerEO.MapBoard(analyte) != BoardAddress.BoardUnknown)
                     {
                         analytes.Add(analyte);
                     }
@@ -1984,13 +1984,13 @@ namespace Controller.XFe_8
                                         // The board's gain is saved before each well and restored
                                         // after it, so per-well gains from the assay do not leak
                                         // into the next acquisition.
-                                        previousGain = (int)base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain");
-                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain", gain);
+                                        previousGain = (int)base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain");
+                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain", gain);
                                     }
                                     else if (analyte == "pH")
                                     {
-                                        previousGain = (int)base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain");
-                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain", gain);
+                                        previousGain = (int)base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain");
+                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain", gain);
                                     }
                                 }
                             }
@@ -2032,11 +2032,11 @@ namespace Controller.XFe_8
                             {
                                 if (analyte == "O2")
                                 {
-                                    base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain", previousGain);
+                                    base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain", previousGain);
                                 }
                                 else if (analyte == "pH")
                                 {
-                                    base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain", previousGain);
+                                    base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain", previousGain);
                                 }
                             }
                         }
@@ -2346,7 +2346,7 @@ namespace Controller.XFe_8
             if (partNumber == "102276251")
             {
                 // The return value is true on failure, following LoadFirmwareOnBoard's convention.
-                bool failed = LoadFirmwareOnBoard(BoardAddress.MainBoard, FileName, false, askUserInput);
+                bool failed = LoadFirmwareOnBoard(BoardAddress.XF, FileName, false, askUserInput);
                 if (!failed)
                 {
                     base.ControllerCommunication.ReloadEEPROM();
@@ -2354,7 +2354,7 @@ namespace Controller.XFe_8
                     // published.
                     Thread.Sleep(5000);
                     FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                    LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Completed, BoardAddress.MainBoard, 1);
+                    LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Completed, BoardAddress.XF, 1);
                     firmwareLoadEvent.Publish(change);
                 }
                 return failed;
@@ -2373,7 +2373,7 @@ namespace Controller.XFe_8
             }
             else if (partNumber == "102276253")
             {
-                return LoadFirmwareOnBoard(BoardAddress.MainBoard, FileName, false, askUserInput);
+                return LoadFirmwareOnBoard(BoardAddress.XF, FileName, false, askUserInput);
             }
             return false;
         }
@@ -2385,25 +2385,25 @@ namespace Controller.XFe_8
             TraceHelper.WriteDebug("ControllerXFe_8.IsFirmwareCompatible; PartNumber = {0}", new object[] { partNumber });
             // The main board accepts only 102276251 or 102276253, and the EO board only 102869251.
             // Any other part number is checked against the motor minimum firmware.
-            if (!string.Equals(partNumber, "102276251") && Board == BoardAddress.MainBoard && !string.Equals(partNumber, "102276253"))
+            if (!string.Equals(partNumber, "102276251") && Board == BoardAddress.XF && !string.Equals(partNumber, "102276253"))
             {
                 return false;
             }
-            if (!string.Equals(partNumber, "102869251") && Board == BoardAddress.EOBoard)
+            if (!string.Equals(partNumber, "102869251") && Board == BoardAddress.EOBoard1)
             {
                 return false;
             }
             double revision = base.GetRevisionFromS19FileName(FileName);
             if (string.Equals(partNumber, "102276251"))
             {
-                if (base.GetMinimumFirmware(BoardAddress.MainBoard) > revision)
+                if (base.GetMinimumFirmware(BoardAddress.XF) > revision)
                 {
                     return false;
                 }
             }
             else if (string.Equals(partNumber, "102869251"))
             {
-                if (base.GetMinimumFirmware(BoardAddress.EOBoard) > revision)
+                if (base.GetMinimumFirmware(BoardAddress.EOBoard1) > revision)
                 {
                     return false;
                 }
@@ -2422,7 +2422,7 @@ namespace Controller.XFe_8
             {
                 return false;
             }
-            if (base.ControllerCommunication.GetEOFirmwareRevision(BoardAddress.EOBoard) < 0.4)
+            if (base.ControllerCommunication.GetEOFirmwareRevision(BoardAddress.EOBoard1) < 0.4)
             {
                 if (SendMessage)
                 {
@@ -2473,7 +2473,7 @@ namespace Controller.XFe_8
             }
             if (!ForcePowerCycle)
             {
-                if (Board == BoardAddress.MainBoard)
+                if (Board == BoardAddress.XF)
                 {
                     // Without user input, a main-board file that is not newer fails outright. The
                     // .HEX and EO paths always prompt, whatever askForUserInput is set to.
@@ -2539,18 +2539,18 @@ namespace Controller.XFe_8
                 return true;
             }
             TraceHelper.WriteDebug("ControllerBase.LoadFirmwareOnBoard; Calling gooffline");
-            if (Board == BoardAddress.MainBoard)
+            if (Board == BoardAddress.XF)
             {
                 // The EO boards are taken offline for a time that depends on the target: 10 for a
                 // motor .HEX load and 15 for a main-board S19 load. An EO load takes monitoring
                 // offline for 5 instead.
                 if (isHexFile)
                 {
-                    (base.ControllerEO as ControllerEOXFe_8).GoOffline(BoardAddress.EOBoard, 10);
+                    (base.ControllerEO as ControllerEOXFe_8).GoOffline(BoardAddress.EOBoard1, 10);
                 }
                 else
                 {
-                    (base.ControllerEO as ControllerEOXFe_8).GoOffline(BoardAddress.EOBoard, 15);
+                    (base.ControllerEO as ControllerEOXFe_8).GoOffline(BoardAddress.EOBoard1, 15);
                 }
             }
             else

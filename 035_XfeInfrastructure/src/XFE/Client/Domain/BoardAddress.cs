@@ -17,6 +17,7 @@ namespace XFE.Client.Domain
         Reporting = 6,
         TemperatureCard = 7,
         InjectorMotherBoard = 8,
-        Loader = 9
+        Loader = 9,
+        BoardHPS = 10
     }
 }

@@ -60,7 +60,7 @@ namespace Xfe.Instrument.Controller.Exceptions
                 case Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.LoadPlateFailure: return "LoadPlateFailure";
                 case Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.CommunicationError: return "CommunicationError" ;
                 case Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.InvalidParameter: return "InvalidParameter" ;
-                case Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MoveError: return "MoveError" ;
+                case Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MotionError: return "MotionError" ;
                 case Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.Timeout: return "Timeout" ;
                 case Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.InvalidArgument: return "InvalidArgument" ;
                 case Xfe.Instrument.Controller.Enums.XFEApplicationExceptionType.MotorStatus: return "MotorStatus";

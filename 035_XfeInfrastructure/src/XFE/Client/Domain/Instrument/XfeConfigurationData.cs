@@ -15,6 +15,8 @@ namespace XFE.Client.Domain.Instrument
 
         public LedSettings LedSettings { get; set; } = new LedSettings();
 
+        public MotorPositionsSettings MotorPositionsX { get; set; } = new MotorPositionsSettings();
+
         public ReferenceGains ReferenceGains { get; set; } = new ReferenceGains();
 
         public TemperatureSettings TemperatureSettings { get; set; } = new TemperatureSettings();

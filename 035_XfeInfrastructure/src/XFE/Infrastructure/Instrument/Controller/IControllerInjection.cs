@@ -9,5 +9,7 @@ namespace XFE.Infrastructure.Instrument.Controller
         void Inject(List<int> Ports, DateTime ExperimentStartTime);
 
         void InitDefaultsForInstrument(double TargetPressure, int OpenTimeInSeconds, int TimeoutInSeconds);
+
+        object GetSpecialProperty(string PropertyName);
     }
 }

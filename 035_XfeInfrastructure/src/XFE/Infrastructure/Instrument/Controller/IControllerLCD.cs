@@ -5,6 +5,8 @@ namespace XFE.Infrastructure.Instrument.Controller
     {
         int ProgressPosition { get; set; }
 
+        bool LCDTemperatureDisplayStatus { get; set; }
+
         void LCDWrite(int Row, string Text, bool EraseFirst = true);
 
         void StartProgressMode(string Action, int Range);

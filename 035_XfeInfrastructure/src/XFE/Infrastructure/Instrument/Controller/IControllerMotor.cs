@@ -34,11 +34,17 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         bool AutomaticClosing { get; }
 
-        int CurrentCartridgeOffset { get; set; }
+        bool HomZBeforeMovingX { get; set; }
+
+        double MinimumFirmware { get; }
+
+        long CurrentCartridgeOffset { get; set; }
 
         int CurrentPlateHeightOffset { get; set; }
 
         MotorStatus GetMotorStatus(MotorAxis Axis);
+
+        bool IsMotorMoving(MotorAxis Axis);
 
         bool HomeAxis(MotorAxis Axis);
 
@@ -56,7 +62,7 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         void InitDefaultsForInstrument(int XStallCurrent, int ZStallCurrent, int XOperationCurrent, int ZOperationCurrent);
 
-        void InitXDefaultPositions(int Home, int Load, int Calibrate, int Measure, int Barcode);
+        void InitXDefaultPositions(int Home, int Load, int Measure, int Calibrate, int Barcode);
 
         void InitZDefaultPositions(int Home, int Load, int Measure, int Calibrate, int Barcode, int Strip, int Inject, int Wait, int TopMix, int BottomMix, int Calibrate2);
 
