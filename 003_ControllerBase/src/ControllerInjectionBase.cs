@@ -28,17 +28,18 @@ namespace ControllerBase
 
         public IConfigurationService ConfigurationService { get; private set; }
 
-        public double InjectionTargetPressure { get; private set; }
+        public double InjectionPressure { get; set; }
 
-        public int InjectionOpenTimeInSeconds { get; private set; }
+        /// <summary>Seconds each port stays open.</summary>
+        public int InjectionDuration { get; set; }
 
-        public int InjectionTimeoutInSeconds { get; private set; }
+        public int InjectionTimeout { get; set; }
 
         public void InitDefaultsForInstrument(double TargetPressure, int OpenTimeInSeconds, int TimeoutInSeconds)
         {
-            InjectionTargetPressure = TargetPressure;
-            InjectionOpenTimeInSeconds = OpenTimeInSeconds;
-            InjectionTimeoutInSeconds = TimeoutInSeconds;
+            InjectionPressure = TargetPressure;
+            InjectionDuration = OpenTimeInSeconds;
+            InjectionTimeout = TimeoutInSeconds;
         }
 
         public virtual void Inject(List<int> Ports, DateTime ExperimentStartTime)

@@ -9,6 +9,8 @@ namespace XFE.Client.Domain.Instrument
 
         public CalibrationSettings Calibration { get; set; } = new CalibrationSettings();
 
+        public CurrentSettings CurrentSettings { get; set; } = new CurrentSettings();
+
         public InjectionSettings InjectionSettings { get; set; } = new InjectionSettings();
 
         public InstrumentManifest InstrumentManifest { get; set; } = new InstrumentManifest();
@@ -16,6 +18,8 @@ namespace XFE.Client.Domain.Instrument
         public LedSettings LedSettings { get; set; } = new LedSettings();
 
         public MotorPositionsSettings MotorPositionsX { get; set; } = new MotorPositionsSettings();
+
+        public PowerSettings PowerSettings { get; set; } = new PowerSettings();
 
         public ReferenceGains ReferenceGains { get; set; } = new ReferenceGains();
 

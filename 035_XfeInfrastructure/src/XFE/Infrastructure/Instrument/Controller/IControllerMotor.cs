@@ -54,6 +54,8 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         void AutomaticCloseDoor();
 
+        void StartOpenDoorTimer();
+
         void EndOpenDoorTimer();
 
         void ResetDoorTimer();

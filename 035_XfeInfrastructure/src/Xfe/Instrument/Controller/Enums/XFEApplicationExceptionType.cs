@@ -33,6 +33,10 @@ namespace Xfe.Instrument.Controller.Enums
         TestFailure,
         Timeout,
         WaitFailure,
-        WrongPlateForCartridge
+        WrongPlateForCartridge,
+        WrongDoorStatus,
+        XFE_INVALID_VALUE,
+        InvalidPointer,
+        PlateNotInLoadPosition
     }
 }
