@@ -51,17 +51,17 @@ namespace Controller.XFe_24
             // The tray setpoint is assigned before the heaters are switched, and its setter also
             // writes the environment target, so the board holds both targets before any heater is
             // turned on.
-            var trayTempSetpoint = _configurationService.Get<double>(ConfigurationSetting.TrayTemperatureSetpoint);
+            var trayTempSetpoint = _configurationService.Get<double>(ConfigurationSetting.SampleTrayTemperature);
 
             TrayHeaterSetTemperature = trayTempSetpoint;
 
             // Reading EnvHeaterSetTemperature here queries the board, so this trace line throws if
             // communication is lost.
-            TraceHelper.WriteInfo($"ControllerTemperatureXFe_24.InitTemperatures; {_configurationService.Get<bool>(ConfigurationSetting.TemperatureControl).ToString()} {EnvHeaterSetTemperature.ToString()} {TrayHeaterSetTemperature.ToString()}");
+            TraceHelper.WriteInfo($"ControllerTemperatureXFe_24.InitTemperatures; {_configurationService.Get<bool>(ConfigurationSetting.LastTrayHeaterstatus).ToString()} {EnvHeaterSetTemperature.ToString()} {TrayHeaterSetTemperature.ToString()}");
 
             // TemperatureControl decides both heaters together; the strip heater is not touched
             // here.
-            if (_configurationService.Get<bool>(ConfigurationSetting.TemperatureControl))
+            if (_configurationService.Get<bool>(ConfigurationSetting.LastTrayHeaterstatus))
             {
                 // true for ON  
                 TrayHeaterStatus = true;

@@ -132,10 +132,10 @@ namespace Controller.XFe_8
             FirmwareLoadEvent ev = EventAggregator.GetEvent<FirmwareLoadEvent>();
             // StartDownload carries the total line count. Later publishes reuse the same object,
             // so subscribers always see its current Type and Info.
-            LoadFirmwareChange LoadFirmwareData = new LoadFirmwareChange(LoadFirmwareChangeType.StartDownload, Address, DataToLoad.Count());
+            LoadFirmwareChange LoadFirmwareData = new LoadFirmwareChange(LoadFirmwareChangeType.Count, Address, DataToLoad.Count());
             ev.Publish(LoadFirmwareData);
 
-            LoadFirmwareData.Type = LoadFirmwareChangeType.RecordsDownloaded;
+            LoadFirmwareData.Type = LoadFirmwareChangeType.InProgress;
 
             // ' load the flash with the firmware - wait at least two seconds at the end
             string line;
@@ -186,7 +186,7 @@ namespace Controller.XFe_8
             }
             else
             {
-                LoadFirmwareData.Type = LoadFirmwareChangeType.DownloadComplete;
+                LoadFirmwareData.Type = LoadFirmwareChangeType.FirmwareUpdated;
                 LoadFirmwareData.Info = (int)LoadFirmwareErrors.None;
             }
             ev.Publish(LoadFirmwareData);
@@ -384,9 +384,9 @@ namespace Controller.XFe_8
             // _NumBytesToLoad only grows here. Calling this again without re-preparing adds
             // another 512.
             int NumPageToSend = _NumBytesToLoad / 512;
-            LoadFirmwareChange LoadFirmwareData = new LoadFirmwareChange(LoadFirmwareChangeType.StartDownload, Address, NumPageToSend);
+            LoadFirmwareChange LoadFirmwareData = new LoadFirmwareChange(LoadFirmwareChangeType.Count, Address, NumPageToSend);
             ev.Publish(LoadFirmwareData);
-            LoadFirmwareData.Type = LoadFirmwareChangeType.RecordsDownloaded;
+            LoadFirmwareData.Type = LoadFirmwareChangeType.InProgress;
 
             int BytePointer = 0;
             int Page = 0;
@@ -439,7 +439,7 @@ namespace Controller.XFe_8
             }
             else
             {
-                LoadFirmwareData.Type = LoadFirmwareChangeType.DownloadComplete;
+                LoadFirmwareData.Type = LoadFirmwareChangeType.FirmwareUpdated;
                 LoadFirmwareData.Info = (int)LoadFirmwareErrors.None;
             }
             ev.Publish(LoadFirmwareData);

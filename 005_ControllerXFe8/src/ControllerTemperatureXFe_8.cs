@@ -1,7 +1,6 @@
 using ControllerBase;
 using Microsoft.Practices.Prism.Events;
 using XFE.Client.Domain;
-using XFE.Client.Domain.FWCommands;
 using XFE.Client.Domain.Instrument;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Instrument.Controller;
@@ -50,7 +49,7 @@ namespace Controller.XFe_8
             // the heaters out even though those settings are set in local settings
             // so that it reverts to what it thinks it has been set to. This fixes
             // that issue.
-            double temp = _configurationService.Get<double>(ConfigurationSetting.TrayHeaterSetPoint);
+            double temp = _configurationService.Get<double>(ConfigurationSetting.SampleTrayTemperature);
             // Re-sends the saved tray set point so the firmware takes the local setting rather
             // than keeping its own.
             TrayHeaterSetTemperature = temp;
@@ -62,12 +61,12 @@ namespace Controller.XFe_8
             }
 
             TraceHelper.WriteInfo("ControllerTemperatureXFe_8.InitTemperatures {0} {1} {2}",
-                    _configurationService.Get<bool>(ConfigurationSetting.TrayHeaterOn).ToString(),
+                    _configurationService.Get<bool>(ConfigurationSetting.LastTrayHeaterstatus).ToString(),
                     ManifoldHeaterSetTemperature.ToString(),TrayHeaterSetTemperature.ToString());
 
             // Switching the tray heater also drives the manifold heater through the
             // TrayHeaterStatus setter when AllowManifoldHeater is true, so this runs last.
-            if (_configurationService.Get<bool>(ConfigurationSetting.TrayHeaterOn))
+            if (_configurationService.Get<bool>(ConfigurationSetting.LastTrayHeaterstatus))
             {
                 TrayHeaterStatus = true;
             }

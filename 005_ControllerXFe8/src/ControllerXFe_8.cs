@@ -15,12 +15,9 @@ using System.Windows.Forms;
 using XFE.Infrastructure.Interfaces.Services;
 using System.ComponentModel.Composition;
 using XFE.Infrastructure.Events;
-using XFE.Infrastructure.Interfaces.DataModel;
 using Xfe.Instrument.Controller.Enums;
 using Xfe.Instrument.Controller.Exceptions;
-using XFE.Client.Domain.Data;
 using Microsoft.Practices.Prism.Events;
-using XFE.Infrastructure.Interfaces.Alarm;
 namespace Controller.XFe_8
 {
     [ExportAttribute(typeof(IInstrumentController))]
@@ -57,7 +54,7 @@ namespace Controller.XFe_8
 
         public override InstrumentDescriptor Descriptor
         {
-            get { return InstrumentDescriptor.XFe8; }
+            get { return InstrumentDescriptor.xfe8; }
         }
 
         public override bool SimulationMode
@@ -144,7 +141,7 @@ namespace Controller.XFe_8
             base.AutoLEDCalibrationEngine = new ControllerBase.AutoLEDCalibrationEngine(base.ControllerEO, base.ControllerMonitoring, base.ControllerLCD, base.Calibration, true, 8, base.CalibrationConfig, base.EventAggregator);
             base.ControllerEO.AllLEDOff("", true);
             base.ControllerBarcode.Init();
-            base.doConnectionStatus(ConnectionDescriptor.Barcode, base.ControllerBarcode.Connected);
+            base.doConnectionStatus(ConnectionDescriptor.BarcodeReader, base.ControllerBarcode.Connected);
             waitHandle.Reset();
             waitHandle.WaitOne(500);
 
@@ -195,7 +192,7 @@ namespace Controller.XFe_8
             MotorStatus status = MotorStatus.Unknown;
             bool doorOpen = false;
             bool motorError = false;
-            DeviceStatusChangeEventType trayStatus = DeviceStatusChangeEventType.TrayUnknown;
+            DeviceStatusChangeEventType trayStatus = DeviceStatusChangeEventType.UnknownTray;
             status = base.ControllerMotor.GetMotorStatus(MotorAxis.X);
             if (!trayMoving)
             {
@@ -208,10 +205,10 @@ namespace Controller.XFe_8
                             trayStatus = DeviceStatusChangeEventType.TrayBarcode;
                             break;
                         case MotorPosition.Load:
-                            trayStatus = DeviceStatusChangeEventType.TrayOpen;
+                            trayStatus = DeviceStatusChangeEventType.TrayOpenHere;
                             break;
                         case MotorPosition.Measure:
-                            trayStatus = DeviceStatusChangeEventType.TrayClosed;
+                            trayStatus = DeviceStatusChangeEventType.TrayClosedHere;
                             break;
                     }
                 }
@@ -228,7 +225,7 @@ namespace Controller.XFe_8
                             trayStatus = DeviceStatusChangeEventType.TrayStalled;
                             break;
                         case MotorStatus.Timeout:
-                            trayStatus = DeviceStatusChangeEventType.TrayTimeout;
+                            trayStatus = DeviceStatusChangeEventType.TrayElapsedTimedOut;
                             break;
                         case MotorStatus.LimitError:
                             trayStatus = DeviceStatusChangeEventType.TrayLimitError;
@@ -242,11 +239,11 @@ namespace Controller.XFe_8
             }
             else if (base.RunningProtocol)
             {
-                trayStatus = DeviceStatusChangeEventType.TrayRunningProtocol;
+                trayStatus = DeviceStatusChangeEventType.TrayMovingDuringExperiment;
             }
             else
             {
-                trayStatus = DeviceStatusChangeEventType.TrayMoving;
+                trayStatus = DeviceStatusChangeEventType.TrayMovingInactivity;
             }
             base.XFETrayMonitor.SetStatus(trayStatus, motorError, doorOpen, XFEMotorErrorDescription.MotorErrorDescription(status));
 
@@ -254,7 +251,7 @@ namespace Controller.XFe_8
             position = MotorPosition.Unknown;
             status = MotorStatus.Unknown;
             motorError = false;
-            DeviceStatusChangeEventType probesStatus = DeviceStatusChangeEventType.ProbesUnknown;
+            DeviceStatusChangeEventType probesStatus = DeviceStatusChangeEventType.UnknownProbes;
             status = base.ControllerMotor.GetMotorStatus(MotorAxis.Z);
             if (!probesMoving)
             {
@@ -297,7 +294,7 @@ namespace Controller.XFe_8
                             probesStatus = DeviceStatusChangeEventType.ProbesStalled;
                             break;
                         case MotorStatus.Timeout:
-                            probesStatus = DeviceStatusChangeEventType.ProbesTimeout;
+                            probesStatus = DeviceStatusChangeEventType.ProbesElapsedTimedOut;
                             break;
                         case MotorStatus.LimitError:
                             probesStatus = DeviceStatusChangeEventType.ProbesLimitError;
@@ -310,11 +307,11 @@ namespace Controller.XFe_8
             }
             else if (base.RunningProtocol)
             {
-                probesStatus = DeviceStatusChangeEventType.ProbesRunningProtocol;
+                probesStatus = DeviceStatusChangeEventType.ProbesMovingDuringExperiment;
             }
             else
             {
-                probesStatus = DeviceStatusChangeEventType.ProbesMoving;
+                probesStatus = DeviceStatusChangeEventType.ProbesMovingInactivity;
             }
             base.XFEProbesMonitor.SetStatus(probesStatus, motorError, base.CartridgeDetected, XFEMotorErrorDescription.MotorErrorDescription(status));
 
@@ -454,7 +451,7 @@ namespace Controller.XFe_8
             base.PlateLoaded = false;
             if (!base.ControllerCommunication.Connected)
             {
-                return XFELoadPlateResultType.NotConnected;
+                return XFELoadPlateResultType.XInvalidDevice;
             }
             try
             {
@@ -482,7 +479,7 @@ namespace Controller.XFe_8
                         base.CartridgeOnTray = true;
                         base.ControllerCommunication.PublishError("ControllerBase.LoadPlate;Cartridge already loaded.");
                         base.EndAction(false, 83);
-                        return XFELoadPlateResultType.CartridgeOnTray;
+                        return XFELoadPlateResultType.XCartridgeOnTray;
                     }
                     // Plate type "O" needs its insert removed. After the user confirms, the same
                     // plate must be rescanned, with a manual barcode used when the scan is empty.
@@ -539,7 +536,7 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerBase.LoadPlate; MonitorInstrument returned TRUE.");
                     base.EndAction(false, 57);
-                    return XFELoadPlateResultType.MovementFailure;
+                    return XFELoadPlateResultType.XMoveError;
                 }
                 base.PlateLoaded = true;
                 if (base.CartridgeDetected)
@@ -550,7 +547,7 @@ namespace Controller.XFe_8
                     {
                         base.ControllerCommunication.PublishError("ControllerBase.LoadPlate; MonitorInstrument returned TRUE.");
                         base.EndAction(false, 57);
-                        return XFELoadPlateResultType.MovementFailure;
+                        return XFELoadPlateResultType.XMoveError;
                     }
                 }
             }
@@ -563,7 +560,7 @@ namespace Controller.XFe_8
                 {
                     return XFELoadPlateResultType.MotorStall;
                 }
-                return XFELoadPlateResultType.NotConnected;
+                return XFELoadPlateResultType.XInvalidDevice;
             }
             base.EndAction(true, -1);
             return XFELoadPlateResultType.Success;
@@ -576,7 +573,7 @@ namespace Controller.XFe_8
             EventWaitHandle waitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
             if (!base.ControllerCommunication.Connected)
             {
-                base.LastLoadCartridgeResult = XFELoadCartridgeResultType.NotConnected;
+                base.LastLoadCartridgeResult = XFELoadCartridgeResultType.CommunicationError;
                 return;
             }
             try
@@ -589,7 +586,7 @@ namespace Controller.XFe_8
                 {
                     base.EndAction(false, 197);
                     RequestDisplayError("Load Plate Failure", XFEMoveResult.XFEMoveResultDescription(moveResult), ClientAttentionRequest.LoadCartridgeFailure);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MovementFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
                     return;
                 }
                 // An already-detected cartridge ends the load early without calling StartAction or
@@ -597,7 +594,7 @@ namespace Controller.XFe_8
                 if (DetectCartridge("O2", 0, 0, true, 5000))
                 {
                     base.CartridgeWasLoaded = true;
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.AlreadyLoaded;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeAlreadyLoaded;
                     return;
                 }
                 base.StartAction("LoadCartridge");
@@ -608,7 +605,7 @@ namespace Controller.XFe_8
                 if (trayContentResult != XFEMoveResultType.Success)
                 {
                     base.EndAction(false, 27);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MovementFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
                     return;
                 }
                 if (ReadBarcode)
@@ -641,7 +638,7 @@ namespace Controller.XFe_8
                 if (base.MonitorInstrument(false))
                 {
                     base.EndAction(false, 40);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MonitorFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.XMonitorStopped;
                     return;
                 }
                 base.ControllerMotor.XMotorPosition = MotorPosition.Measure;
@@ -649,7 +646,7 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; MonitorInstrument returned TRUE.");
                     base.EndAction(false, 45);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MonitorFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.XMonitorStopped;
                     return;
                 }
                 (base.ControllerMonitoring as ControllerMonitoringXFe_8).GripperStatus = false;
@@ -659,7 +656,7 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; MonitorInstrument returned TRUE.");
                     base.EndAction(false, 47);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MonitorFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.XMonitorStopped;
                     return;
                 }
                 (base.ControllerMonitoring as ControllerMonitoringXFe_8).GripperStatus = true;
@@ -670,14 +667,14 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; Home Z Error.");
                     base.EndAction(false, 49);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MovementFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
                     return;
                 }
                 if (base.MonitorInstrument(false))
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; MonitorInstrument returned TRUE.");
                     base.EndAction(false, 40);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MonitorFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.XMonitorStopped;
                     return;
                 }
                 base.ControllerMotor.XMotorPosition = MotorPosition.CartridgeDetection;
@@ -692,7 +689,7 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; No Cartridge Detected.");
                     base.EndAction(false, 50);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.NoCartridgeDetected;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeNoCartridgeFound;
                     return;
                 }
                 base.CartridgeOnTray = false;
@@ -700,7 +697,7 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; MonitorInstrument returned TRUE.");
                     base.EndAction(false, 51);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MonitorFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.XMonitorStopped;
                     return;
                 }
                 if (EjectSupportPlate)
@@ -723,11 +720,11 @@ namespace Controller.XFe_8
                 XFEApplicationException applicationException = ex as XFEApplicationException;
                 if (applicationException != null && applicationException.XFEApplicationExceptionType == XFEApplicationExceptionType.MotorStall)
                 {
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MovementFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
                 }
                 else
                 {
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.NotConnected;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.CommunicationError;
                 }
                 XFEInstrumentControllerException controllerException = ex as XFEInstrumentControllerException;
                 if (controllerException != null && controllerException.XFEInstrumentControllerExceptionType == XFEInstrumentControllerExceptionType.LostCommunication)
@@ -927,8 +924,8 @@ namespace Controller.XFe_8
             if (!base.ControllerCommunication.Connected)
             {
                 base.EndAction(false, 1);
-                base.LastStripCartridgeResult = XFEStripCartridgeResultType.NotConnected;
-                return XFEStripCartridgeResultType.NotConnected;
+                base.LastStripCartridgeResult = XFEStripCartridgeResultType.NoConnection;
+                return XFEStripCartridgeResultType.NoConnection;
             }
             try
             {
@@ -970,8 +967,8 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.StripCartridge; Home error.");
                     base.EndAction(false, 3);
-                    base.LastStripCartridgeResult = XFEStripCartridgeResultType.HomeFailure;
-                    return XFEStripCartridgeResultType.HomeFailure;
+                    base.LastStripCartridgeResult = XFEStripCartridgeResultType.XFEStripCartridgeHomingError;
+                    return XFEStripCartridgeResultType.XFEStripCartridgeHomingError;
                 }
                 base.ControllerMotor.XMotorPosition = MotorPosition.CartridgeDetection;
                 if (base.MonitorInstrument(false))
@@ -988,8 +985,8 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.StripCartridge; a cartridge is still detected.");
                     base.EndAction(false, 99);
-                    base.LastStripCartridgeResult = XFEStripCartridgeResultType.CartridgeStillDetected;
-                    return XFEStripCartridgeResultType.CartridgeStillDetected;
+                    base.LastStripCartridgeResult = XFEStripCartridgeResultType.XFEStripCartridgeCartridgeNotRemoved;
+                    return XFEStripCartridgeResultType.XFEStripCartridgeCartridgeNotRemoved;
                 }
                 // After a successful strip, the cartridge offset is reset and the cartridge is
                 // marked as back on the tray.
@@ -2439,7 +2436,7 @@ namespace Controller.XFe_8
             if (!base.ControllerCommunication.Connected)
             {
                 FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Failed, Board, 1);
+                LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.FwLoadAborted, Board, 1);
                 firmwareLoadEvent.Publish(change);
                 throw new XFEInstrumentControllerException("Lost communication", XFEInstrumentControllerExceptionType.LostCommunication);
             }
@@ -2450,7 +2447,7 @@ namespace Controller.XFe_8
                     RequestDisplayError("Load Firmware Failure", "Revision is not compatible.", ClientAttentionRequest.FirmwareNotCompatible);
                 }
                 FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Failed, Board, 2);
+                LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.FwLoadAborted, Board, 2);
                 firmwareLoadEvent.Publish(change);
                 return true;
             }
@@ -2480,16 +2477,16 @@ namespace Controller.XFe_8
                     if (!isHexFile && revisionFromFile <= base.ControllerCommunication.FirmwareRevision)
                     {
                         FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                        LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Warning, Board, 4);
+                        LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.AskForConfirmation, Board, 4);
                         firmwareLoadEvent.Publish(change);
                         if (askForUserInput)
                         {
-                            WaitForUserAction("Firmware is not newer. Load it anyway?", true, ClientAttentionRequest.FirmwareNotNewer, "", true);
+                            WaitForUserAction("Firmware is not newer. Load it anyway?", true, ClientAttentionRequest.ConfirmationNotNewerRevision, "", true);
                             if (base.EndCurrentAction)
                             {
                                 // Info codes on failure: 1 = cancelled or not newer, 2 =
                                 // incompatible. Info 4 marks the not-newer warning.
-                                change.Type = LoadFirmwareChangeType.Failed;
+                                change.Type = LoadFirmwareChangeType.FwLoadAborted;
                                 change.Info = 1;
                                 firmwareLoadEvent.Publish(change);
                                 return true;
@@ -2497,7 +2494,7 @@ namespace Controller.XFe_8
                         }
                         else
                         {
-                            change.Type = LoadFirmwareChangeType.Failed;
+                            change.Type = LoadFirmwareChangeType.FwLoadAborted;
                             change.Info = 1;
                             firmwareLoadEvent.Publish(change);
                             return true;
@@ -2506,12 +2503,12 @@ namespace Controller.XFe_8
                     else if (isHexFile && revisionFromFile <= (base.ControllerMotor as ControllerMotorXFe_8).MotorBoardRevision)
                     {
                         FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                        LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Warning, Board, 4);
+                        LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.AskForConfirmation, Board, 4);
                         firmwareLoadEvent.Publish(change);
-                        WaitForUserAction("Firmware is not newer. Load it anyway?", true, ClientAttentionRequest.FirmwareNotNewer, "", true);
+                        WaitForUserAction("Firmware is not newer. Load it anyway?", true, ClientAttentionRequest.ConfirmationNotNewerRevision, "", true);
                         if (base.EndCurrentAction)
                         {
-                            change.Type = LoadFirmwareChangeType.Failed;
+                            change.Type = LoadFirmwareChangeType.FwLoadAborted;
                             change.Info = 1;
                             firmwareLoadEvent.Publish(change);
                             return true;
@@ -2521,12 +2518,12 @@ namespace Controller.XFe_8
                 else if (revisionFromFile <= base.ControllerCommunication.GetEOFirmwareRevision(Board))
                 {
                     FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                    LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Warning, Board, 4);
+                    LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.AskForConfirmation, Board, 4);
                     firmwareLoadEvent.Publish(change);
-                    WaitForUserAction("Firmware is not newer. Load it anyway?", false, ClientAttentionRequest.FirmwareNotNewer, "", true);
+                    WaitForUserAction("Firmware is not newer. Load it anyway?", false, ClientAttentionRequest.ConfirmationNotNewerRevision, "", true);
                     if (base.EndCurrentAction)
                     {
-                        change.Type = LoadFirmwareChangeType.Failed;
+                        change.Type = LoadFirmwareChangeType.FwLoadAborted;
                         change.Info = 1;
                         firmwareLoadEvent.Publish(change);
                         return true;

@@ -4,6 +4,13 @@ namespace XFE.Infrastructure.Events
     public enum ClientAttentionRequest
     {
         HomeTray,
+        CloseDoor,
+        DoorClosed,
+        EOFirmwareTooOld,
+        FirmwareNotCompatible,
+        InjectionZeroTestFailed,
+        LoadCartridgeFailure,
+        MotorError,
         None,
         AskForInputOrderNumber,
         AskUserForPlateBarcode,
@@ -132,6 +139,7 @@ namespace XFE.Infrastructure.Events
         PackCartridgeFailureEndLoader,
         PlateBadOrientation,
         PlateBarcode,
+        PlateBarcodeMismatch,
         PlateCoverOpen,
         PlateEmpty,
         PlateExceeded,
@@ -179,6 +187,7 @@ namespace XFE.Infrastructure.Events
         SensorCartridgeNotStacked,
         ServiceRequired,
         ShowError,
+        SiliconeInsert,
         StdDataChony,
         TRAY_OUT_POS,
         TemperatureOutOfRange,
@@ -195,6 +204,12 @@ namespace XFE.Infrastructure.Events
         WaitForPlateRemoval,
         WrongOrientationPlateFailure,
         WrongPlateOrientation,
-        ZMotorJammed
+        XMotorStalled,
+        XMotorTimeout,
+        ZMotorJammed,
+        ZMotorStalledBottom,
+        ZMotorStalledMiddle,
+        ZMotorStalledTop,
+        ZMotorTimeout
     }
 }

@@ -4,6 +4,7 @@ namespace XFE.Infrastructure.Events
     public enum LoadFirmwareChangeType
     {
         Count,
+        Completed,
         InProgress,
         Progress,
         Error,

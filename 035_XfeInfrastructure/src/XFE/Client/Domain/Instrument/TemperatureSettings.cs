@@ -5,6 +5,9 @@ namespace XFE.Client.Domain.Instrument
     {
         public double trayTargetTemperature { get; set; }
 
+        /// <summary>The XFe8 manifold heater's target above the tray target.</summary>
+        public double manifoldTargetOffset { get; set; }
+
         public double environmentalTargetOffset { get; set; }
     }
 }

@@ -7,6 +7,8 @@ namespace XFE.Client.Domain.Instrument
 
         public double EOBoard { get; set; }
 
+        public double MotorBoard { get; set; }
+
         public string Version { get; set; }
     }
 }

@@ -10,6 +10,8 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         bool SimulationMode { get; }
 
+        IControllerMonitoring ControllerMonitoring { set; }
+
         string CurrentCartridgeBarcode { get; set; }
 
         string CurrentPlateBarcode { get; set; }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using XFE.Client.Domain;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Interfaces;
@@ -33,6 +34,8 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         double GetEOFirmwareRevision(BoardAddress Board);
 
+        string GetFirmwarePartNumber(BoardAddress Board);
+
         void ReloadEEPROM();
 
         void Send(BoardAddress Board, byte[] Message);
@@ -52,6 +55,12 @@ namespace XFE.Infrastructure.Instrument.Controller
         void StoreInboundIEEE754Float(byte Type, float Value);
 
         float FetchOutboundIEEE754Float(byte Type);
+
+        float SecondFetchOutboundIEEE754Float(byte Type);
+
+        bool SendFirmwareLine(BoardAddress Board, string Line);
+
+        bool SendFirmwareLine(BoardAddress Board, List<byte> data, int StartIndex, int NumToSend);
 
         void PublishError(string Message);
 

@@ -47,6 +47,12 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         long GetReferencePINDiodeData(BoardAddress Board, int Channel);
 
+        List<long> GetHighGainAndReferencePINDiodeData(BoardAddress Board, int Channel);
+
+        object GetSpecialProperty(BoardAddress BA, string PropertyName);
+
+        void SetSpecialProperty(BoardAddress BA, string PropertyName, object Value);
+
         long GetHighGainOffset(BoardAddress Board, int Channel);
 
         bool SetHighGainOffset(BoardAddress Board, int Channel, long Value);

@@ -19,6 +19,8 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         byte[] GetBoardStatus();
 
+        object GetSpecialProperty(string PropertyName);
+
         void doControllerActionActionChange(ControllerActionStatusType Type, string description, int data);
     }
 }

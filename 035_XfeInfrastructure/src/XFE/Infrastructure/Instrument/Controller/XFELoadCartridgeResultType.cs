@@ -5,6 +5,7 @@ namespace XFE.Infrastructure.Instrument.Controller
     {
         Success,
         CommunicationError,
+        EjectFailure,
         ErrorDuringAction,
         BarcodeFailure,
         BarcodeReadTimeout,
@@ -16,6 +17,7 @@ namespace XFE.Infrastructure.Instrument.Controller
         CartridgeIntegrityIsBroken,
         CartridgeMismatch,
         CartridgeWasFound,
+        ExceptionCaught,
         ExpiredTarget,
         FailedWithBarcodeNotFound,
         LoadCartridgeAborted,

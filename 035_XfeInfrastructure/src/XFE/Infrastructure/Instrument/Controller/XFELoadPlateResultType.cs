@@ -4,6 +4,7 @@ namespace XFE.Infrastructure.Instrument.Controller
     public enum XFELoadPlateResultType
     {
         Success,
+        Aborted,
         Failed,
         LoadOperationFailure,
         LoadPlateBarcodeReadFailure,
@@ -18,6 +19,7 @@ namespace XFE.Infrastructure.Instrument.Controller
         LoadPlateMovementFailure,
         LoadPlateNotSupportedPlate,
         LoadPlatePairFailure,
+        MotorStall,
         WrongTargetFormat_OverridenByUser,
         XCartridgeOnTray,
         XFELoadPlateResult_Empty,

@@ -4,7 +4,9 @@ namespace XFE.Infrastructure.Instrument.Controller
     public enum XFEStripCartridgeResultType
     {
         Success,
+        ExceptionCaught,
         GripperOpenFailure,
+        MonitorFailure,
         NoConnection,
         CartridgeExpired,
         CartridgeFinishedCause,
