@@ -55,7 +55,7 @@ namespace ControllerBase
             {
                 // Position 0 is where homing leaves an axis. Moving "closer" before a home goes to 1000 steps,
                 // where HomeAxis no longer asks for it.
-                SetMotorPositionValue(axis, MotorPosition.BarcodeHome, 0);
+                SetMotorPositionValue(axis, MotorPosition.Home, 0);
                 SetMotorPositionValue(axis, MotorPosition.StallTest, 1000);
             }
         }
@@ -227,8 +227,15 @@ namespace ControllerBase
         /// <summary>A move that was stopped or failed leaves MotionError set, so the next move homes first.</summary>
         void GoTo(MotorAxis Axis, MotorPosition Position)
         {
-            MotionError = true;
-            MotionError = MoveToPosition(Axis, MotorPositionToValue(Axis, Position));
+            try
+            {
+                MotionError = MoveToPosition(Axis, MotorPositionToValue(Axis, Position));
+            }
+            catch
+            {
+                MotionError = true;
+                throw;
+            }
         }
 
         public int XMotorPositionValue
@@ -327,7 +334,7 @@ namespace ControllerBase
         {
             if (ForceStop)
                 return true;
-            if (Axis == MotorAxis.X && HomZBeforeMovingX && GetCurrentPosition(MotorAxis.Z) != MotorPosition.BarcodeHome)
+            if (Axis == MotorAxis.X && HomZBeforeMovingX && GetCurrentPosition(MotorAxis.Z) != MotorPosition.Home)
                 return HomeAxis(MotorAxis.Z);
             return false;
         }

@@ -273,7 +273,7 @@ namespace Controller.XFe_8
                // Post-move check against the home position, done inside the try so its exceptions
                // are wrapped too. The second call after the try passes Invalid, and its result is
                // ignored.
-               if (PostMoveAction(Axis, MotorPosition.BarcodeHome)) return true;
+               if (PostMoveAction(Axis, MotorPosition.Home)) return true;
 
             }
             catch
@@ -381,7 +381,7 @@ namespace Controller.XFe_8
                 }
 
 
-               if (PostMoveAction(Axis, MotorPosition.BarcodeHome)) return true;
+               if (PostMoveAction(Axis, MotorPosition.Home)) return true;
 
             }
             catch
@@ -1026,7 +1026,7 @@ namespace Controller.XFe_8
         /// </summary>
         public override bool PreMoveAction(MotorAxis Axis, MotorPosition Position, long PositionToGo)
         {
-            if (Position == MotorPosition.BarcodeHome) _forceGrippers = false;
+            if (Position == MotorPosition.Home) _forceGrippers = false;
 
             if (base.PreMoveAction(Axis, Position, PositionToGo)) return true;
 
@@ -1165,7 +1165,7 @@ namespace Controller.XFe_8
                         // A motion error, or a status other than STALLED away from home, forces a
                         // home first. Waiting is turned on for the duration so the home completes
                         // before the move continues.
-                        if (this.MotionError || (nStatus != MotorStatus.STALLED && GetCurrentPosition(Axis) != MotorPosition.BarcodeHome))
+                        if (this.MotionError || (nStatus != MotorStatus.STALLED && GetCurrentPosition(Axis) != MotorPosition.Home))
                         {
                             this.DoWaitWhileMoving = true;
 
@@ -1197,7 +1197,7 @@ namespace Controller.XFe_8
 
                         OrigPos = this.ZMotorPositionValue;
 
-                        if (this.MotionError || (nStatus != MotorStatus.STALLED && GetCurrentPosition(Axis) != MotorPosition.BarcodeHome))
+                        if (this.MotionError || (nStatus != MotorStatus.STALLED && GetCurrentPosition(Axis) != MotorPosition.Home))
                         {
                             this.DoWaitWhileMoving = true;
 
@@ -1304,7 +1304,7 @@ namespace Controller.XFe_8
 
                 // check move mode
                 //
-                if (GetMotorStatus(Axis) != MotorStatus.STALLED && GetCurrentPosition(Axis) != MotorPosition.BarcodeHome)
+                if (GetMotorStatus(Axis) != MotorStatus.STALLED && GetCurrentPosition(Axis) != MotorPosition.Home)
                     return true;
 
                 bool doSlowMove = false;
@@ -1449,7 +1449,7 @@ namespace Controller.XFe_8
 
                 // perform pre move action (but ignore status being passed to prestart)
                 //
-                if (PreMoveAction(Axis, MotorPosition.BarcodeHome, 0))
+                if (PreMoveAction(Axis, MotorPosition.Home, 0))
                 {
                     TraceHelper.WriteError("ControllerMotorXFe_8.HomeAxis; PREMOVE IS BAD");
                     return true;
@@ -1461,7 +1461,7 @@ namespace Controller.XFe_8
                 TraceHelper.WriteInfo("ControllerMotorXFe_8.HomeAxis; Status {0} current pos {1}", new Object[] { nStat.ToString(), CurrentPos.ToString() });
 
                 //if the motor is at its home position or an autohome is requested, don't need to do anything
-                if (CurrentPos != MotorPosition.BarcodeHome || ((this.FirstXHome && Axis == MotorAxis.X) || (this.FirstZHome && Axis == MotorAxis.Z) || nStat != MotorStatus.DOOR_OPEN))
+                if (CurrentPos != MotorPosition.Home || ((this.FirstXHome && Axis == MotorAxis.X) || (this.FirstZHome && Axis == MotorAxis.Z) || nStat != MotorStatus.DOOR_OPEN))
                 {
                     byte Motor = 0;
 
@@ -1616,7 +1616,7 @@ namespace Controller.XFe_8
                     }
                 }
 
-                if (PostMoveAction(Axis, MotorPosition.BarcodeHome))
+                if (PostMoveAction(Axis, MotorPosition.Home))
                 {
                     TraceHelper.WriteError("ControllerMotorXFe_8.HomeAxis; HOME PostMove is bad");
                     return true;

@@ -398,9 +398,9 @@ namespace InstrumentStandIn
                 case 0x84: return Reply(dest, 0, Status0(), 0, 0);
                 case 0x96: return Reply(dest, 0, 0, 0, 0);
                 case 0x85: return Word(dest, 0, 0, VoltageCount(m[3]));
-                case 0x8B:
+                case 0x8B:                                                                    // second status: settings, X and Z status bytes
                     int s2 = (_x.AutoCorrection ? 1 : 0) | (_z.AutoCorrection ? 2 : 0) | (_x.AutoHome ? 4 : 0) | (_z.AutoHome ? 8 : 0);
-                    return Reply(dest, 0, (byte)s2, 0, 0);
+                    return Reply(dest, 0, (byte)s2, _x.Status(now), _z.Status(now));
                 case 0xA1: _tray = m[1] == 1; break;                                         // tray heater
                 case 0x86: _manifold = m[1] == 1; break;                                     // manifold heater
                 case 0xB6: _env = m[1] == 1; break;                                          // environment heater
@@ -423,8 +423,6 @@ namespace InstrumentStandIn
                     axis = (m[1] & 0x80) != 0 ? _z : _x;
                     int steps = (m[1] & 0x0F) << 16 | m[2] << 8 | m[3];
                     return Reply(dest, 0, Accept(axis, axis.Pos(now) + ((m[1] & 0x40) != 0 ? -steps : steps), SlowSteps, now), 0, 0);
-                case 0x9F:                                                                    // motor status byte: 0 = X, 1 = Z
-                    return Reply(dest, 0, m[1], 0, (m[1] == 1 ? _z : _x).Status(now));
                 case 0xA0:                                                                    // position: 0 = X, 1 = Z
                     int pos = (int)Math.Round((m[1] == 1 ? _z : _x).Pos(now));
                     return Reply(dest, 0, (byte)(pos >> 16), (byte)(pos >> 8), (byte)pos);
@@ -495,7 +493,7 @@ namespace InstrumentStandIn
 
         int VoltageCount(int ch)
         {
-            if (ch == 0) return 2450;                                                        // pressure sensor
+            if (ch == 0) return 40;                                                          // injection pressure sensor at rest
             if (ch == 1) return 1024;
             if (ch < 2 || ch > 15) return 0;
             double scale = ch == 2 || ch == 12 ? 29.21 : ch >= 3 && ch <= 5 ? 6.1 : ch == 8 || ch == 9 ? 14.68 : 4.888;

@@ -4,7 +4,6 @@ namespace XFE.Client.Domain
     public enum MotorPosition
     {
         Barcode,
-        BarcodeHome,
         BarcodeReading,
         BarcodeReadingCartridge,
         BottomMix,

@@ -1,0 +1,25 @@
+using XFE.Client.Domain;
+using XFE.Infrastructure.Instrument.Controller;
+using Xunit;
+
+namespace DeviceXFe8.Tests
+{
+    public class MotionTests
+    {
+        [Fact]
+        public void TrayAndProbesGoToTheirPositions()
+        {
+            using (var device = new DeviceHost())
+            {
+                var controller = device.Host.Controller;
+                Assert.True(controller.Connect(device.Host.Instrument));
+                Assert.False(controller.DoMoveTray(new MoveInfo(MotorAxis.X, MotorPosition.Load), false));
+                Assert.Equal(MotorPosition.Load, controller.ControllerMotor.XMotorPosition);
+                Assert.Contains("X=12000 Z=0", device.Instrument.Operator("state"));
+                Assert.False(controller.DoMoveProbes(new MoveInfo(MotorAxis.Z, MotorPosition.Measure), false));
+                Assert.Equal(MotorPosition.Measure, controller.ControllerMotor.ZMotorPosition);
+                System.Console.WriteLine(device.Instrument.Operator("state"));
+            }
+        }
+    }
+}
