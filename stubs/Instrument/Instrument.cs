@@ -219,7 +219,7 @@ namespace InstrumentStandIn
         }
         public void Defaults()
         {
-            for (int c = 0; c < 12; c++) { Offset[c] = 45000; RefGain[c] = 1; }
+            for (int c = 0; c < 12; c++) { Offset[c] = Zero[c] + 20; RefGain[c] = 1; }
             for (int a = 0; a < 6; a++) AcqRow[a] = -1;
         }
         public double Light(int ch)
@@ -555,7 +555,7 @@ namespace InstrumentStandIn
         /// up while the probes are down, as the wells use their oxygen, and recovers when they rise.</summary>
         int HighGain(int address, EOBoard b, int ch, DateTime now)
         {
-            double dark = 1000 + (b.Zero[ch] - b.Offset[ch]) * 0.5;
+            double dark = Dark(b, ch);
             double k = 0.05;
             if (_cartridge == Cartridge.Head)
             {
@@ -565,12 +565,15 @@ namespace InstrumentStandIn
             return Clamp(dark + k * b.Light(ch) + Noise(2));
         }
 
+        /// <summary>The dark level: 1000 counts at the board's zero offset, 20 counts less per step of offset above it.</summary>
+        static double Dark(EOBoard b, int ch) { return 1000 + (b.Zero[ch] - b.Offset[ch]) * 20.0; }
+
         /// <summary>Reference diode: mid-scale 32768 plus the LED light times the reference gain.</summary>
         int Reference(EOBoard b, int ch) { return Clamp(32768 + b.RefGain[ch] * b.Light(ch) * 0.12 + Noise(2)); }
 
         void RiseTest(int address, EOBoard b, int ch, DateTime now)
         {
-            int full = HighGain(address, b, ch, now), dark = Clamp(1000 + (b.Zero[ch] - b.Offset[ch]) * 0.5);
+            int full = HighGain(address, b, ch, now), dark = Clamp(Dark(b, ch));
             b.RiseSamples.Clear();
             for (int i = 0; i < b.RiseSize; i++)
                 b.RiseSamples.Add(Clamp(dark + (full - dark) * (1 - Math.Exp(-(double)i * b.RiseDelta / 20.0)) + Noise(2)));

@@ -55,7 +55,8 @@ namespace Controllers.Tests
             };
         }
 
-        public SimulatorHost(string controllerName = "ControllerXFe_96Sim", InstrumentTypeID device = InstrumentTypeID.xfe96)
+        /// <param name="configure">Sets the host's settings before the controller is given them (a loaded configuration).</param>
+        public SimulatorHost(string controllerName = "ControllerXFe_96Sim", InstrumentTypeID device = InstrumentTypeID.xfe96, Action<IConfigurationService> configure = null)
         {
             Container = new CompositionContainer(catalog);
             Container.ComposeExportedValue<IServiceLocator>(new MefServiceLocatorAdapter(Container));
@@ -69,6 +70,7 @@ namespace Controllers.Tests
                         Add(new AssemblyCatalog(Assembly.LoadFrom(file)));
 
             Settings = Service<IConfigurationService>(new Configuration(Container));
+            configure?.Invoke(Settings);
             Service<IRunTimeCalculator>(new RunTimeCalculator());
             Events = Container.GetExportedValue<IEventAggregator>();
             Locator = Container.GetExportedValue<IAppAndInstrumentLocator>();
