@@ -18,7 +18,22 @@ namespace DeviceXFe8.Tests
                 Assert.Contains("X=12000 Z=0", device.Instrument.Operator("state"));
                 Assert.False(controller.DoMoveProbes(new MoveInfo(MotorAxis.Z, MotorPosition.Measure), false));
                 Assert.Equal(MotorPosition.Measure, controller.ControllerMotor.ZMotorPosition);
-                System.Console.WriteLine(device.Instrument.Operator("state"));
+                Assert.Contains("X=0 Z=13000", device.Instrument.Operator("state"));
+            }
+        }
+
+        /// <summary>The probes do not go down while the door is open: the controller refuses the move.</summary>
+        [Fact]
+        public void ProbesStayUpWhileTheDoorIsOpen()
+        {
+            using (var device = new DeviceHost())
+            {
+                var controller = device.Host.Controller;
+                Assert.True(controller.Connect(device.Host.Instrument));
+                device.Instrument.Operator("door open");
+                controller.DoMoveProbes(new MoveInfo(MotorAxis.Z, MotorPosition.Measure), false);
+                Assert.Contains("Z=0 door=open", device.Instrument.Operator("state"));
+                Assert.Equal(MotorPosition.Home, controller.ControllerMotor.ZMotorPosition);
             }
         }
     }

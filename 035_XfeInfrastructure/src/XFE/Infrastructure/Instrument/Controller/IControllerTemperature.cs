@@ -18,5 +18,9 @@ namespace XFE.Infrastructure.Instrument.Controller
         void InitTemperatures();
 
         void doTemperature(double Temperature);
+
+        object GetSpecialProperty(string PropertyName);
+
+        void SetSpecialProperty(string PropertyName, object Value);
     }
 }

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using XFE.Infrastructure.Events;
+using Xunit;
+
+namespace DeviceXFe8.Tests
+{
+    /// <summary>An EO firmware file (part 102869-251) goes through LoadFirmwareFile onto the EO board's boot loader,
+    /// one S-record a frame; the board refuses a record whose checksum is wrong.</summary>
+    public class FirmwareTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "fw-" + Guid.NewGuid().ToString("N"));
+
+        public FirmwareTests()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>An S19 file of 64 data bytes in 16-byte S1 records, optionally one with a wrong checksum.</summary>
+        private string Firmware(bool corrupt)
+        {
+            var lines = new List<string> { "S0030000FC" };
+            for (int address = 0x4000; address < 0x4040; address += 16)
+            {
+                var record = new List<byte> { 19, (byte)(address >> 8), (byte)address };
+                record.AddRange(Enumerable.Range(address, 16).Select(b => (byte)b));
+                byte sum = (byte)~record.Sum(b => b);
+                if (corrupt && address == 0x4020) sum++;
+                lines.Add("S1" + string.Concat(record.Select(b => b.ToString("X2"))) + sum.ToString("X2"));
+            }
+            lines.Add("S9030000FC");
+            string file = Path.Combine(dir, "102869-251_H0_S46.s19");
+            File.WriteAllLines(file, lines);
+            return file;
+        }
+
+        private List<LoadFirmwareChangeType> Load(bool corrupt, out bool failed)
+        {
+            var steps = new List<LoadFirmwareChangeType>();
+            using (var device = new DeviceHost())
+            {
+                var controller = device.Host.Controller;
+                Assert.True(controller.Connect(device.Host.Instrument));
+                device.Host.Events.GetEvent<FirmwareLoadEvent>().Subscribe(c => { lock (steps) steps.Add(c.Type); }, Microsoft.Practices.Prism.Events.ThreadOption.PublisherThread);
+                failed = controller.LoadFirmwareFile(Firmware(corrupt), false);
+            }
+            return steps;
+        }
+
+        [Fact]
+        public void EOFirmwareIsLoadedOntoTheBoard()
+        {
+            bool failed;
+            var steps = Load(false, out failed);
+            Assert.False(failed);
+            Assert.Equal(LoadFirmwareChangeType.Count, steps.First());
+            Assert.Equal(LoadFirmwareChangeType.FirmwareUpdated, steps.Last());
+        }
+
+        [Fact]
+        public void ARecordTheBoardRefusesFailsTheLoad()
+        {
+            bool failed;
+            var steps = Load(true, out failed);
+            Assert.True(failed);
+            Assert.Equal(LoadFirmwareChangeType.Error, steps.Last());
+        }
+    }
+}
