@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Ports;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using ControllerBase;
@@ -19,7 +16,8 @@ namespace ControllerBase.Tests
 {
     /// <summary>
     /// The serial link over a socat pty pair: ControllerCommunication holds one end, a board on the other end reads
-    /// each 10-byte frame and answers with the frame the test gives it.
+    /// each 10-byte frame and answers with the frame the test gives it. The test process runs with
+    /// out/libxfeserial.so preloaded (.ci/run), which gives the pty the modem lines SerialPort.Open sets.
     /// </summary>
     public class SerialLinkTests : IDisposable
     {
@@ -37,23 +35,6 @@ namespace ControllerBase.Tests
                 Thread.Sleep(100);
             board = new FileStream(dir + "/board", FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
             link = new ControllerCommunication(null, null) { PortName = dir + "/host" };
-        }
-
-        /// <summary>
-        /// Opens the link's port on the pty as SerialPort.Open does, less the modem-line ioctl (DTR) that Mono sends
-        /// on open and a pseudo-terminal refuses.
-        /// </summary>
-        private void OpenOnPty()
-        {
-            const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-            var port = (SerialPort)typeof(ControllerCommunication).GetField("_serialPort", Private).GetValue(link);
-            Type streamType = typeof(SerialPort).Assembly.GetType("System.IO.Ports.SerialPortStream");
-            object stream = FormatterServices.GetUninitializedObject(streamType);
-            streamType.GetField("fd", Private).SetValue(stream, streamType.GetMethod("open_serial", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { port.PortName }));
-            streamType.GetField("read_timeout", Private).SetValue(stream, port.ReadTimeout);
-            streamType.GetField("write_timeout", Private).SetValue(stream, port.WriteTimeout);
-            typeof(SerialPort).GetField("stream", Private).SetValue(port, stream);
-            typeof(SerialPort).GetField("is_open", Private).SetValue(port, true);
         }
 
         public void Dispose()
@@ -122,7 +103,7 @@ namespace ControllerBase.Tests
         [Fact]
         public void FirmwareRevisionIsReadFromTheMainBoardsAnswer()
         {
-            OpenOnPty();
+            Assert.True(link.Connect());
             Thread boardThread = Board(1, f => Reply(f[1], 0, 0, 0, 71));
 
             Assert.Equal(0.71, link.FirmwareRevision, 3);
@@ -135,7 +116,7 @@ namespace ControllerBase.Tests
         [Fact]
         public void RefusedFrameIsSentAgainUntilTheBoardAnswers()
         {
-            OpenOnPty();
+            Assert.True(link.Connect());
             int calls = 0;
             Thread boardThread = Board(3, f => ++calls < 3 ? Reply(f[1], 0xFF, 0, 0, 0) : Reply(f[1], 0, 0x12, 0x34, 0x56));
 
@@ -149,7 +130,7 @@ namespace ControllerBase.Tests
         [Fact]
         public void ExchangeFailsAfterThreeUnansweredFrames()
         {
-            OpenOnPty();
+            Assert.True(link.Connect());
             Board(3, f => null);
 
             var error = Assert.Throws<XFEInstrumentControllerException>(() => link.SendAndGet(BoardAddress.EOBoard1, new byte[] { 2, 0, 0, 5 }, new byte[4]));
@@ -160,7 +141,7 @@ namespace ControllerBase.Tests
         [Fact]
         public void RevisionQueryIsNotRetried()
         {
-            OpenOnPty();
+            Assert.True(link.Connect());
             Board(1, f => Reply(f[1], 0xFF, 0, 0, 0));
 
             Assert.True(link.SendAndGet(BoardAddress.XF, new byte[] { 0x80, 0, 0, 0 }, new byte[4], false));
