@@ -219,7 +219,7 @@ namespace InstrumentStandIn
         }
         public void Defaults()
         {
-            for (int c = 0; c < 12; c++) { Offset[c] = 45000; RefGain[c] = 1; }
+            for (int c = 0; c < 12; c++) { Offset[c] = Zero[c] + 20; RefGain[c] = 1; }
             for (int a = 0; a < 6; a++) AcqRow[a] = -1;
         }
         public double Light(int ch)
@@ -398,9 +398,9 @@ namespace InstrumentStandIn
                 case 0x84: return Reply(dest, 0, Status0(), 0, 0);
                 case 0x96: return Reply(dest, 0, 0, 0, 0);
                 case 0x85: return Word(dest, 0, 0, VoltageCount(m[3]));
-                case 0x8B:
+                case 0x8B:                                                                    // second status: settings, X and Z status bytes
                     int s2 = (_x.AutoCorrection ? 1 : 0) | (_z.AutoCorrection ? 2 : 0) | (_x.AutoHome ? 4 : 0) | (_z.AutoHome ? 8 : 0);
-                    return Reply(dest, 0, (byte)s2, 0, 0);
+                    return Reply(dest, 0, (byte)s2, _x.Status(now), _z.Status(now));
                 case 0xA1: _tray = m[1] == 1; break;                                         // tray heater
                 case 0x86: _manifold = m[1] == 1; break;                                     // manifold heater
                 case 0xB6: _env = m[1] == 1; break;                                          // environment heater
@@ -423,8 +423,6 @@ namespace InstrumentStandIn
                     axis = (m[1] & 0x80) != 0 ? _z : _x;
                     int steps = (m[1] & 0x0F) << 16 | m[2] << 8 | m[3];
                     return Reply(dest, 0, Accept(axis, axis.Pos(now) + ((m[1] & 0x40) != 0 ? -steps : steps), SlowSteps, now), 0, 0);
-                case 0x9F:                                                                    // motor status byte: 0 = X, 1 = Z
-                    return Reply(dest, 0, m[1], 0, (m[1] == 1 ? _z : _x).Status(now));
                 case 0xA0:                                                                    // position: 0 = X, 1 = Z
                     int pos = (int)Math.Round((m[1] == 1 ? _z : _x).Pos(now));
                     return Reply(dest, 0, (byte)(pos >> 16), (byte)(pos >> 8), (byte)pos);
@@ -495,7 +493,7 @@ namespace InstrumentStandIn
 
         int VoltageCount(int ch)
         {
-            if (ch == 0) return 2450;                                                        // pressure sensor
+            if (ch == 0) return 40;                                                          // injection pressure sensor at rest
             if (ch == 1) return 1024;
             if (ch < 2 || ch > 15) return 0;
             double scale = ch == 2 || ch == 12 ? 29.21 : ch >= 3 && ch <= 5 ? 6.1 : ch == 8 || ch == 9 ? 14.68 : 4.888;
@@ -557,7 +555,7 @@ namespace InstrumentStandIn
         /// up while the probes are down, as the wells use their oxygen, and recovers when they rise.</summary>
         int HighGain(int address, EOBoard b, int ch, DateTime now)
         {
-            double dark = 1000 + (b.Zero[ch] - b.Offset[ch]) * 0.5;
+            double dark = Dark(b, ch);
             double k = 0.05;
             if (_cartridge == Cartridge.Head)
             {
@@ -567,12 +565,15 @@ namespace InstrumentStandIn
             return Clamp(dark + k * b.Light(ch) + Noise(2));
         }
 
+        /// <summary>The dark level: 1000 counts at the board's zero offset, 20 counts less per step of offset above it.</summary>
+        static double Dark(EOBoard b, int ch) { return 1000 + (b.Zero[ch] - b.Offset[ch]) * 20.0; }
+
         /// <summary>Reference diode: mid-scale 32768 plus the LED light times the reference gain.</summary>
         int Reference(EOBoard b, int ch) { return Clamp(32768 + b.RefGain[ch] * b.Light(ch) * 0.12 + Noise(2)); }
 
         void RiseTest(int address, EOBoard b, int ch, DateTime now)
         {
-            int full = HighGain(address, b, ch, now), dark = Clamp(1000 + (b.Zero[ch] - b.Offset[ch]) * 0.5);
+            int full = HighGain(address, b, ch, now), dark = Clamp(Dark(b, ch));
             b.RiseSamples.Clear();
             for (int i = 0; i < b.RiseSize; i++)
                 b.RiseSamples.Add(Clamp(dark + (full - dark) * (1 - Math.Exp(-(double)i * b.RiseDelta / 20.0)) + Noise(2)));
