@@ -10,7 +10,6 @@ using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Interfaces;
-using XFE.Infrastructure.Interfaces.Helpers;
 using XFE.Infrastructure.Interfaces.Services;
 
 namespace InjectionQCTest
@@ -140,12 +139,12 @@ namespace InjectionQCTest
             var earlyInjectionRates = new Dictionary<int, List<int>>();
             var postInjectionRates = new Dictionary<int, List<int>>();
 
-            // The leak check runs first and fills the pre-injection rates that the failure check
+            // The failure check runs first and fills the pre-injection rates that the leak check
             // then reads.
             DoPostInjectionTest4(preInjectionRates, earlyInjectionRates, postInjectionRates);
             DoEarlyInjectionTest2(preInjectionRates);
 
-            CompleteTest(TestResult.Completed, "");
+            CompleteTest(TestResult.Passed, "");
         }
 
         /// <summary>
@@ -370,9 +369,7 @@ namespace InjectionQCTest
             foreach (KeyValuePair<int, QCResult> eachResult in lWellsResults[WellIndex].QCResults)
             {
                 var lQCResult = eachResult.Value;
-                // Warning periods are reported one higher than error periods, which report
-                // RateOrTick unchanged.
-                int lrate = eachResult.Value.RateOrTick + 1;
+                int lrate = eachResult.Value.RateOrTick;
                 double lConfidenceLevel = eachResult.Value.Confidence;
                 // Confidence strictly between 0 and 1 marks a warning; 0 is an error and 1 or
                 // above is a pass.
@@ -430,9 +427,7 @@ namespace InjectionQCTest
             foreach (KeyValuePair<int, QCResult> eachResult in lWellsResults[WellIndex].QCResults)
             {
                 var lQCResult = eachResult.Value;
-                // Same one-higher period numbering as the warning text, so the two lists stay in
-                // step.
-                int lrate = eachResult.Value.RateOrTick + 1;
+                int lrate = eachResult.Value.RateOrTick;
                 double lConfidenceLevel = eachResult.Value.Confidence;
                 if (lConfidenceLevel > 0 && lConfidenceLevel < 1)
                 {

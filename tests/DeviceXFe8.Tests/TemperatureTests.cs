@@ -14,13 +14,13 @@ namespace DeviceXFe8.Tests
         {
             using (var device = new DeviceHost())
             {
-                var controller = device.Host.Controller;
-                Assert.True(controller.Connect(device.Host.Instrument));
+                var controller = device.Controller;
+                Assert.True(controller.Connect(device.Type));
                 DateTime connected = DateTime.Now;
                 controller.SetTemperatureMonitoringInfo(true, true, 1.0, 30.0);
                 controller.MonitorTemperature();
                 Assert.Contains("heater=on setpoint=30.00C", device.Instrument.Operator("state"));
-                Assert.Equal("30", device.Host.Settings.Get<string>("SampleTrayTemperature"));
+                Assert.Equal("30", device.Settings.Get<string>("SampleTrayTemperature"));
 
                 Thread.Sleep(connected.AddSeconds(31) - DateTime.Now);
                 double tray = controller.MonitorTemperature();
@@ -36,8 +36,8 @@ namespace DeviceXFe8.Tests
         {
             using (var device = new DeviceHost("ControllerXFe_24", InstrumentTypeID.xfe24, "24"))
             {
-                var controller = device.Host.Controller;
-                Assert.True(controller.Connect(device.Host.Instrument));
+                var controller = device.Controller;
+                Assert.True(controller.Connect(device.Type));
                 Assert.Equal(24, controller.ControllerCommunication.NumberOfWells);
                 var temperature = controller.ControllerTemperature;
                 temperature.SetSpecialProperty("EnvHeaterOffset", 1.5);
