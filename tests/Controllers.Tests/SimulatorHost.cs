@@ -33,6 +33,7 @@ namespace Controllers.Tests
         public static readonly string Out = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "out"));
 
         private readonly AggregateCatalog catalog = new AggregateCatalog();
+        private readonly int auditLogStart;
         public readonly CompositionContainer Container;
         public readonly IAppAndInstrumentLocator Locator;
         public readonly IInstrumentController Controller;
@@ -47,6 +48,9 @@ namespace Controllers.Tests
 
         static SimulatorHost()
         {
+            // The services keep their files in the test's data directory (App.config): start it empty.
+            if (Directory.Exists(XfeSettings.DataDirectory))
+                Directory.Delete(XfeSettings.DataDirectory, true);
             // The programs run in out/: what a plug-in names is found there.
             AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
             {
@@ -57,6 +61,8 @@ namespace Controllers.Tests
 
         public SimulatorHost(string controllerName = "ControllerXFe_96Sim", InstrumentTypeID device = InstrumentTypeID.xfe96)
         {
+            string log = Path.Combine(XfeSettings.DataDirectory, "AuditLog.txt");
+            auditLogStart = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
             Container = new CompositionContainer(catalog);
             Container.ComposeExportedValue<IServiceLocator>(new MefServiceLocatorAdapter(Container));
             var locator = Container.GetExportedValue<IServiceLocator>();
@@ -68,8 +74,7 @@ namespace Controllers.Tests
                     foreach (string file in Directory.GetFiles(Path.Combine(Out, folder), "*.dll"))
                         Add(new AssemblyCatalog(Assembly.LoadFrom(file)));
 
-            Settings = Service<IConfigurationService>(new Configuration(Container));
-            Service<IRunTimeCalculator>(new RunTimeCalculator());
+            Settings = Container.GetExportedValue<IConfigurationService>();
             // The calibration settings of an installed instrument (Config.xml): dark target, LED targets and limits.
             foreach (var setting in new[] { "DarkTarget=1000", "O2Target=15000", "pHTarget=30000", "MaximumLED=4000",
                 "CalibrationValidityPercentage=10", "CalibrationFinalValidityPercentage=5", "NumCalibrationPoints=1", "InjectSecondsOpen=1" })
@@ -82,10 +87,10 @@ namespace Controllers.Tests
             Events.GetEvent<ClientAttentionRequestedEvent_BG>().Subscribe(OnRequest, ThreadOption.BackgroundThread);
             Events.GetEvent<NewTickEvent_BG>().Subscribe(OnTick, ThreadOption.PublisherThread);
 
-            Controller.InitController(Instrument.CalibrationConfiguration, Settings, Service<IXfeCartridgeService>(new Consumables()),
-                Service<IXfePlateService>(new Consumables()), Service<ICartridgeBarcodeCacheProvider>(new Consumables()),
-                Service<IPlateBarcodeCacheProvider>(new Consumables()), Locator, Service<ICalibrationDataFileManager>(new Files()),
-                Events, Service<IXfeFileManager>(new Files()), Service<IAuditLogFileManager>(new Files()), Service<ITestServiceProvider>(new Files()));
+            Controller.InitController(Instrument.CalibrationConfiguration, Settings, Container.GetExportedValue<IXfeCartridgeService>(),
+                Container.GetExportedValue<IXfePlateService>(), Container.GetExportedValue<ICartridgeBarcodeCacheProvider>(),
+                Container.GetExportedValue<IPlateBarcodeCacheProvider>(), Locator, Container.GetExportedValue<ICalibrationDataFileManager>(),
+                Events, Container.GetExportedValue<IXfeFileManager>(), Container.GetExportedValue<IAuditLogFileManager>(), Service<ITestServiceProvider>(new Tests()));
         }
 
         private void Add(AssemblyCatalog assembly)
@@ -94,7 +99,7 @@ namespace Controllers.Tests
                 catalog.Catalogs.Add(assembly);
         }
 
-        /// <summary>The host's service of that contract; the given stand-in, composed in, while out/Services has none.</summary>
+        /// <summary>The host's service of that contract; the given stand-in, composed in, while the plug-in folders have none.</summary>
         private T Service<T>(T standIn)
         {
             var found = Container.GetExports<T>().FirstOrDefault();
@@ -127,9 +132,9 @@ namespace Controllers.Tests
         {
             get
             {
-                var files = Container.GetExportedValue<IAuditLogFileManager>() as Files;
-                lock (files.Entries)
-                    return files.Entries.OfType<AuditLogEntry>().Select(e => e.LogType + ": " + e.Details).ToList();
+                string log = Path.Combine(XfeSettings.DataDirectory, "AuditLog.txt");
+                return File.Exists(log) ? File.ReadAllLines(log).Skip(auditLogStart).Select(l => l.Split('\t')).Select(f => f[1] + ": " + f[3]).ToList()
+                    : new List<string>();
             }
         }
 
@@ -149,73 +154,9 @@ namespace Controllers.Tests
             Container.Dispose();
         }
 
-        /// <summary>Stand-in for the configuration service (036): settings by key, a key's default from the
-        /// configuration parts, the instrument's configuration data.</summary>
-        public class Configuration : IConfigurationService
+        /// <summary>Stand-in for the test service provider (029): no diagnostic test runs.</summary>
+        public class Tests : ITestServiceProvider
         {
-            private readonly Dictionary<string, string> values = new Dictionary<string, string>();
-            private readonly Dictionary<string, ConfigDefault> defaults = new Dictionary<string, ConfigDefault>();
-            public int Saves;
-
-            public Configuration(CompositionContainer container)
-            {
-                foreach (var part in container.GetExportedValues<IConfigurationServicePart>())
-                    part.LoadDefaults(defaults);
-            }
-
-            public object InstrumentConfigurationData { get; } = new XfeConfigurationData();
-            public T Get<T>(ConfigurationSetting setting) => Get<T>(setting.ToString());
-            public T Get<T>(string key)
-            {
-                string value = values.TryGetValue(key, out string v) ? v : GetDefault(key);
-                return value == null ? default(T) : (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
-            }
-            public void Set(ConfigurationSetting setting, string value, string description = "") => Set(setting.ToString(), value, description);
-            public void Set(string key, string value, string description) => values[key] = value;
-            public string GetDefault(string key) => defaults.TryGetValue(key, out ConfigDefault d) ? d.DefaultValue : null;
-            public void SaveInstrumentConfigurationData() => Saves++;
-            public void ReloadInstrumentConfigurationData() { }
-            public void Reload() { }
-        }
-
-        public class RunTimeCalculator : IRunTimeCalculator { }
-
-        /// <summary>Stand-in for the cartridge and plate services and barcode caches (036): every type known, no reuse.</summary>
-        public class Consumables : IXfeCartridgeService, IXfePlateService, ICartridgeBarcodeCacheProvider, IPlateBarcodeCacheProvider
-        {
-            public bool IsCartridgeTypeAvailable(string cartridgeType) => true;
-            public int NumProbesFromCartridgeType(string cartridgeType) => 96;
-            public int NumPortsFromCartridgeType(string cartridgeType) => 4;
-            public double DefaultKsvFromCartridgeType(string cartridgeType) => 0.02;
-            public int OffsetFromCartridgeType(string cartridgeType) => 0;
-            public bool IsPlateTypeAvailable(string plateType) => true;
-            public int NumberOfWellFromPlateType(string plateType) => 96;
-            public double VolumeFromPlateType(string plateType) => 2.28;
-            public double KVolumeFromPlateType(string plateType) => 1;
-            public int OffsetFromPlateType(string plateType) => 0;
-            public int MixSpeedFromPlateType(string plateType) => 0;
-            public int MixStrokeLengthFromPlateType(string plateType) => 0;
-            public O2CalculationMethod O2CalcMethodFromPlateType(string plateType) => O2CalculationMethod.AKOS;
-            public bool HasLeapParameters(string plateType) => false;
-            public IO2PlateCorrectionData AKOSPlateInfoFromPlateType(string plateType) => new O2PlateCorrectionData();
-            public IO2TaberPlateCorrectionData TaberPlateInfoFromPlateType(string plateType) => new O2PlateCorrectionData();
-            public void AddBarcode(string barcode, bool manual) { }
-            public int GetCartridgeUsgaeCount(string cartridgeSerial, string cartridgeLot) => 0;
-            public void IncrementUsageCount(string cartridgeSerial, string cartridgeLot, string plateSerial, PlateBarcodeInfo plate) { }
-            public CartridgePlatePairingResult CanPairCartridgeAndPlate(string cartridgeLot, string cartridgeSerial, string plateLot, string plateSerial,
-                bool userEntered, PlateOrientation orientation) => default(CartridgePlatePairingResult);
-            public void Add(string barcode) { }
-        }
-
-        /// <summary>Stand-in for the file managers, the audit log and the test service (036, 029): entries kept in memory.</summary>
-        public class Files : ICalibrationDataFileManager, IXfeFileManager, IAuditLogFileManager, ITestServiceProvider
-        {
-            public readonly List<object> Entries = new List<object>();
-            public void AddCalibrationDataEntry(CalibrationData entry) { lock (Entries) Entries.Add(entry); }
-            public void SaveRuntimeFile(IXfeAssay assay) { lock (Entries) Entries.Add(assay); }
-            public string ConvertRuntimeFileToAnalysisFileAndSaveToAssaysDirectory(IXfeAssay assay) => "";
-            public IXfeMetricsLogService MetricsLogService { get; set; }
-            public void AddAuditLogEntry(AuditLogEntry entry) { lock (Entries) Entries.Add(entry); }
             public bool RunningTests => false;
             public void InitializeTests(IInstrumentController controller) { }
             public void ResendLastTestRequest() { }
