@@ -9,7 +9,7 @@ using XFE.Infrastructure.Interfaces.Services;
 namespace XFE.Infrastructure
 {
     /// <summary>
-    /// The hosts' way to the plug-ins their MEF container holds: the instrument types (Instruments folder) and the
+    /// The hosts' way to the plug-ins their MEF container holds: the instrument types (Instruments folder), the
     /// controllers (Controllers folder), a controller being asked for by its assembly name, and the data-QC tests
     /// (DataQCTests folder), a test by its id.
     /// </summary>

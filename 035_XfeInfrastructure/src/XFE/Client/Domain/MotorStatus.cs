@@ -16,7 +16,6 @@ namespace XFE.Client.Domain
         HomeStopped,
         IDLE,
         Idle,
-        InFinalPosition,
         InterlockError,
         LimitError,
         Locked,
