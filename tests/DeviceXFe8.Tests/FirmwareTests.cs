@@ -46,9 +46,9 @@ namespace DeviceXFe8.Tests
             var steps = new List<LoadFirmwareChangeType>();
             using (var device = new DeviceHost())
             {
-                var controller = device.Host.Controller;
-                Assert.True(controller.Connect(device.Host.Instrument));
-                device.Host.Events.GetEvent<FirmwareLoadEvent>().Subscribe(c => { lock (steps) steps.Add(c.Type); }, Microsoft.Practices.Prism.Events.ThreadOption.PublisherThread);
+                var controller = device.Controller;
+                Assert.True(controller.Connect(device.Type));
+                device.Events.GetEvent<FirmwareLoadEvent>().Subscribe(c => { lock (steps) steps.Add(c.Type); }, Microsoft.Practices.Prism.Events.ThreadOption.PublisherThread, true);
                 failed = controller.LoadFirmwareFile(Firmware(corrupt), false);
             }
             return steps;

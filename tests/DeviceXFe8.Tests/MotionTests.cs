@@ -11,8 +11,8 @@ namespace DeviceXFe8.Tests
         {
             using (var device = new DeviceHost())
             {
-                var controller = device.Host.Controller;
-                Assert.True(controller.Connect(device.Host.Instrument));
+                var controller = device.Controller;
+                Assert.True(controller.Connect(device.Type));
                 Assert.False(controller.DoMoveTray(new MoveInfo(MotorAxis.X, MotorPosition.Load), false));
                 Assert.Equal(MotorPosition.Load, controller.ControllerMotor.XMotorPosition);
                 Assert.Contains("X=12000 Z=0", device.Instrument.Operator("state"));
@@ -28,8 +28,8 @@ namespace DeviceXFe8.Tests
         {
             using (var device = new DeviceHost())
             {
-                var controller = device.Host.Controller;
-                Assert.True(controller.Connect(device.Host.Instrument));
+                var controller = device.Controller;
+                Assert.True(controller.Connect(device.Type));
                 device.Instrument.Operator("door open");
                 controller.DoMoveProbes(new MoveInfo(MotorAxis.Z, MotorPosition.Measure), false);
                 Assert.Contains("Z=0 door=open", device.Instrument.Operator("state"));

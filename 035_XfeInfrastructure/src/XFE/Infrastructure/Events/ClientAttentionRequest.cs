@@ -257,13 +257,13 @@ namespace XFE.Infrastructure.Events
         WaitForPlateRemoval,
         WrongOrientationPlateFailure,
         WrongPlateOrientation,
-        XFlashCalibrationErrors,
         XMotorStalled,
         XMotorTimeout,
         ZMotorJammed,
         ZMotorStalledBottom,
         ZMotorStalledMiddle,
         ZMotorStalledTop,
-        ZMotorTimeout
+        ZMotorTimeout,
+        XFlashCalibrationErrors
     }
 }
