@@ -140,16 +140,15 @@ namespace ControllerBase
       {
         if (!IsFirmwareCompatible(FileName, BoardAddress.MotorBoard))
         {
-          // An incompatible file returns true here, the same value as a completed load, so callers
-          // cannot tell the two apart by the result.
+          // An incompatible file fails the load: true means failure, as LoadFirmwareOnBoard returns.
           return true;
         }
 
         bool CompleteLoad = LoadFirmwareOnBoard(BoardAddress.MotorBoard, FileName, false, askUserInput);
         if (!CompleteLoad)
         {
-          // A motor board load that did not complete restores EEPROM defaults and waits 5 s before
-          // announcing the defaults reload.
+          // LoadFirmwareOnBoard returns true on failure, so this runs after a completed motor board
+          // load: it restores EEPROM defaults and waits 5 s before announcing the defaults reload.
           this.ControllerCommunication.ReloadEEPROM();
           Thread.Sleep(5000);
           EventAggregator.GetEvent<FirmwareLoadEvent>().Publish(new LoadFirmwareChange(LoadFirmwareChangeType.LoadingDefaultValues, BoardAddress.MotorBoard, 1));
@@ -164,8 +163,8 @@ namespace ControllerBase
         }
 
         // Board addresses are cast from 1..NumEOBoards, so the EO board enum values must start at
-        // 1 and be consecutive. The loop stops at the first board that returns true, so later
-        // boards are skipped after a success.
+        // 1 and be consecutive. The loop stops at the first board that returns true (failure), so
+        // later boards are skipped after a failure.
         for (int Board = 1; Board <= ControllerEO.NumEOBoards; Board++)
         {
           if (LoadFirmwareOnBoard((BoardAddress)Board, FileName, true, askUserInput))

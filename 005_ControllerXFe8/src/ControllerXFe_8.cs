@@ -2343,7 +2343,7 @@ namespace Controller.XFe_8
             if (partNumber == "102276251")
             {
                 // The return value is true on failure, following LoadFirmwareOnBoard's convention.
-                bool failed = LoadFirmwareOnBoard(BoardAddress.XF, FileName, false, askUserInput);
+                bool failed = LoadFirmwareOnBoard(BoardAddress.MotorBoard, FileName, false, askUserInput);
                 if (!failed)
                 {
                     base.ControllerCommunication.ReloadEEPROM();
@@ -2351,7 +2351,7 @@ namespace Controller.XFe_8
                     // published.
                     Thread.Sleep(5000);
                     FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                    LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Completed, BoardAddress.XF, 1);
+                    LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Completed, BoardAddress.MotorBoard, 1);
                     firmwareLoadEvent.Publish(change);
                 }
                 return failed;
@@ -2370,7 +2370,7 @@ namespace Controller.XFe_8
             }
             else if (partNumber == "102276253")
             {
-                return LoadFirmwareOnBoard(BoardAddress.XF, FileName, false, askUserInput);
+                return LoadFirmwareOnBoard(BoardAddress.MotorBoard, FileName, false, askUserInput);
             }
             return false;
         }
@@ -2382,7 +2382,7 @@ namespace Controller.XFe_8
             TraceHelper.WriteDebug("ControllerXFe_8.IsFirmwareCompatible; PartNumber = {0}", new object[] { partNumber });
             // The main board accepts only 102276251 or 102276253, and the EO board only 102869251.
             // Any other part number is checked against the motor minimum firmware.
-            if (!string.Equals(partNumber, "102276251") && Board == BoardAddress.XF && !string.Equals(partNumber, "102276253"))
+            if (!string.Equals(partNumber, "102276251") && Board == BoardAddress.MotorBoard && !string.Equals(partNumber, "102276253"))
             {
                 return false;
             }
@@ -2393,7 +2393,7 @@ namespace Controller.XFe_8
             double revision = base.GetRevisionFromS19FileName(FileName);
             if (string.Equals(partNumber, "102276251"))
             {
-                if (base.GetMinimumFirmware(BoardAddress.XF) > revision)
+                if (base.GetMinimumFirmware(BoardAddress.MotorBoard) > revision)
                 {
                     return false;
                 }
@@ -2470,7 +2470,7 @@ namespace Controller.XFe_8
             }
             if (!ForcePowerCycle)
             {
-                if (Board == BoardAddress.XF)
+                if (Board == BoardAddress.MotorBoard)
                 {
                     // Without user input, a main-board file that is not newer fails outright. The
                     // .HEX and EO paths always prompt, whatever askForUserInput is set to.
@@ -2536,7 +2536,7 @@ namespace Controller.XFe_8
                 return true;
             }
             TraceHelper.WriteDebug("ControllerBase.LoadFirmwareOnBoard; Calling gooffline");
-            if (Board == BoardAddress.XF)
+            if (Board == BoardAddress.MotorBoard)
             {
                 // The EO boards are taken offline for a time that depends on the target: 10 for a
                 // motor .HEX load and 15 for a main-board S19 load. An EO load takes monitoring

@@ -58,18 +58,18 @@ namespace FirmwareLoader
                 InstrumentDescriptor inst = communication.InstrumentDescriptor;
                 Program.WriteToConsole("Instrument is : " + inst.ToString());
                 // NonXfeDevice ends the setup before any controller is chosen.
-                if (inst == InstrumentDescriptor.NonXfeDevice)
+                if (inst == InstrumentDescriptor.noInstrument)
                 {
                     Program.WriteToConsole("Error cannot connect to instrument");
                     return false;
                 }
 
-                if (inst == InstrumentDescriptor.XTBASE96)
+                if (inst == InstrumentDescriptor.xfe96)
                 {
                     // Only the first instrument entry with a matching Device is taken.
                     foreach (var item in AppAndInstrumentLocator.Instruments)
                     {
-                        if (item.Device == InstrumentTypeID.XFE96)
+                        if (item.Device == InstrumentTypeID.xfe96)
                         {
                             myInstrument = item;
                             break;
@@ -77,11 +77,11 @@ namespace FirmwareLoader
                     }
                     _CurrentController = AppAndInstrumentLocator.GetController("ControllerXFe_96");
                 }
-                else if (inst == InstrumentDescriptor.FLAASH)
+                else if (inst == InstrumentDescriptor.xfe96p)
                 {
                     foreach (var item in AppAndInstrumentLocator.Instruments)
                     {
-                        if (item.Device == InstrumentTypeID.FlaashPiezo)
+                        if (item.Device == InstrumentTypeID.plate96)
                         {
                             myInstrument = item;
                             break;
@@ -89,11 +89,11 @@ namespace FirmwareLoader
                     }
                     _CurrentController = AppAndInstrumentLocator.GetController("ControllerXFe_96P");
                 }
-                else if (inst == InstrumentDescriptor.XFE24 || inst == InstrumentDescriptor.NexusCartridge)
+                else if (inst == InstrumentDescriptor.xfe24 || inst == InstrumentDescriptor.xfe24c)
                 {
                     foreach (var item in AppAndInstrumentLocator.Instruments)
                     {
-                        if (item.Device == InstrumentTypeID.XFe24)
+                        if (item.Device == InstrumentTypeID.xfe24)
                         {
                             myInstrument = item;
                             break;
@@ -101,11 +101,11 @@ namespace FirmwareLoader
                     }
                     _CurrentController = AppAndInstrumentLocator.GetController("ControllerXFe_24");
                 }
-                else if (inst == InstrumentDescriptor.XTBASE8)
+                else if (inst == InstrumentDescriptor.xfe8E)
                 {
                     foreach (var item in AppAndInstrumentLocator.Instruments)
                     {
-                        if (item.Device == InstrumentTypeID.XFEEight)
+                        if (item.Device == InstrumentTypeID.xfe8E)
                         {
                             myInstrument = item;
                             break;
@@ -117,7 +117,7 @@ namespace FirmwareLoader
                 {
                     foreach (var item in AppAndInstrumentLocator.Instruments)
                     {
-                        if (item.Device == InstrumentTypeID.XFe8)
+                        if (item.Device == InstrumentTypeID.xfe8)
                         {
                             myInstrument = item;
                             break;
@@ -242,7 +242,7 @@ namespace FirmwareLoader
         {
             switch (e.Type)
             {
-                case LoadFirmwareChangeType.Start:
+                case LoadFirmwareChangeType.Count:
                     Program.WriteToConsole("Starting Upload Please wait");
                     break;
 
@@ -251,15 +251,15 @@ namespace FirmwareLoader
                     break;
 
                 case LoadFirmwareChangeType.Error:
-                    // For Error changes, Info is expected to hold a LoadFirmwareErrorType, and its
+                    // For Error changes, Info is expected to hold a LoadFirmwareErrors value, and its
                     // name is printed.
-                    Program.WriteToConsole("Error : " + ((LoadFirmwareErrorType)e.Info).ToString());
+                    Program.WriteToConsole("Error : " + ((LoadFirmwareErrors)e.Info).ToString());
                     break;
 
-                case LoadFirmwareChangeType.NeedReset:
+                case LoadFirmwareChangeType.LoadingDefaultValues:
                     Program.WriteToConsole("You need to cycle power");
                     break;
-                case LoadFirmwareChangeType.NotNewer:
+                case LoadFirmwareChangeType.FwNotNewer:
                     {
                         Program.WriteToConsole("The firmware is not newer. ");
                        

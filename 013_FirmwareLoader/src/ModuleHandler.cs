@@ -8,14 +8,13 @@ using System.Reflection;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Prism.MefExtensions;
 using XFE.Client.Domain.Assay;
-using XFE.Infrastructure.Protected;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure;
 
 namespace FirmwareLoader
 {
     [Export(typeof(IModuleHandler))]
-    public class ModuleHandler : IDisposable
+    public class ModuleHandler : IModuleHandler, IDisposable
     {
         [Import(typeof(IHost))]
         public IHost Host { get; set; }
@@ -102,7 +101,7 @@ namespace FirmwareLoader
                 throw new XFE.Infrastructure.Exceptions.XfeInstallationException(assemblyPath);
             }
 
-            string[] files = Directory.GetFiles(assemblyPath, "*.DLL");
+            string[] files = Directory.GetFiles(assemblyPath, "*.dll");
 
             foreach (string file in files)
             {

@@ -137,6 +137,7 @@ namespace XFE.Infrastructure.Events
         ErrorPlateOrientation,
         ErrorProcessingCurrentCalibration,
         ErrorReadingPlateBarcode,
+        FirmwareLoaderCommand,
         HaveCompleteAssayData,
         HaveCompleteAssayDataButAssayFileNameNull,
         HaveCompleteAssayDataButTemperatureOutOfRange,

@@ -22,6 +22,8 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         double FirmwareRevision { get; }
 
+        bool UseAuditLog { get; set; }
+
         bool Connect();
 
         void Disconnect();

@@ -112,6 +112,7 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         bool IsEOFirmwareCompatible(bool DisplayMessage = false);
 
+        /// <summary>Loads a firmware file onto the board its part number names; returns true when the load failed.</summary>
         bool LoadFirmwareFile(string FileName, bool askUserInput = true);
 
         bool IsAssayCompatible(IXfeAssay theAssay);
