@@ -196,7 +196,7 @@ namespace Controller.XFe_8
             status = base.ControllerMotor.GetMotorStatus(MotorAxis.X);
             if (!trayMoving)
             {
-                if (status == MotorStatus.Idle)
+                if (status == MotorStatus.STALLED || status == MotorStatus.DOOR_OPEN)
                 {
                     position = base.ControllerMotor.XMotorPosition;
                     switch (position)
@@ -221,7 +221,7 @@ namespace Controller.XFe_8
                     motorError = true;
                     switch (status)
                     {
-                        case MotorStatus.Stalled:
+                        case MotorStatus.BLOCKED:
                             trayStatus = DeviceStatusChangeEventType.TrayStalled;
                             break;
                         case MotorStatus.Timeout:
@@ -255,7 +255,7 @@ namespace Controller.XFe_8
             status = base.ControllerMotor.GetMotorStatus(MotorAxis.Z);
             if (!probesMoving)
             {
-                if (status == MotorStatus.Idle)
+                if (status == MotorStatus.STALLED || status == MotorStatus.DOOR_OPEN)
                 {
                     position = base.ControllerMotor.ZMotorPosition;
                     switch (position)
@@ -290,7 +290,7 @@ namespace Controller.XFe_8
                     motorError = true;
                     switch (status)
                     {
-                        case MotorStatus.Stalled:
+                        case MotorStatus.BLOCKED:
                             probesStatus = DeviceStatusChangeEventType.ProbesStalled;
                             break;
                         case MotorStatus.Timeout:
@@ -355,11 +355,11 @@ namespace Controller.XFe_8
             ClientAttentionRequest request;
             // An X stall takes priority over any Z condition. Stalls are checked before timeouts;
             // a Z timeout is checked before an X timeout.
-            if (base.ControllerMotor.GetMotorStatus(MotorAxis.X) == MotorStatus.Stalled)
+            if (base.ControllerMotor.GetMotorStatus(MotorAxis.X) == MotorStatus.BLOCKED)
             {
                 request = ClientAttentionRequest.XMotorStalled;
             }
-            else if (base.ControllerMotor.GetMotorStatus(MotorAxis.Z) == MotorStatus.Stalled)
+            else if (base.ControllerMotor.GetMotorStatus(MotorAxis.Z) == MotorStatus.BLOCKED)
             {
                 long zPosition = base.ControllerMotor.ZMotorPositionValue;
                 // The stall region depends on the Z step count: below 7500 is top, below 12200 is

@@ -15,7 +15,6 @@ namespace XFE.Client.Domain
         Fault,
         HomeStopped,
         IDLE,
-        Idle,
         InterlockError,
         LimitError,
         Locked,
