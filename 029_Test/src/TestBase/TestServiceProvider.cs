@@ -5,21 +5,15 @@ using System.Windows.Forms;
 using Microsoft.Practices.Prism.Events;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Infrastructure.Instrument.Controller;
-using XFE.Infrastructure.Instrument.ProductInfo;
 using System.Reflection;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using XFE.Infrastructure.Interfaces.Services.Security;
 using System.Runtime.InteropServices;
-using XFE.Infrastructure.Grapher;
 using System.Drawing.Imaging;
 using XFE.Infrastructure.Diagnostics;
-using XFE.Infrastructure.Reports;
-using XFE.Infrastructure.Grapher.Data;
 using DocumentFormat.OpenXml.Spreadsheet;
 using XFE.Infrastructure.Events;
-using XFE.Infrastructure.Instrument.Servo;
 
 namespace TestBase
 {
@@ -587,7 +581,7 @@ namespace TestBase
             // requested tests, so TestListCompleted reports how many of them did not pass. The
             // check runs before the early return below, so every TestCompleted event is counted
             // once.
-            if (testStatusChange.Status == TestStatusChangeEventType.TestCompleted && _CurrentTestList[_CurrentTestIndex].CurrentTestResult == TestResult.Passed)
+            if (testStatusChange.Status == TestStatusChangeEventType.TestStatusCompleted && _CurrentTestList[_CurrentTestIndex].CurrentTestResult == TestResult.Passed)
             {
                 _numFailures--;
             }
@@ -597,7 +591,7 @@ namespace TestBase
             {
                 return;
             }
-            if (testStatusChange.Status == TestStatusChangeEventType.TestAborted && _AbortAll == true)
+            if (testStatusChange.Status == TestStatusChangeEventType.TestStatusAborted && _AbortAll == true)
             {
                 // When all tests are aborted, each remaining compatible test is marked
                 // Inconclusive before the list ends. NextCompatibleTest returns -1 when no later
@@ -611,7 +605,7 @@ namespace TestBase
                 EndMultipleTest();
                 return;
             }
-            if (testStatusChange.Status == TestStatusChangeEventType.TestCompleted)
+            if (testStatusChange.Status == TestStatusChangeEventType.TestStatusCompleted)
             {
                 // The last test of the list has finished: the loop counter advances and the list
                 // either ends or restarts from the first test.
@@ -675,7 +669,7 @@ namespace TestBase
             }
             // A single aborted or removed test moves the list on to the next compatible test when
             // AbortAll is false.
-            if (testStatusChange.Status == TestStatusChangeEventType.TestAborted || testStatusChange.Status == TestStatusChangeEventType.TestRemoved)
+            if (testStatusChange.Status == TestStatusChangeEventType.TestStatusAborted || testStatusChange.Status == TestStatusChangeEventType.TestStatusStopped)
             {
                 if (_AbortAll == false)
                 {

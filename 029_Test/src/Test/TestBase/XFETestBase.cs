@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.Events;
 
-using Test.TestBase.Controller;
 using XFE.Client.Domain;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
@@ -689,7 +688,7 @@ namespace Test.TestBase
         public virtual void ContinueTest(TestAnswer Answer)
         {
             _currentAnswer = Answer;
-            if (Answer == TestAnswer.AnswerAbort)
+            if (Answer == TestAnswer.Abort)
             {
                 Controller.AbortAction();
                 _needToAbort = true;
@@ -860,14 +859,14 @@ namespace Test.TestBase
             _needToAbort = false;
             Controller.ControllerMotor.ForceStop = false;
 
-            MotorStatus axisZStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.MOTOR_Z);
-            MotorStatus axisXStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.MOTOR_X);
+            MotorStatus axisZStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z);
+            MotorStatus axisXStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X);
 
-            if ((axisXStatus != MotorStatus.MotorReady && axisXStatus != MotorStatus.MotorHome) ||
-                (axisZStatus != MotorStatus.MotorReady && axisZStatus != MotorStatus.MotorHome))
+            if ((axisXStatus != MotorStatus.InFinalPosition && axisXStatus != MotorStatus.XHome) ||
+                (axisZStatus != MotorStatus.InFinalPosition && axisZStatus != MotorStatus.XHome))
             {
-                Controller.ControllerMotor.HomeAxis(MotorAxis.MOTOR_X);
-                Controller.ControllerMotor.HomeAxis(MotorAxis.MOTOR_Z);
+                Controller.ControllerMotor.HomeAxis(MotorAxis.X);
+                Controller.ControllerMotor.HomeAxis(MotorAxis.Z);
             }
         }
 
@@ -1088,10 +1087,10 @@ namespace Test.TestBase
 
             // GoTo completes the test itself on failure, so this method only passes the true
             // result on.
-            if (GoTo(MotorAxis.MOTOR_X, MotorPosition.PositionOut, -1, -1, true))
+            if (GoTo(MotorAxis.X, MotorPosition.Home, -1, -1, true))
                 return true;
 
-            if (GoTo(MotorAxis.MOTOR_Z, MotorPosition.PositionOut, -1, -1, true))
+            if (GoTo(MotorAxis.Z, MotorPosition.Home, -1, -1, true))
                 return true;
 
             if (DoWait)
@@ -1179,8 +1178,8 @@ namespace Test.TestBase
 
             TestLogManager.AddTestLogEntry(LogEntry);
             SetHeartBeat(_oldHeartbeat);
-            Controller.ControllerMotor.HomeAxis(MotorAxis.MOTOR_X);
-            Controller.ControllerMotor.HomeAxis(MotorAxis.MOTOR_Z);
+            Controller.ControllerMotor.HomeAxis(MotorAxis.X);
+            Controller.ControllerMotor.HomeAxis(MotorAxis.Z);
 
             // The report is built after _testEndTime is set, because WriteTestGeneralInfo writes
             // it as TIME_END.
@@ -1250,7 +1249,7 @@ namespace Test.TestBase
             // An abort requested through AbortTest or ContinueTest outranks any stored answer.
             if (NeedToAbort)
             {
-                return TestAnswer.AnswerAbort;
+                return TestAnswer.Abort;
             }
 
             return _currentAnswer;
@@ -1271,7 +1270,7 @@ namespace Test.TestBase
         /// should stop. With SendEvents false, an error returns true without completing the test.
         /// </summary>
         public bool UnloadCartridge(int Position, int Range, String Message = "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.",
-            bool Eject = true, bool SendEvents = true, ClientAttentionRequest Request = ClientAttentionRequest.OneButtonAction, bool ForceStrip = false, bool ReportErrors = true)
+            bool Eject = true, bool SendEvents = true, ClientAttentionRequest Request = ClientAttentionRequest.RemoveCartridge, bool ForceStrip = false, bool ReportErrors = true)
         {
             try
             {
@@ -1322,7 +1321,7 @@ namespace Test.TestBase
         /// SendCompleTestIfErrors is set.
         /// </summary>
         public bool LoadCartridge(bool ReadBarcode, bool AskCalibrant, int Position, int Range, bool EjectSupportPlate = false, string Message
-            = "", ClientAttentionRequest Request = ClientAttentionRequest.PromptForStripAndPlateInsert, bool DoPreload = true, bool ReportErrors = true,
+            = "", ClientAttentionRequest Request = ClientAttentionRequest.LoadCartridge, bool DoPreload = true, bool ReportErrors = true,
             bool SendCompleTestIfErrors = true, string BarcodeImage="", bool FailOnBarcode = true)
         {
 
@@ -1353,7 +1352,7 @@ namespace Test.TestBase
         /// Plate load and eject always complete the test as Aborted on error, and have no option to
         /// stay silent.
         /// </summary>
-        public bool LoadPlate(int Position, int Range, string Message = "", ClientAttentionRequest Request = ClientAttentionRequest.PromptPlateInsertInThermalTray)
+        public bool LoadPlate(int Position, int Range, string Message = "", ClientAttentionRequest Request = ClientAttentionRequest.LoadPlate)
         {
             try
             {
@@ -1376,7 +1375,7 @@ namespace Test.TestBase
             return false;
         }
 
-        public bool EjectPlate(int Position, int Range, string Message = "", ClientAttentionRequest Request = ClientAttentionRequest.PromptPlateInsertInThermalTray)
+        public bool EjectPlate(int Position, int Range, string Message = "", ClientAttentionRequest Request = ClientAttentionRequest.LoadPlate)
         {
             try
             {
@@ -1417,26 +1416,26 @@ namespace Test.TestBase
 
                 switch (Axis)
                 {
-                    case MotorAxis.MOTOR_Z:
-                        MoveInfo TrayInfo = new MoveInfo(MotorAxis.MOTOR_Z, Position, false, false, false);
+                    case MotorAxis.Z:
+                        MoveInfo TrayInfo = new MoveInfo(MotorAxis.Z, Position, false, false, false);
 
                         // Z was not out before the move, so the X axis status is also checked
                         // afterwards.
-                        if (Controller.ControllerMotor.ZMotorPosition != MotorPosition.PositionOut)
+                        if (Controller.ControllerMotor.ZMotorPosition != MotorPosition.Home)
                             ZWasIn = true;
 
                         Controller.DoMoveTray(TrayInfo, false);
                         break;
 
-                    case MotorAxis.MOTOR_X:
+                    case MotorAxis.X:
                         // Moving X away from In to anything but Out also leads to checking Z
                         // afterwards.
-                        if ((Controller.ControllerMotor.XMotorPosition != MotorPosition.PositionIn) && (Position != MotorPosition.PositionOut))
+                        if ((Controller.ControllerMotor.XMotorPosition != MotorPosition.Measure) && (Position != MotorPosition.Home))
                         {
                             ZWasIn = true;
                         }
 
-                        MoveInfo ProbesInfo = new MoveInfo(MotorAxis.MOTOR_X, Position, false, false, false);
+                        MoveInfo ProbesInfo = new MoveInfo(MotorAxis.X, Position, false, false, false);
                         Controller.DoMoveProbes(ProbesInfo, false);
                         break;
                 }
@@ -1446,12 +1445,12 @@ namespace Test.TestBase
 
                 status = Controller.ControllerMotor.GetMotorStatus(Axis);
 
-                if ((status == MotorStatus.MotorAbort) && (!AbortOnStall))
+                if ((status == MotorStatus.Stalled) && (!AbortOnStall))
                 {
                     return false;
                 }
 
-                if ((status != MotorStatus.MotorHome) && (status != MotorStatus.MotorReady))
+                if ((status != MotorStatus.XHome) && (status != MotorStatus.InFinalPosition))
                 {
                     CompleteTest(TestResult.Failed, "Motor final position is not valid after move");
 
@@ -1462,19 +1461,19 @@ namespace Test.TestBase
                 {
                     MotorAxis OtherAxis;
 
-                    if (Axis == MotorAxis.MOTOR_Z)
-                        OtherAxis = MotorAxis.MOTOR_X;
+                    if (Axis == MotorAxis.Z)
+                        OtherAxis = MotorAxis.X;
                     else
-                        OtherAxis = MotorAxis.MOTOR_Z;
+                        OtherAxis = MotorAxis.Z;
 
                     status = Controller.ControllerMotor.GetMotorStatus(OtherAxis);
 
-                    if ((status == MotorStatus.MotorAbort) && (!AbortOnStall))
+                    if ((status == MotorStatus.Stalled) && (!AbortOnStall))
                     {
                         return false;
                     }
 
-                    if ((status != MotorStatus.MotorHome) && (status != MotorStatus.MotorReady))
+                    if ((status != MotorStatus.XHome) && (status != MotorStatus.InFinalPosition))
                     {
                         CompleteTest(TestResult.Failed, "Motor final position is not valid after move");
 
@@ -1502,7 +1501,7 @@ namespace Test.TestBase
             if (Controller.ControllerCommunication.NumberOfWells == 8)
             {
                 Controller.ControllerMonitoring.SetSpecialProperty("HeartbeatLED", status);
-                Controller.ControllerEO.SetSpecialProperty(BoardAddress.THERMAL_CYCLER_1, "HeartbeatLED", status);
+                Controller.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "HeartbeatLED", status);
             }
         }
 

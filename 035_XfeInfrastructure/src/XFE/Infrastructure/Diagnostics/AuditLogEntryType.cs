@@ -13,6 +13,7 @@ namespace XFE.Infrastructure.Diagnostics
         LogError,
         Other,
         SET_PLATE_EXPIRED,
+        TestStopped,
         UserIntervention_Warning,
         Warning
     }

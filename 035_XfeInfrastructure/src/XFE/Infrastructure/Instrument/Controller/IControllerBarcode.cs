@@ -14,6 +14,9 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         string CurrentPlateBarcode { get; set; }
 
+        /// <summary>The time the last read took.</summary>
+        double CaptureTime { get; }
+
         void Init();
 
         bool CheckConnection();

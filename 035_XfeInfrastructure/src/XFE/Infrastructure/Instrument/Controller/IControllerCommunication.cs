@@ -1,6 +1,7 @@
 using XFE.Client.Domain;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Interfaces;
+using XFE.Infrastructure.Interfaces.Services;
 
 namespace XFE.Infrastructure.Instrument.Controller
 {
@@ -16,6 +17,11 @@ namespace XFE.Infrastructure.Instrument.Controller
         int BaudRate { get; set; }
 
         int NumberOfWells { get; }
+
+        InstrumentDescriptor InstrumentDescriptor { get; set; }
+
+        /// <summary>The time since the instrument was connected.</summary>
+        System.TimeSpan TimeSinceConnection();
 
         bool NeedReloadFirmware { get; }
 

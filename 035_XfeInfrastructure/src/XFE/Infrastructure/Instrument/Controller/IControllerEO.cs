@@ -39,6 +39,10 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         void SetLEDStatus(BoardAddress Board, int Row, int Column, bool Status);
 
+        void EnableLEDForAcquisition(BoardAddress Board, int Row, int Column, int Acquisition, bool Enable);
+
+        void SetAcqRowLEDStatus(BoardAddress Board, int Acq, int Row, bool Status);
+
         long GetHighGainPINDiodeData(BoardAddress Board, int Channel);
 
         long GetReferencePINDiodeData(BoardAddress Board, int Channel);
@@ -56,5 +60,7 @@ namespace XFE.Infrastructure.Instrument.Controller
         List<long> ReadLowGains(string AnalyteName);
 
         void AdjustHighGain(string AnalyteName, long Target);
+
+        void SetSpecialProperty(BoardAddress BA, string PropertyName, object Value);
     }
 }

@@ -19,6 +19,24 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         byte[] GetBoardStatus();
 
+        object GetSpecialProperty(string PropertyName);
+
+        void SetSpecialProperty(string PropertyName, object Value);
+
+        /// <summary>One flag per supply channel, set when it is under its voltage.</summary>
+        bool[] CheckUnderVoltageStatus();
+
+        /// <summary>One flag per supply channel, set when it is overloaded.</summary>
+        bool[] CheckOverloadVoltageStatus();
+
+        string GetUnderVoltageDescription(int channel);
+
+        string GetOverloadDescription(int channel);
+
+        double GetVoltage(int Channel);
+
+        string GetVoltageDescription(int channel);
+
         void doControllerActionActionChange(ControllerActionStatusType Type, string description, int data);
     }
 }

@@ -34,19 +34,41 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         bool AutomaticClosing { get; }
 
+        bool HomZBeforeMovingX { get; set; }
+
         int CurrentCartridgeOffset { get; set; }
 
         int CurrentPlateHeightOffset { get; set; }
 
+        bool XStallSensing { get; set; }
+
+        bool ZStallSensing { get; set; }
+
+        int ZStallDACCount { get; set; }
+
+        int ZOperationDACCount { get; set; }
+
+        /// <summary>The step count of a named position of an axis.</summary>
+        long GetMotorPositionValue(MotorAxis Axis, MotorPosition Position);
+
+        void SetMotorPositionValue(MotorAxis Axis, MotorPosition Position, long Value, bool Permanent = false);
+
+        /// <summary>Moves an axis to a step count; true when the move failed.</summary>
+        bool MoveToPosition(MotorAxis Axis, long Position);
+
         MotorStatus GetMotorStatus(MotorAxis Axis);
 
         bool HomeAxis(MotorAxis Axis);
+
+        bool IsMotorMoving(MotorAxis Axis);
 
         void WaitWhileMoving(MotorAxis Axis);
 
         void StopMotors();
 
         void AutomaticCloseDoor();
+
+        void StartOpenDoorTimer();
 
         void EndOpenDoorTimer();
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Microsoft.Practices.Prism.Events;
 using XFE.Client.Domain;
@@ -16,33 +17,87 @@ namespace XFE.Infrastructure.Instrument.Controller
     {
         InstrumentDescriptor Descriptor { get; }
 
+        string Name { get; }
+
         bool SimulationMode { get; }
 
-        IControllerCommunication ControllerCommunication { get; }
+        IControllerCommunication ControllerCommunication { get; set; }
 
-        IControllerMonitoring ControllerMonitoring { get; }
+        IControllerBarcode ControllerBarcode { get; set; }
 
-        IControllerMotor ControllerMotor { get; }
+        IControllerEO ControllerEO { get; set; }
 
-        IControllerBarcode ControllerBarcode { get; }
+        IControllerMotor ControllerMotor { get; set; }
 
-        IControllerTemperature ControllerTemperature { get; }
+        IControllerMonitoring ControllerMonitoring { get; set; }
 
-        IControllerLoader ControllerLoader { get; }
+        IControllerTemperature ControllerTemperature { get; set; }
 
-        object CurrentAssay { get; set; }
+        IControllerInjection ControllerInjection { get; set; }
 
-        bool RunningProtocol { get; }
+        IControllerLCD ControllerLCD { get; set; }
 
-        bool RunningTests { get; }
+        IControllerLoader ControllerLoader { get; set; }
 
-        bool PlateLoaded { get; }
+        XFELoadCartridgeResultType LastLoadCartridgeResult { get; }
 
-        bool CartridgeDetected { get; }
+        XFEStripCartridgeResultType LastStripCartridgeResult { get; }
+
+        XFELoadPlateResultType LastLoadPlateResult { get; }
+
+        XFEMoveResultType LastMoveResult { get; }
+
+        TimeSpan AutozeroCalibrationDuration { get; }
+
+        TimeSpan CoarseCalibrationDuration { get; }
+
+        TimeSpan FineCalibrationDuration { get; }
 
         bool InitialAutozeroValid { get; }
 
-        string InstrumentSerialNumber { get; }
+        bool PlateLoaded { get; set; }
+
+        IXFECalibrationConfiguration CalibrationConfig { get; }
+
+        IInstrumentType InstrumentType { get; }
+
+        long CartridgeDetectionOFF { get; }
+
+        long CartridgeDetectionON { get; }
+
+        bool RunningProtocol { get; set; }
+
+        bool RunningTests { get; }
+
+        bool CreateCalibrationDebugFile { get; set; }
+
+        object RunningInstruction { get; }
+
+        int PreCalibrationWaitTime { get; set; }
+
+        int PreCalibrationMixTime { get; set; }
+
+        int PreCalibrationNumCycles { get; set; }
+
+        int PreCalibrationWaitAfterLoading { get; set; }
+
+        int PreCalibrationWaitAfterLoadingAdjustment { get; set; }
+
+        object CurrentAssay { get; set; }
+
+        string InstrumentSerialNumber { get; set; }
+
+        bool UseCartridgeDetection { get; set; }
+
+        bool CartridgeDetected { get; }
+
+        bool CartridgeWasLoaded { get; set; }
+
+        double CalibrationValidityPercentage { get; set; }
+
+        int CalibrationMaximumLED { get; set; }
+
+        double DefaultAtmPressure { get; set; }
 
         void InitController(IXFECalibrationConfiguration calibConfig, IConfigurationService configurationService,
             IXfeCartridgeService cartridgeService, IXfePlateService plateService, ICartridgeBarcodeCacheProvider cartridgeBarcodeService,
@@ -117,5 +172,65 @@ namespace XFE.Infrastructure.Instrument.Controller
         void SetTemperatureMonitoringInfo(bool HeaterStatus, bool Active, double TemperatureDrift, double TemperatureTarget);
 
         void ResetDoorTimer();
+
+        bool DoInject(List<int> PortList, bool SeperatedThread = true);
+
+        bool DoCalibration(IList<string> AnalytesToCalibrate, bool DoOffset, bool DoLED, bool LoadCartridge, bool ReadBarcode,
+            bool ManualAutozero, bool ManualLED, bool SeperatedThread, bool AddToCurrentAssay, bool UseNewCalibration, bool DoPreCalibration);
+
+        bool DoLoadFirmwareOnBoard(BoardAddress Board, string FileName);
+
+        bool DoMeasure(IList<string> AnalytesToMeasure, int NumPoints);
+
+        bool DoLoadPlate(bool SeperatedThread, string Message, ClientAttentionRequest Request);
+
+        bool DoEjectPlate(bool SeperatedThread, string Message, ClientAttentionRequest Request);
+
+        bool DoSetAgitateStatus(bool Status);
+
+        void PauseAssay();
+
+        void SetLEDTarget(string AnalyteName, long Target);
+
+        void SetDarkOffsetTarget(long Target);
+
+        long GetDefaultOffsetTarget();
+
+        void SetDefaultOffsetTarget(int Default);
+
+        void SaveLEDSettingsToService();
+
+        long GetLEDTarget(string AnalyteName);
+
+        long GetDarkOffsetTarget(string AnalyteName);
+
+        void SetLedValueInCalibration(string AnalyteName, int Row, int Column, int LedValue);
+
+        void SetOffsetInCalibration(string AnalyteName, int Channel, int Value);
+
+        object GetCurrentCalibrationValue(string AnalyteName, string Name, int Index);
+
+        void SaveCalibrationSettingsToService();
+
+        bool MonitorInstrument(bool ReadTemperature);
+
+        /// <summary>Asks the user through ClientAttentionRequestedEvent_BG and, with Wait, waits for ContinueAction.</summary>
+        void WaitForUserAction(string Message, bool Cancel, ClientAttentionRequest Type, string Qualifier = "", bool Wait = true);
+
+        void Disconnect();
+
+        double GetMinimumFirmware(BoardAddress Board);
+
+        double GetRevisionFromS19FileName(string FileName);
+
+        string GetPartNumberFromS19FileName(string FileName);
+
+        void ReloadEEPROMDefaults();
+
+        void ReloadConfigurationSettings();
+
+        void SetAutozeroParameters(int DefaultOffset, int TargetEmission);
+
+        void ClearCalibration();
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using XFE.Infrastructure.Instrument.Controller;
 
@@ -13,5 +14,11 @@ namespace XFE.Infrastructure.Interfaces.Services
 
         /// <summary>The controller of that name (its assembly name) from the Controllers folder.</summary>
         IInstrumentController GetController(string controllerName);
+
+        /// <summary>The diagnostic tests found in the Tests folder.</summary>
+        IEnumerable<ITestInterface> Tests { get; }
+
+        /// <summary>The diagnostic test with that id, or null.</summary>
+        ITestInterface GetTest(Guid testId);
     }
 }

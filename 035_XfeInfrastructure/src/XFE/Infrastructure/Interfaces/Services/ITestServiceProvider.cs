@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using XFE.Infrastructure.Instrument.Controller;
 
 namespace XFE.Infrastructure.Interfaces.Services
@@ -7,7 +8,19 @@ namespace XFE.Infrastructure.Interfaces.Services
     {
         bool RunningTests { get; }
 
+        /// <summary>Set when the tests are run from the engineering utility.</summary>
+        bool RunFromUtility { get; set; }
+
+        /// <summary>Whether the tests a test needs first are added to a run.</summary>
+        bool AddMandatoryTests { get; set; }
+
         void InitializeTests(IInstrumentController controller);
+
+        /// <summary>Runs the tests one after another, NumLoops times, within the maximum duration (0: no limit).</summary>
+        void StartMultipleTest(IInstrumentController Controller, List<ITestInterface> Tests, int NumLoops = 1, double MaximumDurationInHours = 0.0, bool OrderTestBeforeRun = true);
+
+        /// <summary>Aborts the running test, and with AllTests the rest of the run.</summary>
+        void AbortMultipleTest(bool AllTests = true);
 
         void ResendLastTestRequest();
     }

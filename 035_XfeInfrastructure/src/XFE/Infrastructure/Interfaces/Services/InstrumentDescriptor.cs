@@ -7,6 +7,7 @@ namespace XFE.Infrastructure.Interfaces.Services
         xfe24,
         xfe24c,
         xfe8,
+        xfe8Back,
         xfe8E,
         xfe96,
         xfe96p
