@@ -13,14 +13,9 @@ using XMLDictionary = XFE.Infrastructure.SerializableDictionary<string, string>;
 using DocumentFormat.OpenXml.Spreadsheet;
 using Color = DocumentFormat.OpenXml.Spreadsheet.Color;
 using Border = DocumentFormat.OpenXml.Spreadsheet.Border;
-using XFE.Infrastructure.Open_XML;
 using DocumentFormat.OpenXml;
 using XFE.Infrastructure.Diagnostics;
-using XFE.Infrastructure.Instrument.Base;
-using XFE.Infrastructure.Instrument.Base.Adapters;
-using XFE.Infrastructure.Instrument.Worklist;
 using XFE.Infrastructure.Instrument.Controller;
-using XFE.Infrastructure.Instrument.Motors;
 using XFE.Client.Domain;
 using Path = System.IO.Path;
 
@@ -56,13 +51,13 @@ namespace BarcodeTest
             this.MandatorySuccess = false;
             this.Priority = 11;
             this.Type = "Barcode";
-            this.InstrumentList.Add(InstrumentDescriptor.EUROSTARGSX);
-            this.InstrumentList.Add(InstrumentDescriptor.EUROSTARGSXC);
-            this.InstrumentList.Add(InstrumentDescriptor.VARIOSTARGSX);
-            this.InstrumentList.Add(InstrumentDescriptor.VARIOSTARGSXC);
-            this.InstrumentList.Add(InstrumentDescriptor.POLARSTARGSX);
-            this.InstrumentList.Add(InstrumentDescriptor.POLARSTARGSXC);
-            this.InstrumentList.Add(InstrumentDescriptor.FLUOSTARGSX);
+            this.InstrumentList.Add(InstrumentDescriptor.xfe24c);
+            this.InstrumentList.Add(InstrumentDescriptor.xfe8);
+            this.InstrumentList.Add(InstrumentDescriptor.xfe8Back);
+            this.InstrumentList.Add(InstrumentDescriptor.xfe8E);
+            this.InstrumentList.Add(InstrumentDescriptor.xfe96);
+            this.InstrumentList.Add(InstrumentDescriptor.xfe24);
+            this.InstrumentList.Add(InstrumentDescriptor.xfe96p);
             this.Released = true;
             this.NeedUser = true;
             //duration = 1 min per cycle
@@ -119,7 +114,7 @@ namespace BarcodeTest
                 
 
                 long ci = Controller.ControllerMotor.GetMotorPositionValue(MotorAxis.X, MotorPosition.Barcode);
-                long cf = Controller.ControllerMotor.GetMotorPositionValue(MotorAxis.X, MotorPosition.Tray);
+                long cf = Controller.ControllerMotor.GetMotorPositionValue(MotorAxis.X, MotorPosition.Load);
                 long barcodePosition = ci;
 
                 bool moveBetweenRead = true;              
@@ -153,13 +148,13 @@ namespace BarcodeTest
                 // true means the move failed, so the user is not asked to unload.
                 if (_cartridgeOnTray || _plateOnTray)
                 {
-                    if (GoTo(MotorAxis.X, MotorPosition.Tray, _position, _range, true))
+                    if (GoTo(MotorAxis.X, MotorPosition.Load, _position, _range, true))
                     {
                         //failed
                         return;
                     }
-                    Controller.WaitForUserAction("Please remove what is on the tray.", false, XFE.Infrastructure.Events.ClientAttentionRequest.UnloadPlate);
-                    GoTo(MotorAxis.X, MotorPosition.Park, _position, _range, true);          
+                    Controller.WaitForUserAction("Please remove what is on the tray.", false, XFE.Infrastructure.Events.ClientAttentionRequest.RemovePlate);
+                    GoTo(MotorAxis.X, MotorPosition.Home, _position, _range, true);          
                 }
             }
             else
@@ -178,7 +173,7 @@ namespace BarcodeTest
             // in place of the one the user is asked to load.
             if (Controller.CartridgeDetected)
             {
-                CompleteTest(XFE.Infrastructure.Diagnostics.TestResult.Fail, "A cartridge is loaded.");
+                CompleteTest(XFE.Infrastructure.Diagnostics.TestResult.Failed, "A cartridge is loaded.");
                 return;
             }
 
@@ -202,7 +197,7 @@ namespace BarcodeTest
                             SetTestProgress("Loading cartridge", _position, _range);
                             if ((bool)TestParameters[2].Value)
                             {
-                                if (GoTo(MotorAxis.X, MotorPosition.Tray, _position, _range))
+                                if (GoTo(MotorAxis.X, MotorPosition.Load, _position, _range))
                                 {
                                     //Reset motor positon
                                     Controller.ControllerMotor.SetMotorPositionValue(MotorAxis.X, MotorPosition.Barcode, ii);
@@ -222,7 +217,7 @@ namespace BarcodeTest
                             {
                                 if ((bool)TestParameters[5].Value)
                                 {
-                                    if (GoTo(MotorAxis.X, MotorPosition.Tray, _position, _range))
+                                    if (GoTo(MotorAxis.X, MotorPosition.Load, _position, _range))
                                     {
                                         //Reset motor positon
                                         Controller.ControllerMotor.SetMotorPositionValue(MotorAxis.X, MotorPosition.Barcode, ii);
@@ -275,7 +270,7 @@ namespace BarcodeTest
                         {
                             if ((bool)TestParameters[2].Value)
                             {
-                                if (GoTo(MotorAxis.X, MotorPosition.Tray, _position, _range))
+                                if (GoTo(MotorAxis.X, MotorPosition.Load, _position, _range))
                                 {
                                     //Reset motor positon
                                     Controller.ControllerMotor.SetMotorPositionValue(MotorAxis.X, MotorPosition.Barcode, ii);
@@ -341,7 +336,7 @@ namespace BarcodeTest
                             {
                                 //remove
                                 SetTestProgress("Unloading plate", _position, _range);
-                                if (EjectPlate(_position, _range, "Please remove what is on the tray.", XFE.Infrastructure.Events.ClientAttentionRequest.UnloadPlate))
+                                if (EjectPlate(_position, _range, "Please remove what is on the tray.", XFE.Infrastructure.Events.ClientAttentionRequest.RemovePlate))
                                 {
                                     //Reset motor positon
                                     Controller.ControllerMotor.SetMotorPositionValue(MotorAxis.X, MotorPosition.Barcode, ii);
@@ -353,7 +348,7 @@ namespace BarcodeTest
                             
                             if ((bool)TestParameters[5].Value)
                             {
-                                if (GoTo(MotorAxis.X, MotorPosition.Park, _position, _range))
+                                if (GoTo(MotorAxis.X, MotorPosition.Home, _position, _range))
                                 {
                                 //Reset motor positon
                                 Controller.ControllerMotor.SetMotorPositionValue(MotorAxis.X, MotorPosition.Barcode, ii);
@@ -366,7 +361,7 @@ namespace BarcodeTest
                 }
                 catch (Exception ex)
                 {
-                    CompleteTest(XFE.Infrastructure.Diagnostics.TestResult.Fail, "Exception during Test " + ex.Message);
+                    CompleteTest(XFE.Infrastructure.Diagnostics.TestResult.Failed, "Exception during Test " + ex.Message);
 
                     //Reset motor positon
                     Controller.ControllerMotor.SetMotorPositionValue(MotorAxis.X, MotorPosition.Barcode, ii);
@@ -375,7 +370,7 @@ namespace BarcodeTest
             //Reset barcode positon
             Controller.ControllerMotor.SetMotorPositionValue(MotorAxis.X, MotorPosition.Barcode, ii);
             // This only records Park as the X position; no move is made here.
-            Controller.ControllerMotor.XMotorPosition = MotorPosition.Park;
+            Controller.ControllerMotor.XMotorPosition = MotorPosition.Home;
 
             CompleteTest();
 		}
@@ -409,10 +404,10 @@ namespace BarcodeTest
         {
             //write the test result
             DefinedNameVal definedName = Xlsxwrapper.GetDefinedNameByKey("FINAL_RESULT");
-            if (Result == XFE.Infrastructure.Diagnostics.TestResult.Pass)
+            if (Result == XFE.Infrastructure.Diagnostics.TestResult.Passed)
                 Xlsxwrapper.SetValue(definedName.SheetName, definedName.StartColumn, uint.Parse(definedName.StartRow.ToString()), "PASSED",
                         StyleMap["GRID_GOOD_STYLE"]);
-            else if (Result == XFE.Infrastructure.Diagnostics.TestResult.Fail)
+            else if (Result == XFE.Infrastructure.Diagnostics.TestResult.Failed)
                 Xlsxwrapper.SetValue(definedName.SheetName, definedName.StartColumn, uint.Parse(definedName.StartRow.ToString()), "FAILED",
                         StyleMap["GRID_ERROR_STYLE"]);
             else if (Result == XFE.Infrastructure.Diagnostics.TestResult.Aborted)
@@ -467,7 +462,7 @@ namespace BarcodeTest
         public override string GetResultDescription()
         {
 
-            if (Result == XFE.Infrastructure.Diagnostics.TestResult.Pass) 
+            if (Result == XFE.Infrastructure.Diagnostics.TestResult.Passed) 
             {
                 return "No failure detected.";
             }
@@ -525,8 +520,8 @@ namespace BarcodeTest
 
             // A single empty code from either part in any cycle fails the test. Codes recorded as
             // "Not Tested" are not empty, so they do not count.
-            if (c | p) return TestResult.Fail;
-            return TestResult.Pass;
+            if (c | p) return TestResult.Failed;
+            return TestResult.Passed;
         }
 
         private String CreateImageFileName(Boolean IsCartridge = false)

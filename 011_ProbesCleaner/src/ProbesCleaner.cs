@@ -7,7 +7,6 @@ using XFE.Infrastructure.Helpers;
 using System.ComponentModel.Composition;
 using XFE.Infrastructure.Events;
 using Test.TestBase;
-using XFE.Client.FrontPanel;
 using XFE.Client.Domain;
 
 
@@ -34,13 +33,13 @@ namespace ProbesCleaner
             Priority = 25.0;
             Type = "MAINTENANCE";
             NeedUser = true;
-            InstrumentList.Add(InstrumentDescriptor.VALIDATION);
-            InstrumentList.Add(InstrumentDescriptor.RELEASE);
-            InstrumentList.Add(InstrumentDescriptor.VALIDATION_HW2);
-            InstrumentList.Add(InstrumentDescriptor.RELEASE_HW2);
-            InstrumentList.Add(InstrumentDescriptor.VALIDATION_CURVE24);
-            InstrumentList.Add(InstrumentDescriptor.VALIDATION_TRAYLIFTER);
-            InstrumentList.Add(InstrumentDescriptor.RELEASE_TRAYLIFTER);
+            InstrumentList.Add(InstrumentDescriptor.xfe24c);
+            InstrumentList.Add(InstrumentDescriptor.xfe8);
+            InstrumentList.Add(InstrumentDescriptor.xfe8Back);
+            InstrumentList.Add(InstrumentDescriptor.xfe8E);
+            InstrumentList.Add(InstrumentDescriptor.xfe96);
+            InstrumentList.Add(InstrumentDescriptor.xfe24);
+            InstrumentList.Add(InstrumentDescriptor.xfe96p);
             Released = false;
             Duration = TimeSpan.FromMinutes(12.0);
         }
@@ -87,7 +86,7 @@ namespace ProbesCleaner
             this._plateLoaded = false;
             try
             {
-                if (this.Controller.CartridgeDetected && this.UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.Unload, false, true))
+                if (this.Controller.CartridgeDetected && this.UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge, false, true))
                     return;
                 if (this.GoTo(MotorAxis.X, MotorPosition.Load, this._position, this._range, true))
                     return;
@@ -96,20 +95,20 @@ namespace ProbesCleaner
                     // Set before the first load prompt so that an abort from here on makes
                     // TestAbortTask ask the operator to remove the plate.
                     this._plateLoaded = true;
-                    if (this.LoadPlate(this._position, this._range, "Please put the cleaning plate on the tray. Press OK to Continue.", ClientAttentionRequest.Load))
+                    if (this.LoadPlate(this._position, this._range, "Please put the cleaning plate on the tray. Press OK to Continue.", ClientAttentionRequest.LoadPlate))
                         return;
                     // _position counts the progress steps against _range, which is 6. Each ++
                     // advances the progress shown, so after a retry in the loop the count can pass
                     // _range.
                     ++this._position;
-                    if (this.GoTo(MotorAxis.X, MotorPosition.Cartridge, this._position, this._range, true))
+                    if (this.GoTo(MotorAxis.X, MotorPosition.Barcode, this._position, this._range, true))
                         return;
                     // An empty plate type means no barcode was read; the tray goes back to Load
                     // and the loop prompts for the plate again.
                     string plateType = this.Controller.ControllerBarcode.GetPlateType((string)null);
                     if (plateType.Length == 0)
                     {
-                        this.Controller.WaitForUserAction("No plate barcode decoded.", false, ClientAttentionRequest.UseTestPlate, "", true);
+                        this.Controller.WaitForUserAction("No plate barcode decoded.", false, ClientAttentionRequest.ErrorReadingPlateBarcode, "", true);
                         // Returning to Load is what lets the loop re-prompt; only a failed move
                         // ends the run.
                         if (!this.GoTo(MotorAxis.X, MotorPosition.Load, this._position, this._range, true))
@@ -134,34 +133,34 @@ namespace ProbesCleaner
                         flag = true;
                     if (!flag)
                         break;
-                    this.Controller.WaitForUserAction("This is not a cleaning plate.", false, ClientAttentionRequest.ReplacePlate, "", true);
+                    this.Controller.WaitForUserAction("This is not a cleaning plate.", false, ClientAttentionRequest.PlateNotSupported, "", true);
                     if (this.GoTo(MotorAxis.X, MotorPosition.Load, this._position, this._range, true))
                         return;
                 }
-                if (this.GoTo(MotorAxis.X, MotorPosition.Tray, this._position, this._range, true))
+                if (this.GoTo(MotorAxis.X, MotorPosition.Measure, this._position, this._range, true))
                     return;
                 ++this._position;
-                if (this.GoTo(MotorAxis.Y, MotorPosition.AspirationProbesCleaning, this._position, this._range, true))
+                if (this.GoTo(MotorAxis.Z, MotorPosition.Measure, this._position, this._range, true))
                     return;
                 // The soak times are read from TestParameters at run time, not from the
                 // _initialWaitTime fields, so edited values take effect.
                 if (this.WaitFor(TimeSpan.FromMinutes((int)this.TestParameters[0].Value), 1000, 1000))
                     return;
                 ++this._position;
-                if (this.GoTo(MotorAxis.Y, MotorPosition.AspirationProbesMixCleaning, this._position, this._range, true))
+                if (this.GoTo(MotorAxis.Z, MotorPosition.BottomMix, this._position, this._range, true))
                     return;
                 if (this.MixFor(TimeSpan.FromMinutes((int)this.TestParameters[1].Value), 1000, 1000))
                     return;
                 ++this._position;
-                if (this.GoTo(MotorAxis.Y, MotorPosition.AspirationProbesCleaning, this._position, this._range, true))
+                if (this.GoTo(MotorAxis.Z, MotorPosition.Measure, this._position, this._range, true))
                     return;
                 if (this.WaitFor(TimeSpan.FromMinutes((int)this.TestParameters[2].Value), 1000, 1000))
                     return;
                 ++this._position;
-                if (this.GoTo(MotorAxis.Y, MotorPosition.Home, this._position, this._range, true))
+                if (this.GoTo(MotorAxis.Z, MotorPosition.Home, this._position, this._range, true))
                     return;
                 ++this._position;
-                if (this.EjectPlate(this._position, this._range, "Please remove the cleaning plate from the tray.", ClientAttentionRequest.Eject))
+                if (this.EjectPlate(this._position, this._range, "Please remove the cleaning plate from the tray.", ClientAttentionRequest.RemovePlate))
                     return;
             }
             catch (System.Exception)
@@ -189,7 +188,7 @@ namespace ProbesCleaner
                 // The tray is moved to Load for removal and then sent Home after the operator
                 // confirms.
                 this.Controller.ControllerMotor.XMotorPosition = MotorPosition.Load;
-                this.Controller.WaitForUserAction("Please remove the cleaning plate from the tray.", false, ClientAttentionRequest.Eject, "", true);
+                this.Controller.WaitForUserAction("Please remove the cleaning plate from the tray.", false, ClientAttentionRequest.RemovePlate, "", true);
                 this.Controller.ControllerMotor.XMotorPosition = MotorPosition.Home;
             }
             else

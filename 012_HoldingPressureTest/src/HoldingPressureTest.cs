@@ -96,16 +96,16 @@ namespace HoldingPressureTest
         {
             // A result other than Pass, Fail, Abort or NoStart leaves FINAL_RESULT unwritten.
             DefinedNameVal dnv = this.Xlsxwrapper.GetDefinedNameByKey("FINAL_RESULT");
-            if (this.Result == TestResult.Pass)
+            if (this.Result == TestResult.Passed)
                 this.Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, uint.Parse(dnv.StartRow.ToString()),
                                             "PASSED", this.StyleMap["GRID_GOOD_STYLE"]);
-            else if (this.Result == TestResult.Fail)
+            else if (this.Result == TestResult.Failed)
                 this.Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, uint.Parse(dnv.StartRow.ToString()),
                                             "FAILED", this.StyleMap["GRID_ERROR_STYLE"]);
-            else if (this.Result == TestResult.Abort)
+            else if (this.Result == TestResult.Aborted)
                 this.Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, uint.Parse(dnv.StartRow.ToString()),
                                             "ABORTED", this.StyleMap["GRID_ABORT_STYLE"]);
-            else if (this.Result == TestResult.NoStart)
+            else if (this.Result == TestResult.NotStarted)
                 this.Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, uint.Parse(dnv.StartRow.ToString()),
                                             "NOT STARTED", this.StyleMap["GRID_ABORT_STYLE"]);
 
@@ -115,7 +115,7 @@ namespace HoldingPressureTest
             this.Xlsxwrapper.SetValueForNamedRange("LOSS", (double)this.TestParameters[1].Value);
             // After an abort or no-start, the pressures and samples may be incomplete, so only the
             // verdict and the configured parameters are written.
-            if (this.Result == TestResult.Abort || this.Result == TestResult.NoStart)
+            if (this.Result == TestResult.Aborted || this.Result == TestResult.NotStarted)
                 return;
 
             this.Xlsxwrapper.SetValueForNamedRange("STARTPRESSURE", this._startPressure);
@@ -198,7 +198,7 @@ namespace HoldingPressureTest
             }
             catch (Exception ex)
             {
-                this.CompleteTest(TestResult.Fail, "Target pressure not reached - " + ex.Message);
+                this.CompleteTest(TestResult.Failed, "Target pressure not reached - " + ex.Message);
                 // If the target is never reached, the compressor is switched off here. The early
                 // return skips the venting sequence used on the normal path.
                 this.Controller.ControllerInjection.InjectionPressure = ip;
@@ -260,8 +260,8 @@ namespace HoldingPressureTest
         {
             // based on the pressure loss and allowable pressure loss, determine pass or fail
             if (this._pressureLoss >= (double)this.TestParameters[1].Value)
-                return TestResult.Fail;
-            return TestResult.Pass;
+                return TestResult.Failed;
+            return TestResult.Passed;
         }
 
         public override void TestAbortTask()
@@ -282,9 +282,9 @@ namespace HoldingPressureTest
             // -1 stands for a result that has not been set yet; it gives an empty description.
             if ((int)this.Result == -1)
                 return "";
-            if (this.Result == TestResult.Abort)
+            if (this.Result == TestResult.Aborted)
                 return "Test aborted";
-            if (this.Result == TestResult.Fail)
+            if (this.Result == TestResult.Failed)
                 return "The test failed. The pressure loss was " + this._pressureLoss.ToString();
             else
                 return "The test passed. The pressure loss was " + this._pressureLoss.ToString();

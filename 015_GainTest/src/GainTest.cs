@@ -52,13 +52,13 @@ namespace GainTest
             MandatorySuccess = false;
             Priority = 19;
             Type = "Special Test";
-            InstrumentList.Add(InstrumentDescriptor.MAGPIX);
-            InstrumentList.Add(InstrumentDescriptor.MAGPIX2);
-            InstrumentList.Add(InstrumentDescriptor.BIOPLEX100);
-            InstrumentList.Add(InstrumentDescriptor.BIOPLEX200);
-            InstrumentList.Add(InstrumentDescriptor.BIOPLEX250I);
-            InstrumentList.Add(InstrumentDescriptor.BIOPLEXHTF);
-            InstrumentList.Add(InstrumentDescriptor.BIOPLEX3D);
+            InstrumentList.Add(InstrumentDescriptor.xfe24c);
+            InstrumentList.Add(InstrumentDescriptor.xfe8);
+            InstrumentList.Add(InstrumentDescriptor.xfe8Back);
+            InstrumentList.Add(InstrumentDescriptor.xfe8E);
+            InstrumentList.Add(InstrumentDescriptor.xfe96);
+            InstrumentList.Add(InstrumentDescriptor.xfe24);
+            InstrumentList.Add(InstrumentDescriptor.xfe96p);
 
             // Mark this test as released or not.
             Released = true;
@@ -242,7 +242,7 @@ namespace GainTest
 
             // The parameter cells above are filled even on Abort or Error. Per-well data is
             // skipped because the assay data sets may not hold all six plate ticks then.
-            if (Result == TestResult.Abort || Result == TestResult.Error)
+            if (Result == TestResult.Aborted || Result == TestResult.Failed)
                 return;
 
             var result = Xlsxwrapper.GetDefinedNameByKey("RESULTPOSITION");
@@ -470,28 +470,28 @@ namespace GainTest
 
         public override TestResult AnalyzeTestResults()
         {
-            TestResult result = TestResult.Pass;
+            TestResult result = TestResult.Passed;
 
             // All three assays must hold exactly six plate ticks, which is the six levels reported
             // in DoReport. This check also covers slots whose calibration did not run.
             for (int xx = 0; xx < 3; xx++)
                 if (myAssays[xx].AssayDataSet.PlateTickDataSets.Count != 6)
-                    result = TestResult.Abort;
+                    result = TestResult.Aborted;
 
             return result;
         }
 
         public override string GetResultDescription()
         {
-            if (Result == TestResult.Incomplete)
+            if (Result == TestResult.Unknown)
                 return "";
 
-            if (Result == TestResult.Abort)
+            if (Result == TestResult.Aborted)
             {
                 return "Test aborted";
             }
 
-            if (Result == TestResult.Fail)
+            if (Result == TestResult.Failed)
             {
                 return "The test failed.";
             }
@@ -742,21 +742,21 @@ namespace GainTest
             // is added, but the stage threshold is still pushed.
             if ((bool) TestParameters[5].Value)
             {
-                portList.Add(PortLocations.InjectorA);
+                portList.Add(PortLocations.A);
             }
             if ((bool) TestParameters[6].Value)
             {
-                portList.Add(PortLocations.InjectorB);
+                portList.Add(PortLocations.B);
             }
 
             if ((bool) TestParameters[7].Value)
             {
-                portList.Add(PortLocations.InjectorC);
+                portList.Add(PortLocations.C);
             }
 
             if ((bool) TestParameters[8].Value)
             {
-                portList.Add(PortLocations.InjectorD);
+                portList.Add(PortLocations.D);
             }
 
             if (portList.Count > 0)
@@ -883,7 +883,7 @@ namespace GainTest
                 // An injection start sets progress straight to position 12, the last entry of
                 // _actionDescription. It returns before the threshold scan, so nothing else
                 // changes on this event.
-                if (e.ProtocolIndex == ProtocolSubInstruction.InjectionStarted)
+                if (e.ProtocolIndex == ProtocolSubInstruction.Inject)
                 {
                     //Injection detected - Injection 
                     _position = 12;
@@ -896,7 +896,7 @@ namespace GainTest
                 {
                     // Only the CalibrationStarting sub-step of a recorded instruction switches the
                     // assay. Other sub-steps of the same instruction leave CurrentAssay as it is.
-                    if (_LoadCal[xx].Contains(e.Instruction) && e.ProtocolIndex == ProtocolSubInstruction.CalibrationStarting)
+                    if (_LoadCal[xx].Contains(e.Instruction) && e.ProtocolIndex == ProtocolSubInstruction.CalibrateSensors)
                     {
                         _currentAssayIndex = xx;
                         Controller.CurrentAssay = myAssays[_currentAssayIndex];

@@ -45,13 +45,13 @@ namespace InjectionTest
             Priority = 12; // The order on the tests executed, this value must be greater than 10 as 10 is the priority for the Procedural test
             Type = "INJECTION"; // The type of the test, it can be anything
 
-            InstrumentList.Add(InstrumentDescriptor.NTV100NRHS); // Which instruments are this test compatible with
-            InstrumentList.Add(InstrumentDescriptor.NTV100P);
-            InstrumentList.Add(InstrumentDescriptor.NTV200B);
-            InstrumentList.Add(InstrumentDescriptor.NTV100N4P);
-            InstrumentList.Add(InstrumentDescriptor.NTV100N4H2);
-            InstrumentList.Add(InstrumentDescriptor.NTV100N);
-            InstrumentList.Add(InstrumentDescriptor.NTV1004H3);
+            InstrumentList.Add(InstrumentDescriptor.xfe24c); // Which instruments are this test compatible with
+            InstrumentList.Add(InstrumentDescriptor.xfe8);
+            InstrumentList.Add(InstrumentDescriptor.xfe8Back);
+            InstrumentList.Add(InstrumentDescriptor.xfe8E);
+            InstrumentList.Add(InstrumentDescriptor.xfe96);
+            InstrumentList.Add(InstrumentDescriptor.xfe24);
+            InstrumentList.Add(InstrumentDescriptor.xfe96p);
 
             NeedUser = true; // This test requires the UI to be there
             Released = false; // Not released by default.
@@ -125,7 +125,7 @@ namespace InjectionTest
             if (!RunningFromUtility)
             {
                 // Normal mode, ask the user to remove any supporting plates if required
-                UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.VerifyCartridge, false, true);
+                UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge, false, true);
             }
             else
             {
@@ -145,7 +145,7 @@ namespace InjectionTest
                 Xlsxwrapper.SetValue(final_result.SheetName, final_result.StartColumn, UInt32.Parse(final_result.StartRow.ToString()), "FAILED", StyleMap["GRID_ERROR_STYLE"]);  // Fail color
             else if (Result == TestResult.Aborted)
                 Xlsxwrapper.SetValue(final_result.SheetName, final_result.StartColumn, UInt32.Parse(final_result.StartRow.ToString()), "ABORTED", StyleMap["GRID_ABORT_STYLE"]);  // Abort color
-            else if (Result == TestResult.UntestedNotAvailable)
+            else if (Result == TestResult.NotStarted)
                 Xlsxwrapper.SetValue(final_result.SheetName, final_result.StartColumn, UInt32.Parse(final_result.StartRow.ToString()), "NOT STARTED", StyleMap["GRID_ABORT_STYLE"]);  // Abort color
 
             // Save the test parameters used for the test.
@@ -156,7 +156,7 @@ namespace InjectionTest
             Xlsxwrapper.SetValueForNamedRange("DURATION", TestParameters[6].Value, null);
 
             // No reason to go farther if the test was aborted or not started
-            if (Result == TestResult.Aborted || Result == TestResult.UntestedNotAvailable)
+            if (Result == TestResult.Aborted || Result == TestResult.NotStarted)
                 return;
 
             // Get the references
@@ -281,7 +281,7 @@ namespace InjectionTest
                         }
                         else if (answer == TestAnswer.No)
                         { // Unload the cartridge
-                            if (UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.VerifyCartridge, false, true))
+                            if (UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge, false, true))
                                 return; // Abort
                         }
                     }
@@ -294,7 +294,7 @@ namespace InjectionTest
                         // No cartridge, ask the user to place it.
                         // The second to last parameter means confirm manually that the cartridge is placed, and the last one that there is no need to replace the cartridge once the id is deteted.
                         if (LoadCartridge(false, false, 0, 1, false, "Please place the cartridge and a supporting plate on the thermal tray. Make sure that all the injection ports were filled with the appropriate injection test liquid. Press OK when it is done.",
-                            ClientAttentionRequest.EnsureTestLiquid, true, true, true, "", true))
+                            ClientAttentionRequest.LoadCartridge, true, true, true, "", true))
                             return;
                     }
                 }
@@ -346,7 +346,7 @@ namespace InjectionTest
                 // BeginTest, LoadCartridge and UnloadCartridge return true to stop the test.
                 if (Controller.DoInject(ports, false))
                 {
-                    UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.VerifyCartridge, false, true);
+                    UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge, false, true);
                     CompleteTest(TestResult.Failed,"Error during injection.");
                     Controller.ControllerInjection.InjectionPressure = tempPressure;
                     Controller.ControllerInjection.InjectionDuration = tempDuration;
@@ -355,7 +355,7 @@ namespace InjectionTest
             }
             catch (Exception)
             {
-                UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.VerifyCartridge, false, true);
+                UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge, false, true);
                 CompleteTest(TestResult.Failed, "Exception during injection.");
                 Controller.ControllerInjection.InjectionPressure = tempPressure;
                 Controller.ControllerInjection.InjectionDuration = tempDuration;
@@ -367,7 +367,7 @@ namespace InjectionTest
                 return;
 
             // Eject the cartridge
-            if (UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.VerifyCartridge, false, true))
+            if (UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge, false, true))
                 return;
 
             // Ask the user if the injection was correct

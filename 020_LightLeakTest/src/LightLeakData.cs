@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using XFE.Infrastructure.FileHandler;
 using XFE.Infrastructure.Instrument.Controller;
 
 namespace LightLeakTest

@@ -13,7 +13,6 @@ using XFE.Infrastructure.Instrument.Controller;
 using XFE.Infrastructure;
 using XFE.Client.Domain.Assay.Data;
 using System.Xml.Linq;
-using XFE.Client.Domain.Factories;
 using Microsoft.Practices.Prism.Events;
 
 using DocumentFormat.OpenXml;
@@ -70,13 +69,13 @@ namespace LightLeakTest
             MandatorySuccess = false;
             Priority = 16;
             Type = "EO";
-            InstrumentList.Add(InstrumentDescriptor.GEMINI);
-            InstrumentList.Add(InstrumentDescriptor.EPOC);
-            InstrumentList.Add(InstrumentDescriptor.SPARK);
-            InstrumentList.Add(InstrumentDescriptor.CLARITY);
-            InstrumentList.Add(InstrumentDescriptor.ONDEMAND);
-            InstrumentList.Add(InstrumentDescriptor.NOVA);
-            InstrumentList.Add(InstrumentDescriptor.VORTEX);
+            InstrumentList.Add(InstrumentDescriptor.xfe24c);
+            InstrumentList.Add(InstrumentDescriptor.xfe8);
+            InstrumentList.Add(InstrumentDescriptor.xfe8Back);
+            InstrumentList.Add(InstrumentDescriptor.xfe8E);
+            InstrumentList.Add(InstrumentDescriptor.xfe96);
+            InstrumentList.Add(InstrumentDescriptor.xfe24);
+            InstrumentList.Add(InstrumentDescriptor.xfe96p);
             NeedUser = true;
             MinimumConnectionTime = TimeSpan.FromMinutes(5);
             Released = false;
@@ -164,7 +163,7 @@ namespace LightLeakTest
 
             if (myCurrentAssay != null)
             {
-                myCurrentAssay.ClearAssay(true, true);
+                AssayHelper.ClearAssay(myCurrentAssay);
             }
 
             _cartridgeBarcode = string.Empty;
@@ -210,19 +209,19 @@ namespace LightLeakTest
 
             // test status
             Cell = this.Xlsxwrapper.GetDefinedNameByKey("FINAL_RESULT");
-            if (Result == TestResult.PASSED)
+            if (Result == TestResult.Passed)
             {
                 this.Xlsxwrapper.SetValue(Cell.SheetName, Cell.StartColumn, UInt32.Parse(Cell.StartRow.ToString()), "PASSED", StyleMap["GRID_GOOD_STYLE"]);
             }
-            else if (Result == TestResult.FAILED)
+            else if (Result == TestResult.Failed)
             {
                 this.Xlsxwrapper.SetValue(Cell.SheetName, Cell.StartColumn, UInt32.Parse(Cell.StartRow.ToString()), "FAILED", StyleMap["GRID_ERROR_STYLE"]);
             }
-            else if (Result == TestResult.ABORTED)
+            else if (Result == TestResult.Aborted)
             {
                 this.Xlsxwrapper.SetValue(Cell.SheetName, Cell.StartColumn, UInt32.Parse(Cell.StartRow.ToString()), "ABORTED", StyleMap["GRID_ABORT_STYLE"]);
             }
-            else if (Result == TestResult.NOT_STARTED)
+            else if (Result == TestResult.NotStarted)
             {
                 this.Xlsxwrapper.SetValue(Cell.SheetName, Cell.StartColumn, UInt32.Parse(Cell.StartRow.ToString()), "NOT STARTED", StyleMap["GRID_ABORT_STYLE"]);
             }
@@ -234,7 +233,7 @@ namespace LightLeakTest
             this.Xlsxwrapper.SetValueForNamedRange("PARAM3", (int)TestParameters[2].Value);
 
             //When test is aborted then the result could not be found in plateTickDataSets
-            if (Result == TestResult.ABORTED || Result == TestResult.NOT_STARTED)
+            if (Result == TestResult.Aborted || Result == TestResult.NotStarted)
             {
                 return;
             }
@@ -406,11 +405,11 @@ namespace LightLeakTest
                 // whether the cartridge swap has already happened.
                 if (_step == 1)
                 {
-                    UnloadCartridge(_position, _range, "Please remove the cartridge and the calibrant plate from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.ClientExclamation);
+                    UnloadCartridge(_position, _range, "Please remove the cartridge and the calibrant plate from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge);
                 }
                 else
                 {
-                    UnloadCartridge(_range, _range, "Please remove the unspotted cartridge and the supporting plate from the tray.", true, true, ClientAttentionRequest.ClientExclamation);
+                    UnloadCartridge(_range, _range, "Please remove the unspotted cartridge and the supporting plate from the tray.", true, true, ClientAttentionRequest.RemoveCartridge);
                 }
             }
             else
@@ -451,7 +450,7 @@ namespace LightLeakTest
                     if (result == TestAnswer.No)
                     {
                         // Move out the cartridge in the rack and wait for user
-                        if (UnloadCartridge(_position, _range, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.ClientExclamation))
+                        if (UnloadCartridge(_position, _range, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge))
                         {
                             return;
                         }
@@ -462,7 +461,7 @@ namespace LightLeakTest
                 {
                     // force the CartridgeWasInserted flag to false. Otherwise if the user has inserted a cartridge and after that he answers "No" to the question above
                     // we won't be able to tell if the instrument needs calibration or not (Cartridge sensor is false but still cartridge in the thermal tray).
-                    if (LoadCartridge(true, true, _position, _range, false, "", ClientAttentionRequest.ClientLoad))
+                    if (LoadCartridge(true, true, _position, _range, false, "", ClientAttentionRequest.LoadCartridge))
                     {
                         return;
                     }
@@ -470,19 +469,19 @@ namespace LightLeakTest
             }
             catch (Exception e)
             {
-                this.CompleteTest(TestResult.FAILED, "Exception during Test preparation");
+                this.CompleteTest(TestResult.Failed, "Exception during Test preparation");
                 return;
             }
 
             // Turn off LEDs
             this.Controller.ControllerEO.AllLEDOff(String.Empty, false);
 
-            if (GoTo(MotorAxis.Thermal, MotorPosition.READ, _position, _range))
+            if (GoTo(MotorAxis.X, MotorPosition.Measure, _position, _range))
             {
                 return;
             }
 
-            if (GoTo(MotorAxis.Magnet, MotorPosition.READ, _position, _range))
+            if (GoTo(MotorAxis.Z, MotorPosition.Measure, _position, _range))
             {
                 return;
             }
@@ -501,15 +500,15 @@ namespace LightLeakTest
                 // completing the test so the operator can recover it.
                 if (Controller.DoCalibration(Controller.ControllerEO.GetAvailableAnalytes(), true, true, false, false, false, false, false, true))
                 {
-                    UnloadCartridge(_position, _range, "Please remove the cartridge and the calibrant plate from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.ClientExclamation);
-                    CompleteTest(TestResult.ABORTED, "The calibration was not successful.");
+                    UnloadCartridge(_position, _range, "Please remove the cartridge and the calibrant plate from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge);
+                    CompleteTest(TestResult.Aborted, "The calibration was not successful.");
                     return;
                 }
             }
             catch (Exception e)
             {
-                UnloadCartridge(_position, _range, "Please remove the cartridge and the calibrant plate from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.ClientExclamation);
-                CompleteTest(TestResult.ABORTED, "Exception was thrown during calibration");
+                UnloadCartridge(_position, _range, "Please remove the cartridge and the calibrant plate from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge);
+                CompleteTest(TestResult.Aborted, "Exception was thrown during calibration");
                 return;
             }
 
@@ -525,7 +524,7 @@ namespace LightLeakTest
             // Unloading calibration cartridge
             try
             {
-                if (UnloadCartridge(_position, _range, "Please remove the calibration cartridge and replace with an unspotted light leak cartridge. Press OK when it is done.", true, true, ClientAttentionRequest.ClientExclamation))
+                if (UnloadCartridge(_position, _range, "Please remove the calibration cartridge and replace with an unspotted light leak cartridge. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge))
                 {
                     return;
                 }
@@ -545,7 +544,7 @@ namespace LightLeakTest
 
             try
             {
-                if (LoadCartridge(false, false, _position, _range, false, "Please replace the cartridge and the calibrant plate by an unspotted cartridge on a supporting plate. Make sure to remove the lid. Press OK when it is done.", ClientAttentionRequest.ClientLoadManual, false))
+                if (LoadCartridge(false, false, _position, _range, false, "Please replace the cartridge and the calibrant plate by an unspotted cartridge on a supporting plate. Make sure to remove the lid. Press OK when it is done.", ClientAttentionRequest.LoadCartridge, false))
                 {
                     return;
                 }
@@ -575,15 +574,15 @@ namespace LightLeakTest
             }
             catch (Exception e)
             {
-                UnloadCartridge(_range, _range, "Please remove the unspotted cartridge and the supporting plate from the tray.", true, true, ClientAttentionRequest.ClientExclamation);
-                CompleteTest(TestResult.FAILED, "Exception was thrown during measure");
+                UnloadCartridge(_range, _range, "Please remove the unspotted cartridge and the supporting plate from the tray.", true, true, ClientAttentionRequest.RemoveCartridge);
+                CompleteTest(TestResult.Failed, "Exception was thrown during measure");
                 return;
             }
 
             // Move out the cartridge from the thermal tray
             try
             {
-                if (UnloadCartridge(_range, _range, "Please remove the unspotted cartridge and the supporting plate from the tray.", true, true, ClientAttentionRequest.ClientInteraction, true))
+                if (UnloadCartridge(_range, _range, "Please remove the unspotted cartridge and the supporting plate from the tray.", true, true, ClientAttentionRequest.RemoveCartridge, true))
                 {
                     return;
                 }
@@ -601,7 +600,7 @@ namespace LightLeakTest
             // fails outright.
             if (myCurrentAssay.AssayDataSet.PlateTickDataSets.Count == 0)
             {
-                return TestResult.FAILED;
+                return TestResult.Failed;
             }
 
             foreach (string analyte in Controller.ControllerEO.GetAvailableAnalytes())
@@ -641,7 +640,7 @@ namespace LightLeakTest
                 _TestData.Add(analyte, tempData);
             }
 
-            TestResult retResult = TestResult.PASSED;
+            TestResult retResult = TestResult.Passed;
             foreach (string analyte in Controller.ControllerEO.GetAvailableAnalytes())
             {
                 foreach (var tmpData in _TestData[analyte])
@@ -652,7 +651,7 @@ namespace LightLeakTest
                     {
                         if (tmpData.DataPass[c] == false)
                         {
-                            retResult = TestResult.FAILED;
+                            retResult = TestResult.Failed;
                         }
                     }
                 }
@@ -700,17 +699,17 @@ namespace LightLeakTest
                     AddCell(arow, TimeLvlDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].TimeStamp.ToString(@"hh\:mm\:ss"));
 
                     //O2
-                    AddCell(arow, O2RefDarkDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["O2"].LedOffReferenceValues[well]);
-                    AddCell(arow, O2RefLightDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["O2"].LedOnReferenceValues[well]);
-                    AddCell(arow, O2DarkDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["O2"].LedOffEmissionValues[well]);
-                    AddCell(arow, O2LightDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["O2"].LedOnEmissionValues[well]);
+                    AddCell(arow, O2RefDarkDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["O2"].ReferenceOffValues[well]);
+                    AddCell(arow, O2RefLightDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["O2"].ReferenceOnValues[well]);
+                    AddCell(arow, O2DarkDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["O2"].EmissionOffValues[well]);
+                    AddCell(arow, O2LightDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["O2"].EmissionOnValues[well]);
                     AddCell(arow, O2CorEmDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["O2"].CorrectedEmissionValues[well], StyleMap["NUMBER_STYLE"]);
 
                     //PH
-                    AddCell(arow, PhRefDarkDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["pH"].LedOffReferenceValues[well]);
-                    AddCell(arow, PhRefLightDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["pH"].LedOnReferenceValues[well]);
-                    AddCell(arow, PhDarkDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["pH"].LedOffEmissionValues[well]);
-                    AddCell(arow, PhLightDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["pH"].LedOnEmissionValues[well]);
+                    AddCell(arow, PhRefDarkDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["pH"].ReferenceOffValues[well]);
+                    AddCell(arow, PhRefLightDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["pH"].ReferenceOnValues[well]);
+                    AddCell(arow, PhDarkDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["pH"].EmissionOffValues[well]);
+                    AddCell(arow, PhLightDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["pH"].EmissionOnValues[well]);
                     AddCell(arow, PhCorEmDatum.StartColumn, myCurrentAssay.AssayDataSet.PlateTickDataSets[nlvl].AnalyteDataSetsByAnalyteName["pH"].CorrectedEmissionValues[well], StyleMap["NUMBER_STYLE"]);
 
                     // next row
@@ -803,23 +802,23 @@ namespace LightLeakTest
         private void OnCalibrationData(CalibrationEventData obj)
         {
             // event should not be processed if the test has been aborted (i.e. let the operation continue)
-            if (Status != TestStatus.InProcess)
+            if (Status != TestStatus.Running)
             {
                 return;
             }
 
-            if (obj.Step == XFE.Client.Domain.CalibrationStep.Autozero || obj.Step == XFE.Client.Domain.CalibrationStep.LEDCalibration)
+            if (obj.Step == CalibrationStep.AutoZeroOffset || obj.Step == CalibrationStep.LEDCalibration)
             {
-                if (Status == TestStatus.InProcess)
+                if (Status == TestStatus.Running)
                 {
                     _position++;
-                    if (obj.Step == XFE.Client.Domain.CalibrationStep.Autozero)
+                    if (obj.Step == CalibrationStep.AutoZeroOffset)
                     {
                         // Each Autozero and LED calibration event advances _position by one, so
                         // _position moves toward the _range computed in ResetTest.
                         SetTestProgress("Autozero " + obj.Analyte, _position, _range);
                     }
-                    else if (obj.Step == XFE.Client.Domain.CalibrationStep.LEDCalibration)
+                    else if (obj.Step == CalibrationStep.LEDCalibration)
                     {
                         SetTestProgress("AutoLED " + obj.Analyte, _position, _range);
                     }
@@ -830,7 +829,7 @@ namespace LightLeakTest
         private void OnNewRate(RateRangeEventData obj)
         {
             // event should not be processed if the test has been aborted (i.e. let the operation continue)
-            if (Status != TestStatus.InProcess)
+            if (Status != TestStatus.Running)
             {
                 return;
             }

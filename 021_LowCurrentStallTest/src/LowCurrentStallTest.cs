@@ -54,13 +54,13 @@ namespace LowCurrentStallTest
             Priority = 4;
             Type = "MOTOR";
             NeedUser = false;
-            InstrumentList.Add(InstrumentDescriptor.MOTOR);
-            InstrumentList.Add(InstrumentDescriptor.PUMP);
-            InstrumentList.Add(InstrumentDescriptor.THERMAL);
-            InstrumentList.Add(InstrumentDescriptor.ENVIRONMENTAL);
-            InstrumentList.Add(InstrumentDescriptor.AMBIENTLIGHT);
-            InstrumentList.Add(InstrumentDescriptor.FLUORESCENCE);
-            InstrumentList.Add(InstrumentDescriptor.LMM);
+            InstrumentList.Add(InstrumentDescriptor.xfe24c);
+            InstrumentList.Add(InstrumentDescriptor.xfe8);
+            InstrumentList.Add(InstrumentDescriptor.xfe8Back);
+            InstrumentList.Add(InstrumentDescriptor.xfe8E);
+            InstrumentList.Add(InstrumentDescriptor.xfe96);
+            InstrumentList.Add(InstrumentDescriptor.xfe24);
+            InstrumentList.Add(InstrumentDescriptor.xfe96p);
             Released = false;
 
             // Manual-reset, so once it is set it stays signalled until it is reset explicitly.
@@ -189,7 +189,7 @@ namespace LowCurrentStallTest
                                 "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.",
                                 true,
                                 true,
-                                ClientAttentionRequest.OKBrowseEventArgId,
+                                ClientAttentionRequest.RemoveCartridge,
                                 false,
                                 true);
 
@@ -208,7 +208,7 @@ namespace LowCurrentStallTest
 
             // The head is positioned over the Y axis before the Z cycling; if that aborts, the DAC
             // counts have already been lowered, so restoring them falls to TestAbortTask.
-            bool abort = GoTo(MotorAxis.Y, MotorPosition.Above, _position, _range, true);
+            bool abort = GoTo(MotorAxis.Z, MotorPosition.Home, _position, _range, true);
             if (abort) { return; }
 
             // The cycle count is re-read from the parameter on every pass; each pass records one
@@ -231,8 +231,8 @@ namespace LowCurrentStallTest
                     // issued here; only a real stall ends as Fail.
                     if (!abort2)
                     {
-                        GoTo(MotorAxis.Z, MotorPosition.Above, _position, _range, true);
-                        CompleteTest(TestResult.Fail, "Stall Detected");
+                        GoTo(MotorAxis.Z, MotorPosition.Home, _position, _range, true);
+                        CompleteTest(TestResult.Failed, "Stall Detected");
                     }
                     return;
                 }
@@ -243,7 +243,7 @@ namespace LowCurrentStallTest
 
                 // The upward move passes false as the last GoTo argument, unlike the downward
                 // move.
-                abort2 = GoTo(MotorAxis.Z, MotorPosition.Above, _position, _range, false);
+                abort2 = GoTo(MotorAxis.Z, MotorPosition.Home, _position, _range, false);
                 if (Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z) == MotorStatus.Stalled | abort2)
                 {
                     Controller.ControllerMotor.ZStallSensing = _previousZ;
@@ -252,8 +252,8 @@ namespace LowCurrentStallTest
                     _up.Add(false);
                     if (!abort2)
                     {
-                        GoTo(MotorAxis.Z, MotorPosition.Above, _position, _range, true);
-                        CompleteTest(TestResult.Fail, "Stall Detected");
+                        GoTo(MotorAxis.Z, MotorPosition.Home, _position, _range, true);
+                        CompleteTest(TestResult.Failed, "Stall Detected");
                     }
                     return;
                 }
@@ -276,7 +276,7 @@ namespace LowCurrentStallTest
             Controller.ControllerMotor.ZStallDACCount = _previousCurrent;
             Controller.ControllerMotor.ZOperationDACCount = _previousOpCurrent;
             // The final move up happens after the restore, so it runs at the original current.
-            GoTo(MotorAxis.Z, MotorPosition.Above, _position, _range, true);
+            GoTo(MotorAxis.Z, MotorPosition.Home, _position, _range, true);
 
             CompleteTest();
         }
@@ -296,15 +296,15 @@ namespace LowCurrentStallTest
         public override void DoReport()
         {
             DefinedNameVal dnv = Xlsxwrapper.GetDefinedNameByKey("FINAL_RESULT");
-            if (Result == TestResult.Pass)
+            if (Result == TestResult.Passed)
             {
                 Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, UInt32.Parse(dnv.StartRow.ToString()), "PASSED", StyleMap["GRID_GOOD_STYLE"]);
             }
-            else if (Result == TestResult.Fail)
+            else if (Result == TestResult.Failed)
             {
                 Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, UInt32.Parse(dnv.StartRow.ToString()), "FAILED", StyleMap["GRID_ERROR_STYLE"]);
             }
-            else if (Result == TestResult.Abort)
+            else if (Result == TestResult.Aborted)
             {
                 Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, UInt32.Parse(dnv.StartRow.ToString()), "ABORTED", StyleMap["GRID_ABORT_STYLE"]);
             }
@@ -315,7 +315,7 @@ namespace LowCurrentStallTest
 
             // Aborted or unstarted runs get only the final verdict cell, with no parameters or
             // cycle grid.
-            if (Result == TestResult.Abort || Result == TestResult.NotStarted)
+            if (Result == TestResult.Aborted || Result == TestResult.NotStarted)
             {
                 return;
             }
@@ -366,22 +366,22 @@ namespace LowCurrentStallTest
         /// </summary>
         public override TestResult AnalyzeTestResults()
         {
-            return (TestResult.Pass);
+            return (TestResult.Passed);
         }
 
         public override string GetResultDescription()
         {
-            if (Result == TestResult.None)
+            if (Result == TestResult.Unknown)
             {
                 return string.Empty;
             }
 
-            if (Result == TestResult.Abort)
+            if (Result == TestResult.Aborted)
             {
                 return ("Test aborted");
             }
 
-            if (Result == TestResult.Fail)
+            if (Result == TestResult.Failed)
             {
                 return ("Test Failed");
             }

@@ -42,9 +42,9 @@ namespace MotorStallTest
 
             /*******************************/
             // Instrument Applicability
-            InstrumentList.Add(InstrumentDescriptor.A);
-            InstrumentList.Add(InstrumentDescriptor.B);
-            InstrumentList.Add(InstrumentDescriptor.C);
+            InstrumentList.Add(InstrumentDescriptor.xfe24);
+            InstrumentList.Add(InstrumentDescriptor.xfe8);
+            InstrumentList.Add(InstrumentDescriptor.xfe96);
 
             Released = false;
 
@@ -110,7 +110,7 @@ namespace MotorStallTest
                 // loading a fresh one under operator guidance.
                 if (Controller.CartridgeDetected)
                 {
-                    if (UnloadCartridge(3, 4, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.REMOVE_CARTRIDGE_TRAY_EMPTY, false, true))
+                    if (UnloadCartridge(3, 4, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge, false, true))
                     {
                         return;
                     }
@@ -119,7 +119,7 @@ namespace MotorStallTest
 
                 if (!Controller.CartridgeDetected)
                 {
-                    if (LoadCartridge(false, false, 0, _range, false, "Please place the cartridge and a supporting plate on the thermal tray. Press OK when it is done.", ClientAttentionRequest.PLACE_CARTRIDGE_TRAY_EMPTY, true, true, true, "", true))
+                    if (LoadCartridge(false, false, 0, _range, false, "Please place the cartridge and a supporting plate on the thermal tray. Press OK when it is done.", ClientAttentionRequest.LoadCartridge, true, true, true, "", true))
                         return;
                 }
 
@@ -128,15 +128,15 @@ namespace MotorStallTest
             {
                 // Any exception while preparing the cartridge ends the run as FAILED before any
                 // motor moves.
-                CompleteTest(TestResult.FAILED, "Exception during Test preparation");
+                CompleteTest(TestResult.Failed, "Exception during Test preparation");
                 return;
             }
 
-            if ((Controller.Descriptor == InstrumentDescriptor.A) || (Controller.Descriptor == InstrumentDescriptor.B) || (Controller.Descriptor == InstrumentDescriptor.C))
+            if ((Controller.Descriptor == InstrumentDescriptor.xfe24) || (Controller.Descriptor == InstrumentDescriptor.xfe8) || (Controller.Descriptor == InstrumentDescriptor.xfe96))
             {
 
                 //Move X axis to the thermal tray to place the lid
-                if (GoTo(MotorAxis.X, MotorPosition.THERMAL_TRAY, _position, _range, true))
+                if (GoTo(MotorAxis.X, MotorPosition.Load, _position, _range, true))
                 {
                     return;
                 }
@@ -144,7 +144,7 @@ namespace MotorStallTest
 
                 //Tell user to place lid, okay to continue
                 SetTestProgress("Put Lid", _position, _range, true);
-                if (LoadPlate(_position, _range, "Put a lid on the plate. Press OK to Continue.", ClientAttentionRequest.REMOVE_LID))
+                if (LoadPlate(_position, _range, "Put a lid on the plate. Press OK to Continue.", ClientAttentionRequest.InsertLidBeforeResume))
                 {
                     return;
                 }
@@ -154,7 +154,7 @@ namespace MotorStallTest
                 _LIDIsON = true;
 
                 //Move X axis to the lid position
-                if (GoTo(MotorAxis.X, MotorPosition.LID, _position, _range, true))
+                if (GoTo(MotorAxis.X, MotorPosition.Measure, _position, _range, true))
                 {
                     return;
                 }
@@ -164,14 +164,14 @@ namespace MotorStallTest
                 SetTestProgress("Testing Z stall", _position, _range, true);
                 // The final argument is false here, unlike the ordinary moves; the result is
                 // judged afterwards from the motor status rather than from the return value alone.
-                if (GoTo(MotorAxis.Z, MotorPosition.LID, _position, _range, false))
+                if (GoTo(MotorAxis.Z, MotorPosition.Measure, _position, _range, false))
                 {
                     return;
                 }
 
                 // Z passes only if the motor reports STALLED after driving down onto the lid; any
                 // other status leaves _ZStall false and the test fails.
-                if (Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z) == MotorStatus.STALLED)
+                if (Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z) == MotorStatus.Stalled)
                 {
                     _ZStall = true;
                     // Only when NumWellsPerAnalyte is 8 does a Z stall also set GripperStatus on
@@ -183,7 +183,7 @@ namespace MotorStallTest
                 }
 
                 // Go back to Shuttle Top (Home Position)
-                if (GoTo(MotorAxis.Z, MotorPosition.HOME, _position, _range, true))
+                if (GoTo(MotorAxis.Z, MotorPosition.Home, _position, _range, true))
                 {
                     return;
                 }
@@ -199,11 +199,11 @@ namespace MotorStallTest
             _position++;
             // Only CANCEL aborts; any other answer continues to the X stall check. X is sent home
             // before aborting so the shuttle is not left at the lid position.
-            if (AskForUserInput(TestMessageID.BLOCK_DOOR, "Block door. Press OK to Continue.", TestAnswerType.YES_NO_CANCEL) == TestAnswer.CANCEL)
+            if (AskForUserInput(TestMessageID.BLOCK_DOOR, "Block door. Press OK to Continue.", TestAnswerType.YesNoCancel) == TestAnswer.Cancel)
             {
-                GoTo(MotorAxis.X, MotorPosition.HOME, _position, _range, true);
+                GoTo(MotorAxis.X, MotorPosition.Home, _position, _range, true);
                 AbortTest();
-                CompleteTest(TestResult.ABORTED, "Test was Aborted");
+                CompleteTest(TestResult.Aborted, "Test was Aborted");
                 return;
             }
 
@@ -211,42 +211,42 @@ namespace MotorStallTest
             SetTestProgress("Testing X stall", _position, _range, true);
             // The door is blocked at this point, so X driving toward the thermal tray is expected
             // to stall; the status check below is what records the pass.
-            if (GoTo(MotorAxis.X, MotorPosition.THERMAL_TRAY, _position, _range, false))
+            if (GoTo(MotorAxis.X, MotorPosition.Load, _position, _range, false))
             {
                 return;
             }
 
-            if (Controller.ControllerMotor.GetMotorStatus(MotorAxis.X) == MotorStatus.STALLED)
+            if (Controller.ControllerMotor.GetMotorStatus(MotorAxis.X) == MotorStatus.Stalled)
             {
                 _XStall = true;
             }
 
             //Move the X axis to Shuttle Home (HOME) position
-            if (GoTo(MotorAxis.X, MotorPosition.HOME, _position, _range, true))
+            if (GoTo(MotorAxis.X, MotorPosition.Home, _position, _range, true))
             {
                 return;
             }
 
             //Ask user to unlock door, okay to continue
             _position++;
-            AskForUserInput(TestMessageID.UNLOCK_DOOR, "Stop blocking door. Press OK to Continue.", TestAnswerType.YES_NO);
+            AskForUserInput(TestMessageID.UNLOCK_DOOR, "Stop blocking door. Press OK to Continue.", TestAnswerType.YesNo);
 
             //move x axis to THERMAL_TRAY position
-            if (GoTo(MotorAxis.X, MotorPosition.THERMAL_TRAY, _position, _range, true))
+            if (GoTo(MotorAxis.X, MotorPosition.Load, _position, _range, true))
             {
                 return;
             }
 
             //Remove Lid from Plate
             SetTestProgress("Remove Lid", _position, _range, true);
-            if (EjectPlate(_position, _range, "Remove lid from the plate. Press OK to Continue.", ClientAttentionRequest.EJECT_PLATE))
+            if (EjectPlate(_position, _range, "Remove lid from the plate. Press OK to Continue.", ClientAttentionRequest.RemovePlate))
             {
                 return;
             }
 
             // unload cartridge
             _position++;
-            if (UnloadCartridge(_position, _range, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.REMOVE_CARTRIDGE_TRAY_EMPTY, false, true))
+            if (UnloadCartridge(_position, _range, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge, false, true))
             {
                 return;
             }
@@ -283,24 +283,24 @@ namespace MotorStallTest
                 if (_LIDIsON)
                 {
                     // Move the X axis to the THERMAL_TRAY position
-                    if (GoTo(MotorAxis.X, MotorPosition.THERMAL_TRAY, _position, _range, true))
+                    if (GoTo(MotorAxis.X, MotorPosition.Load, _position, _range, true))
                     {
                         // If a recovery move reports a stop, the remaining recovery steps,
                         // including the cartridge unload, are skipped.
                         return;
                     }
 
-                    AskForUserInput(TestMessageID.ABORT_REMOVE_LID, "Remove lid from the plate. Press OK to Continue.", TestAnswerType.YES_NO);
+                    AskForUserInput(TestMessageID.ABORT_REMOVE_LID, "Remove lid from the plate. Press OK to Continue.", TestAnswerType.YesNo);
 
                     // move x axis to HOME position
-                    if (GoTo(MotorAxis.X, MotorPosition.HOME, _position, _range, true))
+                    if (GoTo(MotorAxis.X, MotorPosition.Home, _position, _range, true))
                     {
                         return;
                     }
                 }
                 // Uses position 0 of range 1 because this step runs outside the normal progress
                 // sequence.
-                UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.REMOVE_CARTRIDGE_TRAY_EMPTY, false, true);
+                UnloadCartridge(0, 1, "Please remove the plate and cartridge from the thermal tray. Press OK when it is done.", true, true, ClientAttentionRequest.RemoveCartridge, false, true);
             }
 
             else
@@ -320,26 +320,26 @@ namespace MotorStallTest
             dnv = Xlsxwrapper.GetDefinedNameByKey("FINAL_RESULT");
 
             //TestResult
-            if (Result == TestResult.PASSED)
+            if (Result == TestResult.Passed)
             {
                 Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, UInt32.Parse(dnv.StartRow.ToString()), "PASSED", StyleMap["GRID_GOOD_STYLE"]);
             }
-            else if (Result == TestResult.FAILED)
+            else if (Result == TestResult.Failed)
             {
                 Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, UInt32.Parse(dnv.StartRow.ToString()), "FAILED", StyleMap["GRID_ERROR_STYLE"]);
             }
-            else if (Result == TestResult.ABORTED)
+            else if (Result == TestResult.Aborted)
             {
                 Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, UInt32.Parse(dnv.StartRow.ToString()), "ABORTED", StyleMap["GRID_ABORT_STYLE"]);
             }
-            else if (Result == TestResult.NOT_STARTED)
+            else if (Result == TestResult.NotStarted)
             {
                 Xlsxwrapper.SetValue(dnv.SheetName, dnv.StartColumn, UInt32.Parse(dnv.StartRow.ToString()), "NOT STARTED", StyleMap["GRID_ABORT_STYLE"]);
             }
 
             // Aborted or never-started runs get only the overall result; per-axis cells stay as
             // the template has them, since the stall flags are not meaningful.
-            if ((Result == TestResult.ABORTED) || (Result == TestResult.NOT_STARTED))
+            if ((Result == TestResult.Aborted) || (Result == TestResult.NotStarted))
             {
                 return;
             }
@@ -370,24 +370,24 @@ namespace MotorStallTest
         {
             // Both axes must stall to pass; a missing stall on either one fails the whole test.
             if ((!_XStall) || (!_ZStall))
-                return TestResult.FAILED;
+                return TestResult.Failed;
             else
-                return TestResult.PASSED;
+                return TestResult.Passed;
         }
 
         public override string GetResultDescription()
         {
-            if (Result == TestResult.UNDEFINED)
+            if (Result == TestResult.Unknown)
             {
                 return string.Empty;
             }
 
-            if (Result == TestResult.ABORTED)
+            if (Result == TestResult.Aborted)
             {
                 return "Test aborted";
             }
 
-            if (Result == TestResult.FAILED)
+            if (Result == TestResult.Failed)
             {
                 // Each failing combination of the two flags gets its own message; a FAILED result
                 // with both flags true falls through to the passed text.

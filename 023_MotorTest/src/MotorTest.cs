@@ -60,12 +60,12 @@ namespace MotorTest
             _zHome = false;
             _xFinalHome = false;
             _zFinalHome = false;
-            _xMeasureStatus = MotorStatus.UnStarted;
-            _xHomeStatus = MotorStatus.UnStarted;
-            _zLoadStatus = MotorStatus.UnStarted;
-            _zHomeStatus = MotorStatus.UnStarted;
-            _xFinalHomeStatus = MotorStatus.UnStarted;
-            _zFinalHomeStatus = MotorStatus.UnStarted;
+            _xMeasureStatus = MotorStatus.WillNotRun;
+            _xHomeStatus = MotorStatus.WillNotRun;
+            _zLoadStatus = MotorStatus.WillNotRun;
+            _zHomeStatus = MotorStatus.WillNotRun;
+            _xFinalHomeStatus = MotorStatus.WillNotRun;
+            _zFinalHomeStatus = MotorStatus.WillNotRun;
             // -10 marks a position that was never read. It shows up in the report for any step
             // that did not run.
             _xHomePos = -10;
@@ -294,18 +294,18 @@ namespace MotorTest
                 return;
 
             // *********** Clear previous results ********** //
-            _xMeasureStatus = MotorStatus.UnStarted;
-            _xHomeStatus = MotorStatus.UnStarted;
-            _zLoadStatus = MotorStatus.UnStarted;
-            _zHomeStatus = MotorStatus.UnStarted;
+            _xMeasureStatus = MotorStatus.WillNotRun;
+            _xHomeStatus = MotorStatus.WillNotRun;
+            _zLoadStatus = MotorStatus.WillNotRun;
+            _zHomeStatus = MotorStatus.WillNotRun;
             // ********************************************** //
 
             // Move motor to Z-Home
             SetTestProgress("Moving motor to home position, Z-Axis", 1, 7);
             // Z is homed first, and again before the final X home, so Z is back at Home whenever X
             // travels between positions.
-            _zHome = MoveMotor(MotorAxis.Z_Axis, MotorPosition.Home);
-            _zHomeStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z_Axis);
+            _zHome = MoveMotor(MotorAxis.Z, MotorPosition.Home);
+            _zHomeStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z);
             // The position is read back right after the move, whatever the result, so the report
             // shows where the axis actually stopped. The cast truncates any fractional part.
             _zHomePos = (int)Controller.ControllerMotor.ZMotorPositionValue;
@@ -321,8 +321,8 @@ namespace MotorTest
 
             // Move motor to X-Home
             SetTestProgress("Moving motor to home position, X-Axis", 2, 7);
-            _xHome = MoveMotor(MotorAxis.X_Axis, MotorPosition.Home);
-            _xHomeStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X_Axis);
+            _xHome = MoveMotor(MotorAxis.X, MotorPosition.Home);
+            _xHomeStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X);
             _xHomePos = (int)Controller.ControllerMotor.XMotorPositionValue;
             if (CheckAbort())
             {
@@ -333,8 +333,8 @@ namespace MotorTest
 
             // Move motor to X-Measure
             SetTestProgress("Moving motor to measure position, X-Axis", 3, 7);
-            _xMeasure = MoveMotor(MotorAxis.X_Axis, MotorPosition.Measure);
-            _xMeasureStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X_Axis);
+            _xMeasure = MoveMotor(MotorAxis.X, MotorPosition.Measure);
+            _xMeasureStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X);
             _xMeasurePos = (int)Controller.ControllerMotor.XMotorPositionValue;
             if (CheckAbort())
             {
@@ -347,8 +347,8 @@ namespace MotorTest
             SetTestProgress("Moving motor to load position - Z-Axis", 4, 7);
             // This step relies on the previous step leaving X at Measure. If X did not get there,
             // MoveMotor refuses the Z move.
-            _zLoad = MoveMotor(MotorAxis.Z_Axis, MotorPosition.Load);
-            _zLoadStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z_Axis);
+            _zLoad = MoveMotor(MotorAxis.Z, MotorPosition.Load);
+            _zLoadStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z);
             _zLoadPos = (int)Controller.ControllerMotor.ZMotorPositionValue;
             if (CheckAbort() == true)
             {
@@ -360,8 +360,8 @@ namespace MotorTest
             // Move motor to Z-Home before X-Home
             SetTestProgress("Moving motor to home position, Z-Axis", 5, 7);
             // Z returns home before X does, reversing the outbound order.
-            _zFinalHome = MoveMotor(MotorAxis.Z_Axis, MotorPosition.Home);
-            _zFinalHomeStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z_Axis);
+            _zFinalHome = MoveMotor(MotorAxis.Z, MotorPosition.Home);
+            _zFinalHomeStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z);
             _zFinalHomePos = (int)Controller.ControllerMotor.ZMotorPositionValue;
             if (CheckAbort())
             {
@@ -372,8 +372,8 @@ namespace MotorTest
 
             // Move motor to X-Home
             SetTestProgress("Moving motor to home position, X-Axis", 6, 7);
-            _xFinalHome = MoveMotor(MotorAxis.X_Axis, MotorPosition.Home);
-            _xFinalHomeStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X_Axis);
+            _xFinalHome = MoveMotor(MotorAxis.X, MotorPosition.Home);
+            _xFinalHomeStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X);
             _xFinalHomePos = (int)Controller.ControllerMotor.XMotorPositionValue;
             if (CheckAbort())
             {
@@ -417,7 +417,7 @@ namespace MotorTest
             {
                 // Homing Z is always allowed, whatever X is doing. Only Z moves away from Home are
                 // gated.
-                if ((axis == MotorAxis.Z_Axis) && (position != MotorPosition.Home))
+                if ((axis == MotorAxis.Z) && (position != MotorPosition.Home))
                 {
                     if (Controller.ControllerMotor.XMotorPosition != MotorPosition.Measure)
                         return false;
@@ -425,7 +425,7 @@ namespace MotorTest
 
                 // The named position is converted to the axis's raw target value here, so the same
                 // MotorPosition can mean different values on X and Z.
-                return Controller.ControllerMotor.MoveToPosition(axis, Controller.ControllerMotor.MotorPositionToValue(axis, position));
+                return Controller.ControllerMotor.MoveToPosition(axis, Controller.ControllerMotor.GetMotorPositionValue(axis, position));
             }
             catch (Exception)
             {
@@ -607,7 +607,7 @@ namespace MotorTest
             Xlsxwrapper.SetValue(matchedSheetName,
                                       OpenXMLUtil.ColumnNumberToLabel(4),
                                       startZRow,
-                                      Controller.ControllerMotor.GetMotorPositionValue(MotorAxis.X_Axis, MotorPosition.Measure).ToString(),
+                                      Controller.ControllerMotor.GetMotorPositionValue(MotorAxis.X, MotorPosition.Measure).ToString(),
                                       StyleMap["CENTER_GRID_STYLE"]);
             Xlsxwrapper.SetValue(matchedSheetName,
                                       OpenXMLUtil.ColumnNumberToLabel(5),
@@ -645,7 +645,7 @@ namespace MotorTest
             Xlsxwrapper.SetValue(matchedSheetName,
                                       OpenXMLUtil.ColumnNumberToLabel(4),
                                       startZRow,
-                                      Controller.ControllerMotor.GetMotorPositionValue(MotorAxis.Z_Axis, MotorPosition.Load).ToString(),
+                                      Controller.ControllerMotor.GetMotorPositionValue(MotorAxis.Z, MotorPosition.Load).ToString(),
                                       StyleMap["CENTER_GRID_STYLE"]);
             Xlsxwrapper.SetValue(matchedSheetName,
                                       OpenXMLUtil.ColumnNumberToLabel(5),
@@ -796,13 +796,13 @@ namespace MotorTest
             NeedUser = false;
             // InstrumentList is added to on every call. OnImportsSatisfied runs once per composed
             // part, so entries are not duplicated in normal use.
-            InstrumentList.Add(InstrumentDescriptor.ControllerBoard);
-            InstrumentList.Add(InstrumentDescriptor.ControlSensor);
-            InstrumentList.Add(InstrumentDescriptor.Dispenser);
-            InstrumentList.Add(InstrumentDescriptor.GraspingMechanism);
-            InstrumentList.Add(InstrumentDescriptor.Motor);
-            InstrumentList.Add(InstrumentDescriptor.PipettingArm);
-            InstrumentList.Add(InstrumentDescriptor.InputDeck);
+            InstrumentList.Add(InstrumentDescriptor.xfe24c);
+            InstrumentList.Add(InstrumentDescriptor.xfe8);
+            InstrumentList.Add(InstrumentDescriptor.xfe8Back);
+            InstrumentList.Add(InstrumentDescriptor.xfe8E);
+            InstrumentList.Add(InstrumentDescriptor.xfe96);
+            InstrumentList.Add(InstrumentDescriptor.xfe24);
+            InstrumentList.Add(InstrumentDescriptor.xfe96p);
             Released = false;
             // The handle starts unsignalled and stays signalled once set, because it is a
             // manual-reset event.

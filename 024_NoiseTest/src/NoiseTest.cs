@@ -12,7 +12,6 @@ using XFE.Client.Domain;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Diagnostics;
-using XFE.Infrastructure.Administration;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Infrastructure.Instrument.Controller;
 
@@ -43,13 +42,13 @@ namespace NoiseTest
             Priority = 24;
             Type = "EO";
             NeedUser = false;
-            InstrumentList.Add(InstrumentDescriptor.Reader);
-            InstrumentList.Add(InstrumentDescriptor.Heater);
-            InstrumentList.Add(InstrumentDescriptor.SIM900);
-            InstrumentList.Add(InstrumentDescriptor.SIM928);
-            InstrumentList.Add(InstrumentDescriptor.DateTimeServer);
-            InstrumentList.Add(InstrumentDescriptor.Motion);
-            InstrumentList.Add(InstrumentDescriptor.BarcodeReader);
+            InstrumentList.Add(InstrumentDescriptor.xfe24c);
+            InstrumentList.Add(InstrumentDescriptor.xfe8);
+            InstrumentList.Add(InstrumentDescriptor.xfe8Back);
+            InstrumentList.Add(InstrumentDescriptor.xfe8E);
+            InstrumentList.Add(InstrumentDescriptor.xfe96);
+            InstrumentList.Add(InstrumentDescriptor.xfe24);
+            InstrumentList.Add(InstrumentDescriptor.xfe96p);
             MinimumConnectionTime = TimeSpan.FromMinutes(5);
 
             Released = false;
@@ -162,11 +161,11 @@ namespace NoiseTest
 
             // A true return from GoTo ends the test, so the X move must succeed before the Y move
             // is attempted.
-            if (GoTo(MotorAxis.X, MotorPosition.RIGHT, _position, _range, true))
+            if (GoTo(MotorAxis.X, MotorPosition.Measure, _position, _range, true))
             {
                 return;
             }
-            if (GoTo(MotorAxis.Y, MotorPosition.RIGHT, _position, _range, true))
+            if (GoTo(MotorAxis.Z, MotorPosition.Measure, _position, _range, true))
             {
                 return;
             }
@@ -177,13 +176,13 @@ namespace NoiseTest
                 if (base.Controller.DoCalibration(base.Controller.ControllerEO.GetAvailableAnalytes(),
                     true, false, false, false, false, false, false, false, false, false))
                 {
-                    CompleteTest(TestResult.ABORT, "The calibration was not successful.");
+                    CompleteTest(TestResult.Aborted, "The calibration was not successful.");
                     return;
                 }
             }
             catch (Exception)
             {
-                CompleteTest(TestResult.ABORT, "Exception was thrown during calibration");
+                CompleteTest(TestResult.Aborted, "Exception was thrown during calibration");
                 return;
             }
 
@@ -248,19 +247,19 @@ namespace NoiseTest
         public override void DoReport()
         {
             var FINAL_RESULT = Xlsxwrapper.GetDefinedNameByKey("FINAL_RESULT");
-            if (Result == TestResult.SUCCESS)
+            if (Result == TestResult.Passed)
             {
                 Xlsxwrapper.SetValue(FINAL_RESULT.SheetName, FINAL_RESULT.StartColumn, UInt32.Parse(FINAL_RESULT.StartRow.ToString()), "PASSED", StyleMap["GRID_GOOD_STYLE"]);
             }
-            else if (Result == TestResult.FAILED)
+            else if (Result == TestResult.Failed)
             {
                 Xlsxwrapper.SetValue(FINAL_RESULT.SheetName, FINAL_RESULT.StartColumn, UInt32.Parse(FINAL_RESULT.StartRow.ToString()), "FAILED", StyleMap["GRID_ERROR_STYLE"]);
             }
-            else if (Result == TestResult.ABORT)
+            else if (Result == TestResult.Aborted)
             {
                 Xlsxwrapper.SetValue(FINAL_RESULT.SheetName, FINAL_RESULT.StartColumn, UInt32.Parse(FINAL_RESULT.StartRow.ToString()), "ABORTED", StyleMap["GRID_ABORT_STYLE"]);
             }
-            else if (Result == TestResult.NOT_STARTED)
+            else if (Result == TestResult.NotStarted)
             {
                 Xlsxwrapper.SetValue(FINAL_RESULT.SheetName, FINAL_RESULT.StartColumn, UInt32.Parse(FINAL_RESULT.StartRow.ToString()), "NOT STARTED", StyleMap["GRID_ABORT_STYLE"]);
             }
@@ -270,7 +269,7 @@ namespace NoiseTest
 
             // For an aborted or unstarted run, only the verdict and the parameters are written,
             // because no deviations exist yet.
-            if (Result == TestResult.ABORT || Result == TestResult.NOT_STARTED)
+            if (Result == TestResult.Aborted || Result == TestResult.NotStarted)
             {
                 return;
             }
@@ -357,7 +356,7 @@ namespace NoiseTest
             //filter through _testData to find out if any of the tests will be classified as failure
             //Any failure will make the result FAILED but does not stop iteration
 
-            TestResult tr = TestResult.SUCCESS;
+            TestResult tr = TestResult.Passed;
             foreach (var Analyte in base.Controller.ControllerEO.GetAvailableAnalytes())
             {
                 List<double> chanStdDev = new List<double>();
@@ -399,7 +398,7 @@ namespace NoiseTest
                     // continues so that every channel's SD gets recorded for the report.
                     if (Math.Abs(stdDev) > (double)(TestParameters[2].Value))
                     {
-                        tr = TestResult.FAILED;
+                        tr = TestResult.Failed;
                     }
                 }
                 // DoReport reads _StdDev for every analyte present in _testData. This method must

@@ -7,12 +7,9 @@ using System.Windows;
 using System.Windows.Forms;
 using DocumentFormat.OpenXml;
 using XFE.Infrastructure;
-using XFE.Infrastructure.Concurrence;
 using XFE.Infrastructure.Diagnostics;
-using XFE.Infrastructure.Error;
 using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Tests.Services;
 using Test.TestBase;
 using XFE.Infrastructure.Instrument.Controller;
 
@@ -284,17 +281,17 @@ namespace VoltageTest
         {
             DefinedNameVal definedName = Xlsxwrapper.GetDefinedNameByKey("FINAL_RESULT");
 
-            if (Result == TestResult.Pass)
+            if (Result == TestResult.Passed)
             {
                 Xlsxwrapper.SetValue(definedName.SheetName, definedName.StartColumn, UInt32.Parse(definedName.StartRow.ToString()),
                         "PASSED", StyleMap["GRID_GOOD_STYLE"]);
             }
-            else if (Result == TestResult.Fail)
+            else if (Result == TestResult.Failed)
             {
                 Xlsxwrapper.SetValue(definedName.SheetName, definedName.StartColumn,UInt32.Parse(definedName.StartRow.ToString()),
                        "FAILED", StyleMap["GRID_ERROR_STYLE"]);
             }
-            else if (Result == TestResult.Abort)
+            else if (Result == TestResult.Aborted)
             {
                 Xlsxwrapper.SetValue(definedName.SheetName, definedName.StartColumn, UInt32.Parse(definedName.StartRow.ToString()),
                         "ABORTED", StyleMap["GRID_ABORT_STYLE"]);
@@ -306,7 +303,7 @@ namespace VoltageTest
             }
             // An aborted or not-started run reports only the final result. The status bit arrays
             // may never have been filled in that case, so the loops below must not run.
-            if (Result == TestResult.Abort || Result == TestResult.NotStarted)
+            if (Result == TestResult.Aborted || Result == TestResult.NotStarted)
             {
                 return;
             }
@@ -399,9 +396,9 @@ namespace VoltageTest
             // _hasVoltageErrors.
             if (_hasUnderVoltageErrors || _hasVoltageErrors || _hasOverloadVoltageErrors)
             {
-                return TestResult.Fail;
+                return TestResult.Failed;
             }
-            return TestResult.Pass;
+            return TestResult.Passed;
         }
 
         public override string GetExportTemplate()
@@ -412,19 +409,19 @@ namespace VoltageTest
         public override string GetResultDescription()
         {
             string desc = String.Empty;
-            if (Result == TestResult.Undefined)
+            if (Result == TestResult.Unknown)
             {
                 return string.Empty;
             }
-            else if (Result == TestResult.Abort)
+            else if (Result == TestResult.Aborted)
             {
                 return "Test aborted";
             }
-            else if (Result == TestResult.Pass)
+            else if (Result == TestResult.Passed)
             {
                 return "Test has no errors";
             }
-            else if (Result == TestResult.Fail)
+            else if (Result == TestResult.Failed)
             {
                 // Failure messages are appended in a fixed order: under-voltage, then overload,
                 // then voltage. Only the flags that are set contribute a message.
@@ -462,13 +459,13 @@ namespace VoltageTest
             Type = "VOLTAGE";
             NeedUser = false;
             // Mode "Live" or "Simulation"
-            InstrumentList.Add(InstrumentDescriptor.Live);
-            InstrumentList.Add(InstrumentDescriptor.SimulationWell8);
-            InstrumentList.Add(InstrumentDescriptor.LiveWell24);
-            InstrumentList.Add(InstrumentDescriptor.SimulationWell24);
-            InstrumentList.Add(InstrumentDescriptor.LiveWell96);
-            InstrumentList.Add(InstrumentDescriptor.LiveWell8);
-            InstrumentList.Add(InstrumentDescriptor.SimulationWell96);
+            InstrumentList.Add(InstrumentDescriptor.xfe24c);
+            InstrumentList.Add(InstrumentDescriptor.xfe8);
+            InstrumentList.Add(InstrumentDescriptor.xfe8Back);
+            InstrumentList.Add(InstrumentDescriptor.xfe8E);
+            InstrumentList.Add(InstrumentDescriptor.xfe96);
+            InstrumentList.Add(InstrumentDescriptor.xfe24);
+            InstrumentList.Add(InstrumentDescriptor.xfe96p);
             Released = false;
             // The handle is created unsignaled and in manual-reset mode.
             _waitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);

@@ -1214,7 +1214,7 @@ namespace Test.TestBase
             CompleteTest(Result, GetResultDescription());
         }
 
-        public void SetTestProgress(string ActionName, int Position, int Range, bool Status)
+        public void SetTestProgress(string ActionName, int Position, int Range, bool Status = true)
         {
             TestProgressEventBackground e = EventAggregator.GetEvent<TestProgressEventBackground>();
             TestProgressChange ProgressInfo = new TestProgressChange(Id, ActionName, Position, Range, Status);

@@ -114,6 +114,12 @@ namespace XFE.Infrastructure
             return label;
         }
 
+        /// <summary>The column number of a cell reference: "B3" is 2.</summary>
+        public static int GetColumnNumberFromCoordinate(string coordinate)
+        {
+            return ColumnLabelToNumber(new string(coordinate.TakeWhile(char.IsLetter).ToArray()));
+        }
+
         /// <summary>"A" is 1, "AA" is 27.</summary>
         public static int ColumnLabelToNumber(string label)
         {

@@ -175,8 +175,8 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         bool DoInject(List<int> PortList, bool SeperatedThread = true);
 
-        bool DoCalibration(IList<string> AnalytesToCalibrate, bool DoOffset, bool DoLED, bool LoadCartridge, bool ReadBarcode,
-            bool ManualAutozero, bool ManualLED, bool SeperatedThread, bool AddToCurrentAssay, bool UseNewCalibration, bool DoPreCalibration);
+        bool DoCalibration(IList<string> AnalytesToCalibrate, bool DoOffset = true, bool DoLED = true, bool LoadCartridge = false, bool ReadBarcode = false,
+            bool ManualAutozero = false, bool ManualLED = false, bool SeperatedThread = true, bool AddToCurrentAssay = true, bool UseNewCalibration = true, bool DoPreCalibration = false);
 
         bool DoLoadFirmwareOnBoard(BoardAddress Board, string FileName);
 
