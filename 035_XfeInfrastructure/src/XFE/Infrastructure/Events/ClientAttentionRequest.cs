@@ -3,6 +3,7 @@ namespace XFE.Infrastructure.Events
     /// <summary>What the controller asks of the user, or tells the user.</summary>
     public enum ClientAttentionRequest
     {
+        HomeTray,
         None,
         AskForInputOrderNumber,
         AskUserForPlateBarcode,
@@ -206,6 +207,9 @@ namespace XFE.Infrastructure.Events
         REMOVE_CARTRIDGE_PLATE,
         RebootWarning,
         RebootingWarning,
+        RecloseCover,
+        RecloseCoverAndDoor,
+        RecloseDoor,
         RemoveCartridge,
         RemovePlate,
         RepeatOperation,
@@ -228,6 +232,10 @@ namespace XFE.Infrastructure.Events
         TrayStoragePositionNotEmpty,
         TrayTempError,
         TurnPowerOffBeforeBootload,
+        UnCheckCoverAndDoorToFinishTempoSetting,
+        UnCheckCoverAndDoorToHomeTray,
+        UnCheckDoorToFinishTempoSetting,
+        UnCheckDoorToHomeTray,
         Unknown,
         UnknownServiceFault,
         UnloadCartridge,

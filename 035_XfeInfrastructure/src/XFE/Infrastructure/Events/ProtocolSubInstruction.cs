@@ -29,6 +29,7 @@ namespace XFE.Infrastructure.Events
         Mix,
         OffsetCalibrate,
         PreLoad,
+        Temperature,
         TemperatureAlarm,
         UnloadCartridge,
         Wait,
