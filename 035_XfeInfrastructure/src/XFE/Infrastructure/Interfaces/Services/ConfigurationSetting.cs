@@ -97,6 +97,7 @@ namespace XFE.Infrastructure.Interfaces.Services
         TrayTemperatureMonitoringThreshold,
         UseNewCalibrationMethod,
         UseSSL,
+        UtilityLocalContentPath,
         WellMeasureOnInjection,
         WellVolume,
         XBarcode,
