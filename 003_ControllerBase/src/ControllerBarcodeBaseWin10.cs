@@ -117,9 +117,13 @@ namespace ControllerBase
             return Connected;
         }
 
+        /// <summary>Seconds the last read took.</summary>
+        public double CaptureTime { get; private set; }
+
         /// <summary>Pulls the software trigger and returns the label decoded within the timeout, or "".</summary>
         private string Read()
         {
+            DateTime start = DateTime.Now;
             if (!Connected)
             {
                 ControllerMonitoring?.XFECommunication?.PublishError("ControllerBarcodeBaseWin10.Read; Scanner Not connected.");
@@ -130,6 +134,7 @@ namespace ControllerBase
             _scanner.StartSoftwareTriggerAsync().GetAwaiter().GetResult();
             _decoded.WaitOne(TimeSpan.FromSeconds(BarcodeTimeout));
             _scanner.StopSoftwareTriggerAsync().GetAwaiter().GetResult();
+            CaptureTime = (DateTime.Now - start).TotalSeconds;
             return _label ?? "";
         }
 

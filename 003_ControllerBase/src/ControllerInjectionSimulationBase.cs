@@ -9,8 +9,9 @@ using XFE.Infrastructure.Interfaces.Services;
 namespace ControllerBase
 {
     /// <summary>
-    /// Simulated injection: each port is opened for the injection duration (pressure and timeout only kept) and then
-    /// reported through the new-injection event, in the order given; no board traffic.
+    /// Simulated injection: each port is opened for the injection duration and then reported through the new-injection
+    /// event, in the order given; the line holds the pressure the compressor filled it to until a valve vents it. No
+    /// board traffic.
     /// </summary>
     public abstract class ControllerInjectionSimulationBase : IControllerInjection
     {
@@ -33,6 +34,37 @@ namespace ControllerBase
         public int InjectionDuration { get; set; }
 
         public int InjectionTimeout { get; set; }
+
+        /// <summary>The line's pressure (PSI): filled to InjectionPressure while the compressor runs, 0 once vented.</summary>
+        public double Pressure { get; private set; }
+
+        public bool CompressorStatus { get; set; }
+
+        public void SetValveStatus(bool open = false)
+        {
+            if (open)
+                Pressure = 0;
+        }
+
+        /// <summary>Waits for the compressor to fill the line; throws when it is not running.</summary>
+        public void WaitForInjectionPressure()
+        {
+            if (!CompressorStatus)
+                throw new TimeoutException("Injection pressure not reached: the compressor is off.");
+            Pressure = InjectionPressure;
+        }
+
+        /// <summary>The simulated valves are numbered as the ports.</summary>
+        public int MapPort(int Port)
+        {
+            return Port;
+        }
+
+        /// <summary>The simulation has no special properties.</summary>
+        public object GetSpecialProperty(string PropertyName)
+        {
+            return null;
+        }
 
         public void InitDefaultsForInstrument(double TargetPressure, int OpenTimeInSeconds, int TimeoutInSeconds)
         {

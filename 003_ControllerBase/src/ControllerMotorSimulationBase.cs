@@ -121,7 +121,7 @@ namespace ControllerBase
         public int ZMotorPositionValue => _positionValue[(int)MotorAxis.Z];
 
         /// <summary>The step count of a named position: its default plus its offset, plus the cartridge offset for Z.</summary>
-        public int GetPositionValue(MotorAxis Axis, MotorPosition Position)
+        public long GetMotorPositionValue(MotorAxis Axis, MotorPosition Position)
         {
             _positions[(int)Axis].TryGetValue(Position, out int value);
             _offsets[(int)Axis].TryGetValue(Position, out int offset);
@@ -129,6 +129,28 @@ namespace ControllerBase
                 value += CurrentCartridgeOffset;
             return value + offset;
         }
+
+        /// <summary>Makes a named position lie at the step count Value (the simulation keeps it in memory only).</summary>
+        public void SetMotorPositionValue(MotorAxis Axis, MotorPosition Position, long Value, bool Permanent = false)
+        {
+            _positions[(int)Axis].TryGetValue(Position, out int value);
+            _positions[(int)Axis][Position] = value + (int)(Value - GetMotorPositionValue(Axis, Position));
+        }
+
+        /// <summary>Moves an axis to the named position at that step count; true when there is none or the move failed.</summary>
+        public bool MoveToPosition(MotorAxis Axis, long Position)
+        {
+            foreach (MotorPosition named in _positions[(int)Axis].Keys)
+            {
+                if (GetMotorPositionValue(Axis, named) == Position)
+                    return !Move(Axis, named);
+            }
+            return true;
+        }
+
+        public bool XStallSensing { get; set; }
+
+        public bool ZStallSensing { get; set; }
 
         /// <summary>Returns true to refuse the move; a derived class adds its interlocks.</summary>
         public virtual bool PreMoveAction(MotorAxis Axis, MotorPosition Position, long PositionToGo)
@@ -150,7 +172,7 @@ namespace ControllerBase
                 && _status[(int)MotorAxis.Z] != MotorStatus.BoardNotInitialized && HomeAxis(MotorAxis.Z))
                 return false;
 
-            int target = GetPositionValue(Axis, Position);
+            int target = (int)GetMotorPositionValue(Axis, Position);
             if (PreMoveAction(Axis, Position, target))
             {
                 TraceHelper.WriteInfo("ControllerMotorSimulationBase.Move; {0} move to {1} refused", Axis, Position);

@@ -9,8 +9,8 @@ using XFE.Infrastructure.Interfaces.Services;
 namespace XFE.Infrastructure
 {
     /// <summary>
-    /// The hosts' way to the plug-ins their MEF container holds: the instrument types (Instruments folder) and the
-    /// controllers (Controllers folder), a controller being asked for by its assembly name.
+    /// The hosts' way to the plug-ins their MEF container holds: the instrument types (Instruments folder), the
+    /// controllers (Controllers folder) and the diagnostic tests (Tests folder), a controller being asked for by its assembly name.
     /// </summary>
     [Export(typeof(IAppAndInstrumentLocator))]
     [PartCreationPolicy(CreationPolicy.Shared)]
@@ -21,6 +21,15 @@ namespace XFE.Infrastructure
 
         [ImportMany(typeof(IInstrumentController), AllowRecomposition = true)]
         public IEnumerable<Lazy<IInstrumentController>> Controllers { get; set; }
+
+        [ImportMany(typeof(ITestInterface), AllowRecomposition = true)]
+        public IEnumerable<ITestInterface> Tests { get; set; }
+
+        /// <summary>The test with that id; null when no such test was loaded.</summary>
+        public ITestInterface GetTest(Guid testId)
+        {
+            return Tests.FirstOrDefault(t => t.TestId == testId);
+        }
 
         /// <summary>The controller whose assembly has that name; null when no such controller was loaded.</summary>
         public IInstrumentController GetController(string controllerName)
