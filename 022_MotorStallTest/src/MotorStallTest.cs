@@ -43,8 +43,8 @@ namespace MotorStallTest
             /*******************************/
             // Instrument Applicability
             InstrumentList.Add(InstrumentDescriptor.xfe24);
-            InstrumentList.Add(InstrumentDescriptor.xfe8);
             InstrumentList.Add(InstrumentDescriptor.xfe96);
+            InstrumentList.Add(InstrumentDescriptor.xfe96p);
 
             Released = false;
 
@@ -132,7 +132,7 @@ namespace MotorStallTest
                 return;
             }
 
-            if ((Controller.Descriptor == InstrumentDescriptor.xfe24) || (Controller.Descriptor == InstrumentDescriptor.xfe8) || (Controller.Descriptor == InstrumentDescriptor.xfe96))
+            if ((Controller.Descriptor == InstrumentDescriptor.xfe24) || (Controller.Descriptor == InstrumentDescriptor.xfe96) || (Controller.Descriptor == InstrumentDescriptor.xfe96p))
             {
 
                 //Move X axis to the thermal tray to place the lid
