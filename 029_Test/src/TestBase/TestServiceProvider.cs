@@ -275,9 +275,9 @@ namespace TestBase
             }
             _StartTime = DateTime.Now;
             bool TestStarted = false;
-            // Failures are counted against the requested tests, not against the checked list, so
-            // added mandatory tests are not part of this count.
-            _numFailures = Tests.Count;
+            // Failures are counted against every run of the checked list, one per test and loop, so
+            // that the passes of all loops are taken from it.
+            _numFailures = _CurrentTestList.Count * NumLoops;
             foreach (ITestInterface CurrentTest in _CurrentTestList)
             {
                 TraceHelper.WriteInfo("Test StartMultipleTest InitializeTest");
@@ -578,7 +578,7 @@ namespace TestBase
         private void OnTestStatusChange(TestStatusChange testStatusChange)
         {
             // A completed test that passed lowers the failure count, which starts at the number of
-            // requested tests, so TestListCompleted reports how many of them did not pass. The
+            // test runs, so TestListCompleted reports how many of them did not pass. The
             // check runs before the early return below, so every TestCompleted event is counted
             // once.
             if (testStatusChange.Status == TestStatusChangeEventType.TestStatusCompleted && _CurrentTestList[_CurrentTestIndex].CurrentTestResult == TestResult.Passed)
