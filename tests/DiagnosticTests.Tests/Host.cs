@@ -83,8 +83,8 @@ namespace DiagnosticTests.Tests
 
             Events.GetEvent<TestStatusChangedEventBackground>().Subscribe(OnStatus, ThreadOption.PublisherThread, true);
             Events.GetEvent<TestProgressEventBackground>().Subscribe(p => { lock (Progress) Progress.Add(p); }, ThreadOption.PublisherThread, true);
-            Events.GetEvent<TestNeedUserActionEvent>().Subscribe(OnPrompt, ThreadOption.BackgroundThread, true);
-            Events.GetEvent<ClientAttentionRequestedEvent_BG>().Subscribe(r => { Thread.Sleep(100); Controller.ContinueAction(false); }, ThreadOption.BackgroundThread, true);
+            Events.GetEvent<TestNeedUserActionEvent>().Subscribe(p => new Thread(() => OnPrompt(p)).Start(), ThreadOption.PublisherThread, true);
+            Events.GetEvent<ClientAttentionRequestedEvent_BG>().Subscribe(r => new Thread(() => { Thread.Sleep(100); Controller.ContinueAction(false); }).Start(), ThreadOption.PublisherThread, true);
 
             Controller.InitController(instrument.CalibrationConfiguration, Get<IConfigurationService>(), Get<IXfeCartridgeService>(), Get<IXfePlateService>(),
                 Get<ICartridgeBarcodeCacheProvider>(), Get<IPlateBarcodeCacheProvider>(), Locator, Get<ICalibrationDataFileManager>(), Events,

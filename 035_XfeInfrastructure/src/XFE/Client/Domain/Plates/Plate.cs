@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using XFE.Client.Domain.Assay;
 
 namespace XFE.Client.Domain.Plates
 {
@@ -7,11 +8,16 @@ namespace XFE.Client.Domain.Plates
     /// </summary>
     public class Plate
     {
+        public Plate()
+        {
+            Wells = new List<Well>();
+        }
+
         public int RowCount { get; set; }
         public int ColumnCount { get; set; }
         public string Barcode { get; set; }
-        /// <summary>The wells, row by row.</summary>
-        public List<XFE.Client.Domain.Assay.Well> Wells { get; } = new List<XFE.Client.Domain.Assay.Well>();
+        /// <summary>The wells row by row (index = row * ColumnCount + column).</summary>
+        public List<Well> Wells { get; set; }
 
         public void SetBarcode(string barcode)
         {

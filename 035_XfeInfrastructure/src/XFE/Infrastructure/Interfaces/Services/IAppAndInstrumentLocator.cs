@@ -20,5 +20,11 @@ namespace XFE.Infrastructure.Interfaces.Services
 
         /// <summary>The diagnostic test with that id, or null.</summary>
         ITestInterface GetTest(Guid testId);
+
+        /// <summary>The data-QC tests found in the DataQCTests folder.</summary>
+        IEnumerable<IDataQCTestInterface> DataQCTests { get; }
+
+        /// <summary>The data-QC test with that id, or null.</summary>
+        IDataQCTestInterface GetDataQCTest(Guid testId);
     }
 }
