@@ -161,10 +161,11 @@ namespace DiagnosticTests.Tests
                 return Status.Any(s => s.Id == test.TestId && s.Status == status);
         }
 
-        /// <summary>Closes the controller; the parts stay (a test never initialized is not made to dispose).</summary>
+        /// <summary>Closes the controller and removes the reports; the parts stay (a test never initialized is not made to dispose).</summary>
         public void Dispose()
         {
             Controller.Close();
+            Directory.Delete(Reports, true);
         }
 
         /// <summary>Stand-in for the host program's message boxes: the messages shown, and yes to questions.</summary>
