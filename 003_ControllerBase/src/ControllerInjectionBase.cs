@@ -10,8 +10,9 @@ namespace ControllerBase
 {
     /// <summary>
     /// Base of the injection sub-controllers of the real instruments: the instrument type's injection settings
-    /// (target pressure, valve open time, pressure timeout) and the new-injection event XFeControllerBase records
-    /// injections from. The board command that injects a port is not in this code, so Inject reports a failure.
+    /// (target pressure, valve open time, pressure timeout), the line's pressure sensor (voltage channel 0, in its
+    /// counts) and the new-injection event XFeControllerBase records injections from. The board commands that inject a
+    /// port, run the compressor and set the valves are not in this code, so those report a failure.
     /// </summary>
     public abstract class ControllerInjectionBase : IControllerInjection
     {
@@ -42,9 +43,41 @@ namespace ControllerBase
             InjectionTimeout = TimeoutInSeconds;
         }
 
+        public double Pressure
+        {
+            get { return ((ControllerMonitoringBase)ControllerMonitoring).GetVoltageCount(0); }
+        }
+
+        public bool CompressorStatus
+        {
+            get { return false; }
+            set { throw NoCommand("CompressorStatus"); }
+        }
+
+        public void SetValveStatus(bool open = false)
+        {
+            throw NoCommand("SetValveStatus");
+        }
+
+        public void WaitForInjectionPressure()
+        {
+            throw NoCommand("WaitForInjectionPressure");
+        }
+
+        /// <summary>A port's valve has the port's number.</summary>
+        public int MapPort(int Port)
+        {
+            return Port;
+        }
+
         public virtual void Inject(List<int> Ports, DateTime ExperimentStartTime)
         {
-            throw new XFEApplicationException("Inject Failure (no injection command for this board)", XFEApplicationExceptionType.InjectFailure);
+            throw NoCommand("Inject");
+        }
+
+        static XFEApplicationException NoCommand(string what)
+        {
+            return new XFEApplicationException("Inject Failure (no command for " + what + " on this board)", XFEApplicationExceptionType.InjectFailure);
         }
 
         public virtual object GetSpecialProperty(string PropertyName)

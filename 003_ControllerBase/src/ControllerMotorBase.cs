@@ -98,6 +98,11 @@ namespace ControllerBase
 
         public bool ForceStallCurrentReduction { get; set; }
 
+        /// <summary>Whether a stall stops the axis; the motor board takes no command for it in this code, so it is only held.</summary>
+        public bool XStallSensing { get; set; }
+
+        public bool ZStallSensing { get; set; }
+
         public long CurrentCartridgeOffset { get; set; }
 
         public int CurrentPlateHeightOffset { get; set; }
@@ -181,6 +186,11 @@ namespace ControllerBase
                 if (Enum.TryParse(Axis.ToString() + offset.Key + "Offset", out setting))
                     ConfigurationService.Set(setting, offset.Value.ToString(), "");
             }
+        }
+
+        public long GetMotorPositionValue(MotorAxis Axis, MotorPosition Position)
+        {
+            return MotorPositionToValue(Axis, Position);
         }
 
         /// <summary>
