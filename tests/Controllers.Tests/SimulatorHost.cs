@@ -158,7 +158,11 @@ namespace Controllers.Tests
         public class Tests : ITestServiceProvider
         {
             public bool RunningTests => false;
+            public bool RunFromUtility { get; set; }
+            public bool AddMandatoryTests { get; set; }
             public void InitializeTests(IInstrumentController controller) { }
+            public void StartMultipleTest(IInstrumentController Controller, List<ITestInterface> Tests, int NumLoops = 1, double MaximumDurationInHours = 0.0, bool OrderTestBeforeRun = true) { }
+            public void AbortMultipleTest(bool AllTests = true) { }
             public void ResendLastTestRequest() { }
         }
     }

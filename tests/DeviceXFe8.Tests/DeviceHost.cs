@@ -19,7 +19,7 @@ namespace DeviceXFe8.Tests
 {
     /// <summary>
     /// The instrument stand-in, and a host composed as 013's ModuleHandler composes one: the framework assemblies and
-    /// the plug-in folders of out/ (the 036 services among them) in a MEF container, the controller got from the
+    /// the plug-in folders of out/ (the 036 services and 029's test provider among them) in a MEF container, the controller got from the
     /// locator by name, the instrument type by its device, the settings of an installed instrument in a fresh data
     /// folder, then InitController. The user answers every prompt with OK.
     /// </summary>
@@ -52,7 +52,7 @@ namespace DeviceXFe8.Tests
             var catalog = new AggregateCatalog();
             foreach (Assembly framework in new[] { typeof(XfeAssay).Assembly, typeof(EventAggregator).Assembly })
                 catalog.Catalogs.Add(new AssemblyCatalog(framework));
-            foreach (string folder in new[] { "Services", "Instruments", "Controllers" })
+            foreach (string folder in new[] { "Services", "Instruments", "Controllers", "Tests" })
                 foreach (string file in Directory.GetFiles(Path.Combine(Out, folder), "*.dll"))
                     catalog.Catalogs.Add(new AssemblyCatalog(Assembly.LoadFrom(file)));
             Container = new CompositionContainer(catalog);
@@ -69,7 +69,7 @@ namespace DeviceXFe8.Tests
             Events.GetEvent<NewTickEvent_BG>().Subscribe(t => { lock (Ticks) Ticks.Add(t); }, ThreadOption.PublisherThread, true);
             Controller.InitController(Type.CalibrationConfiguration, Settings, Get<IXfeCartridgeService>(), Get<IXfePlateService>(),
                 Get<ICartridgeBarcodeCacheProvider>(), Get<IPlateBarcodeCacheProvider>(), locator, Get<ICalibrationDataFileManager>(),
-                Events, Get<IXfeFileManager>(), Get<IAuditLogFileManager>(), new Tests());
+                Events, Get<IXfeFileManager>(), Get<IAuditLogFileManager>(), Get<ITestServiceProvider>());
         }
 
         private T Get<T>()
@@ -96,14 +96,6 @@ namespace DeviceXFe8.Tests
             Controller.Close();
             Container.Dispose();
             Instrument.Dispose();
-        }
-
-        /// <summary>Test double of the diagnostic test provider (029, not built yet): no diagnostic test runs.</summary>
-        private class Tests : ITestServiceProvider
-        {
-            public bool RunningTests => false;
-            public void InitializeTests(IInstrumentController controller) { }
-            public void ResendLastTestRequest() { }
         }
     }
 }

@@ -42,6 +42,22 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         int CurrentPlateHeightOffset { get; set; }
 
+        bool XStallSensing { get; set; }
+
+        bool ZStallSensing { get; set; }
+
+        int ZStallDACCount { get; set; }
+
+        int ZOperationDACCount { get; set; }
+
+        /// <summary>The step count of a named position of an axis.</summary>
+        long GetMotorPositionValue(MotorAxis Axis, MotorPosition Position);
+
+        void SetMotorPositionValue(MotorAxis Axis, MotorPosition Position, long Value, bool Permanent = false);
+
+        /// <summary>Moves an axis to a step count; true when the move failed.</summary>
+        bool MoveToPosition(MotorAxis Axis, long Position);
+
         MotorStatus GetMotorStatus(MotorAxis Axis);
 
         bool IsMotorMoving(MotorAxis Axis);
