@@ -296,7 +296,7 @@ namespace Controller.XFe_96Sim
 								status = DeviceStatusChangeEventType.ZMotorStatus_AtCalibratePosition;
 								break;
 							case MotorPosition.Home:
-								status = DeviceStatusChangeEventType.ZMotorStatus_AtCalibratePosition;
+								status = DeviceStatusChangeEventType.ZMotorStatus_AtHome;
 								break;
 							case MotorPosition.Measure:
 								status = DeviceStatusChangeEventType.ZMotorStatus_AtMeasurePosition;

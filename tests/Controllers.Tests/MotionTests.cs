@@ -32,7 +32,7 @@ namespace Controllers.Tests
             {
                 host.Controller.Connect(host.Instrument);
                 host.Controller.DoLoadCartridge(true, false, false);
-                System.Console.WriteLine(string.Join(",", host.Requests));
+                Assert.True(host.Asked(ClientAttentionRequest.CartridgeIsExpired));
                 Assert.Equal(XFELoadCartridgeResultType.Success, host.Controller.LastLoadCartridgeResult);
                 Assert.True(host.Controller.CartridgeDetected);
                 Assert.StartsWith("W80189", host.Controller.ControllerBarcode.CurrentCartridgeBarcode);
@@ -66,11 +66,14 @@ namespace Controllers.Tests
             using (var host = new SimulatorHost())
             {
                 host.Controller.Connect(host.Instrument);
-                host.Controller.ControllerTemperature.TrayHeaterSetTemperature = 30;
-                host.Controller.ControllerTemperature.TrayHeaterStatus = true;
-                double t = host.Controller.ControllerTemperature.CurrentSampleTrayTemperature;
-                System.Console.WriteLine(t + " " + host.Controller.MonitorTemperature() + " " + host.Controller.GetCurrentTrayTemperature());
-                Assert.InRange(t, 30, 31);
+                // As the host's monitor loop does: the monitoring info carries heater state and set point, and
+                // MonitorTemperature reads the tray (still at ambient: 21 to 22) before it passes them on.
+                host.Controller.SetTemperatureMonitoringInfo(true, false, 1.0, 30);
+                Assert.InRange(host.Controller.MonitorTemperature(), 21, 22);
+                Assert.Equal(30, host.Controller.ControllerTemperature.CurrentTrayTargetTemperature);
+                Assert.True(host.Controller.ControllerTemperature.TrayHeaterStatus);
+                // The simulated readings are the set point plus up to 0.99 while heating.
+                Assert.InRange(host.Controller.ControllerTemperature.CurrentEnvTemperature, 30, 31);
             }
         }
     }
