@@ -10,8 +10,7 @@ namespace XFE.Infrastructure
 {
     /// <summary>
     /// The hosts' way to the plug-ins their MEF container holds: the instrument types (Instruments folder), the
-    /// controllers (Controllers folder), a controller being asked for by its assembly name, and the data-QC tests
-    /// (DataQCTests folder), a test by its id.
+    /// controllers (Controllers folder), the diagnostic tests (Tests folder) and the data-QC tests (DataQCTests folder), a controller being asked for by its assembly name.
     /// </summary>
     [Export(typeof(IAppAndInstrumentLocator))]
     [PartCreationPolicy(CreationPolicy.Shared)]
@@ -26,9 +25,19 @@ namespace XFE.Infrastructure
         [ImportMany(typeof(IDataQCTestInterface), AllowRecomposition = true)]
         public IEnumerable<IDataQCTestInterface> DataQCTests { get; set; }
 
+        /// <summary>The data-QC test with that id; null when no such test was loaded.</summary>
         public IDataQCTestInterface GetDataQCTest(Guid testId)
         {
             return DataQCTests.FirstOrDefault(t => t.Id == testId);
+        }
+
+        [ImportMany(typeof(ITestInterface), AllowRecomposition = true)]
+        public IEnumerable<ITestInterface> Tests { get; set; }
+
+        /// <summary>The test with that id; null when no such test was loaded.</summary>
+        public ITestInterface GetTest(Guid testId)
+        {
+            return Tests.FirstOrDefault(t => t.TestId == testId);
         }
 
         /// <summary>The controller whose assembly has that name; null when no such controller was loaded.</summary>
