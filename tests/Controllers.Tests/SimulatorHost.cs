@@ -90,23 +90,13 @@ namespace Controllers.Tests
             Controller.InitController(Instrument.CalibrationConfiguration, Settings, Container.GetExportedValue<IXfeCartridgeService>(),
                 Container.GetExportedValue<IXfePlateService>(), Container.GetExportedValue<ICartridgeBarcodeCacheProvider>(),
                 Container.GetExportedValue<IPlateBarcodeCacheProvider>(), Locator, Container.GetExportedValue<ICalibrationDataFileManager>(),
-                Events, Container.GetExportedValue<IXfeFileManager>(), Container.GetExportedValue<IAuditLogFileManager>(), Service<ITestServiceProvider>(new Tests()));
+                Events, Container.GetExportedValue<IXfeFileManager>(), Container.GetExportedValue<IAuditLogFileManager>(), Container.GetExportedValue<ITestServiceProvider>());
         }
 
         private void Add(AssemblyCatalog assembly)
         {
             if (!catalog.Catalogs.Any(c => c.ToString() == assembly.ToString()))
                 catalog.Catalogs.Add(assembly);
-        }
-
-        /// <summary>The host's service of that contract; the given stand-in, composed in, while the plug-in folders have none.</summary>
-        private T Service<T>(T standIn)
-        {
-            var found = Container.GetExports<T>().FirstOrDefault();
-            if (found != null)
-                return found.Value;
-            Container.ComposeExportedValue(standIn);
-            return standIn;
         }
 
         private void OnTick(TickEventData tick)
@@ -152,14 +142,6 @@ namespace Controllers.Tests
         {
             Controller.Close();
             Container.Dispose();
-        }
-
-        /// <summary>Stand-in for the test service provider (029): no diagnostic test runs.</summary>
-        public class Tests : ITestServiceProvider
-        {
-            public bool RunningTests => false;
-            public void InitializeTests(IInstrumentController controller) { }
-            public void ResendLastTestRequest() { }
         }
     }
 }
