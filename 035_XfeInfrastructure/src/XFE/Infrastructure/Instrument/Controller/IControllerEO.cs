@@ -60,5 +60,7 @@ namespace XFE.Infrastructure.Instrument.Controller
         List<long> ReadLowGains(string AnalyteName);
 
         void AdjustHighGain(string AnalyteName, long Target);
+
+        void SetSpecialProperty(BoardAddress BA, string PropertyName, object Value);
     }
 }

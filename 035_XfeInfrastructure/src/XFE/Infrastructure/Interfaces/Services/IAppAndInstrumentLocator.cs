@@ -20,5 +20,11 @@ namespace XFE.Infrastructure.Interfaces.Services
 
         /// <summary>The data-QC test with that id, or null.</summary>
         IDataQCTestInterface GetDataQCTest(Guid testId);
+
+        /// <summary>The diagnostic tests found in the Tests folder.</summary>
+        IEnumerable<ITestInterface> Tests { get; }
+
+        /// <summary>The diagnostic test with that id, or null.</summary>
+        ITestInterface GetTest(Guid testId);
     }
 }
