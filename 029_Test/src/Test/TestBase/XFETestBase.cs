@@ -862,8 +862,8 @@ namespace Test.TestBase
             MotorStatus axisZStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z);
             MotorStatus axisXStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X);
 
-            if ((axisXStatus != MotorStatus.InFinalPosition && axisXStatus != MotorStatus.XHome) ||
-                (axisZStatus != MotorStatus.InFinalPosition && axisZStatus != MotorStatus.XHome))
+            if ((axisXStatus != MotorStatus.Stopped && axisXStatus != MotorStatus.XHome) ||
+                (axisZStatus != MotorStatus.Stopped && axisZStatus != MotorStatus.XHome))
             {
                 Controller.ControllerMotor.HomeAxis(MotorAxis.X);
                 Controller.ControllerMotor.HomeAxis(MotorAxis.Z);
@@ -1450,7 +1450,7 @@ namespace Test.TestBase
                     return false;
                 }
 
-                if ((status != MotorStatus.XHome) && (status != MotorStatus.InFinalPosition))
+                if ((status != MotorStatus.XHome) && (status != MotorStatus.Stopped))
                 {
                     CompleteTest(TestResult.Failed, "Motor final position is not valid after move");
 
@@ -1473,7 +1473,7 @@ namespace Test.TestBase
                         return false;
                     }
 
-                    if ((status != MotorStatus.XHome) && (status != MotorStatus.InFinalPosition))
+                    if ((status != MotorStatus.XHome) && (status != MotorStatus.Stopped))
                     {
                         CompleteTest(TestResult.Failed, "Motor final position is not valid after move");
 
