@@ -2,7 +2,6 @@ using System;
 using System.Windows.Data;
 using System.Xaml;
 using XFE.Infrastructure.Events;
-using XFE.Infrastructure.Input;
 using TalnoZa.ViewModel;
 using System.Globalization;
 

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Windows;
 using Microsoft.Practices.ServiceLocation;
-using XFE.Client.Domain.UIModels;
-using XFE.Client.Domain.UIModels.Interfaces;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Diagnostics;
@@ -11,8 +9,6 @@ using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Interfaces.Services;
 using TalnoZa.Events;
-using TalnoZa.Model;
-using TalnoZa.Support;
 
 namespace TalnoZa.ViewModel
 {

@@ -5,7 +5,6 @@ using System.ComponentModel.Composition;
 using System.Collections.Generic;
 using System.Windows.Input;
 using Microsoft.Practices.Prism.Events;
-using XFE.Client.Domain.ViewModel;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Diagnostics;

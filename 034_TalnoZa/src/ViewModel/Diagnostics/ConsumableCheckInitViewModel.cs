@@ -6,7 +6,6 @@ using Microsoft.Practices.Prism.Events;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Enums.Systems;
 using XFE.Infrastructure.Events;
 
 namespace TalnoZa.ViewModel.Diagnostics

@@ -10,15 +10,12 @@ using System.Windows.Forms;
 using Ionic.Zip;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.ServiceLocation;
-using TalnoZa.Style.Helper;
 using TalnoZa.ViewModel.Settings.Settings_Parts;
-using XFE.Client.Domain.Entities;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Interfaces.Services.RemoteService;
 
 namespace TalnoZa.ViewModel.Diagnostics
 {

@@ -9,7 +9,6 @@ using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Scripting;
 
 namespace TalnoZa.ViewModel.Diagnostics
 {

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.Linq;
-using TalnoZa.Style.Views;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
-using TalnoZa.ViewModel.Common;
 using View = TalnoZa.View.MiniChildWindow;
 
 namespace TalnoZa.ViewModel.Diagnostics

@@ -20,9 +20,6 @@ using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Infrastructure.Events;
-using XFE.Infrastructure.Logging;
-using XFE.Infrastructure.Services.Data;
-using XFE.Infrastructure.Utilities;
 
 namespace TalnoZa.ViewModel.Messages
 {

@@ -6,7 +6,6 @@ using XFE.Client.Domain.Assay.Groups;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Interfaces;
-using TalnoZa.ViewModel.Runtime.Plate;
 
 namespace TalnoZa.ViewModel.Runtime
 {

@@ -8,30 +8,17 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using System.Timers;
 
-using TalnoZa.ViewModel.Methods;
 
 using XFE.Client.Domain.Assay;
-using XFE.Client.Domain.Assay.IO.ImportExport;
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Client.Domain.Assay.Protocol.Commands;
-using XFE.Client.Domain.Assay.Sample;
-using XFE.Client.Domain.Assay.Sample.SamplePlate;
-using XFE.Client.Domain.Assay.Analysis;
-using XFE.Client.Domain.Assay.Analysis.Algorithms;
-using XFE.Client.Domain.Assay.FieldDefinition;
-using XFE.Client.Domain.Instruments.Plates;
-using XFE.Client.Domain.Instruments.Plates.Tips;
 
-using XFE.Domain.ServiceGateways.ServiceProviders;
-using XFE.Domain.ServiceGateways.ServiceProviders.Assay.Protocol;
 
-using XFE.Infrastructure.Core;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Events;
 
 using XFE.Infrastructure.Interfaces;
-using XFE.Infrastructure.Interfaces.Instrument;
 using XFE.Infrastructure.Interfaces.Assay;
 
 namespace TalnoZa.ViewModel.Runtime

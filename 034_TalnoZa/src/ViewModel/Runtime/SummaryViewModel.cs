@@ -21,7 +21,6 @@ using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
 using TalnoZa.Events;
-using TalnoZa.ViewModel.Runtime.Plate;
 using TalnoZa.ViewModel.Settings.Settings_Parts;
 
 namespace TalnoZa.ViewModel.Runtime

@@ -4,7 +4,6 @@ using System.Windows.Media;
 using Microsoft.Practices.Prism.ViewModel;
 using XFE.Client.Domain.Assay.Data;
 using XFE.Client.Domain.Assay.Groups;
-using XFE.Client.Domain.Assay.Groups.Conditions;
 using XFE.Infrastructure.Helpers;
 
 namespace TalnoZa.ViewModel.Runtime

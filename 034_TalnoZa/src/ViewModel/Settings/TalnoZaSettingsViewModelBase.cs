@@ -6,7 +6,6 @@ using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces;
-using XFE.Infrastructure.Interfaces.Enumerations;
 using XFE.Infrastructure.Interfaces.Services;
 using TalnoZa.ViewModel.Messages;
 

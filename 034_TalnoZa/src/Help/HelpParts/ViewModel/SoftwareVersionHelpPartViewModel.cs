@@ -10,7 +10,6 @@ namespace TalnoZa.Help.HelpParts.ViewModel
     using XFE.Infrastructure.Helpers;
     using XFE.Infrastructure.Commands;
     using XFE.Infrastructure.Events;
-    using XFE.Infrastructure.Input;
     using System.Runtime.CompilerServices;
 
 

@@ -6,7 +6,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.DragDrop.Behaviors;
 
 using XFE.Infrastructure.Diagnostics;
-using XFE.Infrastructure.Log;
 using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure;
 using TalnoZa.ViewModel.Settings.Settings_Parts;

@@ -8,7 +8,6 @@ using TalnoZa.Interfaces;
 using Microsoft.Practices.Prism.ViewModel;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure;
-using XFE.Infrastructure.Localization;
 using XFE.Infrastructure.Diagnostics;
 
 namespace TalnoZa.ViewModel.Settings.Settings_Parts

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
-using XFE.Infrastructure.Tasks;
 using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Interfaces.Services;
 using TalnoZa.Interfaces;

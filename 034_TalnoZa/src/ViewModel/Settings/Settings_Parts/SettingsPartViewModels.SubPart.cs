@@ -9,17 +9,11 @@ using System.Windows;
 using Telerik.Windows.Controls;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Validators;
 using XFE.Client.Domain;
 using Microsoft.Practices.Prism.Commands;
-using XFE.Client.Domain.Collections;
 using XFE.Infrastructure;
 using System.Windows.Threading;
-using XFE.Client.Domain.Entities;
-using XFE.Infrastructure.Extensions;
-using XFE.Infrastructure.Enum;
 using XFE.Infrastructure.Helpers;
-using XFE.Client.Domain.Enums;
 using XFE.Infrastructure.Diagnostics;
 using TalnoZa.Interfaces;
 

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Net.Mail;
 using System.Text;
 using System.Windows.Forms;
-using XFE.Client.Domain.Interfaces;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Helpers;

@@ -10,8 +10,8 @@ namespace XFE.Infrastructure.Events
             ClientAttentionRequest = request;
             MessageText = message;
             ShowCancel = showCancel;
-            RunningTests = runningTests;
-            Qualifier = qualifier;
+            IsTestMessage = runningTests;
+            ExtraMessage = qualifier;
         }
 
         public ClientAttentionRequest ClientAttentionRequest { get; private set; }
@@ -20,8 +20,10 @@ namespace XFE.Infrastructure.Events
 
         public bool ShowCancel { get; private set; }
 
-        public bool RunningTests { get; private set; }
+        /// <summary>True when a diagnostic test asks.</summary>
+        public bool IsTestMessage { get; private set; }
 
-        public string Qualifier { get; private set; }
+        /// <summary>What qualifies the request ("Maintenance", an expiry date, ...).</summary>
+        public string ExtraMessage { get; private set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
+using XFE.Infrastructure.Interfaces;
 
 namespace XFE.Infrastructure.Helpers
 {

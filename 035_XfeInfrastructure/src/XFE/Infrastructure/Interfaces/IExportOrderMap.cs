@@ -1,4 +1,4 @@
-namespace XFE.Infrastructure.Helpers
+namespace XFE.Infrastructure.Interfaces
 {
     /// <summary>The metadata view of ExportOrderMapAttribute.</summary>
     public interface IExportOrderMap

@@ -1,0 +1,11 @@
+using System.ComponentModel.Composition;
+
+namespace TalnoZa.ViewModel.Messages
+{
+    /// <summary>Notification: The cartridge barcode reader could not be reached.</summary>
+    [Export(typeof(CartridgeBarcodeFailureActionViewModel))]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
+    public class CartridgeBarcodeFailureActionViewModel : MessagesBaseViewModel
+    {
+    }
+}

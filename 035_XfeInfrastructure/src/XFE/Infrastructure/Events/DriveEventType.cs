@@ -1,0 +1,8 @@
+namespace XFE.Infrastructure.Events
+{
+    public enum DriveEventType
+    {
+        QueryAdd,
+        QueryRemove
+    }
+}

@@ -1,0 +1,12 @@
+namespace XFE.Infrastructure.Helpers
+{
+    /// <summary>A wireless signal's strength in bars.</summary>
+    public enum SignalStrength
+    {
+        One,
+        Two,
+        Three,
+        Four,
+        Five
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace XFE.Infrastructure.Interfaces.Assay
+{
+    /// <summary>A command of a protocol step as the run screen follows it.</summary>
+    public interface IInstrumentCommandBase
+    {
+        TimeSpan Duration { get; }
+        TimeSpan TimeLeft { get; }
+        bool HasOccured { get; }
+        DateTime StartingTime { get; }
+        bool IsActive { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace XFE.Infrastructure.Interfaces.Services
+{
+    /// <summary>The touchscreen program's notification service.</summary>
+    public interface IXfeService
+    {
+    }
+}
