@@ -47,6 +47,7 @@ namespace DataQCTests.Tests
             public IDataQCTestInterface GetDataQCTest(Guid testId) => DataQCTests.Cast<DataQCTestBaseClass>().FirstOrDefault(t => t.Id == testId);
             public IEnumerable<IInstrumentType> Instruments => Enumerable.Empty<IInstrumentType>();
             public IInstrumentController GetController(string controllerName) => null;
+            public IInstrumentType GetInstrument(Guid instrumentId) => null;
             public IEnumerable<ITestInterface> Tests => Enumerable.Empty<ITestInterface>();
             public ITestInterface GetTest(Guid testId) => null;
         }

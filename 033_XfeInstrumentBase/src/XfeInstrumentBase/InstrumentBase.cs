@@ -1,6 +1,7 @@
 namespace XfeInstrumentBase
 {
     using System;
+    using XFE.Client.Domain.Assay;
     using System.Collections.Generic;
     using System.ComponentModel.Composition;
     using System.Globalization;
@@ -31,6 +32,13 @@ namespace XfeInstrumentBase
         public abstract int NumberOfWells { get; }
         public abstract int NumEOBoards { get; }
         public abstract IXfeAssay CreateAssay();
+        public abstract Guid InstrumentId { get; }
+
+        /// <summary>The blank template: no file, so an assay made from it comes from CreateAssay.</summary>
+        public virtual IXfeAssayFileInfo GetTemplate()
+        {
+            return new XfeAssayFileInfo { Name = "Blank", Instrument = InstrumentId, LastChange = DateTime.MinValue };
+        }
 
         /// <summary>
         /// Gets the wait time before measure.

@@ -487,9 +487,9 @@ namespace TalnoZa.ViewModel
                         SystemStatus = obj.Status;
                         SerialNumber = string.Empty;
                         break;
-                    case SystemStatusChangeEventType.Online:
+                    case SystemStatusChangeEventType.InstrumentConnected:
                         SystemStatus = obj.Status;
-                        SerialNumber = obj.Serial;
+                        SerialNumber = obj.Id;
                         break;
                     case SystemStatusChangeEventType.Starting:
                         SystemStatus = obj.Status;
@@ -499,11 +499,11 @@ namespace TalnoZa.ViewModel
                         break;
                     case SystemStatusChangeEventType.Offline:
                         SystemStatus = obj.Status;
-                        SerialNumber = obj.Serial;
+                        SerialNumber = obj.Id;
                         break;
                     case SystemStatusChangeEventType.PoweringUp:
-                        SystemStatus = SystemStatusChangeEventType.Online;
-                        SerialNumber = obj.Serial;
+                        SystemStatus = SystemStatusChangeEventType.InstrumentConnected;
+                        SerialNumber = obj.Id;
                         break;
                 }
             }
@@ -711,9 +711,9 @@ namespace TalnoZa.ViewModel
         {
             try
             {
-                _targetTemp = ConfigurationService.Get<double>(ConfigurationSetting.CenterTemp);
-                _tempTolerance = ConfigurationService.Get<double>(ConfigurationSetting.TrayTemperatureTolerance);
-                _use24HourTimeFormat = ConfigurationService.Get<bool>(ConfigurationSetting.Use24HourTimeFormat);
+                _targetTemp = ConfigurationService.Get<double>(ConfigurationSetting.TrayTargetTemperature);
+                _tempTolerance = ConfigurationService.Get<double>(ConfigurationSetting.TrayTargetTemperatureDrift);
+                _use24HourTimeFormat = ConfigurationService.Get<bool>(ConfigurationSetting.Format24HourClock);
 
                 InitializeEvents();
 
@@ -739,7 +739,7 @@ namespace TalnoZa.ViewModel
                     // On first start, the backup batch runs only when no backed-up instrument
                     // configuration exists. WaitForExit blocks the UI thread until it finishes, so
                     // the welcome screen appears after restore.
-                    if (ConfigurationService.Get<bool>(ConfigurationSetting.FirstTimeStartup) == true)
+                    if (ConfigurationService.Get<bool>(ConfigurationSetting.ConfigurationSettings) == true)
                     {
                         if (!File.Exists(XfeSettings.BackupDataDirectory + "InstrumentConfiguration.xml"))
                         {
@@ -832,8 +832,8 @@ namespace TalnoZa.ViewModel
             // event payload is ignored.
             EventAggregator.GetEvent<TrayTemperatureSettingsChangeEvent>().Subscribe(d =>
                 {
-                    _targetTemp = ConfigurationService.Get<double>(ConfigurationSetting.CenterTemp);
-                    _tempTolerance = ConfigurationService.Get<double>(ConfigurationSetting.TrayTemperatureTolerance);
+                    _targetTemp = ConfigurationService.Get<double>(ConfigurationSetting.TrayTargetTemperature);
+                    _tempTolerance = ConfigurationService.Get<double>(ConfigurationSetting.TrayTargetTemperatureDrift);
                 });
         }
 

@@ -255,7 +255,7 @@ namespace TalnoZa.ViewModel
         /// </summary>
         public void LoadTemplatesFromOtherDrives()
         {
-            var driveLocations = XfeDriveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.AllowSaveToNetworkDrive));
+            var driveLocations = XfeDriveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.NetworkShareSaveSelection));
             // Index 0 of the returned array is the removable drive and index 1 the network drive;
             // either may be null or absent.
             if (driveLocations != null && driveLocations.Length > 0 && driveLocations[0] != null)
@@ -272,7 +272,7 @@ namespace TalnoZa.ViewModel
             }
             // The network drive is only listed when the configuration allows saving to network
             // drives, even if the drive manager returned one.
-            if (ConfigurationService.Get<bool>(ConfigurationSetting.AllowSaveToNetworkDrive))
+            if (ConfigurationService.Get<bool>(ConfigurationSetting.NetworkShareSaveSelection))
             {
                 if (driveLocations != null && driveLocations.Length > 1)
                 {

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.Composition;
 using XFE.Infrastructure.Interfaces;
 using XfeInstrumentBase;
@@ -12,6 +13,8 @@ namespace XfeInstruments
         protected override string DeviceSuffix => "24";
 
         public override string Name => "XFe24";
+
+        public override Guid InstrumentId { get; } = new Guid("7a3f1978-123e-476d-a335-3e8d1fe8411f");
 
         public override InstrumentTypeID Device => InstrumentTypeID.xfe24;
 

@@ -1,3 +1,5 @@
+using System;
+using XFE.Infrastructure;
 using System.ComponentModel.Composition;
 using XFE.Infrastructure.Interfaces;
 using XfeInstrumentBase;
@@ -12,6 +14,8 @@ namespace XfeInstruments
         protected override string DeviceSuffix => "8";
 
         public override string Name => "XFe8";
+
+        public override Guid InstrumentId => AppAndInstrumentLocator.AlretorGuid;
 
         public override InstrumentTypeID Device => InstrumentTypeID.xfe8;
 

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel.Composition;
 using XFE.Infrastructure.Interfaces;
 using XfeInstrumentBase;
@@ -12,6 +13,8 @@ namespace XfeInstruments
         protected override string DeviceSuffix => "96";
 
         public override string Name => "XFe96";
+
+        public override Guid InstrumentId { get; } = new Guid("2b6c388f-24fc-43cf-826e-9e429791012d");
 
         public override InstrumentTypeID Device => InstrumentTypeID.xfe96;
 

@@ -324,7 +324,7 @@ namespace TalnoZa.ViewModel.Diagnostics
                         // from a file path.
                         zip.Save(@"C:\Temp\" + filename);
                         var to = ProgramSettings.GetSetting("SupportEmail");
-                        var from = ConfigurationService.Get<string>(ConfigurationSetting.DemoEmail);
+                        var from = ConfigurationService.Get<string>(ConfigurationSetting.EmailFromAddress);
                         TraceHelper.WriteInfo("Sending message {0} to: {1} from: {2}", "Diagnostic files", to, from);
 
                         //Attach and send email

@@ -321,7 +321,7 @@ namespace TalnoZa.ViewModel.Diagnostics
         {
             // Only the first ControllerConnected matters; the handler then unsubscribes, so later
             // status changes never reset _isConnected.
-            if (e.Status == SystemStatusChangeEventType.ControllerConnected)
+            if (e.Status == SystemStatusChangeEventType.InstrumentConnected)
             {
                 _isConnected = true;
                 StartTestString = GetUIString("home_start");
@@ -356,9 +356,9 @@ namespace TalnoZa.ViewModel.Diagnostics
 
             // An empty list means no run is active or EndTest has run; TotalResult is ignored
             // because the end of the run is detected by counting per-test results.
-            if ((TestsToBeRun.Count > 0) && (testStatusChange.Status != TestStatusChangeEventType.TotalResult))
+            if ((TestsToBeRun.Count > 0) && (testStatusChange.Status != TestStatusChangeEventType.TestListCompleted))
             {
-                if (testStatusChange.Status == TestStatusChangeEventType.Start)
+                if (testStatusChange.Status == TestStatusChangeEventType.TestStatusRunning)
                 {
                     _needToEnd = false;
                     TalnoZaTest xmt = GetUITestFromGuid(testStatusChange.Id);
@@ -377,7 +377,7 @@ namespace TalnoZa.ViewModel.Diagnostics
                         xmt.Header.TestRunning = true;
                     }
                 }
-                else if (testStatusChange.Status == TestStatusChangeEventType.Wait)
+                else if (testStatusChange.Status == TestStatusChangeEventType.TestStatusWaiting)
                 {
                     SetTestValues(
                         GetUITestFromGuid(testStatusChange.Id),
@@ -385,9 +385,9 @@ namespace TalnoZa.ViewModel.Diagnostics
                         (int)testStatusChange.TotalWaitTime.TotalSeconds,
                         true);
                 }
-                else if ((testStatusChange.Status == TestStatusChangeEventType.End)
-                     || (testStatusChange.Status == TestStatusChangeEventType.Interrupted)
-                     || (testStatusChange.Status == TestStatusChangeEventType.IndividualResult))
+                else if ((testStatusChange.Status == TestStatusChangeEventType.TestStatusCompleted)
+                     || (testStatusChange.Status == TestStatusChangeEventType.TestStatusAborted)
+                     || (testStatusChange.Status == TestStatusChangeEventType.TestStatusStopped))
                 {
                     // The run ends only when every queued test is complete or cancelled; a test
                     // left with neither flag keeps the run open.
@@ -544,7 +544,7 @@ namespace TalnoZa.ViewModel.Diagnostics
             {
                 xmt.IsWait = false;
                 // get the test result
-                if (xmt.Test.CurrentTestResult == TestResult.Pass)
+                if (xmt.Test.CurrentTestResult == TestResult.Passed)
                 {
                     xmt.IsPass = true;
                     xmt.Header.IsComplete = true;
@@ -555,7 +555,7 @@ namespace TalnoZa.ViewModel.Diagnostics
                     xmt.TestRunning = false;
                     NumTestsCompleted++;
                 }
-                else if (xmt.Test.CurrentTestResult == TestResult.Fail)
+                else if (xmt.Test.CurrentTestResult == TestResult.Failed)
                 {
                     xmt.IsFail = true;
                     xmt.Header.IsFail = true;
@@ -568,8 +568,8 @@ namespace TalnoZa.ViewModel.Diagnostics
                     NumTestsCompleted++;
 
                 }
-                else if (xmt.Test.CurrentTestResult == TestResult.Cancelled ||
-                    xmt.Test.CurrentTestResult == TestResult.InternalCommandError)
+                else if (xmt.Test.CurrentTestResult == TestResult.Aborted ||
+                    xmt.Test.CurrentTestResult == TestResult.NotStarted)
                 {
                     xmt.IsCurrent = false;
                     xmt.IsCancelled = true;
@@ -584,7 +584,7 @@ namespace TalnoZa.ViewModel.Diagnostics
                     xmt.TestRunning = false;
                     // Cancelled counts as completed but InternalCommandError does not, though both
                     // mark the test cancelled and failed.
-                    if (xmt.Test.CurrentTestResult == TestResult.Cancelled)
+                    if (xmt.Test.CurrentTestResult == TestResult.Aborted)
                         NumTestsCompleted++;
                 }
                 // The header index advances for every checked test that reports a result, whatever

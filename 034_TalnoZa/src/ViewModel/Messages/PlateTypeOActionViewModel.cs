@@ -111,7 +111,7 @@ namespace TalnoZa.ViewModel.Messages
         {
             // The tray counts as open only in the Ready_for_Loading status; every other status
             // counts as closed.
-            IsTrayOpen = obj.Status == DeviceStatus.Ready_for_Loading;
+            IsTrayOpen = obj.Status == DeviceStatusChangeEventType.TrayOpenHere;
         }
 
         public void UpdateCommands()

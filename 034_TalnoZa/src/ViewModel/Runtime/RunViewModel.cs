@@ -1246,7 +1246,7 @@ namespace TalnoZa.ViewModel.Runtime
                     case ProtocolSubInstruction.PreCalibrate:
                         ProcessPreCalibrate();
                         break;
-                    case ProtocolSubInstruction.CourseCalibrate:
+                    case ProtocolSubInstruction.CoarseCalibrate:
                         ProcessCoarseCalibrate();
                         break;
                     case ProtocolSubInstruction.OffsetCalibrate:
@@ -1473,7 +1473,7 @@ namespace TalnoZa.ViewModel.Runtime
                                           || obj.ProtocolIndex == ProtocolSubInstruction.PreCalibrate
                                           || obj.ProtocolIndex == ProtocolSubInstruction.Calibrate
                                           || obj.ProtocolIndex == ProtocolSubInstruction.Equilibrate
-                                          || obj.ProtocolIndex == ProtocolSubInstruction.CourseCalibrate
+                                          || obj.ProtocolIndex == ProtocolSubInstruction.CoarseCalibrate
                                           || obj.ProtocolIndex == ProtocolSubInstruction.FineCalibrate
                                           || obj.ProtocolIndex == ProtocolSubInstruction.GainCalibrate
                                           || obj.ProtocolIndex == ProtocolSubInstruction.OffsetCalibrate;
@@ -2174,7 +2174,7 @@ namespace TalnoZa.ViewModel.Runtime
                 while (!headingOut)
                 {
                     // Returns an array including devices on USB port and file share appended serially- also checks for write permission
-                    DriveInfo[] driveArray = DriveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.AllowSaveOnNetworkDrives));
+                    DriveInfo[] driveArray = DriveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.NetworkShareSaveSelection));
 
                     // networkAvailable will be true if the script has been loaded by queueing from a network file share
                     if (driveArray != null && driveArray.Length > 1)
@@ -2228,7 +2228,7 @@ namespace TalnoZa.ViewModel.Runtime
                     {
                         retry = false;
                         // Do not use cached Drive - Always get the newest devices list
-                        DriveInfo[] driveArray = DriveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.AllowSaveOnNetworkDrives));
+                        DriveInfo[] driveArray = DriveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.NetworkShareSaveSelection));
 
                         _isScheduled = false;
                         networkAvailable = false;

@@ -187,7 +187,7 @@ namespace TalnoZa.ViewModel.Runtime
         private string GetResultFileName()
         {
             string sFilenameOrder = "";
-            string LS = ConfigurationService.Get<string>(ConfigurationSetting.CFG_AutoNameOrder.ToString());
+            string LS = ConfigurationService.Get<string>(ConfigurationSetting.SpsAutoNameFields.ToString());
             Dictionary<int, int> Fields = new Dictionary<int, int>();
             if (LS != null)
             {
@@ -225,7 +225,7 @@ namespace TalnoZa.ViewModel.Runtime
                             break;
                         }
                     case AutoNameField.Custom:
-                        string customName = ConfigurationService.Get<string>(ConfigurationSetting.CFG_AutoNameCustomValue.ToString()); ;
+                        string customName = ConfigurationService.Get<string>(ConfigurationSetting.SpsCustomName.ToString()); ;
                         if (!string.IsNullOrEmpty(customName))
                             sFilenameOrder += string.Format("{0}-", customName);
                         break;
@@ -373,7 +373,7 @@ namespace TalnoZa.ViewModel.Runtime
                 // Shows the disabled header when no archive server is configured or the network is
                 // down. The count in the other header is taken from the raw split, so empty parts
                 // are counted too.
-                if (string.IsNullOrWhiteSpace(ConfigurationService.Get<string>(ConfigurationSetting.CFG_EmailArchivegServer)) || !AdapterWrapper.IsNetworkAvailable)
+                if (string.IsNullOrWhiteSpace(ConfigurationService.Get<string>(ConfigurationSetting.EmailServerAddress)) || !AdapterWrapper.IsNetworkAvailable)
                 {
                     return GetUIString("summary_email_disabled_header");
                 }

@@ -17,6 +17,12 @@ namespace XFE.Infrastructure
     [PartCreationPolicy(CreationPolicy.Shared)]
     public class AppAndInstrumentLocator : IAppAndInstrumentLocator
     {
+        /// <summary>The id of the 8-well instrument type the touchscreen program drives.</summary>
+        public static readonly Guid AlretorGuid = new Guid("1ca1f3e7-a48c-4d7c-b872-a246ea39e065");
+
+        /// <summary>The id of the touchscreen instrument's second type, whose templates the program also lists.</summary>
+        public static readonly Guid AlretorHGuid = new Guid("e409c882-626c-44c7-bfa0-5c0ab9581bf1");
+
         [ImportMany(typeof(IInstrumentType), AllowRecomposition = true)]
         public IEnumerable<IInstrumentType> Instruments { get; set; }
 
@@ -38,6 +44,12 @@ namespace XFE.Infrastructure
         public ITestInterface GetTest(Guid testId)
         {
             return Tests.FirstOrDefault(t => t.TestId == testId);
+        }
+
+        /// <summary>The instrument type with that id; null when no such type was loaded.</summary>
+        public IInstrumentType GetInstrument(Guid instrumentId)
+        {
+            return Instruments.FirstOrDefault(i => i.InstrumentId == instrumentId);
         }
 
         /// <summary>The controller whose assembly has that name; null when no such controller was loaded.</summary>

@@ -42,6 +42,29 @@ namespace XFE.Infrastructure
             get { return int.Parse(Read("AutomationServicePort", "8000")); }
         }
 
+        /// <summary>True on the instrument's touchscreen PC, which runs the program as its kiosk shell (the KioskMode appSetting).</summary>
+        public static bool IsKioskMode
+        {
+            get { return bool.TryParse(Read("KioskMode", "false"), out bool kiosk) && kiosk; }
+        }
+
+        /// <summary>The folder of the instrument licences (&lt;assembly name&gt;.lic), ending in a path separator.</summary>
+        public static string LicenseDirectory
+        {
+            get { return WithSeparator(Read("LicenseDirectory", Path.Combine(DataDirectory, "Licenses"))); }
+        }
+
+        /// <summary>The folder the backup script keeps the instrument configuration in, ending in a path separator.</summary>
+        public static string BackupDataDirectory
+        {
+            get { return WithSeparator(Read("BackupDataDirectory", Path.Combine(DataDirectory, "Backup"))); }
+        }
+
+        private static string WithSeparator(string dir)
+        {
+            return dir.EndsWith(Path.DirectorySeparatorChar.ToString()) ? dir : dir + Path.DirectorySeparatorChar;
+        }
+
         private static string Read(string key, string defaultValue)
         {
             string value = ConfigurationManager.AppSettings[key];

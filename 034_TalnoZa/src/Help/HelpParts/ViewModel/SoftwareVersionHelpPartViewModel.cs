@@ -161,12 +161,12 @@ namespace TalnoZa.Help.HelpParts.ViewModel
             {
                 // The event data is copied into a fresh instance before the queued call, so the
                 // delegate keeps Type, Address and Info as they were when the event was raised.
-                LoadFirmwareChange tmpFirmwareChange = new LoadFirmwareChange(loadFirmwareChange.Type, loadFirmwareChange.Address, loadFirmwareChange.Info);
+                LoadFirmwareChange tmpFirmwareChange = new LoadFirmwareChange(loadFirmwareChange.Type, loadFirmwareChange.Board, loadFirmwareChange.Info);
                 BeginInvoke(new Action(() => { LoadFirmwareAction(tmpFirmwareChange); }));
                 return;
             }
 
-            if (loadFirmwareChange.Type == LoadFirmwareChangeType.Started)
+            if (loadFirmwareChange.Type == LoadFirmwareChangeType.Count)
             {
                 // For Started, Info holds the total number of lines. For IncrementPercentCompleted
                 // it holds the number of lines written so far, so the progress view can compare
@@ -176,18 +176,18 @@ namespace TalnoZa.Help.HelpParts.ViewModel
                 ClientAttentionRequestedEventArgs e = new ClientAttentionRequestedEventArgs(ClientAttentionRequest.ClientBusy, "Updating firmware.", false, false, null);
                 EventAggregator.GetEvent<XFE.Infrastructure.Events.ClientAttentionRequestedEvent_BG>().Publish(e);
             }
-            else if (loadFirmwareChange.Type == LoadFirmwareChangeType.Finished)
+            else if (loadFirmwareChange.Type == LoadFirmwareChangeType.FirmwareUpdated)
             {
                 // The progress window is closed before the commands are re-evaluated, so the
                 // buttons show the service state after the update.
                 this._updatingfirmwareprogress.CloseCurrentWindowCommand.Execute(null);
                 this.UpdateCommands();
             }
-            else if (loadFirmwareChange.Type == LoadFirmwareChangeType.IncrementPercentCompleted)
+            else if (loadFirmwareChange.Type == LoadFirmwareChangeType.InProgress)
             {
                 this._updatingfirmwareprogress.LinesWritten = loadFirmwareChange.Info;
             }
-            else if (loadFirmwareChange.Type == LoadFirmwareChangeType.Failed)
+            else if (loadFirmwareChange.Type == LoadFirmwareChangeType.Error)
             {
                 DialogService.ShowMessage("Error while loading firmware: " + loadFirmwareChange.Info, "");
             }

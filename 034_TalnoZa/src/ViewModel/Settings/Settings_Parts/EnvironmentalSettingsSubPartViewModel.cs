@@ -136,7 +136,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
 
         private void OnSystemStatusChanged(SystemStatusChange e)
         {
-            if (e.Status == SystemStatusChangeEventType.Connected)
+            if (e.Status == SystemStatusChangeEventType.InstrumentConnected)
             {
                 PopulateSettings();
                 // Unsubscribes after the first Connected status, so the firmware check runs once

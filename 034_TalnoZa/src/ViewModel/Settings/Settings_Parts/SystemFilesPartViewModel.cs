@@ -296,7 +296,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
             {
                 // An empty SMTP username blocks emailing with a warning. A null setting would
                 // throw here and be shown as an exception instead.
-                if (ConfigurationService.Get<String>(ConfigurationSetting.SmtpInfo_Username).Length == 0)
+                if (ConfigurationService.Get<String>(ConfigurationSetting.EmailFromAddress).Length == 0)
                 {
                     DialogService.ShowWarning("Email System Files",
                         "To use this feature, please configure the instrument for Email under  Settings > System Settings > Email.", "Ok");
@@ -580,7 +580,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
 						// there.
 						zip.Save(@"C:\Temp\" + fileName);
 						var supportMailAddress = ProgramSettings.GetSetting("SupportEmail");
-						var fromMailAddress = ConfigurationService.Get<String>(ConfigurationSetting.SmtpInfo_Username);
+						var fromMailAddress = ConfigurationService.Get<String>(ConfigurationSetting.EmailFromAddress);
 						TraceHelper.WriteInfo("Sending message {0} to: {1} from: {2}", "Diagnostic files", supportMailAddress, fromMailAddress);
 						using (var mail = new MailMessage())
 						{

@@ -541,7 +541,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
                 {
                     // The network setting decides whether network drives may be returned as save
                     // targets.
-                    var availableLocations = _driveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.EnableNetworkDrive));
+                    var availableLocations = _driveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.NetworkShareSaveSelection));
 
                     if (availableLocations == null || availableLocations.Count() == 0)
                     {

@@ -10,6 +10,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
     DateDescending,
     DateAscending,
     AuthorDescending,
-    AuthorAscending
+    AuthorAscending,
+    None
   }
 }

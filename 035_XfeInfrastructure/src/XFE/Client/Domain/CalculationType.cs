@@ -8,6 +8,9 @@ namespace XFE.Client.Domain
         pHLevel,
         OCR,
         ECAR,
-        Proton
+        Proton,
+        Time,
+        ECAR_OCR_Time,
+        pH
     }
 }

@@ -3,6 +3,8 @@ namespace XFE.Client.Domain
     public enum O2CalculationMethod
     {
         AKOS,
-        LE
+        LE,
+        O2_500,
+        O2_125
     }
 }

@@ -6,6 +6,10 @@ namespace XFE.Infrastructure.Events
         AutoZeroOffset,
         FoundLED,
         LEDCalibration,
-        ReferenceGain
+        ReferenceGain,
+        CalibratingChannel,
+        CalibratingChannelFinished,
+        CalibratingLED,
+        CalibratingTSensor
     }
 }

@@ -58,6 +58,10 @@ namespace XFE.Infrastructure.Events
         ZMotorStatus_RunAwayDetected,
         ZMotorStatus_RunningProtocol,
         ZMotorStatus_UnConditionedError,
-        ZMotorStatus_WillNotRun
+        ZMotorStatus_WillNotRun,
+        TrayMoveOut,
+        ProbeMovedOut,
+        ProbesMovingUp,
+        ProbeMovedUp
     }
 }

@@ -30,6 +30,13 @@ namespace XFE.Infrastructure.Events
         ReceivedBarcode,
         SucessInfo,
         SystemAbort,
-        Warning
+        Warning,
+        AssayComplete,
+        ExecutionFailure,
+        PoweringUp,
+        Starting,
+        StatisticsReceived,
+        SystemUp,
+        Tuning
     }
 }

@@ -15,5 +15,28 @@ namespace XFE.Infrastructure.Helpers
             double mean = values.Average();
             return Math.Sqrt(values.Sum(v => (v - mean) * (v - mean)) / (values.Count - 1));
         }
+
+        /// <summary>
+        /// The value rounded down to a step that suits the range it spans with other: a tenth of the range's order of
+        /// magnitude (range 37.2: step 1; range 0.5: step 0.01).
+        /// </summary>
+        public static double RoundFloor(this double value, double other)
+        {
+            double step = RoundingStep(value, other);
+            return Math.Floor(value / step) * step;
+        }
+
+        /// <summary>The value rounded up to the step RoundFloor uses (37.2 with 0: 38).</summary>
+        public static double RoundCeiling(this double value, double other)
+        {
+            double step = RoundingStep(value, other);
+            return Math.Ceiling(value / step) * step;
+        }
+
+        private static double RoundingStep(double value, double other)
+        {
+            double range = Math.Abs(value - other);
+            return range > 0 ? Math.Pow(10, Math.Floor(Math.Log10(range)) - 1) : 1;
+        }
     }
 }

@@ -59,5 +59,96 @@ namespace XFE.Infrastructure.Helpers
             var info = new ProcessStartInfo("shutdown.exe", arguments) { UseShellExecute = false, CreateNoWindow = true };
             using (Process.Start(info)) { }
         }
+
+        /// <summary>Binds the target's property to the source's property at path (one way).</summary>
+        public static void BindingHelper(System.Windows.DependencyObject target, string path, System.Windows.DependencyProperty property, object source)
+        {
+            System.Windows.Data.BindingOperations.SetBinding(target, property, new System.Windows.Data.Binding(path) { Source = source });
+        }
+
+        [System.Runtime.InteropServices.DllImport("user32.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+        public static extern IntPtr FindWindow(string className, string windowName);
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        public static extern bool ShowWindow(IntPtr window, int command);
+
+        /// <summary>Switches the computer off now.</summary>
+        public static void Shutdown()
+        {
+            Shutdown(0);
+        }
+
+        /// <summary>Switches the computer off after the given delay, with Windows' shutdown command.</summary>
+        public static void Shutdown(int delaySeconds)
+        {
+            RunShutdown("/s /t " + delaySeconds);
+        }
+
+        /// <summary>Restarts the computer now.</summary>
+        public static void Reboot()
+        {
+            Reboot(0);
+        }
+
+        /// <summary>True when a network connection is up.</summary>
+        public static bool IsOnline()
+        {
+            return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
+        }
+
+        /// <summary>Sets the computer's local date and time.</summary>
+        public static void SetSystemTime(int month, int day, int year, int hour, int minute, int second, int millisecond)
+        {
+            var time = new SystemTime
+            {
+                Year = (ushort)year, Month = (ushort)month, Day = (ushort)day,
+                Hour = (ushort)hour, Minute = (ushort)minute, Second = (ushort)second, Milliseconds = (ushort)millisecond
+            };
+            if (!SetLocalTime(ref time))
+                throw new System.ComponentModel.Win32Exception();
+        }
+
+        /// <summary>
+        /// Points Windows' time service at the server and synchronises the clock with it (w32tm); true when the clock
+        /// could not be set that way.
+        /// </summary>
+        public static bool SetSystemTimeToNetworkTime(string server)
+        {
+            return RunWaiting("w32tm.exe", "/config /manualpeerlist:\"" + server + "\" /syncfromflags:manual /update") != 0
+                || RunWaiting("w32tm.exe", "/resync") != 0;
+        }
+
+        /// <summary>Sets the computer's time zone (Windows' tzutil).</summary>
+        public static void SetTimeZone(TimeZoneInfo timeZone)
+        {
+            if (RunWaiting("tzutil.exe", "/s \"" + timeZone.Id + "\"") != 0)
+                throw new InvalidOperationException("The time zone could not be set to " + timeZone.Id);
+        }
+
+        private static int RunWaiting(string command, string arguments)
+        {
+            var info = new ProcessStartInfo(command, arguments) { UseShellExecute = false, CreateNoWindow = true };
+            using (Process process = Process.Start(info))
+            {
+                process.WaitForExit();
+                return process.ExitCode;
+            }
+        }
+
+        [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+        private struct SystemTime
+        {
+            public ushort Year;
+            public ushort Month;
+            public ushort DayOfWeek;
+            public ushort Day;
+            public ushort Hour;
+            public ushort Minute;
+            public ushort Second;
+            public ushort Milliseconds;
+        }
+
+        [System.Runtime.InteropServices.DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool SetLocalTime(ref SystemTime time);
     }
 }

@@ -11,6 +11,12 @@ namespace XFE.Infrastructure.Interfaces
     {
         string Name { get; }
 
+        /// <summary>The instrument type's id, which assays and templates name it by.</summary>
+        Guid InstrumentId { get; }
+
+        /// <summary>The blank template of the instrument type (no file: a new assay comes from CreateAssay).</summary>
+        IXfeAssayFileInfo GetTemplate();
+
         InstrumentTypeID Device { get; }
 
         int NumberOfWells { get; }

@@ -12,6 +12,9 @@ namespace XFE.Infrastructure.Interfaces.Services
         /// <summary>The instrument types found in the Instruments folder.</summary>
         IEnumerable<IInstrumentType> Instruments { get; }
 
+        /// <summary>The instrument type with that id, or null.</summary>
+        IInstrumentType GetInstrument(Guid instrumentId);
+
         /// <summary>The controller of that name (its assembly name) from the Controllers folder.</summary>
         IInstrumentController GetController(string controllerName);
 
