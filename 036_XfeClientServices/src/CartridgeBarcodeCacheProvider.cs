@@ -47,6 +47,49 @@ namespace XFE.Client.Services
                 return Load().Elements("Cartridge").Select(c => (string)c.Attribute("Lot")).Distinct().ToList();
         }
 
+        /// <summary>
+        /// The content of the last barcode seen of a cartridge of that lot: its type letter and the pH, buffer and O2
+        /// groups with their coefficients and targets as the code writes them; null when no barcode of the lot was seen.
+        /// </summary>
+        public CartridgeBarcodeInfo GetBarcode(string lotNumber)
+        {
+            string barcode;
+            bool manual;
+            lock (_lock)
+            {
+                XElement cartridge = Load().Elements("Cartridge").LastOrDefault(c => (string)c.Attribute("Lot") == lotNumber && c.Attribute("Barcode") != null);
+                if (cartridge == null)
+                    return null;
+                barcode = (string)cartridge.Attribute("Barcode");
+                manual = (bool?)cartridge.Attribute("Manual") ?? false;
+            }
+            var info = new CartridgeBarcodeInfo { IsUserEntered = manual, LotNumber = lotNumber, Type = barcode.Substring(0, 1) };
+            // After the type letter, serial and lot: per group a sensor letter ('&' for none), four coefficients of six
+            // characters ('*' for none) and a target of three digits ('%' for none).
+            AnalyteType[] groups = { AnalyteType.PpH, AnalyteType.BufferFactor, AnalyteType.PpO2 };
+            int index = 11;
+            foreach (AnalyteType group in groups)
+            {
+                if (index >= barcode.Length || barcode[index++] == '&')
+                    continue;
+                var values = new string[4];
+                for (int slot = 0; slot < 4; slot++)
+                {
+                    if (barcode[index] == '*')
+                    {
+                        index++;
+                        continue;
+                    }
+                    values[slot] = barcode.Substring(index, 6);
+                    index += 6;
+                }
+                string target = barcode[index] == '%' ? null : barcode.Substring(index, 3);
+                index += target == null ? 1 : 3;
+                info.Analytes.Add(new AnalyteInfo { Type = group, Variable0 = values[0], Variable1 = values[1], Variable2 = values[2], Variable3 = values[3], Target = target });
+            }
+            return info;
+        }
+
         public int GetCartridgeUsgaeCount(string cartridgeSerial, string cartridgeLot)
         {
             lock (_lock)

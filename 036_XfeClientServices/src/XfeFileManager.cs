@@ -53,7 +53,7 @@ namespace XFE.Client.Services
         {
             try
             {
-                AssayFile.Write((XfeAssay)assay, RuntimeFileOf(assay));
+                XfeAssaySerializer.Write((XfeAssay)assay, RuntimeFileOf(assay));
                 return true;
             }
             catch (Exception ex)
@@ -68,7 +68,7 @@ namespace XFE.Client.Services
         {
             var xfeAssay = (XfeAssay)assay;
             string analysisFile = FreeName(AssaysDirectory, BaseName(xfeAssay), AnalysisExtension);
-            AssayFile.Write(xfeAssay, analysisFile);
+            XfeAssaySerializer.Write(xfeAssay, analysisFile);
             lock (_lock)
             {
                 string runtimeFile;
@@ -105,7 +105,7 @@ namespace XFE.Client.Services
                 XfeAssay toWrite = xfeAssay;
                 if (asTemplate || !includeData)
                 {
-                    toWrite = AssayFile.Copy(xfeAssay);
+                    toWrite = XfeAssaySerializer.Clone(xfeAssay);
                     AssayHelper.ClearAssay(toWrite);
                     if (asTemplate)
                     {
@@ -117,7 +117,7 @@ namespace XFE.Client.Services
                 }
                 if (setFileName)
                     toWrite.FileName = fileName;
-                AssayFile.Write(toWrite, fileName);
+                XfeAssaySerializer.Write(toWrite, fileName);
                 if (setFileName)
                     xfeAssay.FileName = fileName;
                 return true;
@@ -134,7 +134,7 @@ namespace XFE.Client.Services
         /// <summary>Reads an assay file; clearData drops what its runs recorded.</summary>
         public IXfeAssay Open(string fileName, FileAccess access, bool clearData)
         {
-            XfeAssay assay = AssayFile.Read(fileName);
+            XfeAssay assay = XfeAssaySerializer.Read(fileName);
             assay.FileName = fileName;
             if (clearData)
                 AssayHelper.ClearAssay(assay);
@@ -192,11 +192,67 @@ namespace XFE.Client.Services
 
         public IXfeAssay CreateAssayFromTemplate(string templateFile)
         {
-            XfeAssay assay = AssayFile.Read(templateFile);
+            XfeAssay assay = XfeAssaySerializer.Read(templateFile);
             AssayHelper.ClearAssay(assay);
             assay.FileName = null;
             assay.LastRunOn = null;
             return assay;
+        }
+
+        /// <summary>
+        /// The newest assay files (at most max) of the directory, the templates directory when it is empty: each file that
+        /// reads as an assay, described by what it holds.
+        /// </summary>
+        public void GetTemplates(int max, Action<List<IXfeAssayFileInfo>, Exception> callback, string directory)
+        {
+            var templates = new List<IXfeAssayFileInfo>();
+            try
+            {
+                var files = new DirectoryInfo(string.IsNullOrEmpty(directory) ? TemplatesDirectory : directory).GetFiles()
+                    .OrderByDescending(f => f.LastWriteTime);
+                foreach (FileInfo file in files)
+                {
+                    if (templates.Count >= max)
+                        break;
+                    XfeAssay assay;
+                    try
+                    {
+                        assay = XfeAssaySerializer.Read(file.FullName);
+                    }
+                    catch (Exception)
+                    {
+                        continue;
+                    }
+                    if (assay == null)
+                        continue;
+                    templates.Add(new XfeAssayFileInfo
+                    {
+                        Name = string.IsNullOrEmpty(assay.Name) ? Path.GetFileNameWithoutExtension(file.Name) : assay.Name,
+                        FileName = file.FullName,
+                        Instrument = assay.Instrument,
+                        Description = assay.Notes,
+                        LastChange = file.LastWriteTime,
+                        LastRunOn = assay.LastRunOn
+                    });
+                }
+            }
+            catch (Exception ex)
+            {
+                callback(templates, ex);
+                return;
+            }
+            callback(templates, null);
+        }
+
+        /// <summary>Writes the assay's last run date into the template it was made from, when that file is there.</summary>
+        public void SetLastRunDateOnTemplate(IXfeAssay assay)
+        {
+            string templateFile = ((XfeAssay)assay).AssayTemplate;
+            if (string.IsNullOrEmpty(templateFile) || !File.Exists(templateFile))
+                return;
+            XfeAssay template = XfeAssaySerializer.Read(templateFile);
+            template.LastRunOn = assay.LastRunOn ?? DateTime.Now;
+            XfeAssaySerializer.Write(template, templateFile);
         }
 
         private static bool Copy(string source, string target)
@@ -234,8 +290,8 @@ namespace XFE.Client.Services
                 {
                     if (recover)
                     {
-                        XfeAssay assay = AssayFile.Read(file);
-                        AssayFile.Write(assay, FreeName(AssaysDirectory, Path.GetFileNameWithoutExtension(file), AnalysisExtension));
+                        XfeAssay assay = XfeAssaySerializer.Read(file);
+                        XfeAssaySerializer.Write(assay, FreeName(AssaysDirectory, Path.GetFileNameWithoutExtension(file), AnalysisExtension));
                     }
                     File.Delete(file);
                 }

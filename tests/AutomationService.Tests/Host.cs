@@ -103,6 +103,36 @@ namespace AutomationService.Tests
         public bool IsTrayOpen { get; set; }
         public readonly List<int> Continued = new List<int>();
         public void ContinueAssay(int ContinueCondition) { Continued.Add(ContinueCondition); }
+        public bool IsConnectedToInstrument => throw new NotSupportedException();
+        public bool IsProtocolRunning => throw new NotSupportedException();
+        public bool IsEOFirmwareValid => throw new NotSupportedException();
+        public bool PauseMonitoring { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public IXFeVersionInfo XFEVersionInfo => throw new NotSupportedException();
+        public double CurrentTrayTemperature => throw new NotSupportedException();
+        public bool TempOORAlarmStatus => throw new NotSupportedException();
+        public bool CanTrayGoIn => throw new NotSupportedException();
+        public bool CanTrayGoOut => throw new NotSupportedException();
+        public bool CanLowerProbes => throw new NotSupportedException();
+        public bool CanRaiseProbes => throw new NotSupportedException();
+        public bool CanStripCartridge => throw new NotSupportedException();
+        public bool CanLoadCartridge => throw new NotSupportedException();
+        public void ResetTempOORAlarm() { throw new NotSupportedException(); }
+        public void TurnOffHeater() { throw new NotSupportedException(); }
+        public void TrayIn() { throw new NotSupportedException(); }
+        public void TrayOut() { throw new NotSupportedException(); }
+        public void LowerProbes() { throw new NotSupportedException(); }
+        public void RaiseProbes() { throw new NotSupportedException(); }
+        public void StopProbes() { throw new NotSupportedException(); }
+        public void StripCartridge() { throw new NotSupportedException(); }
+        public void LoadCartridge() { throw new NotSupportedException(); }
+        public bool OpenTrayForBarcode(bool open) { throw new NotSupportedException(); }
+        public bool SetBarcodeAndContinue(string barcode) { throw new NotSupportedException(); }
+        public void Start() { throw new NotSupportedException(); }
+        public void StartAssay(XFE.Infrastructure.Interfaces.IXfeAssay assay) { throw new NotSupportedException(); }
+        public void CancelAssay() { throw new NotSupportedException(); }
+        public bool ModifyInstructionNumCycles(int position, int newNumCycles) { throw new NotSupportedException(); }
+        public void CloseController() { throw new NotSupportedException(); }
+        public void Dispose() { }
     }
 
     internal class Settings : IConfigurationService

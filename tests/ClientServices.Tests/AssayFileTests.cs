@@ -76,7 +76,7 @@ namespace ClientServices.Tests
 
             string analysisFile = running.ConvertRuntimeFileToAnalysisFileAndSaveToAssaysDirectory(finished);
             Assert.Equal(XfeFileManager.AssaysDirectory, Path.GetDirectoryName(analysisFile));
-            Assert.Equal(6, AssayFile.Read(analysisFile).AssayDataSet.PlateTickDataSets.Count);
+            Assert.Equal(6, XfeAssaySerializer.Read(analysisFile).AssayDataSet.PlateTickDataSets.Count);
 
             var nextStart = Services.Get<IXfeFileManager>();
             Assert.True(nextStart.CheckForAbandonedRunFiles(out leftOver));
@@ -94,7 +94,7 @@ namespace ClientServices.Tests
             assay.LastRunOn = System.DateTime.Now;
             Assert.True(Services.Get<IXfeFileManager>().Save(assay, template, false, true));
 
-            XfeAssay saved = AssayFile.Read(template);
+            XfeAssay saved = XfeAssaySerializer.Read(template);
             Assert.Empty(saved.AssayDataSet.PlateTickDataSets);
             Assert.Null(saved.LastRunOn);
             Assert.Single(saved.Protocol.Instructions);

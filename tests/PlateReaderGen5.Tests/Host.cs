@@ -111,6 +111,13 @@ namespace PlateReaderGen5.Tests
         public void Show(string title, string message, MessageBoxButton buttons, MessageBoxImage image) => Dialogs.Enqueue(title + ": " + message);
 
         public void ShowMessage(string message, string caption) => Dialogs.Enqueue(message);
+        public bool? Question(string title, string text, string yesText, string noText, string cancelText) { throw new NotSupportedException(); }
+        public void Show(string title, string message) { throw new NotSupportedException(); }
+        public bool WarningQuestion(string title, string text, string yesText, string noText) { throw new NotSupportedException(); }
+        public void ShowWarning(string title, string message, string okText) { throw new NotSupportedException(); }
+        public void ShowSuccess(string title, string message, string okText) { throw new NotSupportedException(); }
+        public bool[] GetFileFormat(string title, string message, string okText, string cancelText, bool saveRequired, bool usbAvailable, bool networkAvailable) { throw new NotSupportedException(); }
+        public void CloseDialog<T>(object window) { throw new NotSupportedException(); }
 
         public void ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image) => Dialogs.Enqueue(title + ": " + message);
 

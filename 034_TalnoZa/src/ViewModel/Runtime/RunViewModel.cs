@@ -427,14 +427,14 @@ namespace TalnoZa.ViewModel.Runtime
         {
             get
             {
-                return CalculationDataType.ReturnDescription(LevelMode ? CalculationType.Time : CalculationType.ECAR_OCR_Time);
+                return CalculationDataType.ReturnDescription(LevelMode ? CalculationType.O2Level : CalculationType.OCR);
             }
         }
         public string YAxisLabel
         {
             get
             {
-                return CalculationDataType.ReturnDescription(LevelMode ? CalculationType.pH : CalculationType.ECAR);
+                return CalculationDataType.ReturnDescription(LevelMode ? CalculationType.pHLevel : CalculationType.ECAR);
             }
         }
         public bool IsCancelling
@@ -1572,7 +1572,7 @@ namespace TalnoZa.ViewModel.Runtime
         {
             try
             {
-                var displayType = LevelMode ? CalculationType.Time : CalculationType.ECAR_OCR_Time;
+                var displayType = LevelMode ? CalculationType.O2Level : CalculationType.OCR;
                 lock (_calculationLock1)
                 {
                     ICalculatedResult data1 = new CalculatedResult();
@@ -1604,7 +1604,7 @@ namespace TalnoZa.ViewModel.Runtime
         {
             try
             {
-                var displayType = LevelMode ? CalculationType.pH : CalculationType.ECAR;
+                var displayType = LevelMode ? CalculationType.pHLevel : CalculationType.ECAR;
                 lock (_calculationLock2)
                 {
                     ICalculatedResult data1 = new CalculatedResult();
@@ -1680,7 +1680,7 @@ namespace TalnoZa.ViewModel.Runtime
 
             try
             {
-                var key = CalculationDataType.ReturnName(LevelMode ? CalculationType.Time : CalculationType.ECAR_OCR_Time);
+                var key = CalculationDataType.ReturnName(LevelMode ? CalculationType.O2Level : CalculationType.OCR);
 
                 var measPeriod = MeasurementPeriods.LastOrDefault(mp => mp.HasOccurred);
 
@@ -1732,7 +1732,7 @@ namespace TalnoZa.ViewModel.Runtime
             }
             try
             {
-                var key = CalculationDataType.ReturnName(LevelMode ? CalculationType.pH : CalculationType.ECAR);
+                var key = CalculationDataType.ReturnName(LevelMode ? CalculationType.pHLevel : CalculationType.ECAR);
 
                 var measPeriod = MeasurementPeriods.LastOrDefault(mp => mp.HasOccurred);
 

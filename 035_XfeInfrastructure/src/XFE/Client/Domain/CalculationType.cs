@@ -8,9 +8,6 @@ namespace XFE.Client.Domain
         pHLevel,
         OCR,
         ECAR,
-        Proton,
-        Time,
-        ECAR_OCR_Time,
-        pH
+        Proton
     }
 }

@@ -9,6 +9,11 @@ namespace XFE.Infrastructure.Commands
         private readonly Action<object> execute;
         private readonly Func<object, bool> canExecute;
 
+        /// <summary>A command that is always enabled.</summary>
+        public RelayCommand(Action<object> execute) : this(execute, null)
+        {
+        }
+
         public RelayCommand(Action<object> execute, Func<object, bool> canExecute)
         {
             this.execute = execute;

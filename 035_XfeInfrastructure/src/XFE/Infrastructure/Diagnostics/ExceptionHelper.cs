@@ -7,7 +7,7 @@ namespace XFE.Infrastructure.Diagnostics
     public static class ExceptionHelper
     {
         /// <summary>Logs the exception and its inner exceptions.</summary>
-        public static void HandleException(Exception e)
+        public static void HandleException(this Exception e)
         {
             for (Exception x = e; x != null; x = x.InnerException)
                 TraceHelper.WriteError("{0}: {1}\n{2}", x.GetType().FullName, x.Message, x.StackTrace);
@@ -21,11 +21,41 @@ namespace XFE.Infrastructure.Diagnostics
         }
 
         /// <summary>Logs the exception and, in a program with a running message loop, shows it in a message box.</summary>
-        public static void ShowException(Exception e)
+        public static void ShowException(this Exception e)
         {
             HandleException(e);
             if (Application.MessageLoop)
                 MessageBox.Show(e.Message, e.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>Notes an exception that is expected and changes nothing (trace at debug level).</summary>
+        public static void Ignore(Exception e)
+        {
+            TraceHelper.WriteDebug("Ignored {0}: {1}", e.GetType().FullName, e.Message);
+        }
+
+        /// <summary>Logs an exception nothing caught (the application domain's handler).</summary>
+        public static void UnhandledExpection(UnhandledExceptionEventArgs e)
+        {
+            var exception = e.ExceptionObject as Exception;
+            if (exception != null)
+                HandleException(exception, "Unhandled exception" + (e.IsTerminating ? " (terminating)" : ""));
+            else
+                TraceHelper.WriteError("Unhandled exception: {0}", e.ExceptionObject);
+        }
+
+        /// <summary>Logs the exception of a task nobody waited for, and marks it observed.</summary>
+        public static void UnhandledExpection(System.Threading.Tasks.UnobservedTaskExceptionEventArgs e)
+        {
+            HandleException(e.Exception, "Unobserved task exception");
+            e.SetObserved();
+        }
+
+        /// <summary>Logs an exception of the WPF dispatcher; handled says whether the program goes on.</summary>
+        public static void UnhandledExpection(System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e, bool handled)
+        {
+            HandleException(e.Exception, "Unhandled dispatcher exception");
+            e.Handled = handled;
         }
 
         /// <summary>The machine's physical memory, total and available, in megabytes.</summary>

@@ -14,5 +14,8 @@ namespace XFE.Infrastructure.Events
         public MotorAxis Axis { get; private set; }
 
         public DeviceStatusChangeEventType Status { get; private set; }
+
+        /// <summary>What the device said with the status; empty when nothing.</summary>
+        public string Message { get; set; } = string.Empty;
     }
 }

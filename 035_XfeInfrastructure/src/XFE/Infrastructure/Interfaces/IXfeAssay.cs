@@ -1,3 +1,4 @@
+using System;
 namespace XFE.Infrastructure.Interfaces
 {
     /// <summary>
@@ -6,6 +7,8 @@ namespace XFE.Infrastructure.Interfaces
     public interface IXfeAssay
     {
         string FileName { get; }
+        DateTime? LastRunOn { get; }
+        string NotificationList { get; set; }
         double AtmosphericPressure { get; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -5,6 +6,7 @@ using XFE.Client.Domain.Assay.Data;
 using XFE.Client.Domain.Assay.Groups;
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Client.Domain.Assay.Protocol.Commands;
+using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
 
 namespace XFE.Client.Domain.Assay
@@ -166,6 +168,59 @@ namespace XFE.Client.Domain.Assay
         {
             return assay.Protocol.Instructions.OfType<CustomCycleInstruction>()
                 .Any(instruction => instruction.InstrumentCommands.Any(command => command is CalculationCommand));
+        }
+
+        /// <summary>How long the step runs: its cycles times mix, wait and measure; a custom cycle's commands added up.</summary>
+        public static TimeSpan GetTotalDuration(InstructionBase instruction)
+        {
+            var period = instruction as MeasurementPeriod;
+            if (period != null)
+                return TimeSpan.FromTicks((period.MixTime + period.WaitTime + period.MeasureTime).Ticks * period.LoopCount);
+            var custom = instruction as CustomCycleInstruction;
+            if (custom != null && custom.InstrumentCommands != null)
+                return TimeSpan.FromTicks(custom.InstrumentCommands.Sum(c => c.Duration.Ticks));
+            return TimeSpan.Zero;
+        }
+
+        /// <summary>How long the protocol's enabled steps run.</summary>
+        public static TimeSpan GetAssayTotalTimeDuration(XfeAssay assay)
+        {
+            return TimeSpan.FromTicks(assay.Protocol.Instructions.Where(i => i.IsEnabled).Sum(i => GetTotalDuration(i).Ticks));
+        }
+
+        /// <summary>Takes the steps the run leaves out (disabled) out of the protocol and numbers the rest from 1.</summary>
+        public static void CleanupAssay(XfeAssay assay)
+        {
+            assay.Protocol.Instructions.RemoveAll(i => !i.IsEnabled);
+            for (int i = 0; i < assay.Protocol.Instructions.Count; i++)
+                assay.Protocol.Instructions[i].Position = i + 1;
+        }
+
+        /// <summary>
+        /// Checks that the assay can run on the instrument: its instrument type is installed and fits the plate, the
+        /// protocol measures, every injection has a port and no port is injected twice.
+        /// </summary>
+        public static void VerifyAssay(IAppAndInstrumentLocator locator, IXFEServiceProxy proxy, XfeAssay assay, out List<string> errors, out List<string> warnings)
+        {
+            errors = new List<string>();
+            warnings = new List<string>();
+            IInstrumentType instrument = locator.GetInstrument(assay.Instrument);
+            if (instrument == null)
+                errors.Add("The instrument type of the assay is not installed.");
+            else if (assay.Plate.Wells.Count != instrument.NumberOfWells)
+                errors.Add(string.Format(CultureInfo.InvariantCulture, "The plate has {0} wells; the {1} reads {2}.", assay.Plate.Wells.Count, instrument.Name, instrument.NumberOfWells));
+            List<InstructionBase> steps = assay.Protocol.Instructions.Where(i => i.IsEnabled).ToList();
+            if (!steps.OfType<MeasurementPeriod>().Any(p => !(p is CalibrationInstruction) && p.LoopCount > 0))
+                errors.Add("The protocol has no measurement.");
+            var ports = new HashSet<PortLocations>();
+            foreach (InjectionInstruction injection in steps.OfType<InjectionInstruction>())
+            {
+                if (injection.AssociatedPorts.Count == 0)
+                    errors.Add(string.Format(CultureInfo.InvariantCulture, "Injection {0} has no port.", injection.InstructionName));
+                foreach (PortLocations port in injection.AssociatedPorts)
+                    if (!ports.Add(port))
+                        errors.Add(string.Format(CultureInfo.InvariantCulture, "Port {0} is injected twice.", port));
+            }
         }
     }
 }

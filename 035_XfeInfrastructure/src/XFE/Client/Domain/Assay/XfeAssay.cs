@@ -22,7 +22,20 @@ namespace XFE.Client.Domain.Assay
             VersionStamp = "";
         }
 
+        public string Name { get; set; }
         public string FileName { get; set; }
+        /// <summary>The file a run saves its results to.</summary>
+        public string ResultFileName { get; set; }
+        /// <summary>The template file the assay was made from.</summary>
+        public string AssayTemplate { get; set; }
+        /// <summary>The instrument type the assay is for (IInstrumentType.InstrumentId).</summary>
+        public Guid Instrument { get; set; }
+        public string Tag { get; set; }
+        public string Notes { get; set; }
+        /// <summary>The e-mail addresses told when the run ends, separated by ';'.</summary>
+        public string NotificationList { get; set; }
+        public string PrincipalInvestigator { get; set; }
+        public string ProjectName { get; set; }
         /// <summary>Start of the last run; the data's time offsets count from it.</summary>
         public DateTime? LastRunOn { get; set; }
         public string CartridgeBarcode { get; set; }
@@ -40,5 +53,11 @@ namespace XFE.Client.Domain.Assay
         public XFE.Client.Domain.Cartridges.Cartridge Cartridge { get; set; }
         public AssayDataSet AssayDataSet { get; set; }
         public List<WellGroup> Groups { get; set; }
+
+        /// <summary>Drops what a run recorded, so the assay can run again (AssayHelper.ClearAssay).</summary>
+        public void ClearData()
+        {
+            AssayHelper.ClearAssay(this);
+        }
     }
 }

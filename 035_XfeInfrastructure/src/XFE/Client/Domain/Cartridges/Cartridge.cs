@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace XFE.Client.Domain.Cartridges
 {
     /// <summary>
@@ -6,6 +7,9 @@ namespace XFE.Client.Domain.Cartridges
     public class Cartridge
     {
         public string Barcode { get; set; }
+
+        /// <summary>The cartridge's injection ports.</summary>
+        public List<PortInfo> Ports { get; set; } = new List<PortInfo>();
 
         public void SetBarcode(string barcode)
         {

@@ -31,5 +31,8 @@ namespace XFE.Client.Domain.Instrument
 
         /// <summary>Minutes until the reboot reminder comes back; negative when the user dismissed it.</summary>
         public int RebootWarningDelayMinutes { get; set; }
+
+        /// <summary>The longest an assay may run, in hours.</summary>
+        public int AssayDurationLimit { get; set; } = 24;
     }
 }

@@ -7,8 +7,8 @@ namespace XFE.Infrastructure.Interfaces.Assay
     {
         TimeSpan Duration { get; }
         TimeSpan TimeLeft { get; }
-        bool HasOccured { get; }
-        DateTime StartingTime { get; }
-        bool IsActive { get; }
+        bool HasOccured { get; set; }
+        DateTime StartingTime { get; set; }
+        bool IsActive { get; set; }
     }
 }

@@ -11,6 +11,9 @@ namespace XFE.Infrastructure.Interfaces.Services
         /// <summary>The lots of the cartridges seen.</summary>
         List<string> GetLotNumbers();
 
+        /// <summary>What the barcode of a cartridge of that lot says; null when no cartridge of the lot was seen.</summary>
+        CartridgeBarcodeInfo GetBarcode(string lotNumber);
+
         int GetCartridgeUsgaeCount(string cartridgeSerial, string cartridgeLot);
 
         void IncrementUsageCount(string cartridgeSerial, string cartridgeLot, string plateSerial, PlateBarcodeInfo plate);

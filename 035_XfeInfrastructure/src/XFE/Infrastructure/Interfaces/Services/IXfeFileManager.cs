@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using XFE.Client.Domain;
@@ -41,6 +42,15 @@ namespace XFE.Infrastructure.Interfaces.Services
         bool ExportAssayTemplate(string templateFile, string targetFile);
 
         bool RemoveAssayTemplate(string templateFile);
+
+        /// <summary>
+        /// Gives the callback the newest templates (at most max) found in directory, or in the templates directory when
+        /// directory is empty; or the exception that stopped the search.
+        /// </summary>
+        void GetTemplates(int max, Action<List<IXfeAssayFileInfo>, Exception> callback, string directory);
+
+        /// <summary>Records in the assay's template file when the template was last run.</summary>
+        void SetLastRunDateOnTemplate(IXfeAssay assay);
 
         /// <summary>A new assay: the template's protocol, plate and cartridge without a file or run data.</summary>
         IXfeAssay CreateAssayFromTemplate(string templateFile);

@@ -2,15 +2,14 @@ using System;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using XFE.Client.Domain.Assay;
 
-namespace XFE.Client.Services
+namespace XFE.Client.Domain.Assay
 {
     /// <summary>
     /// An assay file: the XfeAssay as JSON. Where a property holds a subtype (a protocol's instructions, a custom
     /// cycle's commands) the type is written beside it; only types of the domain's own assembly are read back.
     /// </summary>
-    public static class AssayFile
+    public static class XfeAssaySerializer
     {
         private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
         {
@@ -36,7 +35,7 @@ namespace XFE.Client.Services
         }
 
         /// <summary>A copy of the assay, made through the file format.</summary>
-        public static XfeAssay Copy(XfeAssay assay)
+        public static XfeAssay Clone(XfeAssay assay)
         {
             return JsonConvert.DeserializeObject<XfeAssay>(JsonConvert.SerializeObject(assay, Settings), Settings);
         }

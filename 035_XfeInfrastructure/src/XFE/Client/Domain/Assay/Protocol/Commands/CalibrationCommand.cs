@@ -1,0 +1,7 @@
+namespace XFE.Client.Domain.Assay.Protocol.Commands
+{
+    /// <summary>Calibrates the sensors for Duration.</summary>
+    public class CalibrationCommand : InstrumentCommandBase
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace XFE.Infrastructure.Events
+{
+    public enum AssayStateChangeType
+    {
+        CalibrationComplete,
+        ExecutionAborted,
+        ExecutionCompleted,
+        AssayExecutionFailed,
+        AssayComplete
+    }
+}
