@@ -1,4 +1,4 @@
-// Stand-in for the message-box enums of WPF's PresentationFramework (System.Windows), with the framework's values,
+// Stand-in for the message-box enums (buttons, image, result) of WPF's PresentationFramework (System.Windows), with the framework's values,
 // so that contracts naming them load under Mono.
 using System.Reflection;
 
@@ -12,6 +12,15 @@ namespace System.Windows
         OKCancel = 1,
         YesNoCancel = 3,
         YesNo = 4
+    }
+
+    public enum MessageBoxResult
+    {
+        None = 0,
+        OK = 1,
+        Cancel = 2,
+        Yes = 6,
+        No = 7
     }
 
     public enum MessageBoxImage

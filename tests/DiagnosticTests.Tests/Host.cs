@@ -177,6 +177,7 @@ namespace DiagnosticTests.Tests
             public bool Question(string title, string text, string yesText, string noText) => true;
             public bool? Question(string title, string text, string yesText, string noText, string cancelText) { throw new NotSupportedException(); }
             public void Show(string title, string message) { throw new NotSupportedException(); }
+            public MessageBoxResult Show(string title, string message, MessageBoxButton buttons) { throw new NotSupportedException(); }
             public bool WarningQuestion(string title, string text, string yesText, string noText) { throw new NotSupportedException(); }
             public void ShowWarning(string title, string message, string okText) { throw new NotSupportedException(); }
             public void ShowSuccess(string title, string message, string okText) { throw new NotSupportedException(); }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel.Composition;
 using Microsoft.Practices.Prism.Events;
+using TalnoZa.View;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;

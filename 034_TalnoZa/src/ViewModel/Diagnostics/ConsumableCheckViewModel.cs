@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using Microsoft.Practices.Prism.Events;
+using TalnoZa.View;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces;

@@ -559,7 +559,7 @@ namespace TalnoZa.ViewModel.Diagnostics
             {
                 _consumableCheckInitVM.IsSaved = true;
                 _diagnosticTestResultDialogViewModel.IsFail = TestsFailed || _consumableCheckInitVM.TestsFailed;
-                View.Show(_diagnosticTestResultDialogViewModel);
+                View.MiniChildWindow.Show(_diagnosticTestResultDialogViewModel);
             }
             base.ExecutePreviousWindow(arg);
         }

@@ -682,7 +682,7 @@ namespace TalnoZa.ViewModel.Messages
         private void OnDeviceStatusChangeEvent(DeviceStatusChange obj)
         {
             // Any status other than TrayOpen counts as closed.
-            this.IsTrayOpen = (obj.Status == Instrument.Status.TrayOpen);
+            this.IsTrayOpen = (obj.Status == DeviceStatusChangeEventType.TrayOpenHere);
         }
 
         #endregion

@@ -181,7 +181,7 @@ namespace TalnoZa.ViewModel.Messages
         {
             // Any status other than TrayOpen, including statuses unrelated to the tray, marks the
             // tray as closed.
-            IsTrayOpen = obj.Status == ClientAttentionRequest.TrayOpen;
+            IsTrayOpen = obj.Status == DeviceStatusChangeEventType.TrayOpenHere;
         }
 
         public void UpdateCommands()

@@ -299,7 +299,7 @@ namespace TalnoZa.ViewModel.Messages
             try
             {
                 TraceHelper.WriteInfo("ExecutePositiveResponse");
-                ServiceProxy.ContinueAssay(ContinueAssayAction.Continue);
+                ServiceProxy.ContinueAssay((int)XFE.Client.Domain.ContinueCondition.Continue);
                 Close(this);
             }
             catch (System.Exception ex)

@@ -88,7 +88,7 @@ namespace TalnoZa.ViewModel.Runtime
                             var well = Wells.FirstOrDefault(w => w.Channel == tick);
                             if(well != null)
                             { 
-                                well.CalibrationData.Add(new AnalyteCalibrationData { Analyte = analyte, Quality = (int)analyteCalibration.LedStatusValues[i][j] });
+                                well.CalibrationData.Add(new TalnoZa.ViewModel.AnalyteCalibrationData { Analyte = analyte, Quality = (int)analyteCalibration.LedStatusValues[i][j] });
                             }
                             tick++;
                         }

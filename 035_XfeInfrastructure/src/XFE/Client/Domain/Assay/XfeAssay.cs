@@ -30,7 +30,8 @@ namespace XFE.Client.Domain.Assay
         public string AssayTemplate { get; set; }
         /// <summary>The instrument type the assay is for (IInstrumentType.InstrumentId).</summary>
         public Guid Instrument { get; set; }
-        public string Tag { get; set; }
+        /// <summary>What the run keeps with the assay (the result file it is written to).</summary>
+        public object Tag { get; set; }
         public string Notes { get; set; }
         /// <summary>The e-mail addresses told when the run ends, separated by ';'.</summary>
         public string NotificationList { get; set; }

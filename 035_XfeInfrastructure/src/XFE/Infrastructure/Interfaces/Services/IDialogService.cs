@@ -22,6 +22,9 @@ namespace XFE.Infrastructure.Interfaces.Services
 
         void Show(string title, string message);
 
+        /// <summary>A message box with the buttons; the button pressed.</summary>
+        MessageBoxResult Show(string title, string message, MessageBoxButton buttons);
+
         /// <summary>A question shown as a warning; true when the user agrees.</summary>
         bool WarningQuestion(string title, string text, string yesText, string noText);
 

@@ -7,6 +7,8 @@ namespace XFE.Infrastructure.Interfaces.Services
     {
         public string MainBoard { get; set; }
 
+        public string MotorBoard { get; set; }
+
         public List<string> EOBoards { get; set; } = new List<string>();
 
         public string InstrumentSerial { get; set; }

@@ -1,6 +1,6 @@
 using System.Configuration;
 
-namespace XFE.Infrastructure
+namespace XFE.Infrastructure.Interfaces.Services
 {
     /// <summary>The program's own settings (appSettings of its configuration file): the culture, the support address.</summary>
     public static class ProgramSettings
