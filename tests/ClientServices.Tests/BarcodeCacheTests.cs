@@ -37,6 +37,28 @@ namespace ClientServices.Tests
         }
 
         [Fact]
+        public void ALotsBarcodeIsReadBackForManualEntry()
+        {
+            Services.Fresh("CartridgeBarcodes.xml");
+            var cartridges = Services.Get<ICartridgeBarcodeCacheProvider>();
+            Assert.Null(cartridges.GetBarcode("99121"));
+            cartridges.AddBarcode(Cartridge, true);
+
+            CartridgeBarcodeInfo info = Services.Get<ICartridgeBarcodeCacheProvider>().GetBarcode("99121");
+
+            Assert.Equal("W", info.Type);
+            Assert.True(info.IsUserEntered);
+            Assert.Equal(new[] { AnalyteType.PpH, AnalyteType.BufferFactor, AnalyteType.PpO2 }, info.Analytes.Select(a => a.Type).ToArray());
+            AnalyteInfo pH = info.Analytes[0], buffer = info.Analytes[1], o2 = info.Analytes[2];
+            Assert.Equal(new[] { null, null, "+473-6", "-980-4" }, new[] { pH.Variable0, pH.Variable1, pH.Variable2, pH.Variable3 });
+            Assert.Equal("300", pH.Target);
+            Assert.Equal("+231-2", buffer.Variable0);
+            Assert.Equal("000", buffer.Target);
+            Assert.Equal(new[] { null, null, null, "+450-1" }, new[] { o2.Variable0, o2.Variable1, o2.Variable2, o2.Variable3 });
+            Assert.Equal("150", o2.Target);
+        }
+
+        [Fact]
         public void ACartridgePairsOnlyWithItsFirstPlateTheWayRoundItWasAndWarnsOfItsLastUse()
         {
             Services.Fresh("CartridgeBarcodes.xml");

@@ -5,7 +5,7 @@ namespace XFE.Client.Domain.Assay.Protocol
     /// </summary>
     public enum PortLocations
     {
-        A,
+        A = 1,
         B,
         C,
         D
