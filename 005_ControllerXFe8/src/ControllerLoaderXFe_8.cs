@@ -21,7 +21,7 @@ namespace Controller.XFe_8
     /// by board address.
     /// </summary>
     [Export(typeof(IControllerLoader))]
-    [Model(BoardAddress.HC12, typeof(IControllerLoader))]
+    [Model(BoardAddress.XF, typeof(IControllerLoader))]
     public class ControllerLoaderXFe_8 : ControllerBase.ControllerLoaderBase
     {
         private EventWaitHandle _waitHandle;
@@ -132,10 +132,10 @@ namespace Controller.XFe_8
             FirmwareLoadEvent ev = EventAggregator.GetEvent<FirmwareLoadEvent>();
             // StartDownload carries the total line count. Later publishes reuse the same object,
             // so subscribers always see its current Type and Info.
-            LoadFirmwareChange LoadFirmwareData = new LoadFirmwareChange(LoadFirmwareChangeType.StartDownload, Address, DataToLoad.Count());
+            LoadFirmwareChange LoadFirmwareData = new LoadFirmwareChange(LoadFirmwareChangeType.Count, Address, DataToLoad.Count());
             ev.Publish(LoadFirmwareData);
 
-            LoadFirmwareData.Type = LoadFirmwareChangeType.RecordsDownloaded;
+            LoadFirmwareData.Type = LoadFirmwareChangeType.InProgress;
 
             // ' load the flash with the firmware - wait at least two seconds at the end
             string line;
@@ -186,7 +186,7 @@ namespace Controller.XFe_8
             }
             else
             {
-                LoadFirmwareData.Type = LoadFirmwareChangeType.DownloadComplete;
+                LoadFirmwareData.Type = LoadFirmwareChangeType.FirmwareUpdated;
                 LoadFirmwareData.Info = (int)LoadFirmwareErrors.None;
             }
             ev.Publish(LoadFirmwareData);
@@ -211,7 +211,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (PutHC12InLoaderMode)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (PutHC12InLoaderMode)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -225,11 +225,11 @@ namespace Controller.XFe_8
             byte[] DataToSend = new byte[4] { 0x11, 0, 0, 0x01 };
             try
             {
-                ControllerMonitoring.XFECommunication.Send(BoardAddress.EOHC12, DataToSend);
+                ControllerMonitoring.XFECommunication.Send(BoardAddress.EOBoard1, DataToSend);
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (PutHC12InLoaderMode)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (PutHC12InLoaderMode)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -247,7 +247,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (ReturnToApplication)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (ReturnToApplication)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -314,7 +314,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (CommencePIC24Download)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (CommencePIC24Download)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -333,7 +333,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (EndPIC24Download)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (EndPIC24Download)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -352,7 +352,7 @@ namespace Controller.XFe_8
             }
             catch
             {
-                throw new XFEApplicationException("Communication Error (JumpToPIC24Application)", XFEApplicationExceptionType.CommsBroke);
+                throw new XFEApplicationException("Communication Error (JumpToPIC24Application)", XFEApplicationExceptionType.CommunicationError);
             }
         }
 
@@ -384,9 +384,9 @@ namespace Controller.XFe_8
             // _NumBytesToLoad only grows here. Calling this again without re-preparing adds
             // another 512.
             int NumPageToSend = _NumBytesToLoad / 512;
-            LoadFirmwareChange LoadFirmwareData = new LoadFirmwareChange(LoadFirmwareChangeType.StartDownload, Address, NumPageToSend);
+            LoadFirmwareChange LoadFirmwareData = new LoadFirmwareChange(LoadFirmwareChangeType.Count, Address, NumPageToSend);
             ev.Publish(LoadFirmwareData);
-            LoadFirmwareData.Type = LoadFirmwareChangeType.RecordsDownloaded;
+            LoadFirmwareData.Type = LoadFirmwareChangeType.InProgress;
 
             int BytePointer = 0;
             int Page = 0;
@@ -439,7 +439,7 @@ namespace Controller.XFe_8
             }
             else
             {
-                LoadFirmwareData.Type = LoadFirmwareChangeType.DownloadComplete;
+                LoadFirmwareData.Type = LoadFirmwareChangeType.FirmwareUpdated;
                 LoadFirmwareData.Info = (int)LoadFirmwareErrors.None;
             }
             ev.Publish(LoadFirmwareData);

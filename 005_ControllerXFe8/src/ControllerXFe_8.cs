@@ -15,12 +15,9 @@ using System.Windows.Forms;
 using XFE.Infrastructure.Interfaces.Services;
 using System.ComponentModel.Composition;
 using XFE.Infrastructure.Events;
-using XFE.Infrastructure.Interfaces.DataModel;
 using Xfe.Instrument.Controller.Enums;
 using Xfe.Instrument.Controller.Exceptions;
-using XFE.Client.Domain.Data;
 using Microsoft.Practices.Prism.Events;
-using XFE.Infrastructure.Interfaces.Alarm;
 namespace Controller.XFe_8
 {
     [ExportAttribute(typeof(IInstrumentController))]
@@ -57,7 +54,7 @@ namespace Controller.XFe_8
 
         public override InstrumentDescriptor Descriptor
         {
-            get { return InstrumentDescriptor.XFe8; }
+            get { return InstrumentDescriptor.xfe8; }
         }
 
         public override bool SimulationMode
@@ -144,7 +141,7 @@ namespace Controller.XFe_8
             base.AutoLEDCalibrationEngine = new ControllerBase.AutoLEDCalibrationEngine(base.ControllerEO, base.ControllerMonitoring, base.ControllerLCD, base.Calibration, true, 8, base.CalibrationConfig, base.EventAggregator);
             base.ControllerEO.AllLEDOff("", true);
             base.ControllerBarcode.Init();
-            base.doConnectionStatus(ConnectionDescriptor.Barcode, base.ControllerBarcode.Connected);
+            base.doConnectionStatus(ConnectionDescriptor.BarcodeReader, base.ControllerBarcode.Connected);
             waitHandle.Reset();
             waitHandle.WaitOne(500);
 
@@ -195,11 +192,11 @@ namespace Controller.XFe_8
             MotorStatus status = MotorStatus.Unknown;
             bool doorOpen = false;
             bool motorError = false;
-            DeviceStatusChangeEventType trayStatus = DeviceStatusChangeEventType.TrayUnknown;
+            DeviceStatusChangeEventType trayStatus = DeviceStatusChangeEventType.UnknownTray;
             status = base.ControllerMotor.GetMotorStatus(MotorAxis.X);
             if (!trayMoving)
             {
-                if (status == MotorStatus.Idle)
+                if (status == MotorStatus.STALLED || status == MotorStatus.DOOR_OPEN)
                 {
                     position = base.ControllerMotor.XMotorPosition;
                     switch (position)
@@ -208,10 +205,10 @@ namespace Controller.XFe_8
                             trayStatus = DeviceStatusChangeEventType.TrayBarcode;
                             break;
                         case MotorPosition.Load:
-                            trayStatus = DeviceStatusChangeEventType.TrayOpen;
+                            trayStatus = DeviceStatusChangeEventType.TrayOpenHere;
                             break;
                         case MotorPosition.Measure:
-                            trayStatus = DeviceStatusChangeEventType.TrayClosed;
+                            trayStatus = DeviceStatusChangeEventType.TrayClosedHere;
                             break;
                     }
                 }
@@ -224,11 +221,11 @@ namespace Controller.XFe_8
                     motorError = true;
                     switch (status)
                     {
-                        case MotorStatus.Stalled:
+                        case MotorStatus.BLOCKED:
                             trayStatus = DeviceStatusChangeEventType.TrayStalled;
                             break;
                         case MotorStatus.Timeout:
-                            trayStatus = DeviceStatusChangeEventType.TrayTimeout;
+                            trayStatus = DeviceStatusChangeEventType.TrayElapsedTimedOut;
                             break;
                         case MotorStatus.LimitError:
                             trayStatus = DeviceStatusChangeEventType.TrayLimitError;
@@ -242,11 +239,11 @@ namespace Controller.XFe_8
             }
             else if (base.RunningProtocol)
             {
-                trayStatus = DeviceStatusChangeEventType.TrayRunningProtocol;
+                trayStatus = DeviceStatusChangeEventType.TrayMovingDuringExperiment;
             }
             else
             {
-                trayStatus = DeviceStatusChangeEventType.TrayMoving;
+                trayStatus = DeviceStatusChangeEventType.TrayMovingInactivity;
             }
             base.XFETrayMonitor.SetStatus(trayStatus, motorError, doorOpen, XFEMotorErrorDescription.MotorErrorDescription(status));
 
@@ -254,11 +251,11 @@ namespace Controller.XFe_8
             position = MotorPosition.Unknown;
             status = MotorStatus.Unknown;
             motorError = false;
-            DeviceStatusChangeEventType probesStatus = DeviceStatusChangeEventType.ProbesUnknown;
+            DeviceStatusChangeEventType probesStatus = DeviceStatusChangeEventType.UnknownProbes;
             status = base.ControllerMotor.GetMotorStatus(MotorAxis.Z);
             if (!probesMoving)
             {
-                if (status == MotorStatus.Idle)
+                if (status == MotorStatus.STALLED || status == MotorStatus.DOOR_OPEN)
                 {
                     position = base.ControllerMotor.ZMotorPosition;
                     switch (position)
@@ -293,11 +290,11 @@ namespace Controller.XFe_8
                     motorError = true;
                     switch (status)
                     {
-                        case MotorStatus.Stalled:
+                        case MotorStatus.BLOCKED:
                             probesStatus = DeviceStatusChangeEventType.ProbesStalled;
                             break;
                         case MotorStatus.Timeout:
-                            probesStatus = DeviceStatusChangeEventType.ProbesTimeout;
+                            probesStatus = DeviceStatusChangeEventType.ProbesElapsedTimedOut;
                             break;
                         case MotorStatus.LimitError:
                             probesStatus = DeviceStatusChangeEventType.ProbesLimitError;
@@ -310,11 +307,11 @@ namespace Controller.XFe_8
             }
             else if (base.RunningProtocol)
             {
-                probesStatus = DeviceStatusChangeEventType.ProbesRunningProtocol;
+                probesStatus = DeviceStatusChangeEventType.ProbesMovingDuringExperiment;
             }
             else
             {
-                probesStatus = DeviceStatusChangeEventType.ProbesMoving;
+                probesStatus = DeviceStatusChangeEventType.ProbesMovingInactivity;
             }
             base.XFEProbesMonitor.SetStatus(probesStatus, motorError, base.CartridgeDetected, XFEMotorErrorDescription.MotorErrorDescription(status));
 
@@ -358,11 +355,11 @@ namespace Controller.XFe_8
             ClientAttentionRequest request;
             // An X stall takes priority over any Z condition. Stalls are checked before timeouts;
             // a Z timeout is checked before an X timeout.
-            if (base.ControllerMotor.GetMotorStatus(MotorAxis.X) == MotorStatus.Stalled)
+            if (base.ControllerMotor.GetMotorStatus(MotorAxis.X) == MotorStatus.BLOCKED)
             {
                 request = ClientAttentionRequest.XMotorStalled;
             }
-            else if (base.ControllerMotor.GetMotorStatus(MotorAxis.Z) == MotorStatus.Stalled)
+            else if (base.ControllerMotor.GetMotorStatus(MotorAxis.Z) == MotorStatus.BLOCKED)
             {
                 long zPosition = base.ControllerMotor.ZMotorPositionValue;
                 // The stall region depends on the Z step count: below 7500 is top, below 12200 is
@@ -454,7 +451,7 @@ namespace Controller.XFe_8
             base.PlateLoaded = false;
             if (!base.ControllerCommunication.Connected)
             {
-                return XFELoadPlateResultType.NotConnected;
+                return XFELoadPlateResultType.XInvalidDevice;
             }
             try
             {
@@ -482,7 +479,7 @@ namespace Controller.XFe_8
                         base.CartridgeOnTray = true;
                         base.ControllerCommunication.PublishError("ControllerBase.LoadPlate;Cartridge already loaded.");
                         base.EndAction(false, 83);
-                        return XFELoadPlateResultType.CartridgeOnTray;
+                        return XFELoadPlateResultType.XCartridgeOnTray;
                     }
                     // Plate type "O" needs its insert removed. After the user confirms, the same
                     // plate must be rescanned, with a manual barcode used when the scan is empty.
@@ -539,7 +536,7 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerBase.LoadPlate; MonitorInstrument returned TRUE.");
                     base.EndAction(false, 57);
-                    return XFELoadPlateResultType.MovementFailure;
+                    return XFELoadPlateResultType.XMoveError;
                 }
                 base.PlateLoaded = true;
                 if (base.CartridgeDetected)
@@ -550,7 +547,7 @@ namespace Controller.XFe_8
                     {
                         base.ControllerCommunication.PublishError("ControllerBase.LoadPlate; MonitorInstrument returned TRUE.");
                         base.EndAction(false, 57);
-                        return XFELoadPlateResultType.MovementFailure;
+                        return XFELoadPlateResultType.XMoveError;
                     }
                 }
             }
@@ -563,7 +560,7 @@ namespace Controller.XFe_8
                 {
                     return XFELoadPlateResultType.MotorStall;
                 }
-                return XFELoadPlateResultType.NotConnected;
+                return XFELoadPlateResultType.XInvalidDevice;
             }
             base.EndAction(true, -1);
             return XFELoadPlateResultType.Success;
@@ -576,7 +573,7 @@ namespace Controller.XFe_8
             EventWaitHandle waitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
             if (!base.ControllerCommunication.Connected)
             {
-                base.LastLoadCartridgeResult = XFELoadCartridgeResultType.NotConnected;
+                base.LastLoadCartridgeResult = XFELoadCartridgeResultType.CommunicationError;
                 return;
             }
             try
@@ -589,7 +586,7 @@ namespace Controller.XFe_8
                 {
                     base.EndAction(false, 197);
                     RequestDisplayError("Load Plate Failure", XFEMoveResult.XFEMoveResultDescription(moveResult), ClientAttentionRequest.LoadCartridgeFailure);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MovementFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
                     return;
                 }
                 // An already-detected cartridge ends the load early without calling StartAction or
@@ -597,7 +594,7 @@ namespace Controller.XFe_8
                 if (DetectCartridge("O2", 0, 0, true, 5000))
                 {
                     base.CartridgeWasLoaded = true;
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.AlreadyLoaded;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeAlreadyLoaded;
                     return;
                 }
                 base.StartAction("LoadCartridge");
@@ -608,7 +605,7 @@ namespace Controller.XFe_8
                 if (trayContentResult != XFEMoveResultType.Success)
                 {
                     base.EndAction(false, 27);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MovementFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
                     return;
                 }
                 if (ReadBarcode)
@@ -641,7 +638,7 @@ namespace Controller.XFe_8
                 if (base.MonitorInstrument(false))
                 {
                     base.EndAction(false, 40);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MonitorFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.XMonitorStopped;
                     return;
                 }
                 base.ControllerMotor.XMotorPosition = MotorPosition.Measure;
@@ -649,7 +646,7 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; MonitorInstrument returned TRUE.");
                     base.EndAction(false, 45);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MonitorFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.XMonitorStopped;
                     return;
                 }
                 (base.ControllerMonitoring as ControllerMonitoringXFe_8).GripperStatus = false;
@@ -659,7 +656,7 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; MonitorInstrument returned TRUE.");
                     base.EndAction(false, 47);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MonitorFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.XMonitorStopped;
                     return;
                 }
                 (base.ControllerMonitoring as ControllerMonitoringXFe_8).GripperStatus = true;
@@ -670,14 +667,14 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; Home Z Error.");
                     base.EndAction(false, 49);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MovementFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
                     return;
                 }
                 if (base.MonitorInstrument(false))
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; MonitorInstrument returned TRUE.");
                     base.EndAction(false, 40);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MonitorFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.XMonitorStopped;
                     return;
                 }
                 base.ControllerMotor.XMotorPosition = MotorPosition.CartridgeDetection;
@@ -692,7 +689,7 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; No Cartridge Detected.");
                     base.EndAction(false, 50);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.NoCartridgeDetected;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeNoCartridgeFound;
                     return;
                 }
                 base.CartridgeOnTray = false;
@@ -700,7 +697,7 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.LoadCartridge; MonitorInstrument returned TRUE.");
                     base.EndAction(false, 51);
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MonitorFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.XMonitorStopped;
                     return;
                 }
                 if (EjectSupportPlate)
@@ -723,11 +720,11 @@ namespace Controller.XFe_8
                 XFEApplicationException applicationException = ex as XFEApplicationException;
                 if (applicationException != null && applicationException.XFEApplicationExceptionType == XFEApplicationExceptionType.MotorStall)
                 {
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.MovementFailure;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.LoadCartridgeMoveFailure;
                 }
                 else
                 {
-                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.NotConnected;
+                    base.LastLoadCartridgeResult = XFELoadCartridgeResultType.CommunicationError;
                 }
                 XFEInstrumentControllerException controllerException = ex as XFEInstrumentControllerException;
                 if (controllerException != null && controllerException.XFEInstrumentControllerExceptionType == XFEInstrumentControllerExceptionType.LostCommunication)
@@ -764,7 +761,7 @@ namespace Controller.XFe_8
             EventWaitHandle waitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
             // Reference gain adjustment needs EO firmware 0.4 or later. On older firmware it
             // returns with no change to calibration data.
-            if (base.ControllerCommunication.GetEOFirmwareRevision(BoardAddress.EOBoard) < 0.4)
+            if (base.ControllerCommunication.GetEOFirmwareRevision(BoardAddress.EOBoard1) < 0.4)
             {
                 return;
             }
@@ -791,11 +788,11 @@ namespace Controller.XFe_8
                         // reads go ahead without selecting a gain.
                         if (string.Equals("O2", analyte))
                         {
-                            base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain");
+                            base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain");
                         }
                         else if (string.Equals("pH", analyte))
                         {
-                            base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain");
+                            base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain");
                         }
                         darkReferences.Add(base.ControllerEO.GetReferencePINDiodeData(board, channel));
                         well++;
@@ -810,14 +807,14 @@ namespace Controller.XFe_8
                         IXfePoint2D point = base.ControllerEO.MapAnalyteOnBoard(analyte, row, column);
                         int channel = base.ControllerEO.MapChannelOnBoard(analyte, row, column);
                         int currentGain = base.ControllerEO.GetReferenceGain(board, channel);
-                        base.ControllerEO.SetLEDValue(BoardAddress.EOBoard, point.Row, point.Column, base.Calibration.GetCalibrationData(analyte).LEDValues[well]);
-                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard, point.Row, point.Column, true);
+                        base.ControllerEO.SetLEDValue(BoardAddress.EOBoard1, point.Row, point.Column, base.Calibration.GetCalibrationData(analyte).LEDValues[well]);
+                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard1, point.Row, point.Column, true);
                         waitHandle.Reset();
                         // 800 ms with the LED on lets the reference photodiode settle before it is
                         // sampled. The dark passes wait only 400 ms.
                         waitHandle.WaitOne(800);
                         long reference = base.ControllerEO.GetReferencePINDiodeData(board, channel);
-                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard, point.Row, point.Column, false);
+                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard1, point.Row, point.Column, false);
                         // Worked example: reference 44000 at current gain 2 gives (44000 - 32768)
                         // / 2 = 5616 counts per unit of gain, so the ratio is 22232 / 5616 ≈ 3.96.
                         double unitSignal = (double)(reference - 32768L) / (double)currentGain;
@@ -875,11 +872,11 @@ namespace Controller.XFe_8
                         int channel = base.ControllerEO.MapChannelOnBoard(analyte, row, column);
                         if (string.Equals("O2", analyte))
                         {
-                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain", gains[well]);
+                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain", gains[well]);
                         }
                         else if (string.Equals("pH", analyte))
                         {
-                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain", gains[well]);
+                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain", gains[well]);
                         }
                         waitHandle.Reset();
                         waitHandle.WaitOne(400);
@@ -897,18 +894,18 @@ namespace Controller.XFe_8
                         int channel = base.ControllerEO.MapChannelOnBoard(analyte, row, column);
                         if (string.Equals("O2", analyte))
                         {
-                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain", gains[well]);
+                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain", gains[well]);
                         }
                         else if (string.Equals("pH", analyte))
                         {
-                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain", gains[well]);
+                            base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain", gains[well]);
                         }
-                        base.ControllerEO.SetLEDValue(BoardAddress.EOBoard, point.Row, point.Column, base.Calibration.GetCalibrationData(analyte).LEDValues[well]);
-                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard, point.Row, point.Column, true);
+                        base.ControllerEO.SetLEDValue(BoardAddress.EOBoard1, point.Row, point.Column, base.Calibration.GetCalibrationData(analyte).LEDValues[well]);
+                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard1, point.Row, point.Column, true);
                         waitHandle.Reset();
                         waitHandle.WaitOne(800);
-                        long reference = base.ControllerEO.GetReferencePINDiodeData(BoardAddress.EOBoard, channel);
-                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard, point.Row, point.Column, false);
+                        long reference = base.ControllerEO.GetReferencePINDiodeData(BoardAddress.EOBoard1, channel);
+                        base.ControllerEO.SetLEDStatus(BoardAddress.EOBoard1, point.Row, point.Column, false);
                         // Final pass: each well is measured at its own chosen gain. The delta
                         // stored here becomes InitialReferenceDeltas, which Measure later uses to
                         // normalise the emission.
@@ -927,8 +924,8 @@ namespace Controller.XFe_8
             if (!base.ControllerCommunication.Connected)
             {
                 base.EndAction(false, 1);
-                base.LastStripCartridgeResult = XFEStripCartridgeResultType.NotConnected;
-                return XFEStripCartridgeResultType.NotConnected;
+                base.LastStripCartridgeResult = XFEStripCartridgeResultType.NoConnection;
+                return XFEStripCartridgeResultType.NoConnection;
             }
             try
             {
@@ -970,8 +967,8 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.StripCartridge; Home error.");
                     base.EndAction(false, 3);
-                    base.LastStripCartridgeResult = XFEStripCartridgeResultType.HomeFailure;
-                    return XFEStripCartridgeResultType.HomeFailure;
+                    base.LastStripCartridgeResult = XFEStripCartridgeResultType.XFEStripCartridgeHomingError;
+                    return XFEStripCartridgeResultType.XFEStripCartridgeHomingError;
                 }
                 base.ControllerMotor.XMotorPosition = MotorPosition.CartridgeDetection;
                 if (base.MonitorInstrument(false))
@@ -988,8 +985,8 @@ namespace Controller.XFe_8
                 {
                     base.ControllerCommunication.PublishError("ControllerXFe_8.StripCartridge; a cartridge is still detected.");
                     base.EndAction(false, 99);
-                    base.LastStripCartridgeResult = XFEStripCartridgeResultType.CartridgeStillDetected;
-                    return XFEStripCartridgeResultType.CartridgeStillDetected;
+                    base.LastStripCartridgeResult = XFEStripCartridgeResultType.XFEStripCartridgeCartridgeNotRemoved;
+                    return XFEStripCartridgeResultType.XFEStripCartridgeCartridgeNotRemoved;
                 }
                 // After a successful strip, the cartridge offset is reset and the cartridge is
                 // marked as back on the tray.
@@ -1213,10 +1210,10 @@ namespace Controller.XFe_8
                 int numColumns = 1;
                 int numAcquisitions = numRows;
                 List<string> analytes = new List<string>();
-                BoardAddress board = BoardAddress.EOBoard;
+                BoardAddress board = BoardAddress.EOBoard1;
                 foreach (string analyte in MeasureData.AnalytesToMeasure)
                 {
-                    if (base.ControllerEO.MapBoard(analyte) != BoardAddress.None)
+                    if (base.ControllerEO.MapBoard(analyte) != BoardAddress.BoardUnknown)
                     {
                         analytes.Add(analyte);
                     }
@@ -1414,11 +1411,11 @@ namespace Controller.XFe_8
                                 {
                                     if (analyte == "O2")
                                     {
-                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain", gain);
+                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain", gain);
                                     }
                                     else if (analyte == "pH")
                                     {
-                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain", gain);
+                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain", gain);
                                     }
                                 }
                             }
@@ -1756,10 +1753,10 @@ namespace Controller.XFe_8
                 int numColumns = 1;
                 int numAcquisitions = numRows;
                 List<string> analytes = new List<string>();
-                BoardAddress board = BoardAddress.EOBoard;
+                BoardAddress board = BoardAddress.EOBoard1;
                 foreach (string analyte in MeasureData.AnalytesToMeasure)
                 {
-                    if (base.ControllerEO.MapBoard(analyte) != BoardAddress.None)
+                    if (base.ControllerEO.MapBoard(analyte) != BoardAddress.BoardUnknown)
                     {
                         analytes.Add(analyte);
                     }
@@ -1984,13 +1981,13 @@ namespace Controller.XFe_8
                                         // The board's gain is saved before each well and restored
                                         // after it, so per-well gains from the assay do not leak
                                         // into the next acquisition.
-                                        previousGain = (int)base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain");
-                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain", gain);
+                                        previousGain = (int)base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain");
+                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain", gain);
                                     }
                                     else if (analyte == "pH")
                                     {
-                                        previousGain = (int)base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain");
-                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain", gain);
+                                        previousGain = (int)base.ControllerEO.GetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain");
+                                        base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain", gain);
                                     }
                                 }
                             }
@@ -2032,11 +2029,11 @@ namespace Controller.XFe_8
                             {
                                 if (analyte == "O2")
                                 {
-                                    base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "O2ReferenceGain", previousGain);
+                                    base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "O2ReferenceGain", previousGain);
                                 }
                                 else if (analyte == "pH")
                                 {
-                                    base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard, "pHReferenceGain", previousGain);
+                                    base.ControllerEO.SetSpecialProperty(BoardAddress.EOBoard1, "pHReferenceGain", previousGain);
                                 }
                             }
                         }
@@ -2346,7 +2343,7 @@ namespace Controller.XFe_8
             if (partNumber == "102276251")
             {
                 // The return value is true on failure, following LoadFirmwareOnBoard's convention.
-                bool failed = LoadFirmwareOnBoard(BoardAddress.MainBoard, FileName, false, askUserInput);
+                bool failed = LoadFirmwareOnBoard(BoardAddress.MotorBoard, FileName, false, askUserInput);
                 if (!failed)
                 {
                     base.ControllerCommunication.ReloadEEPROM();
@@ -2354,7 +2351,7 @@ namespace Controller.XFe_8
                     // published.
                     Thread.Sleep(5000);
                     FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                    LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Completed, BoardAddress.MainBoard, 1);
+                    LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Completed, BoardAddress.MotorBoard, 1);
                     firmwareLoadEvent.Publish(change);
                 }
                 return failed;
@@ -2373,7 +2370,7 @@ namespace Controller.XFe_8
             }
             else if (partNumber == "102276253")
             {
-                return LoadFirmwareOnBoard(BoardAddress.MainBoard, FileName, false, askUserInput);
+                return LoadFirmwareOnBoard(BoardAddress.MotorBoard, FileName, false, askUserInput);
             }
             return false;
         }
@@ -2385,25 +2382,25 @@ namespace Controller.XFe_8
             TraceHelper.WriteDebug("ControllerXFe_8.IsFirmwareCompatible; PartNumber = {0}", new object[] { partNumber });
             // The main board accepts only 102276251 or 102276253, and the EO board only 102869251.
             // Any other part number is checked against the motor minimum firmware.
-            if (!string.Equals(partNumber, "102276251") && Board == BoardAddress.MainBoard && !string.Equals(partNumber, "102276253"))
+            if (!string.Equals(partNumber, "102276251") && Board == BoardAddress.MotorBoard && !string.Equals(partNumber, "102276253"))
             {
                 return false;
             }
-            if (!string.Equals(partNumber, "102869251") && Board == BoardAddress.EOBoard)
+            if (!string.Equals(partNumber, "102869251") && Board == BoardAddress.EOBoard1)
             {
                 return false;
             }
             double revision = base.GetRevisionFromS19FileName(FileName);
             if (string.Equals(partNumber, "102276251"))
             {
-                if (base.GetMinimumFirmware(BoardAddress.MainBoard) > revision)
+                if (base.GetMinimumFirmware(BoardAddress.MotorBoard) > revision)
                 {
                     return false;
                 }
             }
             else if (string.Equals(partNumber, "102869251"))
             {
-                if (base.GetMinimumFirmware(BoardAddress.EOBoard) > revision)
+                if (base.GetMinimumFirmware(BoardAddress.EOBoard1) > revision)
                 {
                     return false;
                 }
@@ -2422,7 +2419,7 @@ namespace Controller.XFe_8
             {
                 return false;
             }
-            if (base.ControllerCommunication.GetEOFirmwareRevision(BoardAddress.EOBoard) < 0.4)
+            if (base.ControllerCommunication.GetEOFirmwareRevision(BoardAddress.EOBoard1) < 0.4)
             {
                 if (SendMessage)
                 {
@@ -2439,7 +2436,7 @@ namespace Controller.XFe_8
             if (!base.ControllerCommunication.Connected)
             {
                 FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Failed, Board, 1);
+                LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.FwLoadAborted, Board, 1);
                 firmwareLoadEvent.Publish(change);
                 throw new XFEInstrumentControllerException("Lost communication", XFEInstrumentControllerExceptionType.LostCommunication);
             }
@@ -2450,7 +2447,7 @@ namespace Controller.XFe_8
                     RequestDisplayError("Load Firmware Failure", "Revision is not compatible.", ClientAttentionRequest.FirmwareNotCompatible);
                 }
                 FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Failed, Board, 2);
+                LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.FwLoadAborted, Board, 2);
                 firmwareLoadEvent.Publish(change);
                 return true;
             }
@@ -2473,23 +2470,23 @@ namespace Controller.XFe_8
             }
             if (!ForcePowerCycle)
             {
-                if (Board == BoardAddress.MainBoard)
+                if (Board == BoardAddress.MotorBoard)
                 {
                     // Without user input, a main-board file that is not newer fails outright. The
                     // .HEX and EO paths always prompt, whatever askForUserInput is set to.
                     if (!isHexFile && revisionFromFile <= base.ControllerCommunication.FirmwareRevision)
                     {
                         FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                        LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Warning, Board, 4);
+                        LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.AskForConfirmation, Board, 4);
                         firmwareLoadEvent.Publish(change);
                         if (askForUserInput)
                         {
-                            WaitForUserAction("Firmware is not newer. Load it anyway?", true, ClientAttentionRequest.FirmwareNotNewer, "", true);
+                            WaitForUserAction("Firmware is not newer. Load it anyway?", true, ClientAttentionRequest.ConfirmationNotNewerRevision, "", true);
                             if (base.EndCurrentAction)
                             {
                                 // Info codes on failure: 1 = cancelled or not newer, 2 =
                                 // incompatible. Info 4 marks the not-newer warning.
-                                change.Type = LoadFirmwareChangeType.Failed;
+                                change.Type = LoadFirmwareChangeType.FwLoadAborted;
                                 change.Info = 1;
                                 firmwareLoadEvent.Publish(change);
                                 return true;
@@ -2497,7 +2494,7 @@ namespace Controller.XFe_8
                         }
                         else
                         {
-                            change.Type = LoadFirmwareChangeType.Failed;
+                            change.Type = LoadFirmwareChangeType.FwLoadAborted;
                             change.Info = 1;
                             firmwareLoadEvent.Publish(change);
                             return true;
@@ -2506,12 +2503,12 @@ namespace Controller.XFe_8
                     else if (isHexFile && revisionFromFile <= (base.ControllerMotor as ControllerMotorXFe_8).MotorBoardRevision)
                     {
                         FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                        LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Warning, Board, 4);
+                        LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.AskForConfirmation, Board, 4);
                         firmwareLoadEvent.Publish(change);
-                        WaitForUserAction("Firmware is not newer. Load it anyway?", true, ClientAttentionRequest.FirmwareNotNewer, "", true);
+                        WaitForUserAction("Firmware is not newer. Load it anyway?", true, ClientAttentionRequest.ConfirmationNotNewerRevision, "", true);
                         if (base.EndCurrentAction)
                         {
-                            change.Type = LoadFirmwareChangeType.Failed;
+                            change.Type = LoadFirmwareChangeType.FwLoadAborted;
                             change.Info = 1;
                             firmwareLoadEvent.Publish(change);
                             return true;
@@ -2521,12 +2518,12 @@ namespace Controller.XFe_8
                 else if (revisionFromFile <= base.ControllerCommunication.GetEOFirmwareRevision(Board))
                 {
                     FirmwareLoadEvent firmwareLoadEvent = base.EventAggregator.GetEvent<FirmwareLoadEvent>();
-                    LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.Warning, Board, 4);
+                    LoadFirmwareChange change = new LoadFirmwareChange(LoadFirmwareChangeType.AskForConfirmation, Board, 4);
                     firmwareLoadEvent.Publish(change);
-                    WaitForUserAction("Firmware is not newer. Load it anyway?", false, ClientAttentionRequest.FirmwareNotNewer, "", true);
+                    WaitForUserAction("Firmware is not newer. Load it anyway?", false, ClientAttentionRequest.ConfirmationNotNewerRevision, "", true);
                     if (base.EndCurrentAction)
                     {
-                        change.Type = LoadFirmwareChangeType.Failed;
+                        change.Type = LoadFirmwareChangeType.FwLoadAborted;
                         change.Info = 1;
                         firmwareLoadEvent.Publish(change);
                         return true;
@@ -2539,18 +2536,18 @@ namespace Controller.XFe_8
                 return true;
             }
             TraceHelper.WriteDebug("ControllerBase.LoadFirmwareOnBoard; Calling gooffline");
-            if (Board == BoardAddress.MainBoard)
+            if (Board == BoardAddress.MotorBoard)
             {
                 // The EO boards are taken offline for a time that depends on the target: 10 for a
                 // motor .HEX load and 15 for a main-board S19 load. An EO load takes monitoring
                 // offline for 5 instead.
                 if (isHexFile)
                 {
-                    (base.ControllerEO as ControllerEOXFe_8).GoOffline(BoardAddress.EOBoard, 10);
+                    (base.ControllerEO as ControllerEOXFe_8).GoOffline(BoardAddress.EOBoard1, 10);
                 }
                 else
                 {
-                    (base.ControllerEO as ControllerEOXFe_8).GoOffline(BoardAddress.EOBoard, 15);
+                    (base.ControllerEO as ControllerEOXFe_8).GoOffline(BoardAddress.EOBoard1, 15);
                 }
             }
             else

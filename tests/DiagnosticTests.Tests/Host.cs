@@ -83,8 +83,8 @@ namespace DiagnosticTests.Tests
 
             Events.GetEvent<TestStatusChangedEventBackground>().Subscribe(OnStatus, ThreadOption.PublisherThread, true);
             Events.GetEvent<TestProgressEventBackground>().Subscribe(p => { lock (Progress) Progress.Add(p); }, ThreadOption.PublisherThread, true);
-            Events.GetEvent<TestNeedUserActionEvent>().Subscribe(OnPrompt, ThreadOption.BackgroundThread, true);
-            Events.GetEvent<ClientAttentionRequestedEvent_BG>().Subscribe(r => { Thread.Sleep(100); Controller.ContinueAction(false); }, ThreadOption.BackgroundThread, true);
+            Events.GetEvent<TestNeedUserActionEvent>().Subscribe(p => new Thread(() => OnPrompt(p)).Start(), ThreadOption.PublisherThread, true);
+            Events.GetEvent<ClientAttentionRequestedEvent_BG>().Subscribe(r => new Thread(() => { Thread.Sleep(100); Controller.ContinueAction(false); }).Start(), ThreadOption.PublisherThread, true);
 
             Controller.InitController(instrument.CalibrationConfiguration, Get<IConfigurationService>(), Get<IXfeCartridgeService>(), Get<IXfePlateService>(),
                 Get<ICartridgeBarcodeCacheProvider>(), Get<IPlateBarcodeCacheProvider>(), Locator, Get<ICalibrationDataFileManager>(), Events,
@@ -161,10 +161,11 @@ namespace DiagnosticTests.Tests
                 return Status.Any(s => s.Id == test.TestId && s.Status == status);
         }
 
-        /// <summary>Closes the controller; the parts stay (a test never initialized is not made to dispose).</summary>
+        /// <summary>Closes the controller and removes the reports; the parts stay (a test never initialized is not made to dispose).</summary>
         public void Dispose()
         {
             Controller.Close();
+            Directory.Delete(Reports, true);
         }
 
         /// <summary>Stand-in for the host program's message boxes: the messages shown, and yes to questions.</summary>

@@ -10,8 +10,7 @@ namespace XFE.Infrastructure
 {
     /// <summary>
     /// The hosts' way to the plug-ins their MEF container holds: the instrument types (Instruments folder), the
-    /// controllers (Controllers folder), a controller being asked for by its assembly name, the diagnostic tests
-    /// (Tests folder) and the data-QC tests (DataQCTests folder), a test by its id.
+    /// controllers (Controllers folder), the diagnostic tests (Tests folder) and the data-QC tests (DataQCTests folder), a controller being asked for by its assembly name.
     /// </summary>
     [Export(typeof(IAppAndInstrumentLocator))]
     [PartCreationPolicy(CreationPolicy.Shared)]
@@ -32,6 +31,7 @@ namespace XFE.Infrastructure
         [ImportMany(typeof(IDataQCTestInterface), AllowRecomposition = true)]
         public IEnumerable<IDataQCTestInterface> DataQCTests { get; set; }
 
+        /// <summary>The data-QC test with that id; null when no such test was loaded.</summary>
         public IDataQCTestInterface GetDataQCTest(Guid testId)
         {
             return DataQCTests.FirstOrDefault(t => t.Id == testId);

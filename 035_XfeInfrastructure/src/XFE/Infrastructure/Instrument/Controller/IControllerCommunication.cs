@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using XFE.Client.Domain;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Interfaces;
@@ -27,6 +28,8 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         double FirmwareRevision { get; }
 
+        bool UseAuditLog { get; set; }
+
         bool Connect();
 
         void Disconnect();
@@ -38,6 +41,8 @@ namespace XFE.Infrastructure.Instrument.Controller
         bool FindInstrument(IInstrumentType Instrument = null);
 
         double GetEOFirmwareRevision(BoardAddress Board);
+
+        string GetFirmwarePartNumber(BoardAddress Board);
 
         void ReloadEEPROM();
 
@@ -58,6 +63,12 @@ namespace XFE.Infrastructure.Instrument.Controller
         void StoreInboundIEEE754Float(byte Type, float Value);
 
         float FetchOutboundIEEE754Float(byte Type);
+
+        float SecondFetchOutboundIEEE754Float(byte Type);
+
+        bool SendFirmwareLine(BoardAddress Board, string Line);
+
+        bool SendFirmwareLine(BoardAddress Board, List<byte> data, int StartIndex, int NumToSend);
 
         void PublishError(string Message);
 

@@ -47,6 +47,12 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         long GetReferencePINDiodeData(BoardAddress Board, int Channel);
 
+        List<long> GetHighGainAndReferencePINDiodeData(BoardAddress Board, int Channel);
+
+        object GetSpecialProperty(BoardAddress BA, string PropertyName);
+
+        void SetSpecialProperty(BoardAddress BA, string PropertyName, object Value);
+
         long GetHighGainOffset(BoardAddress Board, int Channel);
 
         bool SetHighGainOffset(BoardAddress Board, int Channel, long Value);
@@ -60,7 +66,5 @@ namespace XFE.Infrastructure.Instrument.Controller
         List<long> ReadLowGains(string AnalyteName);
 
         void AdjustHighGain(string AnalyteName, long Target);
-
-        void SetSpecialProperty(BoardAddress BA, string PropertyName, object Value);
     }
 }
