@@ -1,9 +1,13 @@
+using System;
 using System.Windows;
 using XFE.Presentation.Abstraction;
 
 namespace TalnoZa.Help
 {
-    /// <summary>The quick-help window of a screen; its DataContext is the help template found for the screen.</summary>
+    /// <summary>
+    /// The quick-help window of a screen: it shows its DataContext (the screen's view model) through the screen's
+    /// template in /AlreTor;component/Help/HelpTemplates.xaml.
+    /// </summary>
     public class HelpWindow : Window, IHelpWindow
     {
         public HelpWindow()
@@ -11,6 +15,7 @@ namespace TalnoZa.Help
             WindowStyle = WindowStyle.None;
             SizeToContent = SizeToContent.WidthAndHeight;
             ShowInTaskbar = false;
+            Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/AlreTor;component/Help/HelpTemplates.xaml", UriKind.Relative) });
             SetBinding(ContentProperty, new System.Windows.Data.Binding());
         }
     }
