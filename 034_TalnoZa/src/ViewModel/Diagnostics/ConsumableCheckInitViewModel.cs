@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel.Composition;
 using Microsoft.Practices.Prism.Events;
+using TalnoZa.View;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Enums.Systems;
 using XFE.Infrastructure.Events;
 
 namespace TalnoZa.ViewModel.Diagnostics

@@ -10,15 +10,12 @@ using System.Windows.Forms;
 using Ionic.Zip;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.ServiceLocation;
-using TalnoZa.Style.Helper;
 using TalnoZa.ViewModel.Settings.Settings_Parts;
-using XFE.Client.Domain.Entities;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Interfaces.Services.RemoteService;
 
 namespace TalnoZa.ViewModel.Diagnostics
 {
@@ -327,7 +324,7 @@ namespace TalnoZa.ViewModel.Diagnostics
                         // from a file path.
                         zip.Save(@"C:\Temp\" + filename);
                         var to = ProgramSettings.GetSetting("SupportEmail");
-                        var from = ConfigurationService.Get<string>(ConfigurationSetting.DemoEmail);
+                        var from = ConfigurationService.Get<string>(ConfigurationSetting.EmailFromAddress);
                         TraceHelper.WriteInfo("Sending message {0} to: {1} from: {2}", "Diagnostic files", to, from);
 
                         //Attach and send email

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.Linq;
-using TalnoZa.Style.Views;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
-using TalnoZa.ViewModel.Common;
 using View = TalnoZa.View.MiniChildWindow;
 
 namespace TalnoZa.ViewModel.Diagnostics
@@ -561,7 +559,7 @@ namespace TalnoZa.ViewModel.Diagnostics
             {
                 _consumableCheckInitVM.IsSaved = true;
                 _diagnosticTestResultDialogViewModel.IsFail = TestsFailed || _consumableCheckInitVM.TestsFailed;
-                View.Show(_diagnosticTestResultDialogViewModel);
+                View.MiniChildWindow.Show(_diagnosticTestResultDialogViewModel);
             }
             base.ExecutePreviousWindow(arg);
         }

@@ -70,6 +70,10 @@ namespace XFE.Infrastructure.Events
         ZMotorStatus_RunAwayDetected,
         ZMotorStatus_RunningProtocol,
         ZMotorStatus_UnConditionedError,
-        ZMotorStatus_WillNotRun
+        ZMotorStatus_WillNotRun,
+        TrayMoveOut,
+        ProbeMovedOut,
+        ProbesMovingUp,
+        ProbeMovedUp
     }
 }
