@@ -100,7 +100,9 @@ namespace ControllerBase
 
         public bool AutomaticClosing { get; private set; }
 
-        public int CurrentCartridgeOffset { get; set; }
+        public long CurrentCartridgeOffset { get; set; }
+
+        public double MinimumFirmware { get; set; }
 
         public int CurrentPlateHeightOffset { get; set; }
 
@@ -126,7 +128,7 @@ namespace ControllerBase
             _positions[(int)Axis].TryGetValue(Position, out int value);
             _offsets[(int)Axis].TryGetValue(Position, out int offset);
             if (Axis == MotorAxis.Z && Position != MotorPosition.Home)
-                value += CurrentCartridgeOffset;
+                value += (int)CurrentCartridgeOffset;
             return value + offset;
         }
 

@@ -8,6 +8,7 @@ namespace XFE.Client.Domain
         ELECTRIC,
         Fe96,
         Fe96_New,
-        Hercules
+        Hercules,
+        STEPPER_MOTOR
     }
 }

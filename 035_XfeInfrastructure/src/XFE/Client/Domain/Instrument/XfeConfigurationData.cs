@@ -17,6 +17,8 @@ namespace XFE.Client.Domain.Instrument
 
         public LedSettings LedSettings { get; set; } = new LedSettings();
 
+        public MotorPositionsSettings MotorPositionsX { get; set; } = new MotorPositionsSettings();
+
         public PowerSettings PowerSettings { get; set; } = new PowerSettings();
 
         public ReferenceGains ReferenceGains { get; set; } = new ReferenceGains();
