@@ -59,8 +59,7 @@ namespace Controllers.Tests
             };
         }
 
-        /// <param name="configure">Sets the host's settings before the controller is given them (a loaded configuration).</param>
-        public SimulatorHost(string controllerName = "ControllerXFe_96Sim", InstrumentTypeID device = InstrumentTypeID.xfe96, Action<IConfigurationService> configure = null)
+        public SimulatorHost(string controllerName = "ControllerXFe_96Sim", InstrumentTypeID device = InstrumentTypeID.xfe96)
         {
             string log = Path.Combine(XfeSettings.DataDirectory, "AuditLog.txt");
             auditLogStart = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
@@ -76,7 +75,6 @@ namespace Controllers.Tests
                         Add(new AssemblyCatalog(Assembly.LoadFrom(file)));
 
             Settings = Container.GetExportedValue<IConfigurationService>();
-            configure?.Invoke(Settings);
             // The calibration settings of an installed instrument (Config.xml): dark target, LED targets and limits.
             foreach (var setting in new[] { "DarkTarget=1000", "O2Target=15000", "pHTarget=30000", "MaximumLED=4000",
                 "CalibrationValidityPercentage=10", "CalibrationFinalValidityPercentage=5", "NumCalibrationPoints=1", "InjectSecondsOpen=1" })

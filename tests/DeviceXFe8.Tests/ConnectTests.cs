@@ -12,8 +12,8 @@ namespace DeviceXFe8.Tests
         {
             using (var device = new DeviceHost())
             {
-                var controller = device.Host.Controller;
-                Assert.True(controller.Connect(device.Host.Instrument));
+                var controller = device.Controller;
+                Assert.True(controller.Connect(device.Type));
                 Assert.Equal(InstrumentDescriptor.xfe8, controller.Descriptor);
                 Assert.Equal(8, controller.ControllerCommunication.NumberOfWells);
                 var versions = new XFeVersionInfo();

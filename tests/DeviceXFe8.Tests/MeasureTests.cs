@@ -14,11 +14,11 @@ namespace DeviceXFe8.Tests
         {
             using (var device = new DeviceHost())
             {
-                var controller = device.Host.Controller;
-                Assert.True(controller.Connect(device.Host.Instrument));
+                var controller = device.Controller;
+                Assert.True(controller.Connect(device.Type));
                 device.Instrument.Operator("cartridge in");
                 Assert.False(controller.DoLoadCartridge(false, false, false, false, false));
-                var assay = (XfeAssay)device.Host.Instrument.CreateAssay();
+                var assay = (XfeAssay)device.Type.CreateAssay();
                 controller.CurrentAssay = assay;
                 var o2 = new List<string> { "O2" };
                 controller.DoCalibration(o2, true, true, false, false, false, false, false, true, false, false);
@@ -26,7 +26,7 @@ namespace DeviceXFe8.Tests
                 Assert.All(leds, row => Assert.InRange(row[0], 1000, 10000));
 
                 controller.DoMeasure(o2, 1);
-                var tick = device.Host.Ticks.Single().Data.GetTickData("O2");
+                var tick = device.Ticks.Single().Data.GetTickData("O2");
                 for (int well = 0; well < 8; well++)
                     Assert.InRange(tick.CorrectedEmission[well], 7200, 8800);
             }

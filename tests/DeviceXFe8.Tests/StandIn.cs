@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using Controllers.Tests;
 
 namespace DeviceXFe8.Tests
 {
@@ -17,7 +16,7 @@ namespace DeviceXFe8.Tests
 
         public StandIn(bool xfe24 = false)
         {
-            var start = new ProcessStartInfo("mono", Path.Combine(SimulatorHost.Out, "InstrumentStandIn.exe") + " --port " + Port + (xfe24 ? " --xfe24" : ""))
+            var start = new ProcessStartInfo("mono", Path.Combine(DeviceHost.Out, "InstrumentStandIn.exe") + " --port " + Port + (xfe24 ? " --xfe24" : ""))
             {
                 UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true
             };

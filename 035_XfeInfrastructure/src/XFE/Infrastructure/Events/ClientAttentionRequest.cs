@@ -137,6 +137,7 @@ namespace XFE.Infrastructure.Events
         ErrorPlateOrientation,
         ErrorProcessingCurrentCalibration,
         ErrorReadingPlateBarcode,
+        FirmwareLoaderCommand,
         HaveCompleteAssayData,
         HaveCompleteAssayDataButAssayFileNameNull,
         HaveCompleteAssayDataButTemperatureOutOfRange,
@@ -257,13 +258,13 @@ namespace XFE.Infrastructure.Events
         WaitForPlateRemoval,
         WrongOrientationPlateFailure,
         WrongPlateOrientation,
-        XFlashCalibrationErrors,
         XMotorStalled,
         XMotorTimeout,
         ZMotorJammed,
         ZMotorStalledBottom,
         ZMotorStalledMiddle,
         ZMotorStalledTop,
-        ZMotorTimeout
+        ZMotorTimeout,
+        XFlashCalibrationErrors
     }
 }
