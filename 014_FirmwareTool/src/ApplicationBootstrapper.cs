@@ -225,7 +225,7 @@ namespace FirmwareTool
                 throw new XfeInstallationException(assemblyPath);
             }
 
-            foreach (var file in Directory.GetFiles(assemblyPath, "*.DLL"))
+            foreach (var file in Directory.GetFiles(assemblyPath, "*.dll"))
             {
                 try
                 {

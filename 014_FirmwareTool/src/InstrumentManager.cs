@@ -104,22 +104,22 @@ namespace FirmwareTool
 
                     // Capillary96 maps to XFE_96, Capillary24 and Bio24 map to XFE_24, and every
                     // other descriptor maps to XFE_8.
-                    if (ControllerType == InstrumentDescriptor.Capillary96)
+                    if (ControllerType == InstrumentDescriptor.xfe96)
                     {
                         foreach (IInstrumentType instr in instruments)
                         {
-                            if (instr.Device == InstrumentTypeID.XFE_96)
+                            if (instr.Device == InstrumentTypeID.xfe96)
                             {
                                 myInstrument = instr;
                                 break;
                             }
                         }
                     }
-                    else if ((ControllerType == InstrumentDescriptor.Capillary24) || (ControllerType == InstrumentDescriptor.Bio24))
+                    else if ((ControllerType == InstrumentDescriptor.xfe24) || (ControllerType == InstrumentDescriptor.xfe24c))
                     {
                         foreach (IInstrumentType instr in instruments)
                         {
-                            if (instr.Device == InstrumentTypeID.XFE_24)
+                            if (instr.Device == InstrumentTypeID.xfe24)
                             {
                                 myInstrument = instr;
                                 break;
@@ -130,7 +130,7 @@ namespace FirmwareTool
                     {
                         foreach (IInstrumentType instr in instruments)
                         {
-                            if (instr.Device == InstrumentTypeID.XFE_8)
+                            if (instr.Device == InstrumentTypeID.xfe8)
                             {
                                 myInstrument = instr;
                                 break;
@@ -182,17 +182,17 @@ namespace FirmwareTool
 
 
                     // No instrument detected: return false without throwing.
-                    if (instrumentType == InstrumentDescriptor.None)
+                    if (instrumentType == InstrumentDescriptor.noInstrument)
                     {
                         return false;
                     }
 
 
-                    if (instrumentType == InstrumentDescriptor.Capillary96)
+                    if (instrumentType == InstrumentDescriptor.xfe96)
                     {
                         foreach (IInstrumentType instr in AppAndInstrumentLocator.Instruments)
                         {
-                            if (instr.Device == InstrumentTypeID.XFE_96)
+                            if (instr.Device == InstrumentTypeID.xfe96)
                             {
                                 myInstrument = instr;
                                 break;
@@ -207,11 +207,11 @@ namespace FirmwareTool
 
 
                     }
-                    else if ((instrumentType == InstrumentDescriptor.Capillary24) || (instrumentType == InstrumentDescriptor.Bio24))
+                    else if ((instrumentType == InstrumentDescriptor.xfe24) || (instrumentType == InstrumentDescriptor.xfe24c))
                     {
                         foreach (IInstrumentType instr in AppAndInstrumentLocator.Instruments)
                         {
-                            if (instr.Device == InstrumentTypeID.XFE_24)
+                            if (instr.Device == InstrumentTypeID.xfe24)
                             {
                                 myInstrument = instr;
                                 break;
@@ -225,7 +225,7 @@ namespace FirmwareTool
                     {
                         foreach (IInstrumentType instr in AppAndInstrumentLocator.Instruments)
                         {
-                            if (instr.Device == InstrumentTypeID.XFE_8)
+                            if (instr.Device == InstrumentTypeID.xfe8)
                             {
                                 myInstrument = instr;
                                 break;
@@ -305,20 +305,20 @@ namespace FirmwareTool
         {
             switch (e.Type)
             {
-                case LoadFirmwareChangeType.Start:
+                case LoadFirmwareChangeType.Count:
                     System.Console.WriteLine("Starting Upload Please wait"); 
                     break;
                 case LoadFirmwareChangeType.Completed:
                     System.Console.WriteLine("Upload completed.");
                     break;
-                case LoadFirmwareChangeType.OldVer:
+                case LoadFirmwareChangeType.FwNotNewer:
                     System.Console.WriteLine("The firmware is not newer. ");
                     break;
                 case LoadFirmwareChangeType.Error:
-                 // For the Error type, Info holds a LoadFirmwareErrorType value.
-                 System.Console.WriteLine("Error : " + ((LoadFirmwareErrorType)e.Info).ToString());
+                 // For the Error type, Info holds a LoadFirmwareErrors value.
+                 System.Console.WriteLine("Error : " + ((LoadFirmwareErrors)e.Info).ToString());
                     break;
-                case LoadFirmwareChangeType.CyclePower:
+                case LoadFirmwareChangeType.LoadingDefaultValues:
                     System.Console.WriteLine("You need to cycle power");
                     break;
 

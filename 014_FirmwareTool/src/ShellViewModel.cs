@@ -309,7 +309,7 @@ namespace FirmwareTool
             Busy = true;
 
             Imgr = ServiceLocator.Current.GetInstance<InstrumentManager>();
-            Imgr.InitializeInstrument();
+            bool connected = Imgr.InitializeInstrument();
 
             var ea = ServiceLocator.Current.GetInstance<IEventAggregator>();
             var idialog = ServiceLocator.Current.GetInstance<IDialogService>();
@@ -318,7 +318,9 @@ namespace FirmwareTool
 
             var controller = Imgr.GetController();
 
-            if (controller != null)
+            // Ready only when the instrument connected: a controller can have been chosen for an instrument
+            // that then did not connect.
+            if (connected && controller != null)
             {
                 SerialNumber = Imgr.GetController().InstrumentSerialNumber;
                 FirmwareVersion = Imgr.GetFirmwareVersion();
@@ -405,14 +407,14 @@ namespace FirmwareTool
         {
             IInstrumentController controller;
 
-            // Retries until a controller exists. Each pass re-initializes the instrument and may
-            // show the retry dialog again.
+            // Retries until the instrument is connected. Each pass re-initializes the instrument and
+            // may show the retry dialog again.
             do
             {
                 Initialize();
                 controller = Imgr?.GetController();
 
-            } while (controller == null);
+            } while (!_initialized);
 
             // Busy stays true for the whole retry loop because each Initialize pass sets it again.
             Busy = false;
@@ -460,20 +462,20 @@ namespace FirmwareTool
 
             switch (e.Type)
             {
-                case LoadFirmwareChangeType.LoadStarted:
+                case LoadFirmwareChangeType.Count:
                     TraceHelper.WriteInfo("Starting Upload of " + FirmwareFile);
                     ConnectionState = "Uploading";
                     TotalLines = e.Info;
 
                     break;
 
-                case LoadFirmwareChangeType.LoadProgress:
+                case LoadFirmwareChangeType.InProgress:
                     TraceHelper.WriteInfo($"Uploaded line {e.Info}");
                     CurrentLine = e.Info;
 
                     break;
 
-                case LoadFirmwareChangeType.LoadComplete:
+                case LoadFirmwareChangeType.Completed:
                     ConnectionState = "Complete";
 
                     if (Interactive && idialog != null)
@@ -488,26 +490,26 @@ namespace FirmwareTool
 
                     break;
 
-                case LoadFirmwareChangeType.LoadError:
+                case LoadFirmwareChangeType.Error:
                     ConnectionState = "Error";
 
                     if (Interactive)
                     {
                         idialog?.ShowOnDesktop("Update Failed", 
-                                                            $"Firmware Update failed. Please contact Agilent Technical Support.\r\nError: {(LoadFirmwareErrorType)e.Info}", 
+                                                            $"Firmware Update failed. Please contact Agilent Technical Support.\r\nError: {(LoadFirmwareErrors)e.Info}", 
                                                             MessageBoxButton.OK, 
                                                             MessageBoxImage.Asterisk);
 
                         idialog?.ShowOnDesktop(string.Empty, "The Firmware Tool will now exit.", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
 
-                    TraceHelper.WriteError($"Error : {(LoadFirmwareErrorType)e.Info}");
+                    TraceHelper.WriteError($"Error : {(LoadFirmwareErrors)e.Info}");
 
                     Application.Current.Dispatcher.Invoke(() => Application.Current.Shutdown(1));
 
                     break;
 
-                case LoadFirmwareChangeType.UserPowerCycle:
+                case LoadFirmwareChangeType.LoadingDefaultValues:
                     ConnectionState = "Update Complete";
 
                     TraceHelper.WriteWarning("User needs to cycle power.");
@@ -522,7 +524,7 @@ namespace FirmwareTool
 
                     break;
 
-                case LoadFirmwareChangeType.DowngradeAborted:
+                case LoadFirmwareChangeType.FwNotNewer:
                     ConnectionState = "Upload Aborted";
 
                     TraceHelper.WriteWarning("Downgrade not yet supported.");

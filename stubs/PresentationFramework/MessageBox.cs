@@ -14,6 +14,15 @@ namespace System.Windows
         YesNo = 4
     }
 
+    public enum MessageBoxResult
+    {
+        None = 0,
+        OK = 1,
+        Cancel = 2,
+        Yes = 6,
+        No = 7
+    }
+
     public enum MessageBoxImage
     {
         None = 0,

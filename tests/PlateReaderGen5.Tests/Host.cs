@@ -112,7 +112,11 @@ namespace PlateReaderGen5.Tests
 
         public void ShowMessage(string message, string caption) => Dialogs.Enqueue(message);
 
-        public void ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image) => Dialogs.Enqueue(title + ": " + message);
+        public MessageBoxResult ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image)
+        {
+            Dialogs.Enqueue(title + ": " + message);
+            return MessageBoxResult.OK;
+        }
 
         public bool Question(string title, string text, string yesText, string noText)
         {

@@ -36,6 +36,19 @@ namespace XFE.Infrastructure
             get { return bool.TryParse(Read("SimulationMode", "false"), out bool simulation) && simulation; }
         }
 
+        /// <summary>
+        /// The folder of the licence files (the LicenseDirectory appSetting; by default Licenses under the data
+        /// directory), ending in a path separator: an instrument assembly Foo.dll loads only when Foo.lic is there.
+        /// </summary>
+        public static string LicenseDirectory
+        {
+            get
+            {
+                string dir = Read("LicenseDirectory", Path.Combine(DataDirectory, "Licenses"));
+                return dir.EndsWith(Path.DirectorySeparatorChar.ToString()) ? dir : dir + Path.DirectorySeparatorChar;
+            }
+        }
+
         /// <summary>The port of the automation service's HTTP address (the AutomationServicePort appSetting).</summary>
         public static int AutomationServicePort
         {

@@ -1,5 +1,7 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using System.Windows.Threading;
 
 namespace XFE.Infrastructure.Diagnostics
 {
@@ -26,6 +28,24 @@ namespace XFE.Infrastructure.Diagnostics
             HandleException(e);
             if (Application.MessageLoop)
                 MessageBox.Show(e.Message, e.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// Logs an exception that nothing caught, from the arguments of the application domain's, the task scheduler's
+        /// or the WPF dispatcher's handler; with showMessage, also shows it as ShowException does.
+        /// </summary>
+        public static void UnhandledExpection(EventArgs e, bool showMessage = true)
+        {
+            Exception exception = e is UnhandledExceptionEventArgs domain ? domain.ExceptionObject as Exception
+                : e is UnobservedTaskExceptionEventArgs task ? task.Exception
+                : (e as DispatcherUnhandledExceptionEventArgs)?.Exception;
+            TraceHelper.WriteError("Unhandled exception ({0})", e.GetType().Name);
+            if (exception == null)
+                return;
+            if (showMessage)
+                ShowException(exception);
+            else
+                HandleException(exception);
         }
 
         /// <summary>The machine's physical memory, total and available, in megabytes.</summary>

@@ -11,8 +11,8 @@ namespace XFE.Infrastructure.Interfaces.Services
 
         void ShowMessage(string message, string caption);
 
-        /// <summary>Shows the message on the desktop, in front of every window.</summary>
-        void ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image);
+        /// <summary>Shows the message on the desktop, in front of every window; returns the button the user chose.</summary>
+        MessageBoxResult ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image);
 
         /// <summary>Asks a yes/no question; true when the user agrees.</summary>
         bool Question(string title, string text, string yesText, string noText);
