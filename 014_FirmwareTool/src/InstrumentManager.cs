@@ -102,8 +102,8 @@ namespace FirmwareTool
                         throw new XfeMissingInstrumentException("none");
                     }
 
-                    // Capillary96 maps to XFE_96, Capillary24 and Bio24 map to XFE_24, and every
-                    // other descriptor maps to XFE_8.
+                    // xfe96 maps to the xfe96 type, xfe24 and xfe24c map to xfe24, and every
+                    // other descriptor maps to xfe8.
                     if (ControllerType == InstrumentDescriptor.xfe96)
                     {
                         foreach (IInstrumentType instr in instruments)
