@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using XFE.Client.Domain;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Interfaces;
+using XFE.Infrastructure.Interfaces.Services;
 
 namespace XFE.Infrastructure.Instrument.Controller
 {
@@ -17,6 +18,11 @@ namespace XFE.Infrastructure.Instrument.Controller
         int BaudRate { get; set; }
 
         int NumberOfWells { get; }
+
+        InstrumentDescriptor InstrumentDescriptor { get; set; }
+
+        /// <summary>The time since the instrument was connected.</summary>
+        System.TimeSpan TimeSinceConnection();
 
         bool NeedReloadFirmware { get; }
 

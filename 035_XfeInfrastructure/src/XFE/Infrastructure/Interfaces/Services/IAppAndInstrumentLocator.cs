@@ -15,6 +15,12 @@ namespace XFE.Infrastructure.Interfaces.Services
         /// <summary>The controller of that name (its assembly name) from the Controllers folder.</summary>
         IInstrumentController GetController(string controllerName);
 
+        /// <summary>The diagnostic tests found in the Tests folder.</summary>
+        IEnumerable<ITestInterface> Tests { get; }
+
+        /// <summary>The diagnostic test with that id, or null.</summary>
+        ITestInterface GetTest(Guid testId);
+
         /// <summary>The data-QC tests found in the DataQCTests folder.</summary>
         IEnumerable<IDataQCTestInterface> DataQCTests { get; }
 

@@ -10,7 +10,6 @@ namespace XFE.Infrastructure.Interfaces.Services
     /// </summary>
     public interface IDataQCTestInterface
     {
-        /// <summary>The test's id, by which the locator finds it.</summary>
         Guid Id { get; }
         string TestName { get; }
         IDataQCCalculator Calculator { set; }
