@@ -174,7 +174,7 @@ namespace DiagnosticTests.Tests
             public readonly List<string> Shown = new List<string>();
             public void Show(string title, string message, MessageBoxButton buttons, MessageBoxImage image) { lock (Shown) Shown.Add(message); }
             public void ShowMessage(string message, string caption) { lock (Shown) Shown.Add(message); }
-            public void ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image) { lock (Shown) Shown.Add(message); }
+            public MessageBoxResult ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image) { lock (Shown) Shown.Add(message); return MessageBoxResult.OK; }
             public bool Question(string title, string text, string yesText, string noText) => true;
             public bool? Question(string title, string text, string yesText, string noText, string cancelText) { throw new NotSupportedException(); }
             public void Show(string title, string message) { throw new NotSupportedException(); }

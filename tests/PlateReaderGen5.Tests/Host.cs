@@ -120,7 +120,11 @@ namespace PlateReaderGen5.Tests
         public bool[] GetFileFormat(string title, string message, string okText, string cancelText, bool saveRequired, bool usbAvailable, bool networkAvailable) { throw new NotSupportedException(); }
         public void CloseDialog<T>(object window) { throw new NotSupportedException(); }
 
-        public void ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image) => Dialogs.Enqueue(title + ": " + message);
+        public MessageBoxResult ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image)
+        {
+            Dialogs.Enqueue(title + ": " + message);
+            return MessageBoxResult.OK;
+        }
 
         public bool Question(string title, string text, string yesText, string noText)
         {

@@ -1,5 +1,7 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using System.Windows.Threading;
 
 namespace XFE.Infrastructure.Diagnostics
 {
@@ -34,28 +36,22 @@ namespace XFE.Infrastructure.Diagnostics
             TraceHelper.WriteDebug("Ignored {0}: {1}", e.GetType().FullName, e.Message);
         }
 
-        /// <summary>Logs an exception nothing caught (the application domain's handler).</summary>
-        public static void UnhandledExpection(UnhandledExceptionEventArgs e)
+        /// <summary>
+        /// Logs an exception that nothing caught, from the arguments of the application domain's, the task scheduler's
+        /// or the WPF dispatcher's handler; with showMessage, also shows it as ShowException does.
+        /// </summary>
+        public static void UnhandledExpection(EventArgs e, bool showMessage = true)
         {
-            var exception = e.ExceptionObject as Exception;
-            if (exception != null)
-                HandleException(exception, "Unhandled exception" + (e.IsTerminating ? " (terminating)" : ""));
+            Exception exception = e is UnhandledExceptionEventArgs domain ? domain.ExceptionObject as Exception
+                : e is UnobservedTaskExceptionEventArgs task ? task.Exception
+                : (e as DispatcherUnhandledExceptionEventArgs)?.Exception;
+            TraceHelper.WriteError("Unhandled exception ({0})", e.GetType().Name);
+            if (exception == null)
+                return;
+            if (showMessage)
+                ShowException(exception);
             else
-                TraceHelper.WriteError("Unhandled exception: {0}", e.ExceptionObject);
-        }
-
-        /// <summary>Logs the exception of a task nobody waited for, and marks it observed.</summary>
-        public static void UnhandledExpection(System.Threading.Tasks.UnobservedTaskExceptionEventArgs e)
-        {
-            HandleException(e.Exception, "Unobserved task exception");
-            e.SetObserved();
-        }
-
-        /// <summary>Logs an exception of the WPF dispatcher; handled says whether the program goes on.</summary>
-        public static void UnhandledExpection(System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e, bool handled)
-        {
-            HandleException(e.Exception, "Unhandled dispatcher exception");
-            e.Handled = handled;
+                HandleException(exception);
         }
 
         /// <summary>The machine's physical memory, total and available, in megabytes.</summary>
