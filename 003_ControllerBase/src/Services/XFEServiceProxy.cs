@@ -350,6 +350,8 @@ namespace ControllerBase.Services
             try
             {
                 TraceHelper.WriteInfo("Starting Service Proxy");
+                // Looks for a firmware update to offer (the home and software version screens read UpdatePending).
+                FirmwareUpdateService.Start();
 
                 // Start returns at once. Connection happens on a thread-pool task, so callers
                 // should watch IsInitializing and the SystemStatusChangeEvent notifications rather
