@@ -28,15 +28,19 @@ namespace XFE.Client.Services
         public XfeDriveListener(IEventAggregator eventAggregator)
         {
             _eventAggregator = eventAggregator;
-            _drives = ReadDrives();
+            _drives = RemovableAndNetworkDrives();
             _timer = new Timer(Poll, null, 1000, 1000);
         }
 
-        /// <summary>The ready removable and network drives by name ("E:"), from the system's drive table.</summary>
-        protected virtual Dictionary<string, DriveType> ReadDrives()
+        /// <summary>The ready drives, by name ("E:") and type, from the system's drive table.</summary>
+        protected virtual IEnumerable<(string Name, DriveType Type)> ReadDrives()
         {
-            return DriveInfo.GetDrives().Where(d => (d.DriveType == DriveType.Removable || d.DriveType == DriveType.Network) && d.IsReady)
-                .ToDictionary(d => d.Name.TrimEnd('\\'), d => d.DriveType);
+            return DriveInfo.GetDrives().Where(d => d.IsReady).Select(d => (d.Name.TrimEnd('\\'), d.DriveType)).ToList();
+        }
+
+        private Dictionary<string, DriveType> RemovableAndNetworkDrives()
+        {
+            return ReadDrives().Where(d => d.Type == DriveType.Removable || d.Type == DriveType.Network).ToDictionary(d => d.Name, d => d.Type);
         }
 
         private void Poll(object state)
@@ -45,7 +49,7 @@ namespace XFE.Client.Services
                 return;
             try
             {
-                Dictionary<string, DriveType> drives = ReadDrives();
+                Dictionary<string, DriveType> drives = RemovableAndNetworkDrives();
                 foreach (var gone in _drives.Where(d => !drives.ContainsKey(d.Key)))
                     _eventAggregator.GetEvent<LogicalDriveRemoved>().Publish(new XfeDriveEventArgs { DriveName = gone.Key, DriveType = gone.Value, EventType = DriveEventType.QueryRemove });
                 foreach (var came in drives.Where(d => !_drives.ContainsKey(d.Key)))

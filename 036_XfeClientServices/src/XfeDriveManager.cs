@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
@@ -22,27 +23,32 @@ namespace XFE.Client.Services
 
         private string _sharePath;
 
-        /// <summary>The roots ("E:\") of the ready drives of that type, from the system's drive table.</summary>
-        protected virtual string[] ReadyDrives(DriveType type)
+        /// <summary>The ready drives, by root ("E:\") and type, from the system's drive table.</summary>
+        protected virtual IEnumerable<(string Root, DriveType Type)> ReadyDrives()
         {
-            return DriveInfo.GetDrives().Where(d => d.DriveType == type && d.IsReady).Select(d => d.Name).ToArray();
+            return DriveInfo.GetDrives().Where(d => d.IsReady).Select(d => (d.Name, d.DriveType)).ToList();
+        }
+
+        private IEnumerable<string> Roots(DriveType type)
+        {
+            return ReadyDrives().Where(d => d.Type == type).Select(d => d.Root);
         }
 
         public DriveInfo[] GetRemovableDrives()
         {
-            return ReadyDrives(DriveType.Removable).Select(root => new DriveInfo(root)).ToArray();
+            return Roots(DriveType.Removable).Select(root => new DriveInfo(root)).ToArray();
         }
 
         public DriveInfo[] GetNetworkDrives()
         {
-            return ReadyDrives(DriveType.Network).Select(root => new DriveInfo(root)).ToArray();
+            return Roots(DriveType.Network).Select(root => new DriveInfo(root)).ToArray();
         }
 
         /// <summary>[0] the first removable drive that takes a file, [1] the first such network drive when allowed; else null.</summary>
         public DriveInfo[] GetSuitableSaveLocation(bool allowNetwork)
         {
-            string removable = ReadyDrives(DriveType.Removable).FirstOrDefault(Writable);
-            string network = allowNetwork ? ReadyDrives(DriveType.Network).FirstOrDefault(Writable) : null;
+            string removable = Roots(DriveType.Removable).FirstOrDefault(Writable);
+            string network = allowNetwork ? Roots(DriveType.Network).FirstOrDefault(Writable) : null;
             return new[] { removable == null ? null : new DriveInfo(removable), network == null ? null : new DriveInfo(network) };
         }
 

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using XFE.Infrastructure;
 using XFE.Infrastructure.Events;
+using XFE.Infrastructure.Interfaces.Services;
 using Xunit;
 
 namespace DeviceXFe8.Tests
@@ -24,7 +26,7 @@ namespace DeviceXFe8.Tests
         }
 
         /// <summary>An S19 file of 64 data bytes in 16-byte S1 records, optionally one with a wrong checksum.</summary>
-        private string Firmware(bool corrupt)
+        private string Firmware(bool corrupt, string folder = null)
         {
             var lines = new List<string> { "S0030000FC" };
             for (int address = 0x4000; address < 0x4040; address += 16)
@@ -36,7 +38,7 @@ namespace DeviceXFe8.Tests
                 lines.Add("S1" + string.Concat(record.Select(b => b.ToString("X2"))) + sum.ToString("X2"));
             }
             lines.Add("S9030000FC");
-            string file = Path.Combine(dir, "102869-251_H0_S46.s19");
+            string file = Path.Combine(folder ?? dir, "102869-251_H0_S46.s19");
             File.WriteAllLines(file, lines);
             return file;
         }
@@ -62,6 +64,39 @@ namespace DeviceXFe8.Tests
             Assert.False(failed);
             Assert.Equal(LoadFirmwareChangeType.Count, steps.First());
             Assert.Equal(LoadFirmwareChangeType.FirmwareUpdated, steps.Last());
+        }
+
+        /// <summary>
+        /// The touchscreen program's firmware update (IXfeFirmwareUpdateService): the file put in the Firmware folder is
+        /// found, loaded through the program's controller (ControllerName) with its progress reported, and moved aside.
+        /// </summary>
+        [Fact]
+        public void TheFirmwareUpdateServiceLoadsTheFileItFindsThroughTheController()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(XfeSettings.DataDirectory, "Firmware")).FullName;
+            foreach (string old in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+                File.Delete(old);
+            var steps = new List<LoadFirmwareChange>();
+            using (var device = new DeviceHost())
+            {
+                Assert.True(device.Controller.Connect(device.Type));
+                var update = device.Container.GetExportedValue<IXfeFirmwareUpdateService>();
+                update.Start();
+                Assert.False(update.UpdatePending);
+                string file = Firmware(false, folder);
+                update.Start();
+                Assert.True(update.UpdatePending);
+                device.Events.GetEvent<FirmwareLoadEvent>().Subscribe(c => { lock (steps) steps.Add(new LoadFirmwareChange(c.Type, c.Board, c.Info)); },
+                    Microsoft.Practices.Prism.Events.ThreadOption.PublisherThread, true);
+                update.RunUpdate();
+                Assert.False(update.UpdatePending);
+                Assert.True(File.Exists(Path.Combine(folder, "Installed", Path.GetFileName(file))));
+            }
+            Assert.Equal(LoadFirmwareChangeType.Count, steps.First().Type);
+            var progress = steps.Where(s => s.Type == LoadFirmwareChangeType.InProgress).Select(s => s.Info).ToList();
+            Assert.Equal(progress.OrderBy(p => p), progress);
+            Assert.Equal(steps.First().Info, progress.Last() + 1);
+            Assert.Equal(LoadFirmwareChangeType.FirmwareUpdated, steps.Last().Type);
         }
 
         [Fact]
