@@ -28,9 +28,9 @@ namespace XFE.Client.Services.Wpf
             Show(caption, message, MessageBoxButton.OK);
         }
 
-        public void ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image)
+        public MessageBoxResult ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image)
         {
-            OnUiThread(() => MessageBox.Show(message, title, buttons, image, MessageBoxResult.None, MessageBoxOptions.DefaultDesktopOnly));
+            return OnUiThread(() => MessageBox.Show(message, title, buttons, image, MessageBoxResult.None, MessageBoxOptions.DefaultDesktopOnly));
         }
 
         public bool Question(string title, string text, string yesText, string noText)
