@@ -417,7 +417,7 @@ namespace ControllerBase
             RunningProtocol = false;
             EndAction(true, -1);
 
-            this.doWaitForUserAction(string.Empty, false, ClientAttentionRequest.AssayCompleted, null);
+            this.doWaitForUserAction(string.Empty, false, ClientAttentionRequest.AssayComplete, null);
 
             // Raw data is reset only after success; the cancel path keeps it.
             _RawData.Reset();

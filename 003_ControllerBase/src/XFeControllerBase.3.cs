@@ -233,7 +233,7 @@ namespace ControllerBase
             var ts = now - _protocolStartTime;
             // This reports the end of calibration as a protocol item. It runs after the completion
             // event is published, whether or not calibration succeeded.
-            var pistatus = new CControllerProtocolItemStatus(0x13, ts, now, 0, "End Calibration", 0);
+            var pistatus = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.ActualCalibrationIsDone, ts, now, 0, "End Calibration", 0);
 
             doControllerNextProtocolItem(pistatus, false);
         }

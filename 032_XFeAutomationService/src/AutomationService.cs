@@ -202,8 +202,8 @@ namespace XFeAutomationService
             if (stateMachine.State == XFeState.Ready)
             {
                 AutomationStateChangeEventType status = AutomationStateChangeEventType.StartAssay;
-                // The state does not change here. It moves to running only when a StartAssay
-                // attention request comes back through OnClientAttentionRequestedEvent.
+                // The state does not change here. It moves to running only when the instrument's
+                // busy request (the run has started) comes back through OnClientAttentionRequestedEvent.
                 EventAggregator.GetEvent<AutomationStateChangeEvent>().Publish(new AutomationStateChangeEventArgs(status, "", "Client requesting to Start Assay Run")); 
             } 
             else 
@@ -301,40 +301,40 @@ namespace XFeAutomationService
         private void OnClientAttentionRequestedEvent(ClientAttentionRequestedEventArgs e)
         {
             TraceHelper.WriteInfo("Client Attention requested to Automation Service: {0}-{1}" , e.ClientAttentionRequest, e.MessageText);
-            // Attention requests that arrive before a Ready, BusySuccessInfo or SucessInfo status
+            // Attention requests that arrive before an InstrumentConnected, Ready, BusySuccessInfo or SucessInfo status
             // has set initialized are logged above and then dropped without any state change. This
             // covers transitions as well as errors.
             if(!initialized) return;
             switch (e.ClientAttentionRequest)
             {
-                case ClientAttentionRequest.StartAssay:
+                case ClientAttentionRequest.InstrumentBusy:
                     stateMachine.Request(AutomationTransition.AssayStarted);
                     break;
-                case ClientAttentionRequest.CartridgeWarning:
+                case ClientAttentionRequest.PlateRequest_Event:
                     stateMachine.Request(AutomationTransition.CartridgeExpired);
                     break;
-                case ClientAttentionRequest.CartridgeRequested:
+                case ClientAttentionRequest.AttentionRequestMessageLog:
                     stateMachine.Request(AutomationTransition.CartridgeRequested);
                     break;
-                case ClientAttentionRequest.LoadCartridge:
+                case ClientAttentionRequest.AttentionRequestMotorPosAlert:
                     // A load or unload request means the instrument has opened the tray.
                     // TrayStatus is set before the transition so that a status query made during
                     // the transition already sees Open.
                     TrayStatus = TrayStatus.Open;
                     stateMachine.Request(AutomationTransition.WaitForCartridgeInsertConfirmed);
                     break;
-                case ClientAttentionRequest.UnloadCartridge:
+                case ClientAttentionRequest.REMOVE_CARTRIDGE_AND_PLATE:
                     TrayStatus = TrayStatus.Open;
                     stateMachine.Request(AutomationTransition.WaitForCartridgeUnloadConfirmed);
                     break;
-                case ClientAttentionRequest.UnloadPlate:
+                case ClientAttentionRequest.InstrumentReady:
                     stateMachine.Request(AutomationTransition.PlateUnloaded);
                     break;
-                case ClientAttentionRequest.LoadPlate:
+                case ClientAttentionRequest.PlateRequest:
                     TrayStatus = TrayStatus.Open;
                     stateMachine.Request(AutomationTransition.WaitingForPlateInsertConfirmed);
                     break;
-                case ClientAttentionRequest.AssayComplete:
+                case ClientAttentionRequest.CARTRIDGE_UNLOAD:
                     TraceHelper.WriteError("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
                     TraceHelper.WriteError("Assay completed Successfully");
                     TraceHelper.WriteError("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
@@ -347,7 +347,7 @@ namespace XFeAutomationService
                     TrayStatus = TrayStatus.Open;
                     stateMachine.Request(AutomationTransition.WaitForCartridgeInsertConfirmedAfterSupernatant);
                     break;
-                case ClientAttentionRequest.CloseAssay:
+                case ClientAttentionRequest.AssayComplete:
                     TraceHelper.WriteError("-----------------------------------------------------------------------");
                     TraceHelper.WriteError("Assay completed Successfully");
                     TraceHelper.WriteError("-----------------------------------------------------------------------");
@@ -366,7 +366,7 @@ namespace XFeAutomationService
                     // continued automatically with no client confirmation.
                     ServiceProxy.ContinueAssay(0);
                     break;
-                case ClientAttentionRequest.CartridgeExpired:
+                case ClientAttentionRequest.AttentionRequestCassetteError:
                     TrayStatus = TrayStatus.Closed;
                     TraceHelper.WriteWarning("Warning Cartridge Expired: " + e.MessageText);
                     TraceHelper.WriteInfo("Automation Service Calling Continue Assay");
@@ -548,14 +548,18 @@ namespace XFeAutomationService
                 TraceHelper.WriteInfo("Protocol Change event requested to Automation Service: Instruction={0} Command={1} Time: {2}", obj.Instruction, obj.ProtocolIndex, obj.TimeSinceStart.TotalMinutes);
                 switch (obj.ProtocolIndex)
                 {
-                    case ProtocolSubInstruction.Incubation:
-                        // Incubation marks the tray Closed and moves the cartridge state.
-                        // CycleComplete moves the plate away. Every other sub-instruction is only
-                        // traced.
+                    case ProtocolSubInstruction.CalibrateSensors:
+                        // The start of calibration marks the tray Closed and moves the cartridge
+                        // state; the end of calibration and the end of a measure cycle move the
+                        // state on. Every other sub-instruction is only traced.
                         TrayStatus = TrayStatus.Closed;
                         stateMachine.Request(AutomationTransition.MoveCartridge);
                         break;
-                    case ProtocolSubInstruction.CycleComplete:
+                    // The controller reports the end of calibration as a protocol step, not as an attention request.
+                    case ProtocolSubInstruction.ActualCalibrationIsDone:
+                        stateMachine.Request(AutomationTransition.SamplingStart);
+                        break;
+                    case ProtocolSubInstruction.End:
                         stateMachine.Request(AutomationTransition.MovePlateAway);
                         break;
                     default:
@@ -582,9 +586,9 @@ namespace XFeAutomationService
                         TraceHelper.WriteError("Instrument Offline!");                  
                         break;
 
-                    case SystemStatusChangeEventType.Ready:
-                        // A Ready status on either the change event or the send event enables
-                        // handling of attention requests.
+                    case SystemStatusChangeEventType.InstrumentConnected:
+                        // The controller's connected status on the change event, or a Ready status
+                        // on the send event, enables handling of attention requests.
                         initialized = true;
                         break;
                     case SystemStatusChangeEventType.Error:

@@ -128,6 +128,7 @@ namespace AutomationService.Tests
         public bool OpenTrayForBarcode(bool open) { throw new NotSupportedException(); }
         public bool SetBarcodeAndContinue(string barcode) { throw new NotSupportedException(); }
         public void Start() { throw new NotSupportedException(); }
+        public bool IsInitializing => throw new NotSupportedException();
         public void StartAssay(XFE.Infrastructure.Interfaces.IXfeAssay assay) { throw new NotSupportedException(); }
         public void CancelAssay() { throw new NotSupportedException(); }
         public bool ModifyInstructionNumCycles(int position, int newNumCycles) { throw new NotSupportedException(); }

@@ -57,7 +57,7 @@ namespace AutomationService.Tests
         {
             Assert.Equal("Closed", client.GetTrayStatus());
             host.SystemReady();
-            host.Attention(ClientAttentionRequest.LoadPlate);
+            host.Attention(ClientAttentionRequest.PlateRequest);
             Assert.Equal("Open", client.GetTrayStatus());
         }
 
@@ -91,7 +91,7 @@ namespace AutomationService.Tests
             Assert.True(client.OpenTray());
             Assert.Equal(new[] { 0 }, host.Proxy.Continued);
             host.SystemReady();
-            host.Attention(ClientAttentionRequest.LoadPlate);
+            host.Attention(ClientAttentionRequest.PlateRequest);
             Enter(m => new RunningWaitingForReadyToStripCartridgeState(m));
             Assert.False(client.OpenTray());
             Assert.EndsWith("Open Tray Error!!! Illegal Transition: Current State: WaitingForReadyToStripCartridge, Tray Status: Open.\n", client.GetErrors());
@@ -103,21 +103,21 @@ namespace AutomationService.Tests
         [Fact]
         public void LoadCartridgeConfirmsTheInsertWhileTheInstrumentWaitsForIt()
         {
-            ConfirmsWhileWaiting(m => new RunningWaitingForReadyToLoadCartridgeAndCalibrantPlateState(m), ClientAttentionRequest.LoadCartridge,
+            ConfirmsWhileWaiting(m => new RunningWaitingForReadyToLoadCartridgeAndCalibrantPlateState(m), ClientAttentionRequest.AttentionRequestMotorPosAlert,
                 client.LoadCartridge, "Load Cartridge", "Loading Cartridge and Plate");
         }
 
         [Fact]
         public void LoadCellPlateConfirmsTheInsertWhileTheInstrumentWaitsForIt()
         {
-            ConfirmsWhileWaiting(m => new RunningWaitingForReadyToLoadCellPlateState(m), ClientAttentionRequest.LoadPlate,
+            ConfirmsWhileWaiting(m => new RunningWaitingForReadyToLoadCellPlateState(m), ClientAttentionRequest.PlateRequest,
                 client.LoadCellPlate, "Load Cell Plate", "Running");
         }
 
         [Fact]
         public void UnloadCartridgeConfirmsTheRemovalWhileTheInstrumentWaitsForIt()
         {
-            ConfirmsWhileWaiting(m => new RunningWaitingForReadyToStripCartridgeState(m), ClientAttentionRequest.UnloadCartridge,
+            ConfirmsWhileWaiting(m => new RunningWaitingForReadyToStripCartridgeState(m), ClientAttentionRequest.REMOVE_CARTRIDGE_AND_PLATE,
                 client.UnloadCartridge, "Unload Cartridge", "Unloading Cartridge and Plate");
         }
 

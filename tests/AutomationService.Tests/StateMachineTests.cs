@@ -41,24 +41,24 @@ namespace AutomationService.Tests
             host.SystemReady();
             Assert.True(client.Run());
             // Each state moves to the next on whatever transition it accepts.
-            Step(() => host.Attention(R.StartAssay), "Running");
-            Step(() => host.Attention(R.CartridgeRequested), "Ready to Load Cartridge and Plate");
+            Step(() => host.Attention(R.InstrumentBusy), "Running");
+            Step(() => host.Attention(R.AttentionRequestMessageLog), "Ready to Load Cartridge and Plate");
             Assert.True(client.OpenTray());
-            Step(() => host.Attention(R.LoadCartridge), "Waiting for Cartridge and Plate");
+            Step(() => host.Attention(R.AttentionRequestMotorPosAlert), "Waiting for Cartridge and Plate");
             Step(() => client.LoadCartridge(), "Loading Cartridge and Plate");
-            Step(() => host.Protocol(ProtocolSubInstruction.Incubation), "Calibrating");
-            Step(() => host.Attention(R.WaitForDrySupernatant), "Finished Calibration");
-            Step(() => host.Attention(R.CartridgeWarning), "Ready to Load Cell Plate");
+            Step(() => host.Protocol(ProtocolSubInstruction.CalibrateSensors), "Calibrating");
+            Step(() => host.Protocol(ProtocolSubInstruction.ActualCalibrationIsDone), "Finished Calibration");
+            Step(() => host.Attention(R.PlateRequest_Event), "Ready to Load Cell Plate");
             Assert.True(client.OpenTray());
-            Step(() => host.Attention(R.LoadPlate), "Waiting for Cell Plate");
+            Step(() => host.Attention(R.PlateRequest), "Waiting for Cell Plate");
             Step(() => client.LoadCellPlate(), "Running");
-            Step(() => host.Protocol(ProtocolSubInstruction.CycleComplete), "Assay Finished");
-            Step(() => host.Attention(R.AssayComplete), "Ready to Unload Cartridge");
+            Step(() => host.Protocol(ProtocolSubInstruction.End), "Assay Finished");
+            Step(() => host.Attention(R.CARTRIDGE_UNLOAD), "Ready to Unload Cartridge");
             Assert.True(client.OpenTray());
-            Step(() => host.Attention(R.UnloadCartridge), "Waiting for Unload Cartridge");
+            Step(() => host.Attention(R.REMOVE_CARTRIDGE_AND_PLATE), "Waiting for Unload Cartridge");
             Step(() => client.UnloadCartridge(), "Unloading Cartridge and Plate");
-            Step(() => host.Attention(R.CloseAssay), "Assay Completed!");
-            Step(() => host.Attention(R.UnloadPlate), "Ready");
+            Step(() => host.Attention(R.InstrumentReady), "Assay Completed!");
+            Step(() => host.Attention(R.AssayComplete), "Ready");
             Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, host.Proxy.Continued);
         }
 
@@ -66,19 +66,19 @@ namespace AutomationService.Tests
         public void RequestsCountOnlyOnceTheSystemIsReady()
         {
             string errors = client.GetErrors();
-            host.Attention(R.StartAssay);
+            host.Attention(R.InstrumentBusy);
             host.Attention(R.InstrumentError, "ignored");
             Assert.Equal("Ready", client.GetStatus());
             Assert.Equal(errors, client.GetErrors());
             host.SystemReady();
-            Step(() => host.Attention(R.StartAssay), "Running");
+            Step(() => host.Attention(R.InstrumentBusy), "Running");
         }
 
         [Fact]
         public void ReadyTakesOnlyTheStartOfARun()
         {
             host.SystemReady();
-            Step(() => host.Attention(R.AssayComplete), "Ready");
+            Step(() => host.Attention(R.CARTRIDGE_UNLOAD), "Ready");
             Assert.EndsWith("ERROR!!! Illegal Transition: Current State: Ready, Requested Action: AssayDone.\n", client.GetErrors());
         }
 
@@ -86,8 +86,8 @@ namespace AutomationService.Tests
         public void ExpiryAndCalibrationErrorsContinueTheAssay()
         {
             host.SystemReady();
-            host.Attention(R.LoadPlate);
-            host.Attention(R.CartridgeExpired, "lot 0111");
+            host.Attention(R.PlateRequest);
+            host.Attention(R.AttentionRequestCassetteError, "lot 0111");
             Assert.Equal("Closed", client.GetTrayStatus());
             host.Attention(R.XFlashCalibrationErrors, "well C4");
             Assert.Equal(new[] { 0, 0 }, host.Proxy.Continued);

@@ -30,7 +30,7 @@ namespace Controllers.Tests
                 };
                 host.Controller.DoProtocol(protocol, true, null, false);
 
-                Assert.True(host.Asked(ClientAttentionRequest.AssayCompleted));
+                Assert.True(host.Asked(ClientAttentionRequest.AssayComplete));
                 Assert.Equal(new[] { 0 }, injected);
                 Assert.Equal(new[] { "Calibrate", "Basal", "Basal", "Inject A", "Inject A" },
                     assay.AssayDataSet.CommandHistory.Where(c => c.CommandName == "Measure" || c.CommandName == "Inject" || c.CommandName == "GainCalibrate")

@@ -40,6 +40,8 @@ namespace XFE.Infrastructure.Interfaces.Services
 
         /// <summary>Connects to the instrument.</summary>
         void Start();
+        /// <summary>True until the connection that Start began has finished, whether or not it succeeded.</summary>
+        bool IsInitializing { get; }
         void StartAssay(IXfeAssay assay);
         void CancelAssay();
         /// <summary>Changes the cycles of the running protocol's step at that position; false when the controller refuses.</summary>
