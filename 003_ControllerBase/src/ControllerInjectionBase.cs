@@ -31,7 +31,7 @@ namespace ControllerBase
 
         public double InjectionPressure { get; set; }
 
-        /// <summary>Seconds each port stays open.</summary>
+        /// <summary>Milliseconds each port stays open (the injection test sets 50 to 2000 ms).</summary>
         public int InjectionDuration { get; set; }
 
         public int InjectionTimeout { get; set; }
@@ -39,7 +39,7 @@ namespace ControllerBase
         public void InitDefaultsForInstrument(double TargetPressure, int OpenTimeInSeconds, int TimeoutInSeconds)
         {
             InjectionPressure = TargetPressure;
-            InjectionDuration = OpenTimeInSeconds;
+            InjectionDuration = OpenTimeInSeconds * 1000;
             InjectionTimeout = TimeoutInSeconds;
         }
 

@@ -30,7 +30,7 @@ namespace ControllerBase
 
         public double InjectionPressure { get; set; }
 
-        /// <summary>Seconds each port stays open.</summary>
+        /// <summary>Milliseconds each port stays open (the injection test sets 50 to 2000 ms).</summary>
         public int InjectionDuration { get; set; }
 
         public int InjectionTimeout { get; set; }
@@ -69,7 +69,7 @@ namespace ControllerBase
         public void InitDefaultsForInstrument(double TargetPressure, int OpenTimeInSeconds, int TimeoutInSeconds)
         {
             InjectionPressure = TargetPressure;
-            InjectionDuration = OpenTimeInSeconds;
+            InjectionDuration = OpenTimeInSeconds * 1000;
             InjectionTimeout = TimeoutInSeconds;
         }
 
@@ -77,8 +77,8 @@ namespace ControllerBase
         {
             foreach (int port in Ports)
             {
-                TraceHelper.WriteInfo("ControllerInjectionSimulationBase.Inject; port {0} open {1} s", port, InjectionDuration);
-                Thread.Sleep(TimeSpan.FromSeconds(Math.Max(0, InjectionDuration)));
+                TraceHelper.WriteInfo("ControllerInjectionSimulationBase.Inject; port {0} open {1} ms", port, InjectionDuration);
+                Thread.Sleep(Math.Max(0, InjectionDuration));
                 ControllerNewInjectionEvent?.Invoke(this, new ControllerNewInjectionEventArgs(port));
             }
         }

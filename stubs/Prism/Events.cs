@@ -166,9 +166,12 @@ namespace Microsoft.Practices.Prism.Events
             }
         }
 
+        /// <summary>Removes the first subscription of that subscriber, as Prism does (a second one stays).</summary>
         public virtual void Unsubscribe(Action<TPayload> subscriber)
         {
-            Remove(s => Equals(s.Action.Target, subscriber));
+            Subscription first = LiveSubscriptions().FirstOrDefault(s => Equals(s.Action.Target, subscriber));
+            if (first != null)
+                Remove(s => s == first);
         }
 
         public virtual bool Contains(Action<TPayload> subscriber)
