@@ -91,7 +91,7 @@ namespace TorviNia
                 // Stop monitoring status while homeing
                 Program.mf.PauseMonitoring(true);
 
-                Program.mf.GetController().ControllerMotor.HomeAxis(XFE.Client.Domain.MotorAxis.Tray);
+                Program.mf.GetController().ControllerMotor.HomeAxis(XFE.Client.Domain.MotorAxis.X);
                 // One-shot: the flag must be set again before each OK that should home the tray.
                 DoHomeTray = false;
 
@@ -116,7 +116,7 @@ namespace TorviNia
                 // Stop monitoring status while homeing
                 Program.mf.PauseMonitoring(true);
 
-                Program.mf.GetController().ControllerMotor.HomeAxis(XFE.Client.Domain.MotorAxis.Tray);
+                Program.mf.GetController().ControllerMotor.HomeAxis(XFE.Client.Domain.MotorAxis.X);
                 DoHomeTray = false;
 
                 // Restart monitoring

@@ -21,16 +21,16 @@ namespace TorviNia
 
 
         /// <summary>
-        /// Starts in the XF_760 layout. Fill later calls SetDescriptor only when the connected
-        /// controller reports a different descriptor, so the designer layout must match XF_760.
+        /// Starts in the xfe96 layout. Fill later calls SetDescriptor only when the connected
+        /// controller reports a different descriptor, so the designer layout must match xfe96.
         /// </summary>
         public CalibrationTabCtrl()
         {
             InitializeComponent();
 
-            _CurrentDescriptor = InstrumentDescriptor.XF_760;
+            _CurrentDescriptor = InstrumentDescriptor.xfe96;
 
-            // CO2 entries are not added here. SetDescriptor appends them only for XF_960, so index
+            // CO2 entries are not added here. SetDescriptor appends them only for xfe24c, so index
             // 2 of the display combos exists only on that instrument.
             comboOffsetDisplaySelection.Items.Add("O2");
             comboOffsetDisplaySelection.Items.Add("pH");
@@ -131,9 +131,9 @@ namespace TorviNia
 
             textO2Target.Text = Program.mf.GetController().GetLEDTarget("O2").ToString();
             textPHTarget.Text = Program.mf.GetController().GetLEDTarget("pH").ToString();
-            // The CO2 target box is only visible and meaningful on XF_960, so it is only loaded
+            // The CO2 target box is only visible and meaningful on xfe24c, so it is only loaded
             // there.
-            if (_CurrentDescriptor == InstrumentDescriptor.XF_960)
+            if (_CurrentDescriptor == InstrumentDescriptor.xfe24c)
             {
                 textCO2Target.Text = Program.mf.GetController().GetLEDTarget("CO2").ToString();
             }
@@ -177,7 +177,7 @@ namespace TorviNia
 
             Program.mf.GetController().SetLEDTarget("O2", Program.GetLongFromTextBox(textO2Target));
             Program.mf.GetController().SetLEDTarget("pH", Program.GetLongFromTextBox(textPHTarget));
-            if (_CurrentDescriptor == InstrumentDescriptor.XF_960)
+            if (_CurrentDescriptor == InstrumentDescriptor.xfe24c)
             {
                 Program.mf.GetController().SetLEDTarget("CO2", Program.GetLongFromTextBox(textCO2Target));
             }
@@ -389,12 +389,12 @@ namespace TorviNia
 
         private void SetDescriptor(InstrumentDescriptor Descriptor)
         {
-            // The 950/960 layout shows only rows A-D and columns 1-6 of wells, and offset channels
+            // The xfe24/xfe24c layout shows only rows A-D and columns 1-6 of wells, and offset channels
             // 1-4. Panels outside that range are hidden. Inside it, the third (CO2) indicator is
-            // shown only on XF_960.
-            if (Descriptor == InstrumentDescriptor.XF_950 || Descriptor == InstrumentDescriptor.XF_960)
+            // shown only on xfe24c.
+            if (Descriptor == InstrumentDescriptor.xfe24 || Descriptor == InstrumentDescriptor.xfe24c)
             {
-                if (Descriptor == InstrumentDescriptor.XF_960)
+                if (Descriptor == InstrumentDescriptor.xfe24c)
                 {
                     comboOffsetDisplaySelection.Items.Add("CO2");
                     comboLEDDisplaySelection.Items.Add("CO2");
@@ -420,7 +420,7 @@ namespace TorviNia
                         else
                         {
                             RectangleShape shape = GetLEDRectangleIndicator("CO2", Row, Col);
-                            if (Descriptor == InstrumentDescriptor.XF_950)
+                            if (Descriptor == InstrumentDescriptor.xfe24)
                                 shape.Visible = false;
                             else
                                 shape.Visible = true;
@@ -442,7 +442,7 @@ namespace TorviNia
                     else
                     {
                         RectangleShape shape = GetOffsetRectangleIndicator("CO2", Col);
-                        if (Descriptor == InstrumentDescriptor.XF_950)
+                        if (Descriptor == InstrumentDescriptor.xfe24)
                             shape.Visible = false;
                         else
                             shape.Visible = true;
@@ -451,7 +451,7 @@ namespace TorviNia
 
             }
 
-            else if (Descriptor == InstrumentDescriptor.XF_760 || Descriptor == InstrumentDescriptor.ALRETOR_Seahorse)
+            else if (Descriptor == InstrumentDescriptor.xfe96 || Descriptor == InstrumentDescriptor.xfe96p)
             {
                 for (int Row = 0; Row < 8; Row++)
                 {

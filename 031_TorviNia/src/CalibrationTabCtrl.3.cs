@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using TorviNia.Domain.DbModel;
-using TorviNia.Domain.Shared;
 
 namespace TorviNia
 {

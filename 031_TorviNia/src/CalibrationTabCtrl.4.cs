@@ -3,17 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Microsoft.VisualBasic.PowerPacks.Printing;
 using XFE.Infrastructure;
-using XFE.Infrastructure.XFeMessaging;
-using XFE.Infrastructure.XFeMessaging.MessageTypes;
 using System.Resources;
 using Ionic.Zip;
 using Microsoft.Practices.Prism.Logging;
-using XFeComm.Hardware;
-using XFeComm.Messaging;
-using XFeComm.Messaging.Enums;
-using XFeComm.Common;
 
 namespace TorviNia
 {

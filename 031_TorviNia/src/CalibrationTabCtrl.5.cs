@@ -6,10 +6,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Microsoft.VisualBasic.PowerPacks;
 using XFE.Infrastructure;
-using CLIENT.ClientUtilities;
-using CLIENT.ClientServices;
-using XFE.Client.Domain.Views;                // CalibrationTargetsV
-using TorviNia.Views;                      // TabPageU
 
 namespace TorviNia
 {

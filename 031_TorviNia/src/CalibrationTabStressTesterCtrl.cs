@@ -47,7 +47,7 @@ namespace TorviNia
         
             InitializeComponent();
 
-            _CurrentDescriptor = InstrumentDescriptor.FP1;
+            _CurrentDescriptor = InstrumentDescriptor.noInstrument;
             // "pH" is appended later by SetDescriptor, so index 0 is always All Analytes.
             comboCalibrationSelection.Items.Add("All Analytes");
             comboCalibrationSelection.Items.Add("O2");
@@ -103,8 +103,8 @@ namespace TorviNia
         {
             Program.mf.PauseMonitoring(true);
 
-            // The constructor starts at FP1, so SetDescriptor runs only when the controller
-            // reports a different descriptor. For FP1 the combo keeps just All Analytes and O2,
+            // The constructor starts at noInstrument, so SetDescriptor runs only when the controller
+            // reports a different descriptor. For noInstrument the combo keeps just All Analytes and O2,
             // and no panels are hidden.
             if (_CurrentDescriptor != Program.mf.GetController().Descriptor)
             {
@@ -248,7 +248,7 @@ namespace TorviNia
         {
             // Cartridge instruments hide the pH column (labels, offset panel and LED panels
             // A2..H2). Other descriptors add "pH" to the analyte combo as index 2.
-            if (Descriptor == InstrumentDescriptor.CARTRIDGE)
+            if (Descriptor == InstrumentDescriptor.xfe8Back)
             {
                 Program.SetVisible(label3, false);
                 Program.SetVisible(label4, false);
@@ -399,11 +399,11 @@ namespace TorviNia
             CalibrationQuality quality = (CalibrationQuality)Program.mf.GetController().GetCurrentCalibrationValue(AnalyteName, "LEDCalibrationQuality", wellIndex);
 
             // Good is green and bad is red; any other quality shows yellow.
-            if (quality == CalibrationQuality.good)
+            if (quality == CalibrationQuality.Good)
             {
                 shapeColor = System.Drawing.Color.LimeGreen;
             }
-            else if (quality == CalibrationQuality.bad)
+            else if (quality == CalibrationQuality.Bad)
             {
                 shapeColor = System.Drawing.Color.Red;
             }

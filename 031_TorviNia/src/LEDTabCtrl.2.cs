@@ -19,7 +19,7 @@ namespace TorviNia
         public LEDTabCtrl() : base()
         {
             InitializeComponent();
-            _CurrentDescriptor = InstrumentDescriptor.OXY;
+            _CurrentDescriptor = InstrumentDescriptor.xfe96;
             _CurrentAnalyteName = "O2";
             _ChannelSelection = new bool[] { true, true, true, true, true, true, true, true, true, true, true, true };
             _ReadData = new List<ChannelData>();
@@ -208,16 +208,16 @@ namespace TorviNia
         }
 
         /// <summary>
-        /// Switches the grid between the 4x6 layout (O2, O2CO2) and the 8x12 layout (OXY, O2CH). It
+        /// Switches the grid between the 4x6 layout (xfe24, xfe24c) and the 8x12 layout (xfe96, xfe96p). It
         /// also switches between column buttons and row buttons for bulk toggles, and shows 4 or 12
         /// channel panels. Its Controls.Find(...)[0] lookups assume the control exists.
         /// </summary>
         private void SetDescriptor(InstrumentDescriptor Descriptor)
         {
-            if ((Descriptor == InstrumentDescriptor.O2) |
-                (Descriptor == InstrumentDescriptor.O2CO2))
+            if ((Descriptor == InstrumentDescriptor.xfe24) |
+                (Descriptor == InstrumentDescriptor.xfe24c))
             {
-                if (Descriptor == InstrumentDescriptor.O2)
+                if (Descriptor == InstrumentDescriptor.xfe24)
                     CO2Analyte.Visible = false;
                 else
                     CO2Analyte.Visible = true;
@@ -259,7 +259,7 @@ namespace TorviNia
                             // Each well's shape container holds three indicators (O2, pH, CO2).
                             // The CO2 one is shown only for O2CO2.
                             var indic = GetLEDRectangleIndicator("CO2", i, ji);
-                            if (Descriptor == InstrumentDescriptor.O2)
+                            if (Descriptor == InstrumentDescriptor.xfe24)
                                 indic.Visible = false;
                             else
                                 indic.Visible = true;
@@ -290,8 +290,8 @@ namespace TorviNia
                         this.Controls.Find(ctrlName, true)[0].Visible = false;
                 }
             }
-            else if ((Descriptor == InstrumentDescriptor.OXY) |
-                    (Descriptor == InstrumentDescriptor.O2CH))
+            else if ((Descriptor == InstrumentDescriptor.xfe96) |
+                    (Descriptor == InstrumentDescriptor.xfe96p))
             {
                 CO2Analyte.Visible = false;
                 // Rows
@@ -515,14 +515,14 @@ namespace TorviNia
             int NumRows;
             int NumCols;
             // Set LED Values
-            if ((_CurrentDescriptor == InstrumentDescriptor.OXY) |
-                (_CurrentDescriptor == InstrumentDescriptor.O2CH))
+            if ((_CurrentDescriptor == InstrumentDescriptor.xfe96) |
+                (_CurrentDescriptor == InstrumentDescriptor.xfe96p))
             {
                 NumRows = 8;
                 NumCols = 12;
             }
-            else if ((_CurrentDescriptor == InstrumentDescriptor.O2) |
-                (_CurrentDescriptor == InstrumentDescriptor.O2CO2))
+            else if ((_CurrentDescriptor == InstrumentDescriptor.xfe24) |
+                (_CurrentDescriptor == InstrumentDescriptor.xfe24c))
             {
                 NumRows = 4;
                 NumCols = 6;
@@ -566,7 +566,7 @@ namespace TorviNia
         private void UpdateLEDStatus(int Row, int Col)
         {
   
-            if ((_CurrentDescriptor == InstrumentDescriptor.OXY) |(_CurrentDescriptor== InstrumentDescriptor.O2CH))
+            if ((_CurrentDescriptor == InstrumentDescriptor.xfe96) |(_CurrentDescriptor== InstrumentDescriptor.xfe96p))
             {
                 for (int r = 0; r < 8; r++)
                 {
@@ -693,7 +693,7 @@ namespace TorviNia
         {
             BoardAddress addr = Program.mf.GetController().ControllerEO.MapBoard(_CurrentAnalyteName);
             List<long> res;
-            if (Type == ADCType.HighNoiseADC)
+            if (Type == ADCType.ADC_REFERENCE)
                 res = Program.mf.GetController().ControllerEO.ReadLowGains(_CurrentAnalyteName);
             else
                 res = Program.mf.GetController().ControllerEO.ReadHighGains(_CurrentAnalyteName);
@@ -722,11 +722,11 @@ namespace TorviNia
         {
             ChannelData data = default(ChannelData);
             data.Time = DateTime.Now;
-            // HighNoiseADC goes with the Low readings (ReadLowGains) and the other type with the
+            // ADC_REFERENCE goes with the Low readings (ReadLowGains) and the other type with the
             // High readings (ReadHighGains). Low and High must each have at least
             // NumChannelsPerAnalyte entries, because they are indexed by logical channel below.
-            data.Low = Read(ADCType.HighNoiseADC);
-            data.High = Read(ADCType.LowNoiseADC);
+            data.Low = Read(ADCType.ADC_REFERENCE);
+            data.High = Read(ADCType.ADC_SAMPLE);
             int NumChannels = Program.mf.GetController().ControllerEO.NumChannelsPerAnalyte;
             // Throttles screen updates: with a 500 ms interval, only about one sample in four or
             // five reaches the text boxes. Every sample is still stored for the file.

@@ -4,12 +4,9 @@ using System.IO;
 using System.Windows.Forms;
 using System.Linq;
 using System.Text;
-using XFE.Dashboard.Controller;
 using XFE.Infrastructure.Events;
 using XFE.Client.Domain;
 using Microsoft.Practices.ServiceLocation;
-using ControllerBase.Common;
-using Controllers;
 
 namespace TorviNia
 {

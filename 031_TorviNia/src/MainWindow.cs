@@ -13,14 +13,10 @@ using System.Timers;
 
 using XFE.Client.Domain;
 using XFE.Client.Domain.Assay;
-using XFE.Client.Domain.Exceptions;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Instrument.Controller;
-using XFE.Infrastructure.Sample;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Interfaces.DataProvider;
-using XFE.Client.Domain.Container;
 using XFE.Infrastructure.Update;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
@@ -697,7 +693,7 @@ namespace TorviNia
 
 
             // Draws the motor lights once at start instead of waiting for the first tick.
-            CheckMotorStatus(MotorAxis.bothMotors);
+            CheckMotorStatus(null);
 
             if (GetController().CartridgeDetected)
             {
@@ -1816,7 +1812,7 @@ namespace TorviNia
         /// <summary>
         /// 
         /// </summary>
-        public void CheckMotorStatus(MotorAxis Axis = MotorAxis.bothMotors, bool readStatus = true)
+        public void CheckMotorStatus(MotorAxis? Axis = null, bool readStatus = true)
         {
             // Nothing is redrawn while a protocol runs. 96 and 24 well instruments use the lights
             // on this form; the others forward to the status window, and only while it is visible.
@@ -1825,7 +1821,7 @@ namespace TorviNia
                 if ((GetController().ControllerCommunication.NumberOfWells == 96) || (GetController().ControllerCommunication.NumberOfWells == 24))
                 {
                     // Check Z Motor status
-                    if (Axis == MotorAxis.aliquotMotor || Axis == MotorAxis.bothMotors)
+                    if (Axis == MotorAxis.Z || Axis == null)
                     {
                         if (_ZMotorStatus[8])
                         {
@@ -1852,7 +1848,7 @@ namespace TorviNia
                         {
                             // Bit 1 is not read. Index 0, the moving flag, comes from device
                             // status events instead.
-                            byte b = GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.aliquotMotor);
+                            byte b = GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.Z);
 
                             _ZMotorStatus[1] = GetController().ControllerMonitoring.BitStatus(0, b);  // Stopped
                             _ZMotorStatus[2] = GetController().ControllerMonitoring.BitStatus(2, b);  // Home
@@ -1929,7 +1925,7 @@ namespace TorviNia
                     }
 
                     // Check X Motor status
-                    if ((Axis == MotorAxis.trayMotor) || (Axis == MotorAxis.bothMotors))
+                    if ((Axis == MotorAxis.X) || (Axis == null))
                     {
                         if (_XMotorStatus[0])
                         {
@@ -1941,7 +1937,7 @@ namespace TorviNia
                         }
                         if (readStatus == true)
                         {
-                            byte b = GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.trayMotor);
+                            byte b = GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.X);
                             _XMotorStatus[1] = GetController().ControllerMonitoring.BitStatus(0, b);  // Stopped
                             _XMotorStatus[2] = GetController().ControllerMonitoring.BitStatus(2, b);  // Home
                             _XMotorStatus[3] = GetController().ControllerMonitoring.BitStatus(3, b);  // Busy
@@ -2432,8 +2428,8 @@ namespace TorviNia
                     _ZMotorStatus[8] = false;
                     _XMotorStatus[0] = false;
                     _ZMotorStatus[0] = false;
-                    CheckMotorStatus(MotorAxis.aliquotMotor, false);
-                    CheckMotorStatus(MotorAxis.trayMotor, false);
+                    CheckMotorStatus(MotorAxis.Z, false);
+                    CheckMotorStatus(MotorAxis.X, false);
                     ShowStopButton(false);
                 }
             }
@@ -2470,8 +2466,8 @@ namespace TorviNia
                     _StatusWindow._ZMotorStatus[8] = false;
                     _StatusWindow._XMotorStatus[0] = false;
                     _StatusWindow._ZMotorStatus[0] = false;
-                    CheckMotorStatus(MotorAxis.trayMotor, false);
-                    CheckMotorStatus(MotorAxis.aliquotMotor, false);
+                    CheckMotorStatus(MotorAxis.X, false);
+                    CheckMotorStatus(MotorAxis.Z, false);
                     ShowStopButton(false);
                 }
             }
@@ -2529,7 +2525,7 @@ namespace TorviNia
                     Id = id,
                     Name = "Microsoft Excel",
                     ContentVersion = new SerializableVersion(2, 0, 0, 0),
-                    Type = ExportType.EXCEL,
+                    Type = ExportType.Excel,
                     Icon = System.IO.Path.Combine(local, "Excel_icon.png"),
                     FileFilter = "Excel|*.xlsx"
                 };
@@ -2543,7 +2539,7 @@ namespace TorviNia
                     Id = id2,
                     Name = "GraphPad Prism",
                     ContentVersion = new SerializableVersion(2, 0, 0, 0),
-                    Type = ExportType.GRAPHPRISM,
+                    Type = ExportType.GraphPadPrism,
                     Icon = System.IO.Path.Combine(local2, "Prism.png"),
                     FileFilter = "GraphPad | *.pzfx"
                 };

@@ -73,7 +73,7 @@ namespace TorviNia
 
         #region Constructor
         /// <summary>
-        /// With _CurrentCommand at -1 the first Fill selects End. The descriptor starts as eXFe96,
+        /// With _CurrentCommand at -1 the first Fill selects End. The descriptor starts as xfe96,
         /// so the first Fill calls SetDescriptor only for a different controller.
         /// </summary>
         public MeasureTabCtrl()
@@ -83,7 +83,7 @@ namespace TorviNia
             _running = false;
             _SaveFileName = "";
             _AbortVisible = false;
-            _CurrentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.eXFe96;
+            _CurrentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe96;
 
             _CommandPosition = new Dictionary<int, int>();
 
@@ -899,11 +899,11 @@ namespace TorviNia
             Program.mf.ConfigurationService.Set(XFE.Infrastructure.Interfaces.Services.ConfigurationSetting.UseAKOSOxygenAlgorithm, UseAKOS.Checked.ToString(), "");
             if (Program.mf.ConfigurationService.Get<bool>(ConfigurationSetting.UseAKOSOxygenAlgorithm) == false)
             {
-                myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod = XFE.Client.Domain.O2CalculationMethod.O2LEAPAlgorithm;
+                myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod = XFE.Client.Domain.O2CalculationMethod.LE;
             }
             else
             {
-                myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod = XFE.Client.Domain.O2CalculationMethod.O2AKOSAlgorithm;
+                myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod = XFE.Client.Domain.O2CalculationMethod.AKOS;
 
             }
             // The clone is made after the O2 method is set, so the copy carries it. The original
@@ -1090,7 +1090,7 @@ namespace TorviNia
         private void buttonExport_Click(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            if(myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod == XFE.Client.Domain.O2CalculationMethod.O2LEAPAlgorithm)
+            if(myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod == XFE.Client.Domain.O2CalculationMethod.LE)
             {            
                 saveFileDialog1.Filter = "Assay resut files (*.xflr)|*.xflr|Excel files (*.xlsx)|*.xlsx|GraphPad Prism (*.pzfx)|*.pzfx";
             }
@@ -1203,16 +1203,15 @@ namespace TorviNia
         }
 
         /// <summary>
-        /// For these three descriptors it hides the general settings, extends the calibration group
+        /// For these descriptors it hides the general settings, extends the calibration group
         /// 30 px upward, moves label5 under the O2 group, and replaces the per-analyte buttons with
-        /// the single Measurements Settings button. eXF24 also hides pH. The moves are relative and
+        /// the single Measurements Settings button. xfe24 also hides pH. The moves are relative and
         /// are applied again each time this runs for one of these descriptors.
         /// </summary>
         private void SetDescriptor(XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor Descriptor)
         {
-            if (Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.eXF96 ||
-                Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.eXF24 || 
-                Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.eAlreTor)
+            if (Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe96p ||
+                Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe24)
             {
 
                 groupBox3.Visible = false;
@@ -1226,7 +1225,7 @@ namespace TorviNia
                 label5.Width = 173;
                 label5.Height = 34;
 
-                if (Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.eXF24)
+                if (Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe24)
                 {
                     groupPHCalib.Visible = false;
                 }

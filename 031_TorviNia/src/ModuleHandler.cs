@@ -11,8 +11,6 @@ using Microsoft.Practices.Prism.MefExtensions.Events;
 using Microsoft.Practices.ServiceLocation;
 using TorviNia;
 using XFE.Client.Domain.Assay;
-using XFE.Client.Domain.Assay.Instruments;
-using XFE.Client.Services;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Exceptions;
@@ -21,7 +19,7 @@ using XFE.Infrastructure.Exceptions;
 namespace TorviNia
 {
     [Export(typeof (IModuleHandler))]
-    public class ModuleHandler : IDisposable
+    public class ModuleHandler : IModuleHandler, IDisposable
     {
         private AggregateCatalog catalog = new AggregateCatalog();
 

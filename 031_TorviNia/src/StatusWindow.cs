@@ -86,9 +86,9 @@ namespace TorviNia
         /// checkStatus false, the stopped-to-interlock lights show the cached array values. The
         /// encoder and reposition lights still query the controller on every call.
         /// </summary>
-        public void CheckMotorStatus(MotorAxis Axis = MotorAxis.None, bool checkStatus = true)
+        public void CheckMotorStatus(MotorAxis? Axis = null, bool checkStatus = true)
         {
-            if ((Axis == MotorAxis.XMotor) || (Axis == MotorAxis.None))
+            if ((Axis == MotorAxis.X) || (Axis == null))
             {
                 // The moving light is drawn before the status byte is read, so it reflects only
                 // the value the caller stored.
@@ -98,7 +98,7 @@ namespace TorviNia
                     this.lightXMoving.BackColor = Color.DarkGray;
                 if (checkStatus == true)
                 {
-                    byte status = Program.mf.GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.XMotor);
+                    byte status = Program.mf.GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.X);
                     // Array index 1 takes bit 0 of the status byte, and indices 2 to 7 take the
                     // bit of the same number. Bit 1 is never read here. Keep this mapping in step
                     // with the Z block below.
@@ -140,16 +140,16 @@ namespace TorviNia
                     this.lightXInterlock.BackColor = Color.DarkGray;
                 // The cast unboxes the returned object, so it throws if the property comes back
                 // null or as anything other than a bool.
-                if (((bool)Program.mf.GetController().ControllerMotor.GetSpecialProperty("EncoderError", MotorAxis.XMotor)) == true) // encoder error
+                if (((bool)Program.mf.GetController().ControllerMotor.GetSpecialProperty("EncoderError", MotorAxis.X)) == true) // encoder error
                     this.lightXEncoder.BackColor = Color.Red;
                 else
                     this.lightXEncoder.BackColor = Color.DarkGray;
-                if (((bool)Program.mf.GetController().ControllerMotor.GetSpecialProperty("RepositionError", MotorAxis.XMotor)) == true) // repositioning error
+                if (((bool)Program.mf.GetController().ControllerMotor.GetSpecialProperty("RepositionError", MotorAxis.X)) == true) // repositioning error
                     this.lightXReposition.BackColor = Color.Red;
                 else
                     this.lightXReposition.BackColor = Color.DarkGray;
             }
-            if ((Axis == MotorAxis.ZMotor) || (Axis == MotorAxis.None))
+            if ((Axis == MotorAxis.Z) || (Axis == null))
             {
                 // Agitating and moving come from caller-set entries and are drawn before any
                 // hardware read.
@@ -165,7 +165,7 @@ namespace TorviNia
                 // is still false.
                 if (checkStatus == true)
                 {
-                    byte status = Program.mf.GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.ZMotor);
+                    byte status = Program.mf.GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.Z);
                     this._ZMotorStatus[1] = Program.mf.GetController().ControllerMonitoring.BitStatus(0, status); //stopped
                     this._ZMotorStatus[2] = Program.mf.GetController().ControllerMonitoring.BitStatus(2, status); // home
                     this._ZMotorStatus[3] = Program.mf.GetController().ControllerMonitoring.BitStatus(3, status); // busy
@@ -202,11 +202,11 @@ namespace TorviNia
                     this.lightZInterlock.BackColor = Color.Red;
                 else
                     this.lightZInterlock.BackColor = Color.DarkGray;
-                if (((bool)Program.mf.GetController().ControllerMotor.GetSpecialProperty("EncoderError", MotorAxis.ZMotor)) == true) // encoder error
+                if (((bool)Program.mf.GetController().ControllerMotor.GetSpecialProperty("EncoderError", MotorAxis.Z)) == true) // encoder error
                     this.lightZEncoder.BackColor = Color.Red;
                 else
                     this.lightZEncoder.BackColor = Color.DarkGray;
-                if (((bool)Program.mf.GetController().ControllerMotor.GetSpecialProperty("RepositionError", MotorAxis.ZMotor)) == true) // repositioning error
+                if (((bool)Program.mf.GetController().ControllerMotor.GetSpecialProperty("RepositionError", MotorAxis.Z)) == true) // repositioning error
                     this.lightZReposition.BackColor = Color.Red;
                 else
                     this.lightZReposition.BackColor = Color.DarkGray;

@@ -8,6 +8,7 @@ namespace XFE.Infrastructure.Interfaces.Services
         xfe24c,
         xfe8,
         xfe8E,
+        xfe8Back,
         xfe96,
         xfe96p
     }
