@@ -50,5 +50,10 @@ namespace ControllerBase
                 ControllerNewInjectionEvent?.Invoke(this, new ControllerNewInjectionEventArgs(port));
             }
         }
+
+        public virtual object GetSpecialProperty(string PropertyName)
+        {
+            return 0;
+        }
     }
 }
