@@ -61,6 +61,13 @@ namespace ControllerBase
             set => _coverStatus = value;
         }
 
+        /// <summary>The simulated instrument has one cover, which both cover sensors report.</summary>
+        public virtual bool CoverStatus1 => _coverStatus;
+
+        public virtual bool CoverStatus2 => _coverStatus;
+
+        public virtual bool StripperStatus { get; set; }
+
         public virtual bool GripperStatus { get; set; }
 
         public virtual bool GripperOverload => false;

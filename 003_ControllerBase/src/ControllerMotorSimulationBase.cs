@@ -185,6 +185,32 @@ namespace ControllerBase
             return _status[(int)Axis];
         }
 
+        /// <summary>
+        /// The axis' state as the motor board's status byte gives it: bit 0 stopped, 2 at home, 3 busy (moving),
+        /// 4 in a valid position, 5 error.
+        /// </summary>
+        public byte GetMotorStatusByte(MotorAxis Axis)
+        {
+            int a = (int)Axis;
+            int status = _moving[a] ? 1 << 3 : 1;
+            if (!_moving[a] && _position[a] == MotorPosition.Home)
+                status |= 1 << 2;
+            if (_status[a] == MotorStatus.InFinalPosition)
+                status |= 1 << 4;
+            if (MotionError)
+                status |= 1 << 5;
+            return (byte)status;
+        }
+
+        /// <summary>The simulated motors have no encoder and never lose their position, so they report no encoder or
+        /// repositioning error; other names are unknown (null).</summary>
+        public virtual object GetSpecialProperty(string PropertyName, MotorAxis Axis = default(MotorAxis))
+        {
+            if (PropertyName == "EncoderError" || PropertyName == "RepositionError")
+                return false;
+            return null;
+        }
+
         public bool IsMotorMoving(MotorAxis Axis)
         {
             return _moving[(int)Axis];

@@ -151,7 +151,7 @@ namespace Controller.XFe_96Sim
 		{
 			return false;
 		}
-		public bool StripperStatus
+		public override bool StripperStatus
 		{
 			get { return _stripperStatus; }
 			set { _stripperStatus = value; }

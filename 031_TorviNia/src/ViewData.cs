@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using XFE.Client.Domain;
 using XFE.Client.Domain.Assay;
+using XFE.Client.Domain.Assay.Data;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Exceptions;

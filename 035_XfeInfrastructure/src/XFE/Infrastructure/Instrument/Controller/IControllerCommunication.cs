@@ -9,6 +9,9 @@ namespace XFE.Infrastructure.Instrument.Controller
     {
         bool Connected { get; }
 
+        /// <summary>The serial port the instrument was found on.</summary>
+        string PortName { get; }
+
         bool SimulationMode { get; }
 
         bool Enabled { get; set; }

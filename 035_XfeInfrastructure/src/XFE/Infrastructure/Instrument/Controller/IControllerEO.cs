@@ -39,6 +39,8 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         void SetLEDStatus(BoardAddress Board, int Row, int Column, bool Status);
 
+        bool GetLEDStatus(BoardAddress Board, int Row, int Column);
+
         void EnableLEDForAcquisition(BoardAddress Board, int Row, int Column, int Acquisition, bool Enable);
 
         void SetAcqRowLEDStatus(BoardAddress Board, int Acq, int Row, bool Status);
@@ -60,5 +62,13 @@ namespace XFE.Infrastructure.Instrument.Controller
         List<long> ReadLowGains(string AnalyteName);
 
         void AdjustHighGain(string AnalyteName, long Target);
+
+        /// <summary>The gain a simulated board applies to its readings.</summary>
+        double ArtificialGain { get; set; }
+
+        /// <summary>How much a simulated board's readings drift per reading.</summary>
+        long SimulationDriftIncrement { get; set; }
+
+        void ResetSimulationDrift();
     }
 }

@@ -8,7 +8,7 @@ namespace XFE.Infrastructure.Instrument.Controller
     /// </summary>
     public interface IControllerMotor
     {
-        MotorType MotorType { get; }
+        MotorType MotorType { get; set; }
 
         MotorPosition XMotorPosition { get; set; }
 
@@ -43,6 +43,12 @@ namespace XFE.Infrastructure.Instrument.Controller
         int CurrentPlateHeightOffset { get; set; }
 
         MotorStatus GetMotorStatus(MotorAxis Axis);
+
+        /// <summary>The motor board's status byte: bit 0 stopped, 2 home, 3 busy, 4 valid position, 5 error, 6 stalled, 7 interlock.</summary>
+        byte GetMotorStatusByte(MotorAxis Axis);
+
+        /// <summary>A motor value by name (e.g. "EncoderError").</summary>
+        object GetSpecialProperty(string PropertyName, MotorAxis Axis = default(MotorAxis));
 
         bool IsMotorMoving(MotorAxis Axis);
 

@@ -17,6 +17,11 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         void InitTemperatures();
 
+        /// <summary>A heater value by name (e.g. "EnvHeaterStatus", "TrayOverTemp").</summary>
+        object GetSpecialProperty(string PropertyName);
+
+        void SetSpecialProperty(string PropertyName, object Value);
+
         void doTemperature(double Temperature);
     }
 }

@@ -190,6 +190,9 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         void PauseAssay();
 
+
+        /// <summary>Switches the LEDs of one acquisition row or column of the analyte on or off.</summary>
+        void SetAcqLEDStatus(string AnalyteName, int Acq, bool Status);
         void SetLEDTarget(string AnalyteName, long Target);
 
         void SetDarkOffsetTarget(long Target);
