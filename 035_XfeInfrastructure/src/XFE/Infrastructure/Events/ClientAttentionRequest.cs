@@ -4,6 +4,13 @@ namespace XFE.Infrastructure.Events
     public enum ClientAttentionRequest
     {
         HomeTray,
+        CloseDoor,
+        DoorClosed,
+        EOFirmwareTooOld,
+        FirmwareNotCompatible,
+        InjectionZeroTestFailed,
+        LoadCartridgeFailure,
+        MotorError,
         None,
         AskForInputOrderNumber,
         AskUserForPlateBarcode,
@@ -175,6 +182,7 @@ namespace XFE.Infrastructure.Events
         PackCartridgeFailureEndLoader,
         PlateBadOrientation,
         PlateBarcode,
+        PlateBarcodeMismatch,
         PlateCoverOpen,
         PlateEmpty,
         PlateExceeded,
@@ -223,6 +231,7 @@ namespace XFE.Infrastructure.Events
         SensorCartridgeNotStacked,
         ServiceRequired,
         ShowError,
+        SiliconeInsert,
         StartAssay,
         StdDataChony,
         TRAY_OUT_POS,
@@ -249,6 +258,12 @@ namespace XFE.Infrastructure.Events
         WrongOrientationPlateFailure,
         WrongPlateOrientation,
         XFlashCalibrationErrors,
-        ZMotorJammed
+        XMotorStalled,
+        XMotorTimeout,
+        ZMotorJammed,
+        ZMotorStalledBottom,
+        ZMotorStalledMiddle,
+        ZMotorStalledTop,
+        ZMotorTimeout
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Xml;
 using XFE.Infrastructure.Diagnostics;
 
@@ -10,6 +11,7 @@ namespace XFE.Infrastructure.Interfaces.Services
     public interface IDataQCTestInterface
     {
         string TestName { get; }
+        Guid Id { get; }
         IDataQCCalculator Calculator { set; }
         IDataQCCalculator CalculatorNorm { set; }
         IDataQCCalculator CalculatorNoCorr { set; }
