@@ -562,7 +562,7 @@ namespace TorviNia
             if (!_calibrating)
                 return;
 
-            if (e.ActionType == XFE.Infrastructure.Events.ControllerActionStatusType.Action)
+            if (e.ActionType == XFE.Infrastructure.Instrument.Controller.ControllerActionStatusType.StartAction)
             {
                 // These descriptions mark the phases in order: dark offset, LED phase 1, then the
                 // measurement phase. Matching is exact and case-sensitive.
@@ -584,7 +584,7 @@ namespace TorviNia
                 }
             }
 
-            else if (e.ActionType == XFE.Infrastructure.Events.ControllerActionStatusType.Result)
+            else if (e.ActionType == XFE.Infrastructure.Instrument.Controller.ControllerActionStatusType.EndAction)
             {
                 // Step 0 is seen only when the run began with a cartridge load, because
                 // buttonCalibrate starts the count at 1 when a cartridge is already present. On
@@ -612,7 +612,7 @@ namespace TorviNia
                 _CalibrationStep++;
             }
 
-            else if (e.ActionType == XFE.Infrastructure.Events.ControllerActionStatusType.UpdateProgress)
+            else if (e.ActionType == XFE.Infrastructure.Instrument.Controller.ControllerActionStatusType.ProgressAction)
             {
                 // Only progress updates with an empty Description advance the bars. Updates that
                 // carry a description are ignored.

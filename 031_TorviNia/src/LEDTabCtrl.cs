@@ -18,7 +18,7 @@ namespace TorviNia
     public partial class LEDTabCtrl : UserControl
     {
         #region Private fields
-        private InstrumentDescriptor _CurrentDescriptor = null;
+        private InstrumentDescriptor _CurrentDescriptor;
         private string _CurrentAnalyteName = null;
         private bool[] _ChannelSelection;
 

@@ -13,6 +13,7 @@ using System.Timers;
 
 using XFE.Client.Domain;
 using XFE.Client.Domain.Assay;
+using XFE.Client.Domain.Plates;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Instrument.Controller;
@@ -1633,7 +1634,7 @@ namespace TorviNia
                 // The flag is cleared first so the loss is reported once. The reader coming back
                 // is picked up by the next branch on a later tick.
                 _barcodeWasConnected = false;
-                EventAggregator.GetEvent<SystemStatusChangeEvent>().Publish(new SystemStatusChange(SystemStatusChangeEventType.BarCodeReaderDisconnected));
+                EventAggregator.GetEvent<SystemStatusChangeEvent>().Publish(new SystemStatusChange(SystemStatusChangeEventType.Barcode_NotConnected));
                 ClientAttentionRequestedEventArgs e2 = null;
                 e2 = new ClientAttentionRequestedEventArgs(ClientAttentionRequest.BarcodeReaderDisconnected, "The Barcode connection was lost. Please check the connection.", false, false, null);
                 EventAggregator.GetEvent<ClientAttentionRequestedEvent_BG >().Publish(e2);
@@ -1644,7 +1645,7 @@ namespace TorviNia
             else if (GetController().ControllerBarcode.CheckConnection() && _offline == false && _barcodeWasConnected == false)
             {
                 _barcodeWasConnected = true;
-                EventAggregator.GetEvent<SystemStatusChangeEvent>().Publish(new SystemStatusChange(SystemStatusChangeEventType.BarCodeReaderConnected));
+                EventAggregator.GetEvent<SystemStatusChangeEvent>().Publish(new SystemStatusChange(SystemStatusChangeEventType.BarcodeConnected));
                 lightBarcodeStatus.BackColor = Color.Lime;
                 Program.SetText(textBarcodeStatus, "Connected");
                 barcodeTabCtrl.EnableTab(true);
@@ -2203,7 +2204,7 @@ namespace TorviNia
                         {
                             // Moves the tray to the plate pickup position before asking for a
                             // plate.
-                            GetController().ControllerMotor.XMotorPosition = MotorPosition.pickupPlate;
+                            GetController().ControllerMotor.XMotorPosition = MotorPosition.Load;
                             _MessageWindow.SetMessage("Please put a plate with a readable barcode on it.");
                             _MessageWindow.ShowCancelButton(true);
                             _MessageWindow.ShowOKButton(true);
@@ -2368,7 +2369,7 @@ namespace TorviNia
 
                 // Once motion starts, every other X light turns grey and the position shows NA
                 // until motion ends.
-                if (e.Status == DeviceStatus.XMotorInMotion || e.Status == DeviceStatus.XMotorStarted)
+                if (e.Status == DeviceStatusChangeEventType.TrayMovingInactivity || e.Status == DeviceStatusChangeEventType.XMotorStatus_Moving)
                 // Show that motors are moving.
                 {
                     _XMotorStatus[0] = true;
@@ -2383,7 +2384,7 @@ namespace TorviNia
                     lightXInterlock.BackColor = Color.DarkGray;
                     Program.SetText(textXPos, "NA");
                 }
-                else if (e.Status == DeviceStatus.ZMotorInMotion || e.Status == DeviceStatus.ZMotorStarted)
+                else if (e.Status == DeviceStatusChangeEventType.ProbesMovingInactivity || e.Status == DeviceStatusChangeEventType.ZMotorStatus_Moving)
                 {
                     _ZMotorStatus[0] = true;
 
@@ -2400,7 +2401,7 @@ namespace TorviNia
                     Program.SetText(textZPos, "NA");
                     lightZAgitating.BackColor = Color.DarkGray;
                 }
-                else if (e.Status == DeviceStatus.ZYMotorStarted)
+                else if (e.Status == DeviceStatusChangeEventType.Agitating)
                 {
                     // ZYMotorStarted means the Z motor is agitating. X moving is cleared, while Z
                     // moving and agitating (index 8) are set.
@@ -2420,7 +2421,7 @@ namespace TorviNia
                     lightZAgitating.BackColor = Color.Red;
                     _ZMotorStatus[8] = true;
                 }
-                else if (e.Status != DeviceStatus.CartridgeDetected && e.Status != DeviceStatus.CartridgeNotDetected)
+                else if (e.Status != DeviceStatusChangeEventType.Probes_Cartridge_Loaded && e.Status != DeviceStatusChangeEventType.Probes_Cartridge_Unloaded)
                 {
                     // Any status other than the cartridge ones ends motion. The flags are cleared
                     // and the lights redrawn from the bits last read, without querying the
@@ -2439,14 +2440,14 @@ namespace TorviNia
 
                 // 8 well instruments keep motor state in the status window instead of on this
                 // form.
-                if (e.Status == DeviceStatus.ZMotorInMotion || e.Status == DeviceStatus.ZMotorStarted)
+                if (e.Status == DeviceStatusChangeEventType.ProbesMovingInactivity || e.Status == DeviceStatusChangeEventType.ZMotorStatus_Moving)
                 {
                     ShowStopButton(true);
                     _StatusWindow._ZMotorStatus[0] = true;
                     _StatusWindow.SetMovingZ();
                     Program.SetText(textZPos, "NA");
                 }
-                else if (e.Status == DeviceStatus.ZYMotorStarted)
+                else if (e.Status == DeviceStatusChangeEventType.Agitating)
                 {
 
                     _StatusWindow._ZMotorStatus[0] = true;
@@ -2454,14 +2455,14 @@ namespace TorviNia
                     _StatusWindow.SetAgitatingZ();
                     Program.SetText(textZPos, "NA");
                 }
-                else if (e.Status == DeviceStatus.XMotorInMotion || e.Status == DeviceStatus.XMotorStarted)
+                else if (e.Status == DeviceStatusChangeEventType.TrayMovingInactivity || e.Status == DeviceStatusChangeEventType.XMotorStatus_Moving)
                 {
                     _StatusWindow._XMotorStatus[0] = true;
                     ShowStopButton(true);
                     _StatusWindow.SetMovingX();
                     Program.SetText(textXPos, "NA");
                 }
-                else if (e.Status != DeviceStatus.CartridgeDetected && e.Status != DeviceStatus.CartridgeNotDetected)
+                else if (e.Status != DeviceStatusChangeEventType.Probes_Cartridge_Loaded && e.Status != DeviceStatusChangeEventType.Probes_Cartridge_Unloaded)
                 {
                     _StatusWindow._ZMotorStatus[8] = false;
                     _StatusWindow._XMotorStatus[0] = false;
@@ -2473,12 +2474,12 @@ namespace TorviNia
             }
 
             // Cartridge detection light
-            if (e.Status == DeviceStatus.CartridgeDetected)
+            if (e.Status == DeviceStatusChangeEventType.Probes_Cartridge_Loaded)
             {
                 // Cartridge statuses only change this light and never touch motor state.
                 Program.SetBackcolor(LightCartridge, Color.Lime);
             }
-            else if (e.Status == DeviceStatus.CartridgeNotDetected)
+            else if (e.Status == DeviceStatusChangeEventType.Probes_Cartridge_Unloaded)
             {
                 Program.SetBackcolor(LightCartridge, Color.DarkGray);
             }

@@ -1403,7 +1403,7 @@ namespace TorviNia
                 return;
             }
 
-            if (e.ActionType == XFE.Infrastructure.Events.ControllerActionStatusType.Event)
+            if (e.ActionType == XFE.Infrastructure.Instrument.Controller.ControllerActionStatusType.EndAction)
             {
                 if (string.Equals(e.Description, "RunProtocol"))
                 {
@@ -1454,7 +1454,7 @@ namespace TorviNia
 
             // Progress fills whichever of the text box or the bar the last Notification made
             // visible.
-            if (e.ActionType == XFE.Infrastructure.Events.ControllerActionStatusType.Progress)
+            if (e.ActionType == XFE.Infrastructure.Instrument.Controller.ControllerActionStatusType.ProgressAction)
             {
                 if (textProgress.Visible)
                 {
@@ -1466,7 +1466,7 @@ namespace TorviNia
                 }
                 return;
             }
-            if (e.ActionType == XFE.Infrastructure.Events.ControllerActionStatusType.Notification)
+            if (e.ActionType == XFE.Infrastructure.Instrument.Controller.ControllerActionStatusType.StartAction)
             {
                 Program.SetText(textCurrentAction, e.Description);
                 Program.SetText(textProgress, "");
@@ -1583,16 +1583,16 @@ namespace TorviNia
 
             _LastCommand = e.Instruction;
 
-            if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartProtocol)
+            if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.CalibrateSensors)
             {
                 _CurrentRunningCommand = 0;
             }
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StepCompleted)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.Equilibrate)
             {
                 _CurrentRunningCommand++;
             }
 
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartLoop)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.LoopStart)
             {
                 // The loop origin is kept so that EndLoop can rewind to it for the next cycle. The
                 // +2 steps past the instruction's header and its "Num Cycles" row.
@@ -1608,20 +1608,20 @@ namespace TorviNia
                 }
 
             }
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartMixTime)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.Mix)
             {
                 _CurrentRunningCommand++;
             }
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartWaitTime)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.Wait)
             {
                 _CurrentRunningCommand++;
             }
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartMeasureTime)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.Measure)
             {
                 _CurrentRunningCommand++;
             }
 
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.EndLoop)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.LoopEnd)
             {
                 // Rewinding lets the next cycle's phase events walk the same rows again. For
                 // example, with origin 4: StartLoop gives 6, mix 7, wait 8, measure 9, and EndLoop
@@ -1629,7 +1629,7 @@ namespace TorviNia
                 _CurrentRunningCommand = _CurrentLoopIndex;
 
             }
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartPorts)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.Inject)
             {
                 _CurrentRunningCommand++;
 

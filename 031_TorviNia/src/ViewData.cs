@@ -212,10 +212,10 @@ namespace TorviNia
                         {
                             // Per-tick values are flat arrays in row-major order. For example,
                             // with 12 columns well B03 (i=1, j=2) is at index 14.
-                            rowList.Add(myMeasureAssay.AssayDataSet.PlateTickDataSets[k].AnalyteDataSetsByAnalyteName[analyteName].LedOnEmissionValues[((i * cn) + j)].ToString());
-                            rowList.Add(myMeasureAssay.AssayDataSet.PlateTickDataSets[k].AnalyteDataSetsByAnalyteName[analyteName].LedOffEmissionValues[((i * cn) + j)].ToString());
-                            rowList.Add(myMeasureAssay.AssayDataSet.PlateTickDataSets[k].AnalyteDataSetsByAnalyteName[analyteName].LedOnReferenceValues[((i * cn) + j)].ToString());
-                            rowList.Add(myMeasureAssay.AssayDataSet.PlateTickDataSets[k].AnalyteDataSetsByAnalyteName[analyteName].LedOffReferenceValues[((i * cn) + j)].ToString());
+                            rowList.Add(myMeasureAssay.AssayDataSet.PlateTickDataSets[k].AnalyteDataSetsByAnalyteName[analyteName].EmissionOnValues[((i * cn) + j)].ToString());
+                            rowList.Add(myMeasureAssay.AssayDataSet.PlateTickDataSets[k].AnalyteDataSetsByAnalyteName[analyteName].EmissionOffValues[((i * cn) + j)].ToString());
+                            rowList.Add(myMeasureAssay.AssayDataSet.PlateTickDataSets[k].AnalyteDataSetsByAnalyteName[analyteName].ReferenceOnValues[((i * cn) + j)].ToString());
+                            rowList.Add(myMeasureAssay.AssayDataSet.PlateTickDataSets[k].AnalyteDataSetsByAnalyteName[analyteName].ReferenceOffValues[((i * cn) + j)].ToString());
                             rowList.Add(myMeasureAssay.AssayDataSet.PlateTickDataSets[k].AnalyteDataSetsByAnalyteName[analyteName].CorrectedEmissionValues[((i * cn) + j)].ToString());
                         }
 

@@ -9,6 +9,8 @@ namespace XFE.Client.Domain
         Fe96,
         Fe96_New,
         Hercules,
-        STEPPER_MOTOR
+        STEPPER_MOTOR,
+        /// <summary>No type chosen: the current one stays.</summary>
+        none
     }
 }

@@ -17,10 +17,15 @@ namespace XFE.Client.Domain.Assay
         /// <summary>
         /// Drops what a run recorded (ticks, rate spans, command history, analyte calibrations and
         /// calibration temperatures), so a new calibration starts from an empty data set. The
-        /// protocol, plate, cartridge and data modifiers stay.
+        /// protocol, plate, cartridge and data modifiers stay; clearProtocol also drops the instructions, and clearData
+        /// false keeps the data.
         /// </summary>
-        public static void ClearAssay(XfeAssay assay)
+        public static void ClearAssay(XfeAssay assay, bool clearProtocol = false, bool clearData = true)
         {
+            if (clearProtocol)
+                assay.Protocol.Instructions.Clear();
+            if (!clearData)
+                return;
             AssayDataSet data = assay.AssayDataSet;
             data.PlateTickDataSets.Clear();
             data.RateSpans.Clear();
@@ -126,6 +131,52 @@ namespace XFE.Client.Domain.Assay
         public static int ColumnIndexFromWellIndex(XfeAssay assay, int wellIndex)
         {
             return wellIndex % assay.Plate.ColumnCount;
+        }
+
+        /// <summary>Removes the instruction at that (0-based) index; the ones after it move up a position.</summary>
+        public static void RemoveInstruction(XfeAssay assay, int index)
+        {
+            var instructions = assay.Protocol.Instructions;
+            instructions.RemoveAt(index);
+            for (int i = 0; i < instructions.Count; i++)
+                instructions[i].Position = i + 1;
+        }
+
+        /// <summary>
+        /// How long the protocol measures: each measuring step's cycles (mix, wait and measure), the equilibration after a
+        /// calibration, the cycles after an injection that measures, and the commands of the custom cycles.
+        /// </summary>
+        public static System.TimeSpan GetAssayTotalTimeDuration(XfeAssay assay)
+        {
+            var total = System.TimeSpan.Zero;
+            foreach (var instruction in assay.Protocol.Instructions)
+            {
+                var period = instruction as MeasurementPeriod;
+                bool measures = instruction is MeasurementInstruction
+                    || (instruction is InjectionInstruction && ((InjectionInstruction)instruction).MeasureAfterInjection)
+                    || (instruction is CalibrationInstruction && ((CalibrationInstruction)instruction).EqualibrateAfterCalibrate);
+                if (period != null && measures)
+                    total += System.TimeSpan.FromTicks((period.MixTime + period.WaitTime + period.MeasureTime).Ticks * period.LoopCount);
+                var custom = instruction as CustomCycleInstruction;
+                if (custom != null)
+                    foreach (var command in custom.InstrumentCommands)
+                        total += command.Duration;
+            }
+            return total;
+        }
+
+        /// <summary>
+        /// Adds a group of the wells at those (row-major) indexes; the wells leave the group they were in. The description,
+        /// colour, treatment and conditions are optional.
+        /// </summary>
+        public static WellGroup AddGroup(XfeAssay assay, string name, string description, object color, object treatment,
+            object conditions, List<int> wells)
+        {
+            var group = new WellGroup { GroupName = name, Ordinal = assay.Groups.Count + 1 };
+            assay.Groups.Add(group);
+            foreach (int index in wells)
+                assay.Plate.Wells[index].ParentGroup = group;
+            return group;
         }
 
         /// <summary>The group of the well at that index, or null when it belongs to none.</summary>

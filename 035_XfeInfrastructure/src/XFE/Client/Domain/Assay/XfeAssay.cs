@@ -22,6 +22,7 @@ namespace XFE.Client.Domain.Assay
             VersionStamp = "";
         }
 
+        public string Name { get; set; }
         public string FileName { get; set; }
         /// <summary>Start of the last run; the data's time offsets count from it.</summary>
         public DateTime? LastRunOn { get; set; }

@@ -29,6 +29,9 @@ namespace XFE.Client.Domain.Instrument
 
         public bool CreateDebugFile { get; set; }
 
+        /// <summary>The longest protocol a run may have, in hours.</summary>
+        public int AssayDurationLimit { get; set; } = 12;
+
         public int MaximumBootIntervalDurationHours { get; set; }
 
         /// <summary>Minutes until the reboot reminder comes back; negative when the user dismissed it.</summary>

@@ -13,6 +13,20 @@ namespace XFE.Client.Domain.Plates
             Wells = new List<Well>();
         }
 
+        /// <summary>A plate of that name with its grid of wells, numbered row by row.</summary>
+        public Plate(string name, int rowCount, int columnCount)
+            : this()
+        {
+            Name = name;
+            RowCount = rowCount;
+            ColumnCount = columnCount;
+            for (int row = 0; row < rowCount; row++)
+                for (int column = 0; column < columnCount; column++)
+                    Wells.Add(new Well(row, column));
+        }
+
+        public string Name { get; set; }
+
         public int RowCount { get; set; }
         public int ColumnCount { get; set; }
         public string Barcode { get; set; }
