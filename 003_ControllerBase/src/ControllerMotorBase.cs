@@ -98,6 +98,11 @@ namespace ControllerBase
 
         public bool ForceStallCurrentReduction { get; set; }
 
+        /// <summary>Whether a stall counts for the stall tests; the motor board reports stalls in its status byte (bit 6) either way.</summary>
+        public bool XStallSensing { get; set; }
+
+        public bool ZStallSensing { get; set; }
+
         public long CurrentCartridgeOffset { get; set; }
 
         public int CurrentPlateHeightOffset { get; set; }
@@ -187,7 +192,7 @@ namespace ControllerBase
         /// The step count of a position: its value plus its offset; a Z position away from home also takes the
         /// height offsets of the loaded cartridge and plate. A position never set is 0, where homing leaves the axis.
         /// </summary>
-        public long MotorPositionToValue(MotorAxis Axis, MotorPosition Position)
+        public long GetMotorPositionValue(MotorAxis Axis, MotorPosition Position)
         {
             long value, offset;
             _positions[(int)Axis].TryGetValue(Position, out value);
@@ -202,7 +207,7 @@ namespace ControllerBase
         public MotorPosition ValueToMotorPosition(MotorAxis Axis, long Value)
         {
             foreach (MotorPosition position in _positions[(int)Axis].Keys)
-                if (MotorPositionToValue(Axis, position) == Value)
+                if (GetMotorPositionValue(Axis, position) == Value)
                     return position;
             return MotorPosition.Unknown;
         }
@@ -228,7 +233,7 @@ namespace ControllerBase
         void GoTo(MotorAxis Axis, MotorPosition Position)
         {
             MotionError = true;
-            MotionError = MoveToPosition(Axis, MotorPositionToValue(Axis, Position));
+            MotionError = MoveToPosition(Axis, GetMotorPositionValue(Axis, Position));
         }
 
         public int XMotorPositionValue
@@ -390,7 +395,7 @@ namespace ControllerBase
 
         void Agitate()
         {
-            long bottom = MotorPositionToValue(MotorAxis.Z, MotorPosition.BottomMix);
+            long bottom = GetMotorPositionValue(MotorAxis.Z, MotorPosition.BottomMix);
             try
             {
                 doMotorStateChange(MotorAxis.Z, true, MotorStatus.IDLE, true);

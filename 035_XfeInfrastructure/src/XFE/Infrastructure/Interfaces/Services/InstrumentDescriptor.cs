@@ -7,8 +7,8 @@ namespace XFE.Infrastructure.Interfaces.Services
         xfe24,
         xfe24c,
         xfe8,
-        xfe8E,
         xfe8Back,
+        xfe8E,
         xfe96,
         xfe96p
     }
