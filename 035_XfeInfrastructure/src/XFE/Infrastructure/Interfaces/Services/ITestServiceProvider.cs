@@ -16,6 +16,9 @@ namespace XFE.Infrastructure.Interfaces.Services
 
         void InitializeTests(IInstrumentController controller);
 
+        /// <summary>The tests the controller can run, in run order: the released ones only when asked, of that type (any when empty).</summary>
+        List<ITestInterface> GetAvailableTests(IInstrumentController Controller, bool OnlyReleasedTest = true, string TestType = "");
+
         /// <summary>Runs the tests one after another, NumLoops times, within the maximum duration (0: no limit).</summary>
         void StartMultipleTest(IInstrumentController Controller, List<ITestInterface> Tests, int NumLoops = 1, double MaximumDurationInHours = 0.0, bool OrderTestBeforeRun = true);
 
