@@ -102,7 +102,7 @@ namespace TorviNia
         Thread _WindowThread;           // Thread running _MessageWindow
 
         public IInstrumentType myInstrument; // From Program.instrument
-        public bool doBackgroundCorrection;
+        public bool doBackgroundCorrection = true;
 
         bool _Monitoring;               // true if instrument status is to be monitored.
         /// <summary>

@@ -1076,7 +1076,7 @@ namespace TorviNia
 
         private void buttonBackground_Click(object sender, EventArgs e)
         {
-            BackgroundCorrectionForm BackWnd = new BackgroundCorrectionForm(myMeasureAssay,_doBackgroundCorrection);
+            BackgroundCorrectionForm BackWnd = new BackgroundCorrectionForm(myMeasureAssay, Program.mf.doBackgroundCorrection);
 
             BackWnd.ShowDialog();
             BackWnd.Close();
