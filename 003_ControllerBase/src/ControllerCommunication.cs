@@ -797,8 +797,9 @@ namespace ControllerBase
             string lastKnownPort = _configurationService.Get<string>(ConfigurationSetting.INSTRUMENT_PORT);
             string connectedName = "";
             int count = 0;
-            // The last port that worked is tried first. The other ports follow without duplicates.
-            if (lastKnownPort.Length > 0)
+            // The last port that worked is tried first (none is stored before the first connection). The other ports
+            // follow without duplicates.
+            if (!string.IsNullOrEmpty(lastKnownPort))
             {
                 ports.Add(lastKnownPort);
             }

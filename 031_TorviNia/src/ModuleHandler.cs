@@ -88,7 +88,7 @@ namespace TorviNia
                 TraceHelper.WriteError("ModuleHandler.AddCatalogFromPath; Catalog path not found: {0}", assemblyPath);
                 throw new XfeInstallationException(assemblyPath);
             }
-            var assemblyFiles = Directory.GetFiles(assemblyPath, "*.DLL");
+            var assemblyFiles = Directory.GetFiles(assemblyPath, "*.dll");
             foreach (var fileName in assemblyFiles)
             {
                 try

@@ -39,7 +39,7 @@ namespace TorviNia
             this.labelMessage.AutoSize = true;
             this.labelMessage.Location = new System.Drawing.Point(12, 12);
             this.labelMessage.Name = "labelMessage";
-            this.labelMessage.Size = new System.Drawing.Size(360, 17);
+            this.labelMessage.Size = new System.Drawing.Size(390, 17);
             this.labelMessage.TabIndex = 0;
             this.labelMessage.Text = "No instrument was found. Choose a simulated instrument:";
             // 
@@ -49,13 +49,13 @@ namespace TorviNia
             this.listControllers.Name = "listControllers";
             this.listControllers.FormattingEnabled = true;
             this.listControllers.ItemHeight = 16;
-            this.listControllers.Size = new System.Drawing.Size(350, 100);
+            this.listControllers.Size = new System.Drawing.Size(400, 100);
             this.listControllers.TabIndex = 1;
             this.listControllers.DoubleClick += new System.EventHandler(this.listControllers_DoubleClick);
             // 
             // buttonOK
             // 
-            this.buttonOK.Location = new System.Drawing.Point(180, 150);
+            this.buttonOK.Location = new System.Drawing.Point(230, 150);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(90, 30);
             this.buttonOK.TabIndex = 2;
@@ -65,7 +65,7 @@ namespace TorviNia
             // 
             // buttonCancel
             // 
-            this.buttonCancel.Location = new System.Drawing.Point(275, 150);
+            this.buttonCancel.Location = new System.Drawing.Point(325, 150);
             this.buttonCancel.Name = "buttonCancel";
             this.buttonCancel.Size = new System.Drawing.Size(90, 30);
             this.buttonCancel.TabIndex = 3;
@@ -89,7 +89,7 @@ namespace TorviNia
             this.Controls.Add(this.buttonOK);
             this.Controls.Add(this.buttonCancel);
             this.Name = "SimulationSelection";
-            this.ClientSize = new System.Drawing.Size(380, 195);
+            this.ClientSize = new System.Drawing.Size(430, 195);
             this.ResumeLayout(false);
             this.PerformLayout();
 
