@@ -4,13 +4,13 @@ using System.Windows.Forms;
 using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Client.Domain.Assay.Protocol.Commands;
-using XFE.Infrastructure.Interfaces.Services;
+using XfeInstrumentBase;
 
 namespace TorviNia
 {
     /// <summary>
     /// Inserts an instruction into the controller's current assay at the (0-based) position, or at the end for -1:
-    /// a calibration, a measurement or an injection with the configured default cycles and times, or a custom cycle
+    /// a calibration, a measurement or an injection with the instrument type's default cycles and times, or a custom cycle
     /// with one measure command. The instructions are numbered again from 1.
     /// </summary>
     public partial class InsertCommand : Form
@@ -28,11 +28,11 @@ namespace TorviNia
         private void buttonOK_Click(object sender, EventArgs e)
         {
             var assay = Program.mf.GetController().CurrentAssay as XfeAssay;
-            IConfigurationService configuration = Program.mf.ConfigurationService;
-            int loops = configuration.Get<int>(ConfigurationSetting.DefaultSampleLoopCount);
-            TimeSpan mix = TimeSpan.FromMilliseconds(configuration.Get<int>(ConfigurationSetting.DefaultSampleMixTimeMS));
-            TimeSpan wait = TimeSpan.FromMilliseconds(configuration.Get<int>(ConfigurationSetting.DefaultSampleWaitTimeMS));
-            TimeSpan measure = TimeSpan.FromMilliseconds(configuration.Get<int>(ConfigurationSetting.DefaultMeasureTimeMS));
+            var instrument = (InstrumentBase)Program.mf.myInstrument;
+            int loops = instrument.DefaultCycleCount;
+            TimeSpan mix = instrument.DefaultMixTime;
+            TimeSpan wait = instrument.DefaultWaitTime;
+            TimeSpan measure = instrument.DefaultMeasureTime;
 
             InstructionBase instruction;
             switch (comboType.SelectedIndex)
