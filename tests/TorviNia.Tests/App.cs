@@ -1,0 +1,229 @@
+using System;
+using System.ComponentModel.Composition.Hosting;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using XFE.Infrastructure;
+using XFE.Infrastructure.Instrument.Controller;
+using XFE.Infrastructure.Interfaces.Services;
+
+namespace TorviNia.Tests
+{
+    /// <summary>Before anything of the program is loaded: its assemblies and plug-ins are those of out/.</summary>
+    internal static class LoadFromOut
+    {
+        public static readonly string Out = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "out"));
+
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Run()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+            {
+                foreach (string folder in new[] { "", "Controllers", "Services", "Instruments", "Tests", "DataQCTests" })
+                {
+                    string name = new AssemblyName(e.Name).Name;
+                    foreach (string file in new[] { Path.Combine(Out, folder, name + ".dll"), Path.Combine(Out, folder, name + ".exe") })
+                        if (File.Exists(file))
+                            return Assembly.LoadFrom(file);
+                }
+                return null;
+            };
+        }
+    }
+
+    /// <summary>
+    /// The engineering program as its Program.Main starts it (ModuleHandler, the plug-in folders of out/, the main window
+    /// on an STA thread), driven as a user drives it: its dialogs answered, its tabs selected, its buttons clicked, on its
+    /// own UI thread. Needs a display (Xvfb). With a port, the instrument stand-in plays the XFe8 on it.
+    /// </summary>
+    internal sealed class App : IDisposable
+    {
+        public static readonly string Out = LoadFromOut.Out;
+
+        private static readonly Type Program = typeof(MainWindow).Assembly.GetType("TorviNia.Program");
+        private readonly Thread ui;
+        private readonly Thread answerer;
+        private Process standIn;
+        private volatile bool running = true;
+
+        public readonly MainWindow Window;
+
+        /// <summary>The button the user presses in a message box, from its caption and text; null leaves it open.</summary>
+        public Func<string, string, string> Answer = (caption, text) => "OK";
+
+        public App(bool xfe8 = false)
+        {
+            foreach (string file in Directory.Exists(XfeSettings.DataDirectory) ? Directory.GetFiles(XfeSettings.DataDirectory) : new string[0])
+                File.Delete(file);
+            string port = "";
+            if (xfe8)
+                port = StartStandIn();
+            // The setting an installed instrument has: the port the instrument was last found on.
+            using (var services = new CompositionContainer(new AggregateCatalog(
+                new AssemblyCatalog(Assembly.LoadFrom(Path.Combine(Out, "Services", "XFE.Client.Services.dll"))),
+                new AssemblyCatalog(Assembly.LoadFrom(Path.Combine(Out, "Instruments", "XfeInstruments.dll"))))))
+                services.GetExportedValue<IConfigurationService>().Set(ConfigurationSetting.INSTRUMENT_PORT, port, "");
+
+            answerer = new Thread(AnswerDialogs) { IsBackground = true };
+            answerer.Start();
+            ui = new Thread(() => Program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null));
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            if (!WaitFor(() => Mf != null && Mf._started, 120000))
+                throw new InvalidOperationException("TorviNia did not start.");
+            Window = Mf;
+        }
+
+        private static MainWindow Mf
+        {
+            get { return (MainWindow)Program.GetField("mf").GetValue(null); }
+        }
+
+        public IInstrumentController Controller
+        {
+            get { return Window.GetController(); }
+        }
+
+        private string StartStandIn()
+        {
+            string port = Path.Combine(Path.GetTempPath(), "xfe-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            var start = new ProcessStartInfo("mono", Path.Combine(Out, "InstrumentStandIn.exe") + " --port " + port)
+            {
+                UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true
+            };
+            start.EnvironmentVariables.Remove("LD_PRELOAD");
+            standIn = Process.Start(start);
+            string line = standIn.StandardOutput.ReadLine();
+            if (line == null || !line.StartsWith("ready"))
+                throw new InvalidOperationException("stand-in did not start: " + line);
+            return port;
+        }
+
+        /// <summary>An operator action on the stand-in ("door open", "cartridge in", ...).</summary>
+        public string Operator(string action)
+        {
+            standIn.StandardInput.WriteLine(action);
+            return standIn.StandardOutput.ReadLine();
+        }
+
+        /// <summary>Presses OK in the simulation choice, and in each message box the button Answer names.</summary>
+        private void AnswerDialogs()
+        {
+            while (running)
+            {
+                Thread.Sleep(200);
+                Form[] forms;
+                try
+                {
+                    forms = Application.OpenForms.Cast<Form>().ToArray();
+                }
+                catch (InvalidOperationException)
+                {
+                    continue;
+                }
+                foreach (Form form in forms)
+                {
+                    string press = null;
+                    if (form is SimulationSelection)
+                        press = "OK";
+                    else if (form.GetType().Name == "MessageBoxForm")
+                        press = Answer(form.Text, string.Join(" ", form.Controls.Cast<Control>().Where(c => !(c is Button)).Select(c => c.Text)));
+                    Button button = press == null ? null : form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == press);
+                    if (button != null && form.IsHandleCreated)
+                        form.BeginInvoke(new Action(button.PerformClick));
+                }
+            }
+        }
+
+        public static bool WaitFor(Func<bool> condition, int milliseconds = 20000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                if (condition())
+                    return true;
+                Thread.Sleep(100);
+            }
+            return condition();
+        }
+
+        public void Ui(Action action)
+        {
+            Window.Invoke(action);
+        }
+
+        public T Ui<T>(Func<T> function)
+        {
+            return (T)Window.Invoke(function);
+        }
+
+        public static T Get<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>The main window's control of that name (a tab, a light).</summary>
+        public T Control<T>(string name)
+        {
+            return Get<T>(Window, name);
+        }
+
+        /// <summary>Runs an event handler of a control on the UI thread, as a click on its button does.</summary>
+        public void Click(object owner, string handler)
+        {
+            Ui(() => owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(owner, new object[] { null, EventArgs.Empty }));
+        }
+
+        /// <summary>Selects a tab of the main window by its page's name, as a click on it does.</summary>
+        public void SelectTab(string page)
+        {
+            Ui(() =>
+            {
+                var tabs = Control<TabControl>("MainTab");
+                tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Name == page);
+            });
+        }
+
+        public void Dispose()
+        {
+            if (ui.IsAlive)
+            {
+                // Ends the program as a lost connection does: no questions; then the controller is closed.
+                Ui(() =>
+                {
+                    Window._SpecialClose = true;
+                    Window.Close();
+                });
+                ui.Join(30000);
+                Controller.Close();
+            }
+            running = false;
+            answerer.Join();
+            if (standIn != null)
+            {
+                if (!standIn.HasExited)
+                    standIn.Kill();
+                standIn.WaitForExit();
+            }
+        }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>The compiler's module initializer marker, which .NET Framework 4.8 lacks (Mono runs the initializer).</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
+    }
+}
