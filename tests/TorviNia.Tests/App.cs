@@ -49,10 +49,25 @@ namespace TorviNia.Tests
         private Process standIn;
         private volatile bool running = true;
 
-        public readonly MainWindow Window;
+        // Kept as a Form: the program's types are loaded from out/ only once the module initializer has run.
+        private readonly Form window;
+
+        public MainWindow Window
+        {
+            get { return (MainWindow)window; }
+        }
 
         /// <summary>The button the user presses in a message box, from its caption and text; null leaves it open.</summary>
         public Func<string, string, string> Answer = (caption, text) => "OK";
+
+        /// <summary>The file the user picks in a file dialog (and the type, 1-based, when not 0).</summary>
+        public string FileName;
+        public int FileType;
+
+        /// <summary>What the user does in any other dialog the program opens, on the dialog's thread.</summary>
+        public Action<Form> Dialog;
+
+        private readonly System.Collections.Generic.HashSet<Form> handled = new System.Collections.Generic.HashSet<Form>();
 
         public App(bool xfe8 = false)
         {
@@ -74,7 +89,7 @@ namespace TorviNia.Tests
             ui.Start();
             if (!WaitFor(() => Mf != null && Mf._started, 120000))
                 throw new InvalidOperationException("TorviNia did not start.");
-            Window = Mf;
+            window = Mf;
         }
 
         private static MainWindow Mf
@@ -126,16 +141,39 @@ namespace TorviNia.Tests
                 }
                 foreach (Form form in forms)
                 {
+                    if (!form.IsHandleCreated || !form.Visible)
+                        continue;
                     string press = null;
+                    Action act = null;
                     if (form is SimulationSelection)
                         press = "OK";
                     else if (form.GetType().Name == "MessageBoxForm")
                         press = Answer(form.Text, string.Join(" ", form.Controls.Cast<Control>().Where(c => !(c is Button)).Select(c => c.Text)));
+                    else if (form.GetType().Name == "DialogForm" && FileName != null)
+                        act = () => PickFile(form);
+                    else if (form != Window && form.Modal && Dialog != null && handled.Add(form))
+                        act = () => Dialog(form);
                     Button button = press == null ? null : form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == press);
-                    if (button != null && form.IsHandleCreated)
-                        form.BeginInvoke(new Action(button.PerformClick));
+                    if (button != null)
+                        act = button.PerformClick;
+                    if (act != null)
+                        form.BeginInvoke(act);
                 }
             }
+        }
+
+        /// <summary>Types the file name into a file dialog, chooses its type and presses Open or Save.</summary>
+        private void PickFile(Form dialog)
+        {
+            if (FileName == null)
+                return;
+            ComboBox[] boxes = dialog.Controls.OfType<ComboBox>().ToArray();
+            ComboBox type = boxes.FirstOrDefault(b => b.DropDownStyle == ComboBoxStyle.DropDownList);
+            if (FileType > 0 && type != null)
+                type.SelectedIndex = FileType - 1;
+            boxes.First(b => b.DropDownStyle == ComboBoxStyle.DropDown).Text = FileName;
+            FileName = null;
+            dialog.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
         }
 
         public static bool WaitFor(Func<bool> condition, int milliseconds = 20000)

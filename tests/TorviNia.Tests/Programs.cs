@@ -1,0 +1,26 @@
+using System;
+
+namespace TorviNia.Tests
+{
+    /// <summary>The program started once for a test class: on the XFe96 simulator (no instrument found).</summary>
+    public sealed class OnSimulator : IDisposable
+    {
+        internal readonly App App = new App();
+
+        public void Dispose()
+        {
+            App.Dispose();
+        }
+    }
+
+    /// <summary>The program started once for a test class: on the XFe8 the instrument stand-in plays.</summary>
+    public sealed class OnXFe8 : IDisposable
+    {
+        internal readonly App App = new App(true);
+
+        public void Dispose()
+        {
+            App.Dispose();
+        }
+    }
+}
