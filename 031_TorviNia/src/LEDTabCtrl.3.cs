@@ -50,7 +50,7 @@ namespace TorviNia
                     MessageBox.Show("Invalid File",
                         "ERROR",
                         System.Windows.Forms.MessageBoxButtons.OK);
-                    Program.mf.SetMonitoringStatus(true, "Instrument is Busy");
+                    Program.mf.PauseMonitoring(false);
                     return;
                 }
 
@@ -62,7 +62,7 @@ namespace TorviNia
                 {
                     reader.Close();
                     reader.Dispose();
-                    Program.mf.SetMonitoringStatus(true, "Instrument is Busy");
+                    Program.mf.PauseMonitoring(false);
                     return;
                 }
 
@@ -119,6 +119,7 @@ namespace TorviNia
                                 MessageBox.Show("Invalid Number Of Columns",
                                     "ERROR",
                                     System.Windows.Forms.MessageBoxButtons.OK);
+                                Program.mf.PauseMonitoring(false);
                                 return;
                             }
 

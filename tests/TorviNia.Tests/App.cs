@@ -202,7 +202,7 @@ namespace TorviNia.Tests
         {
             for (Type type = owner.GetType(); type != null; type = type.BaseType)
             {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                 if (field != null)
                     return (T)field.GetValue(owner);
             }
