@@ -60,6 +60,9 @@ namespace TorviNia.Tests
         /// <summary>The button the user presses in a message box, from its caption and text; null leaves it open.</summary>
         public Func<string, string, string> Answer = (caption, text) => "OK";
 
+        /// <summary>The button the user presses when the controller asks through the prompt window; null leaves it open.</summary>
+        public string Prompt = "OK";
+
         /// <summary>The file the user picks in a file dialog (and the type, 1-based, when not 0).</summary>
         public string FileName;
         public int FileType;
@@ -148,12 +151,14 @@ namespace TorviNia.Tests
                     if (form is SimulationSelection)
                         press = "OK";
                     else if (form.GetType().Name == "MessageBoxForm")
-                        press = Answer(form.Text, string.Join(" ", form.Controls.Cast<Control>().Where(c => !(c is Button)).Select(c => c.Text)));
+                        press = Answer(form.Text, (string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form));
+                    else if (form is ActionMessage)
+                        press = Prompt;
                     else if (form.GetType().Name == "DialogForm" && FileName != null)
                         act = () => PickFile(form);
                     else if (form != Window && form.Modal && Dialog != null && handled.Add(form))
                         act = () => Dialog(form);
-                    Button button = press == null ? null : form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == press);
+                    Button button = press == null ? null : form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == press && b.Visible);
                     if (button != null)
                         act = button.PerformClick;
                     if (act != null)

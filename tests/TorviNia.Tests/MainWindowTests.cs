@@ -41,9 +41,11 @@ namespace TorviNia.Tests
         public void A_controller_prompt_is_shown_and_OK_answers_the_controller()
         {
             ActionMessage message = app.Window._MessageWindow;
+            app.Prompt = null;
             app.Controller.DoLoadCartridge(false, false);
             Assert.True(App.WaitFor(() => message.Visible, 20000));
             message.Invoke(new System.Action(() => App.Get<Button>(message, "buttonOK").PerformClick()));
+            app.Prompt = "OK";
             Assert.True(App.WaitFor(() => app.Controller.CartridgeDetected, 60000));
             Assert.True(App.WaitFor(() => app.Control<Button>("LightCartridge").BackColor == Color.Lime, 10000));
         }
