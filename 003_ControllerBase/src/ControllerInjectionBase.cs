@@ -10,9 +10,9 @@ namespace ControllerBase
 {
     /// <summary>
     /// Base of the injection sub-controllers of the real instruments: the instrument type's injection settings
-    /// (target pressure, valve open time, pressure timeout) and the new-injection event XFeControllerBase records
-    /// injections from. The board commands that inject a port and drive the compressor, valves and pressure sensor are not
-    /// in this code, so those report a failure.
+    /// (target pressure, valve open time, pressure timeout), the line's pressure sensor (voltage channel 0, in its
+    /// counts) and the new-injection event XFeControllerBase records injections from. The board commands that inject a
+    /// port, run the compressor and set the valves are not in this code, so those report a failure.
     /// </summary>
     public abstract class ControllerInjectionBase : IControllerInjection
     {
@@ -43,37 +43,41 @@ namespace ControllerBase
             InjectionTimeout = TimeoutInSeconds;
         }
 
-        public virtual void Inject(List<int> Ports, DateTime ExperimentStartTime)
+        public double Pressure
         {
-            throw new XFEApplicationException("Inject Failure (no injection command for this board)", XFEApplicationExceptionType.InjectFailure);
+            get { return ((ControllerMonitoringBase)ControllerMonitoring).GetVoltageCount(0); }
         }
 
-        /// <summary>The line's pressure (PSI); this code has no pressure command for the board.</summary>
-        public virtual double Pressure
+        public bool CompressorStatus
         {
-            get { throw new XFEApplicationException("Injection pressure unknown (no pressure command for this board)", XFEApplicationExceptionType.InjectFailure); }
+            get { return false; }
+            set { throw NoCommand("CompressorStatus"); }
         }
 
-        public virtual bool CompressorStatus
+        public void SetValveStatus(bool open = false)
         {
-            get { throw new XFEApplicationException("Compressor status unknown (no compressor command for this board)", XFEApplicationExceptionType.InjectFailure); }
-            set { throw new XFEApplicationException("Compressor not switched (no compressor command for this board)", XFEApplicationExceptionType.InjectFailure); }
+            throw NoCommand("SetValveStatus");
         }
 
-        public virtual void SetValveStatus(bool open = false)
+        public void WaitForInjectionPressure()
         {
-            throw new XFEApplicationException("Valves not set (no valve command for this board)", XFEApplicationExceptionType.InjectFailure);
+            throw NoCommand("WaitForInjectionPressure");
         }
 
-        public virtual void WaitForInjectionPressure()
-        {
-            throw new XFEApplicationException("Injection pressure unknown (no pressure command for this board)", XFEApplicationExceptionType.InjectFailure);
-        }
-
-        /// <summary>The valves are numbered as the ports.</summary>
-        public virtual int MapPort(int Port)
+        /// <summary>A port's valve has the port's number.</summary>
+        public int MapPort(int Port)
         {
             return Port;
+        }
+
+        public virtual void Inject(List<int> Ports, DateTime ExperimentStartTime)
+        {
+            throw NoCommand("Inject");
+        }
+
+        static XFEApplicationException NoCommand(string what)
+        {
+            return new XFEApplicationException("Inject Failure (no command for " + what + " on this board)", XFEApplicationExceptionType.InjectFailure);
         }
 
         public virtual object GetSpecialProperty(string PropertyName)

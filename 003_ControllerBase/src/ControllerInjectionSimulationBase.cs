@@ -60,6 +60,12 @@ namespace ControllerBase
             return Port;
         }
 
+        /// <summary>The simulation has no special properties.</summary>
+        public object GetSpecialProperty(string PropertyName)
+        {
+            return null;
+        }
+
         public void InitDefaultsForInstrument(double TargetPressure, int OpenTimeInSeconds, int TimeoutInSeconds)
         {
             InjectionPressure = TargetPressure;
@@ -75,11 +81,6 @@ namespace ControllerBase
                 Thread.Sleep(TimeSpan.FromSeconds(Math.Max(0, InjectionDuration)));
                 ControllerNewInjectionEvent?.Invoke(this, new ControllerNewInjectionEventArgs(port));
             }
-        }
-
-        public virtual object GetSpecialProperty(string PropertyName)
-        {
-            return 0;
         }
     }
 }

@@ -55,7 +55,7 @@ namespace ControllerBase
             {
                 // Position 0 is where homing leaves an axis. Moving "closer" before a home goes to 1000 steps,
                 // where HomeAxis no longer asks for it.
-                SetMotorPositionValue(axis, MotorPosition.BarcodeHome, 0);
+                SetMotorPositionValue(axis, MotorPosition.Home, 0);
                 SetMotorPositionValue(axis, MotorPosition.StallTest, 1000);
             }
         }
@@ -98,7 +98,7 @@ namespace ControllerBase
 
         public bool ForceStallCurrentReduction { get; set; }
 
-        /// <summary>Whether a stall counts for the stall tests; the motor board reports stalls in its status byte (bit 6) either way.</summary>
+        /// <summary>Whether a stall stops the axis; the motor board takes no command for it in this code, so it is only held.</summary>
         public bool XStallSensing { get; set; }
 
         public bool ZStallSensing { get; set; }
@@ -188,11 +188,16 @@ namespace ControllerBase
             }
         }
 
+        public long GetMotorPositionValue(MotorAxis Axis, MotorPosition Position)
+        {
+            return MotorPositionToValue(Axis, Position);
+        }
+
         /// <summary>
         /// The step count of a position: its value plus its offset; a Z position away from home also takes the
         /// height offsets of the loaded cartridge and plate. A position never set is 0, where homing leaves the axis.
         /// </summary>
-        public long GetMotorPositionValue(MotorAxis Axis, MotorPosition Position)
+        public long MotorPositionToValue(MotorAxis Axis, MotorPosition Position)
         {
             long value, offset;
             _positions[(int)Axis].TryGetValue(Position, out value);
@@ -207,7 +212,7 @@ namespace ControllerBase
         public MotorPosition ValueToMotorPosition(MotorAxis Axis, long Value)
         {
             foreach (MotorPosition position in _positions[(int)Axis].Keys)
-                if (GetMotorPositionValue(Axis, position) == Value)
+                if (MotorPositionToValue(Axis, position) == Value)
                     return position;
             return MotorPosition.Unknown;
         }
@@ -232,8 +237,15 @@ namespace ControllerBase
         /// <summary>A move that was stopped or failed leaves MotionError set, so the next move homes first.</summary>
         void GoTo(MotorAxis Axis, MotorPosition Position)
         {
-            MotionError = true;
-            MotionError = MoveToPosition(Axis, GetMotorPositionValue(Axis, Position));
+            try
+            {
+                MotionError = MoveToPosition(Axis, MotorPositionToValue(Axis, Position));
+            }
+            catch
+            {
+                MotionError = true;
+                throw;
+            }
         }
 
         public int XMotorPositionValue
@@ -332,7 +344,7 @@ namespace ControllerBase
         {
             if (ForceStop)
                 return true;
-            if (Axis == MotorAxis.X && HomZBeforeMovingX && GetCurrentPosition(MotorAxis.Z) != MotorPosition.BarcodeHome)
+            if (Axis == MotorAxis.X && HomZBeforeMovingX && GetCurrentPosition(MotorAxis.Z) != MotorPosition.Home)
                 return HomeAxis(MotorAxis.Z);
             return false;
         }
@@ -395,7 +407,7 @@ namespace ControllerBase
 
         void Agitate()
         {
-            long bottom = GetMotorPositionValue(MotorAxis.Z, MotorPosition.BottomMix);
+            long bottom = MotorPositionToValue(MotorAxis.Z, MotorPosition.BottomMix);
             try
             {
                 doMotorStateChange(MotorAxis.Z, true, MotorStatus.IDLE, true);

@@ -191,7 +191,7 @@ namespace ControllerBase
             _moving[a] = false;
             _position[a] = Position;
             _positionValue[a] = target;
-            _status[a] = MotorStatus.InFinalPosition;
+            _status[a] = MotorStatus.Stopped;
             doMotorStateChange(Axis, false, MotorStatus.Arrived, false);
 
             if (PostMoveAction(Axis, Position))
@@ -217,7 +217,7 @@ namespace ControllerBase
             int status = _moving[a] ? 1 << 3 : 1;
             if (!_moving[a] && _position[a] == MotorPosition.Home)
                 status |= 1 << 2;
-            if (_status[a] == MotorStatus.InFinalPosition)
+            if (_status[a] == MotorStatus.Stopped)
                 status |= 1 << 4;
             if (MotionError)
                 status |= 1 << 5;

@@ -10,8 +10,7 @@ namespace XFE.Infrastructure
 {
     /// <summary>
     /// The hosts' way to the plug-ins their MEF container holds: the instrument types (Instruments folder), the
-    /// controllers (Controllers folder), the diagnostic tests (Tests folder) and the data-QC tests (DataQCTests folder),
-    /// a controller being asked for by its assembly name.
+    /// controllers (Controllers folder), the diagnostic tests (Tests folder) and the data-QC tests (DataQCTests folder), a controller being asked for by its assembly name.
     /// </summary>
     [Export(typeof(IAppAndInstrumentLocator))]
     [PartCreationPolicy(CreationPolicy.Shared)]
@@ -22,6 +21,15 @@ namespace XFE.Infrastructure
 
         [ImportMany(typeof(IInstrumentController), AllowRecomposition = true)]
         public IEnumerable<Lazy<IInstrumentController>> Controllers { get; set; }
+
+        [ImportMany(typeof(IDataQCTestInterface), AllowRecomposition = true)]
+        public IEnumerable<IDataQCTestInterface> DataQCTests { get; set; }
+
+        /// <summary>The data-QC test with that id; null when no such test was loaded.</summary>
+        public IDataQCTestInterface GetDataQCTest(Guid testId)
+        {
+            return DataQCTests.FirstOrDefault(t => t.Id == testId);
+        }
 
         [ImportMany(typeof(ITestInterface), AllowRecomposition = true)]
         public IEnumerable<ITestInterface> Tests { get; set; }
@@ -37,15 +45,6 @@ namespace XFE.Infrastructure
         {
             return Controllers.Select(c => c.Value)
                 .FirstOrDefault(c => string.Equals(c.GetType().Assembly.GetName().Name, controllerName, StringComparison.OrdinalIgnoreCase));
-        }
-
-        [ImportMany(typeof(IDataQCTestInterface), AllowRecomposition = true)]
-        public IEnumerable<IDataQCTestInterface> DataQCTests { get; set; }
-
-        /// <summary>The data-QC test with that id; null when no such test was loaded.</summary>
-        public IDataQCTestInterface GetDataQCTest(Guid testId)
-        {
-            return DataQCTests.FirstOrDefault(t => t.Id == testId);
         }
     }
 }

@@ -15,8 +15,6 @@ namespace XFE.Client.Domain
         Fault,
         HomeStopped,
         IDLE,
-        Idle,
-        InFinalPosition,
         InterlockError,
         LimitError,
         Locked,

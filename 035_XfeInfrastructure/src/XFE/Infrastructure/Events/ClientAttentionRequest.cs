@@ -148,6 +148,7 @@ namespace XFE.Infrastructure.Events
         ErrorPlateOrientation,
         ErrorProcessingCurrentCalibration,
         ErrorReadingPlateBarcode,
+        FirmwareLoaderCommand,
         HaveCompleteAssayData,
         HaveCompleteAssayDataButAssayFileNameNull,
         HaveCompleteAssayDataButTemperatureOutOfRange,

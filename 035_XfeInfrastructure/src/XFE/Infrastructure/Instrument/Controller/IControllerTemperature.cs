@@ -17,11 +17,10 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         void InitTemperatures();
 
-        /// <summary>A heater value by name (e.g. "EnvHeaterStatus", "TrayOverTemp").</summary>
+        void doTemperature(double Temperature);
+
         object GetSpecialProperty(string PropertyName);
 
         void SetSpecialProperty(string PropertyName, object Value);
-
-        void doTemperature(double Temperature);
     }
 }

@@ -10,8 +10,8 @@ namespace XFE.Infrastructure.Interfaces.Services
     /// </summary>
     public interface IDataQCTestInterface
     {
-        string TestName { get; }
         Guid Id { get; }
+        string TestName { get; }
         IDataQCCalculator Calculator { set; }
         IDataQCCalculator CalculatorNorm { set; }
         IDataQCCalculator CalculatorNoCorr { set; }
