@@ -1045,7 +1045,7 @@ namespace Controller.XFe_8
                 {
                     // A move to a lower Z value counts as valid and needs no grippers. Only moves
                     // to an equal or higher value can engage them.
-                    if (CurrentZPosition > GetMotorPositionValue(Axis, Position))
+                    if (CurrentZPosition > MotorPositionToValue(Axis, Position))
                         ValidMove = true;
                 }
                 else
@@ -1157,7 +1157,7 @@ namespace Controller.XFe_8
                         // Targeting the X load position turns on stall-current reduction for the
                         // next Z move. Otherwise the open-door timer is stopped unless an
                         // automatic close is pending.
-                        if (Position == this.GetMotorPositionValue(MotorAxis.X, MotorPosition.Load))
+                        if (Position == this.MotorPositionToValue(MotorAxis.X, MotorPosition.Load))
                             this.ForceStallCurrentReduction = true;
                         else if (!this.AutomaticClosing)
                             EndOpenDoorTimer(); 	    
@@ -1236,7 +1236,7 @@ namespace Controller.XFe_8
                     // for the move to the load height.
                     ZCurrentDACCount = ZOperationDACCount;
 
-                    long GripperPos = GetMotorPositionValue(MotorAxis.Z, MotorPosition.Load);
+                    long GripperPos = MotorPositionToValue(MotorAxis.Z, MotorPosition.Load);
 
                     // With a cartridge loaded, the gripper height is 3500 steps past the load
                     // position.
@@ -1333,7 +1333,7 @@ namespace Controller.XFe_8
                 if (Axis == MotorAxis.X)
                 {
                     // Reaching the X load position resets the plate height offset to 0.
-                    if (GetMotorPositionValue(MotorAxis.X, MotorPosition.Load) == Position)
+                    if (MotorPositionToValue(MotorAxis.X, MotorPosition.Load) == Position)
                         this.CurrentPlateHeightOffset = 0;    // reset the plate height offset
 
                     // After every X move the open-door timer is started or stopped to match the

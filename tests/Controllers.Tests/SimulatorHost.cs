@@ -90,23 +90,13 @@ namespace Controllers.Tests
             Controller.InitController(Instrument.CalibrationConfiguration, Settings, Container.GetExportedValue<IXfeCartridgeService>(),
                 Container.GetExportedValue<IXfePlateService>(), Container.GetExportedValue<ICartridgeBarcodeCacheProvider>(),
                 Container.GetExportedValue<IPlateBarcodeCacheProvider>(), Locator, Container.GetExportedValue<ICalibrationDataFileManager>(),
-                Events, Container.GetExportedValue<IXfeFileManager>(), Container.GetExportedValue<IAuditLogFileManager>(), Service<ITestServiceProvider>(new Tests()));
+                Events, Container.GetExportedValue<IXfeFileManager>(), Container.GetExportedValue<IAuditLogFileManager>(), Container.GetExportedValue<ITestServiceProvider>());
         }
 
         private void Add(AssemblyCatalog assembly)
         {
             if (!catalog.Catalogs.Any(c => c.ToString() == assembly.ToString()))
                 catalog.Catalogs.Add(assembly);
-        }
-
-        /// <summary>The host's service of that contract; the given stand-in, composed in, while the plug-in folders have none.</summary>
-        private T Service<T>(T standIn)
-        {
-            var found = Container.GetExports<T>().FirstOrDefault();
-            if (found != null)
-                return found.Value;
-            Container.ComposeExportedValue(standIn);
-            return standIn;
         }
 
         private void OnTick(TickEventData tick)
@@ -152,19 +142,6 @@ namespace Controllers.Tests
         {
             Controller.Close();
             Container.Dispose();
-        }
-
-        /// <summary>Stand-in for the test service provider (029): no diagnostic test runs.</summary>
-        public class Tests : ITestServiceProvider
-        {
-            public bool RunningTests => false;
-            public bool RunFromUtility { get; set; }
-            public bool AddMandatoryTests { get; set; }
-            public void InitializeTests(IInstrumentController controller) { }
-            public List<ITestInterface> GetAvailableTests(IInstrumentController Controller, bool OnlyReleasedTest = true, string TestType = "") => new List<ITestInterface>();
-            public void StartMultipleTest(IInstrumentController Controller, List<ITestInterface> Tests, int NumLoops = 1, double MaximumDurationInHours = 0.0, bool OrderTestBeforeRun = true) { }
-            public void AbortMultipleTest(bool AllTests = true) { }
-            public void ResendLastTestRequest() { }
         }
     }
 }
