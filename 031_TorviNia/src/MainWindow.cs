@@ -2071,6 +2071,15 @@ namespace TorviNia
             // This is called on the threads started by OnClientAttentionRequestedEvent. ShowDialog
             // blocks that thread until the window closes.
             _MessageWindow.ShowDialog();
+            // Windows destroys a thread's windows when the thread ends, and the next ShowDialog makes the window
+            // anew on the thread that shows it. Mono keeps the window tied to the ended thread (the setters'
+            // Invoke then fails or hangs), so a fresh window, carrying DoHomeTray over, takes its place.
+            ActionMessage used = _MessageWindow;
+            ActionMessage next = new ActionMessage();
+            next.DoHomeTray = used.DoHomeTray;
+            next.Init();
+            _MessageWindow = next;
+            used.Dispose();
         }
         private void ButtonMotorStatus_Click(object sender, EventArgs e)
         {

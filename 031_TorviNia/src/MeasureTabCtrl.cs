@@ -1621,8 +1621,10 @@ namespace TorviNia
                 _CurrentRunningCommand++;
             }
 
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.LoopEnd)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.End ||
+                     e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.LoopEnd)
             {
+                // The controller ends each cycle with End (LoopEnd only closes an instruction without cycles).
                 // Rewinding lets the next cycle's phase events walk the same rows again. For
                 // example, with origin 4: StartLoop gives 6, mix 7, wait 8, measure 9, and EndLoop
                 // goes back to 4.

@@ -83,7 +83,16 @@ namespace TorviNia.Tests
             using (var services = new CompositionContainer(new AggregateCatalog(
                 new AssemblyCatalog(Assembly.LoadFrom(Path.Combine(Out, "Services", "XFE.Client.Services.dll"))),
                 new AssemblyCatalog(Assembly.LoadFrom(Path.Combine(Out, "Instruments", "XfeInstruments.dll"))))))
-                services.GetExportedValue<IConfigurationService>().Set(ConfigurationSetting.INSTRUMENT_PORT, port, "");
+            {
+                var settings = services.GetExportedValue<IConfigurationService>();
+                settings.Set(ConfigurationSetting.INSTRUMENT_PORT, port, "");
+                // And the calibration settings of its Config.xml (dark target, LED targets and limits), as the
+                // controller tests set them.
+                foreach (string suffix in new[] { "96", "8" })
+                    foreach (var setting in new[] { "DarkTarget=1000", "O2Target=15000", "pHTarget=30000", "MaximumLED=4000",
+                        "CalibrationValidityPercentage=10", "CalibrationFinalValidityPercentage=5", "NumCalibrationPoints=1", "InjectSecondsOpen=1" })
+                        settings.Set(setting.Split('=')[0] + suffix, setting.Split('=')[1], "");
+            }
 
             answerer = new Thread(AnswerDialogs) { IsBackground = true };
             answerer.Start();

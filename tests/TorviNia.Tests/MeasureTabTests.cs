@@ -57,6 +57,9 @@ namespace TorviNia.Tests
             {
                 app.Controller.DoLoadCartridge(false, false);
                 Assert.True(App.WaitFor(() => app.Controller.CartridgeDetected, 60000));
+                // The load's end reaches the tabs a moment later; a run starts once the instrument is idle.
+                Assert.True(App.WaitFor(() => !app.Controller.ControllerMonitoring.Busy, 60000));
+                System.Threading.Thread.Sleep(2000);
             }
             app.Click(tab, "buttonClearP_Click");
             Insert(0, "");
@@ -96,8 +99,11 @@ namespace TorviNia.Tests
             app.Click(tab, "buttonStart_Click");
             Assert.True(tab._running);
             Assert.True(App.WaitFor(() => !tab._running, 300000));
+            // Both cycles measured (the simulator takes a few ticks in each measure period), and the counts shown.
+            Assert.Equal(2, tab.myMeasureAssay.AssayDataSet.CommandHistory.Count(c => c.CommandName == "Measure" && c.InstructionName == "Basal"));
             int ticks = tab.myMeasureAssay.AssayDataSet.PlateTickDataSets.Count;
-            Assert.Equal(2, ticks);
+            Assert.True(ticks >= 2);
+            Assert.Equal(ticks.ToString(), app.Ui(() => Get<TextBox>("textNumTicks").Text));
 
             string saved = Path.Combine(dir, "run.asyr");
             app.FileName = saved;
@@ -133,7 +139,7 @@ namespace TorviNia.Tests
             Assert.True(App.WaitFor(() => tab.myMeasureAssay.AssayDataSet.PlateTickDataSets.Count > 0, 60000));
             app.Click(tab, "buttonAbort_Click");
             Assert.True(App.WaitFor(() => !tab._running, 60000));
-            Assert.True(tab.myMeasureAssay.AssayDataSet.PlateTickDataSets.Count < 20);
+            Assert.True(tab.myMeasureAssay.AssayDataSet.CommandHistory.Count(c => c.CommandName == "Measure") < 20);
         }
     }
 }
