@@ -20,9 +20,6 @@ using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
 using XFE.Infrastructure.Events;
-using XFE.Infrastructure.Logging;
-using XFE.Infrastructure.Services.Data;
-using XFE.Infrastructure.Utilities;
 
 namespace TalnoZa.ViewModel.Messages
 {
@@ -685,7 +682,7 @@ namespace TalnoZa.ViewModel.Messages
         private void OnDeviceStatusChangeEvent(DeviceStatusChange obj)
         {
             // Any status other than TrayOpen counts as closed.
-            this.IsTrayOpen = (obj.Status == Instrument.Status.TrayOpen);
+            this.IsTrayOpen = (obj.Status == DeviceStatusChangeEventType.TrayOpenHere);
         }
 
         #endregion

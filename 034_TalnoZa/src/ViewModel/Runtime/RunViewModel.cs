@@ -13,7 +13,6 @@ using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Data;
 using XFE.Client.Domain.Assay.Groups;
 using XFE.Client.Domain.Assay.Protocol.Commands;
-using XFE.Client.Domain.Detection;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Commands;
 using XFE.Infrastructure.Diagnostics;
@@ -22,13 +21,9 @@ using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Instrument.Controller;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Services;
-using XFE.Presentation.Infrastructure.ExportService;
 using XFE.Presentation.Infrastructure.Model;
-using XFE.Presentation.Infrastructure.Validators.AssayValidator;
 using TalnoZa.Events;
 using TalnoZa.ViewModel.Runtime.ProtocolEdition;
-using TalnoZa.ViewModel.Guided;
 using System.Windows;
 using System.Windows.Threading;
 using XFE.Client.Domain.Assay.Protocol;
@@ -432,14 +427,14 @@ namespace TalnoZa.ViewModel.Runtime
         {
             get
             {
-                return CalculationDataType.ReturnDescription(LevelMode ? CalculationType.Time : CalculationType.ECAR_OCR_Time);
+                return CalculationDataType.ReturnDescription(LevelMode ? CalculationType.O2Level : CalculationType.OCR);
             }
         }
         public string YAxisLabel
         {
             get
             {
-                return CalculationDataType.ReturnDescription(LevelMode ? CalculationType.pH : CalculationType.ECAR);
+                return CalculationDataType.ReturnDescription(LevelMode ? CalculationType.pHLevel : CalculationType.ECAR);
             }
         }
         public bool IsCancelling
@@ -1251,7 +1246,7 @@ namespace TalnoZa.ViewModel.Runtime
                     case ProtocolSubInstruction.PreCalibrate:
                         ProcessPreCalibrate();
                         break;
-                    case ProtocolSubInstruction.CourseCalibrate:
+                    case ProtocolSubInstruction.CoarseCalibrate:
                         ProcessCoarseCalibrate();
                         break;
                     case ProtocolSubInstruction.OffsetCalibrate:
@@ -1478,7 +1473,7 @@ namespace TalnoZa.ViewModel.Runtime
                                           || obj.ProtocolIndex == ProtocolSubInstruction.PreCalibrate
                                           || obj.ProtocolIndex == ProtocolSubInstruction.Calibrate
                                           || obj.ProtocolIndex == ProtocolSubInstruction.Equilibrate
-                                          || obj.ProtocolIndex == ProtocolSubInstruction.CourseCalibrate
+                                          || obj.ProtocolIndex == ProtocolSubInstruction.CoarseCalibrate
                                           || obj.ProtocolIndex == ProtocolSubInstruction.FineCalibrate
                                           || obj.ProtocolIndex == ProtocolSubInstruction.GainCalibrate
                                           || obj.ProtocolIndex == ProtocolSubInstruction.OffsetCalibrate;
@@ -1577,7 +1572,7 @@ namespace TalnoZa.ViewModel.Runtime
         {
             try
             {
-                var displayType = LevelMode ? CalculationType.Time : CalculationType.ECAR_OCR_Time;
+                var displayType = LevelMode ? CalculationType.O2Level : CalculationType.OCR;
                 lock (_calculationLock1)
                 {
                     ICalculatedResult data1 = new CalculatedResult();
@@ -1609,7 +1604,7 @@ namespace TalnoZa.ViewModel.Runtime
         {
             try
             {
-                var displayType = LevelMode ? CalculationType.pH : CalculationType.ECAR;
+                var displayType = LevelMode ? CalculationType.pHLevel : CalculationType.ECAR;
                 lock (_calculationLock2)
                 {
                     ICalculatedResult data1 = new CalculatedResult();
@@ -1685,7 +1680,7 @@ namespace TalnoZa.ViewModel.Runtime
 
             try
             {
-                var key = CalculationDataType.ReturnName(LevelMode ? CalculationType.Time : CalculationType.ECAR_OCR_Time);
+                var key = CalculationDataType.ReturnName(LevelMode ? CalculationType.O2Level : CalculationType.OCR);
 
                 var measPeriod = MeasurementPeriods.LastOrDefault(mp => mp.HasOccurred);
 
@@ -1737,7 +1732,7 @@ namespace TalnoZa.ViewModel.Runtime
             }
             try
             {
-                var key = CalculationDataType.ReturnName(LevelMode ? CalculationType.pH : CalculationType.ECAR);
+                var key = CalculationDataType.ReturnName(LevelMode ? CalculationType.pHLevel : CalculationType.ECAR);
 
                 var measPeriod = MeasurementPeriods.LastOrDefault(mp => mp.HasOccurred);
 
@@ -2179,7 +2174,7 @@ namespace TalnoZa.ViewModel.Runtime
                 while (!headingOut)
                 {
                     // Returns an array including devices on USB port and file share appended serially- also checks for write permission
-                    DriveInfo[] driveArray = DriveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.AllowSaveOnNetworkDrives));
+                    DriveInfo[] driveArray = DriveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.NetworkShareSaveSelection));
 
                     // networkAvailable will be true if the script has been loaded by queueing from a network file share
                     if (driveArray != null && driveArray.Length > 1)
@@ -2233,7 +2228,7 @@ namespace TalnoZa.ViewModel.Runtime
                     {
                         retry = false;
                         // Do not use cached Drive - Always get the newest devices list
-                        DriveInfo[] driveArray = DriveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.AllowSaveOnNetworkDrives));
+                        DriveInfo[] driveArray = DriveManager.GetSuitableSaveLocation(ConfigurationService.Get<bool>(ConfigurationSetting.NetworkShareSaveSelection));
 
                         _isScheduled = false;
                         networkAvailable = false;

@@ -21,7 +21,6 @@ using XFE.Infrastructure.Helpers;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Interfaces.Services;
 using TalnoZa.Events;
-using TalnoZa.ViewModel.Runtime.Plate;
 using TalnoZa.ViewModel.Settings.Settings_Parts;
 
 namespace TalnoZa.ViewModel.Runtime
@@ -188,7 +187,7 @@ namespace TalnoZa.ViewModel.Runtime
         private string GetResultFileName()
         {
             string sFilenameOrder = "";
-            string LS = ConfigurationService.Get<string>(ConfigurationSetting.CFG_AutoNameOrder.ToString());
+            string LS = ConfigurationService.Get<string>(ConfigurationSetting.SpsAutoNameFields.ToString());
             Dictionary<int, int> Fields = new Dictionary<int, int>();
             if (LS != null)
             {
@@ -226,7 +225,7 @@ namespace TalnoZa.ViewModel.Runtime
                             break;
                         }
                     case AutoNameField.Custom:
-                        string customName = ConfigurationService.Get<string>(ConfigurationSetting.CFG_AutoNameCustomValue.ToString()); ;
+                        string customName = ConfigurationService.Get<string>(ConfigurationSetting.SpsCustomName.ToString()); ;
                         if (!string.IsNullOrEmpty(customName))
                             sFilenameOrder += string.Format("{0}-", customName);
                         break;
@@ -374,7 +373,7 @@ namespace TalnoZa.ViewModel.Runtime
                 // Shows the disabled header when no archive server is configured or the network is
                 // down. The count in the other header is taken from the raw split, so empty parts
                 // are counted too.
-                if (string.IsNullOrWhiteSpace(ConfigurationService.Get<string>(ConfigurationSetting.CFG_EmailArchivegServer)) || !AdapterWrapper.IsNetworkAvailable)
+                if (string.IsNullOrWhiteSpace(ConfigurationService.Get<string>(ConfigurationSetting.EmailServerAddress)) || !AdapterWrapper.IsNetworkAvailable)
                 {
                     return GetUIString("summary_email_disabled_header");
                 }

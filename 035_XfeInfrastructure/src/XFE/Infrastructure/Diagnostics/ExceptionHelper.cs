@@ -1,5 +1,7 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using System.Windows.Threading;
 
 namespace XFE.Infrastructure.Diagnostics
 {
@@ -7,7 +9,7 @@ namespace XFE.Infrastructure.Diagnostics
     public static class ExceptionHelper
     {
         /// <summary>Logs the exception and its inner exceptions.</summary>
-        public static void HandleException(Exception e)
+        public static void HandleException(this Exception e)
         {
             for (Exception x = e; x != null; x = x.InnerException)
                 TraceHelper.WriteError("{0}: {1}\n{2}", x.GetType().FullName, x.Message, x.StackTrace);
@@ -21,11 +23,35 @@ namespace XFE.Infrastructure.Diagnostics
         }
 
         /// <summary>Logs the exception and, in a program with a running message loop, shows it in a message box.</summary>
-        public static void ShowException(Exception e)
+        public static void ShowException(this Exception e)
         {
             HandleException(e);
             if (Application.MessageLoop)
                 MessageBox.Show(e.Message, e.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>Notes an exception that is expected and changes nothing (trace at debug level).</summary>
+        public static void Ignore(Exception e)
+        {
+            TraceHelper.WriteDebug("Ignored {0}: {1}", e.GetType().FullName, e.Message);
+        }
+
+        /// <summary>
+        /// Logs an exception that nothing caught, from the arguments of the application domain's, the task scheduler's
+        /// or the WPF dispatcher's handler; with showMessage, also shows it as ShowException does.
+        /// </summary>
+        public static void UnhandledExpection(EventArgs e, bool showMessage = true)
+        {
+            Exception exception = e is UnhandledExceptionEventArgs domain ? domain.ExceptionObject as Exception
+                : e is UnobservedTaskExceptionEventArgs task ? task.Exception
+                : (e as DispatcherUnhandledExceptionEventArgs)?.Exception;
+            TraceHelper.WriteError("Unhandled exception ({0})", e.GetType().Name);
+            if (exception == null)
+                return;
+            if (showMessage)
+                ShowException(exception);
+            else
+                HandleException(exception);
         }
 
         /// <summary>The machine's physical memory, total and available, in megabytes.</summary>
