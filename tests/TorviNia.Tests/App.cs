@@ -94,9 +94,11 @@ namespace TorviNia.Tests
                         settings.Set(setting.Split('=')[0] + suffix, setting.Split('=')[1], "");
             }
 
+            // The window of a program started before in this process is not this one.
+            Program.GetField("mf").SetValue(null, null);
             answerer = new Thread(AnswerDialogs) { IsBackground = true };
             answerer.Start();
-            ui = new Thread(() => Program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null));
+            ui = new Thread(() => { try { Program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null); } catch (Exception e) { DBG(e); } });
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             if (!WaitFor(() => Mf != null && Mf._started, 120000))
@@ -104,6 +106,7 @@ namespace TorviNia.Tests
             window = Mf;
         }
 
+        static void DBG(Exception e) { while (e != null) { var ce = e as System.ComponentModel.Composition.CompositionException; if (ce != null) foreach (var er in ce.Errors) { Console.WriteLine("ERR: " + er.Description); DBG(er.Exception); } else Console.WriteLine("DBG " + e); e = e.InnerException; } }
         private static MainWindow Mf
         {
             get { return (MainWindow)Program.GetField("mf").GetValue(null); }
@@ -250,6 +253,12 @@ namespace TorviNia.Tests
         {
             if (ui.IsAlive)
             {
+                // A run still going ends first: its thread reports to the window.
+                if (Controller.RunningProtocol)
+                {
+                    Controller.AbortAction();
+                    WaitFor(() => !Controller.RunningProtocol, 60000);
+                }
                 // Ends the program as a lost connection does: no questions; then the controller is closed.
                 Ui(() =>
                 {

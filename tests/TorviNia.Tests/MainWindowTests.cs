@@ -7,7 +7,7 @@ using Xunit;
 namespace TorviNia.Tests
 {
     /// <summary>The main window on the XFe96 simulator: start-up, status monitoring, controller prompts, Apply and tab changes.</summary>
-    public class MainWindowTests : IClassFixture<OnSimulator>
+    public partial class MainWindowTests : IClassFixture<OnSimulator>
     {
         private readonly App app;
 

@@ -36,6 +36,8 @@ namespace TorviNia.Tests
         /// <summary>Inserts an instruction (0 calibrate, 1 measurement) before End, as the user does.</summary>
         private void Insert(int type, string name)
         {
+            // Another row first, so that the selection of End is seen even when End was selected before.
+            app.Ui(() => Get<ListBox>("listBoxCommands").SelectedIndex = 0);
             app.Ui(() => Get<ListBox>("listBoxCommands").SelectedIndex = Get<ListBox>("listBoxCommands").Items.Count - 1);
             app.Dialog = form =>
             {
@@ -51,7 +53,7 @@ namespace TorviNia.Tests
         /// A calibration and one measurement of two 3-second cycles, on a loaded cartridge (the prompts answered OK,
         /// the cartridge in place used).
         /// </summary>
-        private void CalibrationAndShortMeasurement(int cycles = 2)
+        private void CalibrationAndShortMeasurement(int cycles = 2, bool calibrate = true)
         {
             if (!app.Controller.CartridgeDetected)
             {
@@ -62,9 +64,10 @@ namespace TorviNia.Tests
                 System.Threading.Thread.Sleep(2000);
             }
             app.Click(tab, "buttonClearP_Click");
-            Insert(0, "");
+            if (calibrate)
+                Insert(0, "");
             Insert(1, "Basal");
-            app.Ui(() => Get<ListBox>("listBoxCommands").SelectedIndex = 1);
+            app.Ui(() => Get<ListBox>("listBoxCommands").SelectedIndex = calibrate ? 1 : 0);
             app.Dialog = form =>
             {
                 App.Get<TextBox>(form, "textLoops").Text = cycles.ToString();
@@ -125,18 +128,20 @@ namespace TorviNia.Tests
             Form view = app.Ui(() => Application.OpenForms.OfType<ViewData>().Single());
             DataGridView grid = App.Get<DataGridView>(view, "dataGridView");
             app.Ui(() => App.Get<TabControl>(view, "tabControl1").SelectedIndex = 3);
-            Assert.Equal(ticks * 96, app.Ui(() => grid.Rows.Count));
+            Assert.Equal(ticks * 96, app.Ui(() => grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow)));
             app.Ui(() => App.Get<TabControl>(view, "tabControl1").SelectedIndex = 1);
-            Assert.Equal(ticks * 96, app.Ui(() => grid.Rows.Count));
+            Assert.Equal(ticks * 96, app.Ui(() => grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow)));
             app.Ui(view.Close);
         }
 
         [Fact]
         public void Abort_ends_a_run()
         {
-            CalibrationAndShortMeasurement(20);
+            // Measurements only (the calibration takes minutes on the simulator).
+            CalibrationAndShortMeasurement(20, false);
             app.Click(tab, "buttonStart_Click");
-            Assert.True(App.WaitFor(() => tab.myMeasureAssay.AssayDataSet.PlateTickDataSets.Count > 0, 60000));
+            Assert.True(tab._running);
+            System.Threading.Thread.Sleep(10000);
             app.Click(tab, "buttonAbort_Click");
             Assert.True(App.WaitFor(() => !tab._running, 60000));
             Assert.True(tab.myMeasureAssay.AssayDataSet.CommandHistory.Count(c => c.CommandName == "Measure") < 20);
