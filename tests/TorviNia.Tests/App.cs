@@ -98,7 +98,7 @@ namespace TorviNia.Tests
             Program.GetField("mf").SetValue(null, null);
             answerer = new Thread(AnswerDialogs) { IsBackground = true };
             answerer.Start();
-            ui = new Thread(() => { try { Program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null); } catch (Exception e) { DBG(e); } });
+            ui = new Thread(() => Program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null));
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             if (!WaitFor(() => Mf != null && Mf._started, 120000))
@@ -106,7 +106,6 @@ namespace TorviNia.Tests
             window = Mf;
         }
 
-        static void DBG(Exception e) { while (e != null) { var ce = e as System.ComponentModel.Composition.CompositionException; if (ce != null) foreach (var er in ce.Errors) { Console.WriteLine("ERR: " + er.Description); DBG(er.Exception); } else Console.WriteLine("DBG " + e); e = e.InnerException; } }
         private static MainWindow Mf
         {
             get { return (MainWindow)Program.GetField("mf").GetValue(null); }
