@@ -4,12 +4,9 @@ using System.IO;
 using System.Windows.Forms;
 using System.Linq;
 using System.Text;
-using XFE.Dashboard.Controller;
 using XFE.Infrastructure.Events;
 using XFE.Client.Domain;
 using Microsoft.Practices.ServiceLocation;
-using ControllerBase.Common;
-using Controllers;
 
 namespace TorviNia
 {
@@ -53,7 +50,7 @@ namespace TorviNia
                     MessageBox.Show("Invalid File",
                         "ERROR",
                         System.Windows.Forms.MessageBoxButtons.OK);
-                    Program.mf.SetMonitoringStatus(true, "Instrument is Busy");
+                    Program.mf.PauseMonitoring(false);
                     return;
                 }
 
@@ -65,7 +62,7 @@ namespace TorviNia
                 {
                     reader.Close();
                     reader.Dispose();
-                    Program.mf.SetMonitoringStatus(true, "Instrument is Busy");
+                    Program.mf.PauseMonitoring(false);
                     return;
                 }
 
@@ -122,6 +119,7 @@ namespace TorviNia
                                 MessageBox.Show("Invalid Number Of Columns",
                                     "ERROR",
                                     System.Windows.Forms.MessageBoxButtons.OK);
+                                Program.mf.PauseMonitoring(false);
                                 return;
                             }
 

@@ -13,14 +13,11 @@ using System.Timers;
 
 using XFE.Client.Domain;
 using XFE.Client.Domain.Assay;
-using XFE.Client.Domain.Exceptions;
+using XFE.Client.Domain.Plates;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces;
 using XFE.Infrastructure.Instrument.Controller;
-using XFE.Infrastructure.Sample;
 using XFE.Infrastructure.Interfaces.Services;
-using XFE.Infrastructure.Interfaces.DataProvider;
-using XFE.Client.Domain.Container;
 using XFE.Infrastructure.Update;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
@@ -105,7 +102,7 @@ namespace TorviNia
         Thread _WindowThread;           // Thread running _MessageWindow
 
         public IInstrumentType myInstrument; // From Program.instrument
-        public bool doBackgroundCorrection;
+        public bool doBackgroundCorrection = true;
 
         bool _Monitoring;               // true if instrument status is to be monitored.
         /// <summary>
@@ -697,7 +694,7 @@ namespace TorviNia
 
 
             // Draws the motor lights once at start instead of waiting for the first tick.
-            CheckMotorStatus(MotorAxis.bothMotors);
+            CheckMotorStatus(null);
 
             if (GetController().CartridgeDetected)
             {
@@ -1637,7 +1634,7 @@ namespace TorviNia
                 // The flag is cleared first so the loss is reported once. The reader coming back
                 // is picked up by the next branch on a later tick.
                 _barcodeWasConnected = false;
-                EventAggregator.GetEvent<SystemStatusChangeEvent>().Publish(new SystemStatusChange(SystemStatusChangeEventType.BarCodeReaderDisconnected));
+                EventAggregator.GetEvent<SystemStatusChangeEvent>().Publish(new SystemStatusChange(SystemStatusChangeEventType.Barcode_NotConnected));
                 ClientAttentionRequestedEventArgs e2 = null;
                 e2 = new ClientAttentionRequestedEventArgs(ClientAttentionRequest.BarcodeReaderDisconnected, "The Barcode connection was lost. Please check the connection.", false, false, null);
                 EventAggregator.GetEvent<ClientAttentionRequestedEvent_BG >().Publish(e2);
@@ -1648,7 +1645,7 @@ namespace TorviNia
             else if (GetController().ControllerBarcode.CheckConnection() && _offline == false && _barcodeWasConnected == false)
             {
                 _barcodeWasConnected = true;
-                EventAggregator.GetEvent<SystemStatusChangeEvent>().Publish(new SystemStatusChange(SystemStatusChangeEventType.BarCodeReaderConnected));
+                EventAggregator.GetEvent<SystemStatusChangeEvent>().Publish(new SystemStatusChange(SystemStatusChangeEventType.BarcodeConnected));
                 lightBarcodeStatus.BackColor = Color.Lime;
                 Program.SetText(textBarcodeStatus, "Connected");
                 barcodeTabCtrl.EnableTab(true);
@@ -1816,7 +1813,7 @@ namespace TorviNia
         /// <summary>
         /// 
         /// </summary>
-        public void CheckMotorStatus(MotorAxis Axis = MotorAxis.bothMotors, bool readStatus = true)
+        public void CheckMotorStatus(MotorAxis? Axis = null, bool readStatus = true)
         {
             // Nothing is redrawn while a protocol runs. 96 and 24 well instruments use the lights
             // on this form; the others forward to the status window, and only while it is visible.
@@ -1825,7 +1822,7 @@ namespace TorviNia
                 if ((GetController().ControllerCommunication.NumberOfWells == 96) || (GetController().ControllerCommunication.NumberOfWells == 24))
                 {
                     // Check Z Motor status
-                    if (Axis == MotorAxis.aliquotMotor || Axis == MotorAxis.bothMotors)
+                    if (Axis == MotorAxis.Z || Axis == null)
                     {
                         if (_ZMotorStatus[8])
                         {
@@ -1852,7 +1849,7 @@ namespace TorviNia
                         {
                             // Bit 1 is not read. Index 0, the moving flag, comes from device
                             // status events instead.
-                            byte b = GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.aliquotMotor);
+                            byte b = GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.Z);
 
                             _ZMotorStatus[1] = GetController().ControllerMonitoring.BitStatus(0, b);  // Stopped
                             _ZMotorStatus[2] = GetController().ControllerMonitoring.BitStatus(2, b);  // Home
@@ -1929,7 +1926,7 @@ namespace TorviNia
                     }
 
                     // Check X Motor status
-                    if ((Axis == MotorAxis.trayMotor) || (Axis == MotorAxis.bothMotors))
+                    if ((Axis == MotorAxis.X) || (Axis == null))
                     {
                         if (_XMotorStatus[0])
                         {
@@ -1941,7 +1938,7 @@ namespace TorviNia
                         }
                         if (readStatus == true)
                         {
-                            byte b = GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.trayMotor);
+                            byte b = GetController().ControllerMotor.GetMotorStatusByte(MotorAxis.X);
                             _XMotorStatus[1] = GetController().ControllerMonitoring.BitStatus(0, b);  // Stopped
                             _XMotorStatus[2] = GetController().ControllerMonitoring.BitStatus(2, b);  // Home
                             _XMotorStatus[3] = GetController().ControllerMonitoring.BitStatus(3, b);  // Busy
@@ -2074,6 +2071,15 @@ namespace TorviNia
             // This is called on the threads started by OnClientAttentionRequestedEvent. ShowDialog
             // blocks that thread until the window closes.
             _MessageWindow.ShowDialog();
+            // Windows destroys a thread's windows when the thread ends, and the next ShowDialog makes the window
+            // anew on the thread that shows it. Mono keeps the window tied to the ended thread (the setters'
+            // Invoke then fails or hangs), so a fresh window, carrying DoHomeTray over, takes its place.
+            ActionMessage used = _MessageWindow;
+            ActionMessage next = new ActionMessage();
+            next.DoHomeTray = used.DoHomeTray;
+            next.Init();
+            _MessageWindow = next;
+            used.Dispose();
         }
         private void ButtonMotorStatus_Click(object sender, EventArgs e)
         {
@@ -2207,7 +2213,7 @@ namespace TorviNia
                         {
                             // Moves the tray to the plate pickup position before asking for a
                             // plate.
-                            GetController().ControllerMotor.XMotorPosition = MotorPosition.pickupPlate;
+                            GetController().ControllerMotor.XMotorPosition = MotorPosition.Load;
                             _MessageWindow.SetMessage("Please put a plate with a readable barcode on it.");
                             _MessageWindow.ShowCancelButton(true);
                             _MessageWindow.ShowOKButton(true);
@@ -2372,7 +2378,7 @@ namespace TorviNia
 
                 // Once motion starts, every other X light turns grey and the position shows NA
                 // until motion ends.
-                if (e.Status == DeviceStatus.XMotorInMotion || e.Status == DeviceStatus.XMotorStarted)
+                if (e.Status == DeviceStatusChangeEventType.TrayMovingInactivity || e.Status == DeviceStatusChangeEventType.XMotorStatus_Moving)
                 // Show that motors are moving.
                 {
                     _XMotorStatus[0] = true;
@@ -2387,7 +2393,7 @@ namespace TorviNia
                     lightXInterlock.BackColor = Color.DarkGray;
                     Program.SetText(textXPos, "NA");
                 }
-                else if (e.Status == DeviceStatus.ZMotorInMotion || e.Status == DeviceStatus.ZMotorStarted)
+                else if (e.Status == DeviceStatusChangeEventType.ProbesMovingInactivity || e.Status == DeviceStatusChangeEventType.ZMotorStatus_Moving)
                 {
                     _ZMotorStatus[0] = true;
 
@@ -2404,7 +2410,7 @@ namespace TorviNia
                     Program.SetText(textZPos, "NA");
                     lightZAgitating.BackColor = Color.DarkGray;
                 }
-                else if (e.Status == DeviceStatus.ZYMotorStarted)
+                else if (e.Status == DeviceStatusChangeEventType.Agitating)
                 {
                     // ZYMotorStarted means the Z motor is agitating. X moving is cleared, while Z
                     // moving and agitating (index 8) are set.
@@ -2424,7 +2430,7 @@ namespace TorviNia
                     lightZAgitating.BackColor = Color.Red;
                     _ZMotorStatus[8] = true;
                 }
-                else if (e.Status != DeviceStatus.CartridgeDetected && e.Status != DeviceStatus.CartridgeNotDetected)
+                else if (e.Status != DeviceStatusChangeEventType.Probes_Cartridge_Loaded && e.Status != DeviceStatusChangeEventType.Probes_Cartridge_Unloaded)
                 {
                     // Any status other than the cartridge ones ends motion. The flags are cleared
                     // and the lights redrawn from the bits last read, without querying the
@@ -2432,8 +2438,8 @@ namespace TorviNia
                     _ZMotorStatus[8] = false;
                     _XMotorStatus[0] = false;
                     _ZMotorStatus[0] = false;
-                    CheckMotorStatus(MotorAxis.aliquotMotor, false);
-                    CheckMotorStatus(MotorAxis.trayMotor, false);
+                    CheckMotorStatus(MotorAxis.Z, false);
+                    CheckMotorStatus(MotorAxis.X, false);
                     ShowStopButton(false);
                 }
             }
@@ -2443,14 +2449,14 @@ namespace TorviNia
 
                 // 8 well instruments keep motor state in the status window instead of on this
                 // form.
-                if (e.Status == DeviceStatus.ZMotorInMotion || e.Status == DeviceStatus.ZMotorStarted)
+                if (e.Status == DeviceStatusChangeEventType.ProbesMovingInactivity || e.Status == DeviceStatusChangeEventType.ZMotorStatus_Moving)
                 {
                     ShowStopButton(true);
                     _StatusWindow._ZMotorStatus[0] = true;
                     _StatusWindow.SetMovingZ();
                     Program.SetText(textZPos, "NA");
                 }
-                else if (e.Status == DeviceStatus.ZYMotorStarted)
+                else if (e.Status == DeviceStatusChangeEventType.Agitating)
                 {
 
                     _StatusWindow._ZMotorStatus[0] = true;
@@ -2458,31 +2464,31 @@ namespace TorviNia
                     _StatusWindow.SetAgitatingZ();
                     Program.SetText(textZPos, "NA");
                 }
-                else if (e.Status == DeviceStatus.XMotorInMotion || e.Status == DeviceStatus.XMotorStarted)
+                else if (e.Status == DeviceStatusChangeEventType.TrayMovingInactivity || e.Status == DeviceStatusChangeEventType.XMotorStatus_Moving)
                 {
                     _StatusWindow._XMotorStatus[0] = true;
                     ShowStopButton(true);
                     _StatusWindow.SetMovingX();
                     Program.SetText(textXPos, "NA");
                 }
-                else if (e.Status != DeviceStatus.CartridgeDetected && e.Status != DeviceStatus.CartridgeNotDetected)
+                else if (e.Status != DeviceStatusChangeEventType.Probes_Cartridge_Loaded && e.Status != DeviceStatusChangeEventType.Probes_Cartridge_Unloaded)
                 {
                     _StatusWindow._ZMotorStatus[8] = false;
                     _StatusWindow._XMotorStatus[0] = false;
                     _StatusWindow._ZMotorStatus[0] = false;
-                    CheckMotorStatus(MotorAxis.trayMotor, false);
-                    CheckMotorStatus(MotorAxis.aliquotMotor, false);
+                    CheckMotorStatus(MotorAxis.X, false);
+                    CheckMotorStatus(MotorAxis.Z, false);
                     ShowStopButton(false);
                 }
             }
 
             // Cartridge detection light
-            if (e.Status == DeviceStatus.CartridgeDetected)
+            if (e.Status == DeviceStatusChangeEventType.Probes_Cartridge_Loaded)
             {
                 // Cartridge statuses only change this light and never touch motor state.
                 Program.SetBackcolor(LightCartridge, Color.Lime);
             }
-            else if (e.Status == DeviceStatus.CartridgeNotDetected)
+            else if (e.Status == DeviceStatusChangeEventType.Probes_Cartridge_Unloaded)
             {
                 Program.SetBackcolor(LightCartridge, Color.DarkGray);
             }
@@ -2529,7 +2535,7 @@ namespace TorviNia
                     Id = id,
                     Name = "Microsoft Excel",
                     ContentVersion = new SerializableVersion(2, 0, 0, 0),
-                    Type = ExportType.EXCEL,
+                    Type = ExportType.Excel,
                     Icon = System.IO.Path.Combine(local, "Excel_icon.png"),
                     FileFilter = "Excel|*.xlsx"
                 };
@@ -2543,7 +2549,7 @@ namespace TorviNia
                     Id = id2,
                     Name = "GraphPad Prism",
                     ContentVersion = new SerializableVersion(2, 0, 0, 0),
-                    Type = ExportType.GRAPHPRISM,
+                    Type = ExportType.GraphPadPrism,
                     Icon = System.IO.Path.Combine(local2, "Prism.png"),
                     FileFilter = "GraphPad | *.pzfx"
                 };

@@ -73,7 +73,7 @@ namespace TorviNia
 
         #region Constructor
         /// <summary>
-        /// With _CurrentCommand at -1 the first Fill selects End. The descriptor starts as eXFe96,
+        /// With _CurrentCommand at -1 the first Fill selects End. The descriptor starts as xfe96,
         /// so the first Fill calls SetDescriptor only for a different controller.
         /// </summary>
         public MeasureTabCtrl()
@@ -83,7 +83,7 @@ namespace TorviNia
             _running = false;
             _SaveFileName = "";
             _AbortVisible = false;
-            _CurrentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.eXFe96;
+            _CurrentDescriptor = XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe96;
 
             _CommandPosition = new Dictionary<int, int>();
 
@@ -899,11 +899,11 @@ namespace TorviNia
             Program.mf.ConfigurationService.Set(XFE.Infrastructure.Interfaces.Services.ConfigurationSetting.UseAKOSOxygenAlgorithm, UseAKOS.Checked.ToString(), "");
             if (Program.mf.ConfigurationService.Get<bool>(ConfigurationSetting.UseAKOSOxygenAlgorithm) == false)
             {
-                myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod = XFE.Client.Domain.O2CalculationMethod.O2LEAPAlgorithm;
+                myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod = XFE.Client.Domain.O2CalculationMethod.LE;
             }
             else
             {
-                myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod = XFE.Client.Domain.O2CalculationMethod.O2AKOSAlgorithm;
+                myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod = XFE.Client.Domain.O2CalculationMethod.AKOS;
 
             }
             // The clone is made after the O2 method is set, so the copy carries it. The original
@@ -1076,7 +1076,7 @@ namespace TorviNia
 
         private void buttonBackground_Click(object sender, EventArgs e)
         {
-            BackgroundCorrectionForm BackWnd = new BackgroundCorrectionForm(myMeasureAssay,_doBackgroundCorrection);
+            BackgroundCorrectionForm BackWnd = new BackgroundCorrectionForm(myMeasureAssay, Program.mf.doBackgroundCorrection);
 
             BackWnd.ShowDialog();
             BackWnd.Close();
@@ -1090,7 +1090,7 @@ namespace TorviNia
         private void buttonExport_Click(object sender, EventArgs e)
         {
             SaveFileDialog saveFileDialog1 = new SaveFileDialog();
-            if(myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod == XFE.Client.Domain.O2CalculationMethod.O2LEAPAlgorithm)
+            if(myMeasureAssay.AssayDataSet.O2DataModifiers.O2CalculationMethod == XFE.Client.Domain.O2CalculationMethod.LE)
             {            
                 saveFileDialog1.Filter = "Assay resut files (*.xflr)|*.xflr|Excel files (*.xlsx)|*.xlsx|GraphPad Prism (*.pzfx)|*.pzfx";
             }
@@ -1203,16 +1203,15 @@ namespace TorviNia
         }
 
         /// <summary>
-        /// For these three descriptors it hides the general settings, extends the calibration group
+        /// For these descriptors it hides the general settings, extends the calibration group
         /// 30 px upward, moves label5 under the O2 group, and replaces the per-analyte buttons with
-        /// the single Measurements Settings button. eXF24 also hides pH. The moves are relative and
+        /// the single Measurements Settings button. xfe24 also hides pH. The moves are relative and
         /// are applied again each time this runs for one of these descriptors.
         /// </summary>
         private void SetDescriptor(XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor Descriptor)
         {
-            if (Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.eXF96 ||
-                Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.eXF24 || 
-                Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.eAlreTor)
+            if (Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe96p ||
+                Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe24)
             {
 
                 groupBox3.Visible = false;
@@ -1226,7 +1225,7 @@ namespace TorviNia
                 label5.Width = 173;
                 label5.Height = 34;
 
-                if (Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.eXF24)
+                if (Descriptor == XFE.Infrastructure.Interfaces.Services.InstrumentDescriptor.xfe24)
                 {
                     groupPHCalib.Visible = false;
                 }
@@ -1404,7 +1403,7 @@ namespace TorviNia
                 return;
             }
 
-            if (e.ActionType == XFE.Infrastructure.Events.ControllerActionStatusType.Event)
+            if (e.ActionType == XFE.Infrastructure.Instrument.Controller.ControllerActionStatusType.EndAction)
             {
                 if (string.Equals(e.Description, "RunProtocol"))
                 {
@@ -1455,7 +1454,7 @@ namespace TorviNia
 
             // Progress fills whichever of the text box or the bar the last Notification made
             // visible.
-            if (e.ActionType == XFE.Infrastructure.Events.ControllerActionStatusType.Progress)
+            if (e.ActionType == XFE.Infrastructure.Instrument.Controller.ControllerActionStatusType.ProgressAction)
             {
                 if (textProgress.Visible)
                 {
@@ -1467,7 +1466,7 @@ namespace TorviNia
                 }
                 return;
             }
-            if (e.ActionType == XFE.Infrastructure.Events.ControllerActionStatusType.Notification)
+            if (e.ActionType == XFE.Infrastructure.Instrument.Controller.ControllerActionStatusType.StartAction)
             {
                 Program.SetText(textCurrentAction, e.Description);
                 Program.SetText(textProgress, "");
@@ -1584,16 +1583,16 @@ namespace TorviNia
 
             _LastCommand = e.Instruction;
 
-            if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartProtocol)
+            if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.CalibrateSensors)
             {
                 _CurrentRunningCommand = 0;
             }
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StepCompleted)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.Equilibrate)
             {
                 _CurrentRunningCommand++;
             }
 
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartLoop)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.LoopStart)
             {
                 // The loop origin is kept so that EndLoop can rewind to it for the next cycle. The
                 // +2 steps past the instruction's header and its "Num Cycles" row.
@@ -1609,28 +1608,30 @@ namespace TorviNia
                 }
 
             }
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartMixTime)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.Mix)
             {
                 _CurrentRunningCommand++;
             }
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartWaitTime)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.Wait)
             {
                 _CurrentRunningCommand++;
             }
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartMeasureTime)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.Measure)
             {
                 _CurrentRunningCommand++;
             }
 
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.EndLoop)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.End ||
+                     e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.LoopEnd)
             {
+                // The controller ends each cycle with End (LoopEnd only closes an instruction without cycles).
                 // Rewinding lets the next cycle's phase events walk the same rows again. For
                 // example, with origin 4: StartLoop gives 6, mix 7, wait 8, measure 9, and EndLoop
                 // goes back to 4.
                 _CurrentRunningCommand = _CurrentLoopIndex;
 
             }
-            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.StartPorts)
+            else if (e.ProtocolIndex == XFE.Infrastructure.Events.ProtocolSubInstruction.Inject)
             {
                 _CurrentRunningCommand++;
 

@@ -11,8 +11,6 @@ using Microsoft.Practices.Prism.MefExtensions.Events;
 using Microsoft.Practices.ServiceLocation;
 using TorviNia;
 using XFE.Client.Domain.Assay;
-using XFE.Client.Domain.Assay.Instruments;
-using XFE.Client.Services;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Exceptions;
@@ -21,7 +19,7 @@ using XFE.Infrastructure.Exceptions;
 namespace TorviNia
 {
     [Export(typeof (IModuleHandler))]
-    public class ModuleHandler : IDisposable
+    public class ModuleHandler : IModuleHandler, IDisposable
     {
         private AggregateCatalog catalog = new AggregateCatalog();
 
@@ -90,7 +88,7 @@ namespace TorviNia
                 TraceHelper.WriteError("ModuleHandler.AddCatalogFromPath; Catalog path not found: {0}", assemblyPath);
                 throw new XfeInstallationException(assemblyPath);
             }
-            var assemblyFiles = Directory.GetFiles(assemblyPath, "*.DLL");
+            var assemblyFiles = Directory.GetFiles(assemblyPath, "*.dll");
             foreach (var fileName in assemblyFiles)
             {
                 try

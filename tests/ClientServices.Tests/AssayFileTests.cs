@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
+using XFE.Client.Domain;
 using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Protocol;
 using XFE.Client.Services;

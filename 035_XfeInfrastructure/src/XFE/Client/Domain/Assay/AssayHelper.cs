@@ -19,10 +19,15 @@ namespace XFE.Client.Domain.Assay
         /// <summary>
         /// Drops what a run recorded (ticks, rate spans, command history, analyte calibrations and
         /// calibration temperatures), so a new calibration starts from an empty data set. The
-        /// protocol, plate, cartridge and data modifiers stay.
+        /// protocol, plate, cartridge and data modifiers stay; clearProtocol also drops the instructions, and clearData
+        /// false keeps the data.
         /// </summary>
-        public static void ClearAssay(XfeAssay assay)
+        public static void ClearAssay(XfeAssay assay, bool clearProtocol = false, bool clearData = true)
         {
+            if (clearProtocol)
+                assay.Protocol.Instructions.Clear();
+            if (!clearData)
+                return;
             AssayDataSet data = assay.AssayDataSet;
             data.PlateTickDataSets.Clear();
             data.RateSpans.Clear();
@@ -128,6 +133,29 @@ namespace XFE.Client.Domain.Assay
         public static int ColumnIndexFromWellIndex(XfeAssay assay, int wellIndex)
         {
             return wellIndex % assay.Plate.ColumnCount;
+        }
+
+        /// <summary>Removes the instruction at that (0-based) index; the ones after it move up a position.</summary>
+        public static void RemoveInstruction(XfeAssay assay, int index)
+        {
+            var instructions = assay.Protocol.Instructions;
+            instructions.RemoveAt(index);
+            for (int i = 0; i < instructions.Count; i++)
+                instructions[i].Position = i + 1;
+        }
+
+        /// <summary>
+        /// Adds a group of the wells at those (row-major) indexes; the wells leave the group they were in. The description,
+        /// colour, treatment and conditions are optional.
+        /// </summary>
+        public static WellGroup AddGroup(XfeAssay assay, string name, string description, object color, object treatment,
+            object conditions, List<int> wells)
+        {
+            var group = new WellGroup { GroupName = name, Ordinal = assay.Groups.Count + 1 };
+            assay.Groups.Add(group);
+            foreach (int index in wells)
+                assay.Plate.Wells[index].ParentGroup = group;
+            return group;
         }
 
         /// <summary>The group of the well at that index, or null when it belongs to none.</summary>

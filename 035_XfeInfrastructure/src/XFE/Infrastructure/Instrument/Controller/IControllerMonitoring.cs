@@ -13,6 +13,12 @@ namespace XFE.Infrastructure.Instrument.Controller
 
         bool CoverStatus { get; }
 
+        bool CoverStatus1 { get; }
+
+        bool CoverStatus2 { get; }
+
+        bool StripperStatus { get; }
+
         bool GripperStatus { get; set; }
 
         bool BitStatus(int BitIndex, byte StatusByte);

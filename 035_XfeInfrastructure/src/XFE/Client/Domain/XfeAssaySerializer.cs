@@ -2,8 +2,9 @@ using System;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
+using XFE.Client.Domain.Assay;
 
-namespace XFE.Client.Domain.Assay
+namespace XFE.Client.Domain
 {
     /// <summary>
     /// An assay file: the XfeAssay as JSON. Where a property holds a subtype (a protocol's instructions, a custom
