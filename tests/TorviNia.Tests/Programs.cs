@@ -12,15 +12,4 @@ namespace TorviNia.Tests
             App.Dispose();
         }
     }
-
-    /// <summary>The program started once for a test class: on the XFe8 the instrument stand-in plays.</summary>
-    public sealed class OnXFe8 : IDisposable
-    {
-        internal readonly App App = new App(true);
-
-        public void Dispose()
-        {
-            App.Dispose();
-        }
-    }
 }
