@@ -19,7 +19,7 @@ namespace TorviNia
             InitializeComponent();
             Text = "Run " + mode + " Tests";
             textLoops.Text = "1";
-            _tests = Program.mf.TestServiceProvider.GetAvailableTests(Program.mf.GetController(), true, mode);
+            _tests = Program.mf.TestServiceProvider.GetAvailableTests(Program.mf.GetController(), false, mode);
             foreach (ITestInterface test in _tests)
                 listTests.Items.Add(test.TestName);
             labelStatus.Text = _tests.Count == 0 ? "No " + mode + " test for this instrument." : "";

@@ -238,6 +238,37 @@ namespace TorviNia.Tests
                 .Invoke(owner, new object[] { null, EventArgs.Empty }));
         }
 
+        /// <summary>Opens a dialog with its button; in it the user does what <paramref name="user"/> says, then presses <paramref name="press"/>.</summary>
+        public void Edit(object owner, string handler, Action<Form> user, string press = "buttonOK")
+        {
+            Exception error = null;
+            Dialog = form =>
+            {
+                try
+                {
+                    user(form);
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+                Get<Button>(form, press).PerformClick();
+            };
+            Click(owner, handler);
+            Dialog = null;
+            if (error != null)
+                throw error;
+        }
+
+        /// <summary>The text a dialog's box shows; the user types another.</summary>
+        public static string Swap(Form form, string box, string text)
+        {
+            TextBox t = Get<TextBox>(form, box);
+            string shown = t.Text;
+            t.Text = text;
+            return shown;
+        }
+
         /// <summary>Selects a tab of the main window by its page's name, as a click on it does.</summary>
         public void SelectTab(string page)
         {

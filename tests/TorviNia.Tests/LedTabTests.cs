@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Instrument.Controller;
 using Xunit;
 
@@ -118,6 +119,35 @@ namespace TorviNia.Tests
             string[] lines = File.ReadAllLines(file);
             Assert.StartsWith("Channel Monitoring,", lines[0]);
             Assert.True(lines.Length >= 7, string.Join("\n", lines));
+        }
+
+        [Fact]
+        public void The_EO_tests_dialog_runs_the_providers_EO_tests_and_Abort_stops_them()
+        {
+            var provider = app.Window.TestServiceProvider;
+            var eo = provider.GetAvailableTests(app.Controller, false, "EO");
+            string[] listed = null;
+            bool ran = false;
+            // Run, and Abort once the test has begun (BeginTest clears an earlier abort).
+            app.Edit(tab, "buttonRunTests_Click", f =>
+            {
+                CheckedListBox list = App.Get<CheckedListBox>(f, "listTests");
+                listed = list.Items.Cast<string>().ToArray();
+                list.SetItemChecked(0, true);
+                App.Get<Button>(f, "buttonRun").PerformClick();
+                ran = provider.RunningTests;
+                for (int i = 0; i < 30; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+                App.Get<Button>(f, "buttonAbort").PerformClick();
+            }, "buttonClose");
+            Assert.NotEmpty(eo);
+            Assert.Equal(eo.Select(t => t.TestName), listed);
+            Assert.True(ran);
+            Assert.True(App.WaitFor(() => !provider.RunningTests, 60000));
+            Assert.Equal(TestResult.Aborted, eo[0].CurrentTestResult);
         }
     }
 

@@ -7,7 +7,7 @@ using Xunit;
 namespace TorviNia.Tests
 {
     /// <summary>The Measure tab on the XFe96 simulator: the protocol edited, run, saved, imported and viewed.</summary>
-    public class MeasureTabTests : IClassFixture<OnSimulator>
+    public partial class MeasureTabTests : IClassFixture<OnSimulator>
     {
         private readonly App app;
         private readonly MeasureTabCtrl tab;

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using XFE.Client.Domain;
 using Xunit;
 
 namespace TorviNia.Tests
@@ -17,6 +18,64 @@ namespace TorviNia.Tests
                 Assert.Equal(15, app.Ui(() => app.Control<TabControl>("MainTab").TabCount));
                 app.Operator("door open");
                 Assert.True(App.WaitFor(() => app.Control<Button>("lightDoorStatus").BackColor == Color.Red, 10000));
+            }
+        }
+
+        [Fact]
+        public void The_8_well_motor_led_and_calibration_tabs_reach_the_instrument()
+        {
+            using (var app = new App(true))
+            {
+                // Motor Positions: a move of the tray, and the grippers.
+                app.SelectTab("MotorPositionsTab");
+                var motor = app.Control<MotorTabStressTesterCtrl>("motorTabStressTesterCtrl");
+                string before = app.Operator("state");
+                app.Ui(() => App.Get<ComboBox>(motor, "comboXPositions").SelectedItem = MotorPosition.Barcode);
+                app.Click(motor, "buttonMoveX_Click");
+                Assert.True(App.WaitFor(() => app.Controller.ControllerMotor.XMotorPosition == MotorPosition.Barcode, 30000));
+                Assert.NotEqual(before.Split(' ')[1], app.Operator("state").Split(' ')[1]);
+                bool closed = !app.Controller.ControllerMonitoring.GripperStatus;
+                app.Ui(() => App.Get<CheckBox>(motor, "checkCloseGrippers").Checked = closed);
+                app.Click(motor, "checkCloseGrippers_Click");
+                Assert.Equal(closed, app.Controller.ControllerMonitoring.GripperStatus);
+
+                // LED: a well's LED value and state, all off, the channels read.
+                app.SelectTab("LEDTab");
+                var led = app.Control<LedTabStressTesterCtrl>("ledTabStressTesterCtrl");
+                string analyte = app.Ui(() => (string)App.Get<ComboBox>(led, "comboAnalyte").SelectedItem);
+                app.Ui(() =>
+                {
+                    App.Get<TextBox>(led, "textLEDB").Text = "1234";
+                    App.Get<CheckBox>(led, "checkLEDB").Checked = true;
+                });
+                app.Click(led, "textLEDB_Leave");
+                Assert.Equal(1234, Board.LedValue(app, analyte, 1, 0));
+                Assert.True(Board.LedOn(app, analyte, 1, 0));
+                app.Click(led, "buttonAllOff_Click");
+                Assert.False(Board.LedOn(app, analyte, 1, 0));
+                Assert.False(app.Ui(() => App.Get<CheckBox>(led, "checkLEDB").Checked));
+                app.Click(led, "buttonRead_Click");
+                long low;
+                Assert.True(long.TryParse(app.Ui(() => App.Get<TextBox>(led, "textLowA").Text), out low));
+
+                // Calibration: the O2 offset shown and set by hand; the parameters dialog.
+                app.SelectTab("CalibrationTab");
+                var calibration = app.Control<CalibrationTabStressTesterCtrl>("calibrationTabStressTesterCtrl1");
+                TextBox offset = App.Get<TextBox>(calibration, "textOffsetO2");
+                Assert.Equal(app.Controller.GetCurrentCalibrationValue("O2", "Offset", 0).ToString(), app.Ui(() => offset.Text));
+                app.Ui(() =>
+                {
+                    App.Get<CheckBox>(calibration, "checkAutoOffset").Checked = false;
+                    offset.Text = "1234";
+                });
+                app.Click(calibration, "textOffsetO2_Leave");
+                var eo = app.Controller.ControllerEO;
+                Assert.Equal(1234, eo.GetHighGainOffset(eo.MapBoard("O2"), eo.MapChannelOnBoard("O2", 0)));
+                Assert.Equal(1234, (int)app.Controller.GetCurrentCalibrationValue("O2", "Offset", 0));
+                string target = null;
+                app.Edit(calibration, "buttonCalibParameters_Click", f => target = App.Swap(f, "textO2Target", "16000"));
+                Assert.Equal("15000", target);
+                Assert.Equal(16000, app.Controller.GetLEDTarget("O2"));
             }
         }
     }
