@@ -231,11 +231,13 @@ namespace TorviNia.Tests
             return Get<T>(Window, name);
         }
 
-        /// <summary>Runs an event handler of a control on the UI thread, as a click on its button does.</summary>
-        public void Click(object owner, string handler)
+        /// <summary>Runs an event handler of a control (or of the control it extends) on the UI thread, as a click on its button does.</summary>
+        public void Click(object owner, string handler, object sender = null)
         {
-            Ui(() => owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(owner, new object[] { null, EventArgs.Empty }));
+            MethodInfo method = null;
+            for (Type type = owner.GetType(); method == null; type = type.BaseType)
+                method = type.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+            Ui(() => method.Invoke(owner, new object[] { sender, EventArgs.Empty }));
         }
 
         /// <summary>Opens a dialog with its button; in it the user does what <paramref name="user"/> says, then presses <paramref name="press"/>.</summary>
