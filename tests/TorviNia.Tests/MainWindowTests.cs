@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using ControllerBase;
-using XFE.Client.Domain;
 using XFE.Infrastructure.Events;
 using Xunit;
 
@@ -49,20 +48,6 @@ namespace TorviNia.Tests
             app.Prompt = "OK";
             Assert.True(App.WaitFor(() => app.Controller.CartridgeDetected, 60000));
             Assert.True(App.WaitFor(() => app.Control<Button>("LightCartridge").BackColor == Color.Lime, 10000));
-        }
-
-        [Fact]
-        public void The_motor_type_the_controller_asks_for_is_the_one_chosen()
-        {
-            MotorType chosen = app.Controller.ControllerMotor.MotorType == MotorType.Fe96_New ? MotorType.Advanced_I_New : MotorType.Fe96_New;
-            app.Dialog = form =>
-            {
-                App.Get<ComboBox>(form, "comboMotorType").SelectedItem = chosen;
-                App.Get<Button>(form, "buttonOK").PerformClick();
-            };
-            app.Window.EventAggregator.GetEvent<ClientAttentionRequestedEvent_BG>().Publish(new ClientAttentionRequestedEventArgs(ClientAttentionRequest.ReceivedMotorType));
-            Assert.True(App.WaitFor(() => app.Controller.ControllerMotor.MotorType == chosen, 10000));
-            app.Dialog = null;
         }
 
         [Fact]

@@ -70,7 +70,6 @@ namespace TorviNia.Tests
                 app.Edit(calibration, "buttonCalibParameters_Click", f => target = App.Swap(f, "textO2Target", "16000"));
                 Assert.Equal("15000", target);
                 Assert.Equal(16000, app.Controller.GetLEDTarget("O2"));
-
             }
         }
     }
