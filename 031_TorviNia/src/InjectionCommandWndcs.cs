@@ -47,8 +47,8 @@ namespace TorviNia
             textMeasure.Text = measTime.TotalMinutes.ToString(CultureInfo.CurrentCulture);
             for (int p = 0; p < _portBoxes.Length; p++)
             {
-                _portBoxes[p].Checked = ports.Contains((PortLocations)p);
-                _portBoxes[p].Enabled = !excludedPorts.Contains((PortLocations)p);
+                _portBoxes[p].Checked = ports.Contains(PortLocations.A + p);
+                _portBoxes[p].Enabled = !excludedPorts.Contains(PortLocations.A + p);
             }
         }
 
@@ -63,7 +63,7 @@ namespace TorviNia
             Ports = new List<PortLocations>();
             for (int p = 0; p < _portBoxes.Length; p++)
                 if (_portBoxes[p].Checked)
-                    Ports.Add((PortLocations)p);
+                    Ports.Add(PortLocations.A + p);
             Close();
         }
 

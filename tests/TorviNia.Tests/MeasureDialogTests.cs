@@ -96,7 +96,7 @@ namespace TorviNia.Tests
                 App.Get<Button>(f, "buttonRemove").PerformClick();
             }, "buttonClose");
             Assert.Equal(new[] { "Calibrate", "    Equilibrate", "Inject Oligomycin Ports:  C", "Custom Mine", "    Commands: ", "       Wait 2 min", "End" }, Rows());
-            Assert.Equal(new[] { PortLocations.C }, tab.myMeasureAssay.Protocol.Instructions.OfType<InjectionInstruction>().Single().AssociatedPorts);
+            Assert.Equal("C", string.Join(" ", tab.myMeasureAssay.Protocol.Instructions.OfType<InjectionInstruction>().Single().AssociatedPorts));
 
             // A custom cycle left without commands is removed.
             Modify("Custom", f =>
