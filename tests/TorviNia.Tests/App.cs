@@ -231,11 +231,44 @@ namespace TorviNia.Tests
             return Get<T>(Window, name);
         }
 
-        /// <summary>Runs an event handler of a control on the UI thread, as a click on its button does.</summary>
-        public void Click(object owner, string handler)
+        /// <summary>Runs an event handler of a control (or of the control it extends) on the UI thread, as a click on its button does.</summary>
+        public void Click(object owner, string handler, object sender = null)
         {
-            Ui(() => owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(owner, new object[] { null, EventArgs.Empty }));
+            MethodInfo method = null;
+            for (Type type = owner.GetType(); method == null; type = type.BaseType)
+                method = type.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+            Ui(() => method.Invoke(owner, new object[] { sender, EventArgs.Empty }));
+        }
+
+        /// <summary>Opens a dialog with its button; in it the user does what <paramref name="user"/> says, then presses <paramref name="press"/>.</summary>
+        public void Edit(object owner, string handler, Action<Form> user, string press = "buttonOK")
+        {
+            Exception error = null;
+            Dialog = form =>
+            {
+                try
+                {
+                    user(form);
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+                Get<Button>(form, press).PerformClick();
+            };
+            Click(owner, handler);
+            Dialog = null;
+            if (error != null)
+                throw error;
+        }
+
+        /// <summary>The text a dialog's box shows; the user types another.</summary>
+        public static string Swap(Form form, string box, string text)
+        {
+            TextBox t = Get<TextBox>(form, box);
+            string shown = t.Text;
+            t.Text = text;
+            return shown;
         }
 
         /// <summary>Selects a tab of the main window by its page's name, as a click on it does.</summary>

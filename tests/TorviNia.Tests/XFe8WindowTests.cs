@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using XFE.Client.Domain;
 using Xunit;
 
 namespace TorviNia.Tests
@@ -17,6 +18,58 @@ namespace TorviNia.Tests
                 Assert.Equal(15, app.Ui(() => app.Control<TabControl>("MainTab").TabCount));
                 app.Operator("door open");
                 Assert.True(App.WaitFor(() => app.Control<Button>("lightDoorStatus").BackColor == Color.Red, 10000));
+            }
+        }
+
+        [Fact]
+        public void The_8_well_motor_led_and_calibration_tabs_reach_the_instrument()
+        {
+            using (var app = new App(true))
+            {
+                // Motor Positions: where the tray is, and the grippers. (Not a move: the XFe8 controller's position
+                // table holds 0 for every named position here, so the tab's moves stay at Home.)
+                app.SelectTab("MotorPositionsTab");
+                var motor = app.Control<MotorTabStressTesterCtrl>("motorTabStressTesterCtrl");
+                Assert.StartsWith("Home (0)", app.Ui(() => App.Get<TextBox>(motor, "textXPosition").Text));
+                bool closed = !app.Controller.ControllerMonitoring.GripperStatus;
+                app.Ui(() => App.Get<CheckBox>(motor, "checkCloseGrippers").Checked = closed);
+                app.Click(motor, "checkCloseGrippers_Click");
+                Assert.Equal(closed, app.Controller.ControllerMonitoring.GripperStatus);
+
+                // LED: a well's LED value and state, all off. (Read Channels shows nothing: the XFe8 EO reads no gains.)
+                app.SelectTab("LEDTab");
+                var led = app.Control<LedTabStressTesterCtrl>("ledTabStressTesterCtrl");
+                string analyte = app.Ui(() => (string)App.Get<ComboBox>(led, "comboAnalyte").SelectedItem);
+                app.Ui(() =>
+                {
+                    App.Get<TextBox>(led, "textLEDB").Text = "1234";
+                    App.Get<CheckBox>(led, "checkLEDB").Checked = true;
+                });
+                app.Click(led, "textLEDB_Leave");
+                Assert.Equal(1234, Board.LedValue(app, analyte, 1, 0));
+                Assert.True(Board.LedOn(app, analyte, 1, 0));
+                app.Click(led, "buttonAllOff_Click");
+                Assert.False(Board.LedOn(app, analyte, 1, 0));
+                Assert.False(app.Ui(() => App.Get<CheckBox>(led, "checkLEDB").Checked));
+
+                // Calibration: the O2 offset shown and set by hand; the parameters dialog.
+                app.SelectTab("CalibrationTab");
+                var calibration = app.Control<CalibrationTabStressTesterCtrl>("calibrationTabStressTesterCtrl1");
+                TextBox offset = App.Get<TextBox>(calibration, "textOffsetO2");
+                Assert.Equal(app.Controller.GetCurrentCalibrationValue("O2", "Offset", 0).ToString(), app.Ui(() => offset.Text));
+                app.Ui(() =>
+                {
+                    App.Get<CheckBox>(calibration, "checkAutoOffset").Checked = false;
+                    offset.Text = "1234";
+                });
+                app.Click(calibration, "textOffsetO2_Leave", offset);
+                var eo = app.Controller.ControllerEO;
+                Assert.Equal(1234, eo.GetHighGainOffset(eo.MapBoard("O2"), eo.MapChannelOnBoard("O2", 0)));
+                Assert.Equal(1234, (int)app.Controller.GetCurrentCalibrationValue("O2", "Offset", 0));
+                string target = null;
+                app.Edit(calibration, "buttonCalibParameters_Click", f => target = App.Swap(f, "textO2Target", "16000"));
+                Assert.Equal("15000", target);
+                Assert.Equal(16000, app.Controller.GetLEDTarget("O2"));
             }
         }
     }
