@@ -92,6 +92,11 @@ namespace TorviNia.Tests
                     foreach (var setting in new[] { "DarkTarget=1000", "O2Target=15000", "pHTarget=30000", "MaximumLED=4000",
                         "CalibrationValidityPercentage=10", "CalibrationFinalValidityPercentage=5", "NumCalibrationPoints=1", "InjectSecondsOpen=1" })
                         settings.Set(setting.Split('=')[0] + suffix, setting.Split('=')[1], "");
+                // And the XFe8's calibrated motor positions and currents (the simulator keeps its own).
+                foreach (string setting in ("XLoad=12000 XMeasure=6000 XCalibrate=6000 XBarcode=3000 ZLoad=6000 ZMeasure=13000 " +
+                    "ZCalibrate=13000 ZBarcode=2000 ZStrip=8000 ZInject=9000 ZWait=10000 ZTopMix=11000 ZBottomMix=13000 ZCalibrate2=12000 " +
+                    "XStallCurrent=300 ZStallCurrent=200 XOperationCurrent=600 ZOperationCurrent=500").Split(' '))
+                    settings.Set(setting.Split('=')[0] + "8", setting.Split('=')[1], "");
             }
 
             // The window of a program started before in this process is not this one.

@@ -26,11 +26,15 @@ namespace TorviNia.Tests
         {
             using (var app = new App(true))
             {
-                // Motor Positions: where the tray is, and the grippers. (Not a move: the XFe8 controller's position
-                // table holds 0 for every named position here, so the tab's moves stay at Home.)
+                // Motor Positions: where the tray is, a move to a named position, and the grippers.
                 app.SelectTab("MotorPositionsTab");
                 var motor = app.Control<MotorTabStressTesterCtrl>("motorTabStressTesterCtrl");
-                Assert.StartsWith("Home (0)", app.Ui(() => App.Get<TextBox>(motor, "textXPosition").Text));
+                TextBox x = App.Get<TextBox>(motor, "textXPosition");
+                Assert.StartsWith("Home (0)", app.Ui(() => x.Text));
+                app.Ui(() => App.Get<ComboBox>(motor, "comboXPositions").SelectedItem = MotorPosition.Load);
+                app.Click(motor, "buttonMoveX_Click");
+                Assert.True(App.WaitFor(() => app.Ui(() => x.Text) == "Load (12000)"), app.Ui(() => x.Text));
+                Assert.Contains(" X=12000 ", app.Operator("state"));
                 bool closed = !app.Controller.ControllerMonitoring.GripperStatus;
                 app.Ui(() => App.Get<CheckBox>(motor, "checkCloseGrippers").Checked = closed);
                 app.Click(motor, "checkCloseGrippers_Click");
