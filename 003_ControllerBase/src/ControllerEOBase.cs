@@ -1467,10 +1467,20 @@ namespace ControllerBase
         { return new List<string> { "O2", "pH" }; }
 
         public virtual List<Int64> ReadLowGains(string AnalyteName)
-        { return new List<Int64>(); }
+        {
+            List<Int64> vals = new List<Int64>();
+            for (int i = 0; i < NumChannelsPerAnalyte; i++)
+                vals.Add(GetReferencePINDiodeData(MapBoard(AnalyteName), MapChannelOnBoard(AnalyteName, i)));
+            return vals;
+        }
 
         public virtual List<Int64> ReadHighGains(string AnalyteName)
-        { return new List<Int64>(); }
+        {
+            List<Int64> vals = new List<Int64>();
+            for (int i = 0; i < NumChannelsPerAnalyte; i++)
+                vals.Add(GetHighGainPINDiodeData(MapBoard(AnalyteName), MapChannelOnBoard(AnalyteName, i)));
+            return vals;
+        }
 
         #endregion
     }

@@ -35,6 +35,8 @@ namespace ControllerBase
         const int CloseCountdownSeconds = 30;
 
         readonly Dictionary<MotorPosition, long>[] _positions = { new Dictionary<MotorPosition, long>(), new Dictionary<MotorPosition, long>() };
+        // The named position each axis was last sent to (Home by a home), until it moves again.
+        readonly MotorPosition?[] _sentTo = new MotorPosition?[2];
         readonly Dictionary<MotorPosition, long>[] _offsets = { new Dictionary<MotorPosition, long>(), new Dictionary<MotorPosition, long>() };
         readonly object _doorLock = new object();
         Timer _doorTimer;
@@ -217,9 +219,15 @@ namespace ControllerBase
             return MotorPosition.Unknown;
         }
 
+        /// <summary>The position the axis was last sent to while it stays at its count (positions may share one:
+        /// those never set sit at home), else the first at its count.</summary>
         public MotorPosition GetCurrentPosition(MotorAxis Axis)
         {
-            return ValueToMotorPosition(Axis, GetPositionValue(Axis));
+            long value = GetPositionValue(Axis);
+            MotorPosition? sent = _sentTo[(int)Axis];
+            if (sent.HasValue && MotorPositionToValue(Axis, sent.Value) == value)
+                return sent.Value;
+            return ValueToMotorPosition(Axis, value);
         }
 
         public MotorPosition XMotorPosition
@@ -240,6 +248,7 @@ namespace ControllerBase
             try
             {
                 MotionError = MoveToPosition(Axis, MotorPositionToValue(Axis, Position));
+                _sentTo[(int)Axis] = Position;
             }
             catch
             {
@@ -342,6 +351,7 @@ namespace ControllerBase
         /// <summary>True refuses the move: a stop was asked, or the probes must be homed before the tray moves and could not be.</summary>
         public virtual bool PreMoveAction(MotorAxis Axis, MotorPosition Position, long PositionToGo)
         {
+            _sentTo[(int)Axis] = Position == MotorPosition.Invalid ? (MotorPosition?)null : Position;
             if (ForceStop)
                 return true;
             if (Axis == MotorAxis.X && HomZBeforeMovingX && GetCurrentPosition(MotorAxis.Z) != MotorPosition.Home)

@@ -87,16 +87,16 @@ namespace TorviNia.Tests
                 var settings = services.GetExportedValue<IConfigurationService>();
                 settings.Set(ConfigurationSetting.INSTRUMENT_PORT, port, "");
                 // And the calibration settings of its Config.xml (dark target, LED targets and limits), as the
-                // controller tests set them.
+                // controller tests set them; the XFe8's also its calibrated motor positions and currents, its offset
+                // search range and LED targets its diodes reach (later values replace earlier ones).
                 foreach (string suffix in new[] { "96", "8" })
-                    foreach (var setting in new[] { "DarkTarget=1000", "O2Target=15000", "pHTarget=30000", "MaximumLED=4000",
-                        "CalibrationValidityPercentage=10", "CalibrationFinalValidityPercentage=5", "NumCalibrationPoints=1", "InjectSecondsOpen=1" })
+                    foreach (string setting in ("DarkTarget=1000 O2Target=15000 pHTarget=30000 MaximumLED=4000 CalibrationValidityPercentage=10 " +
+                        "CalibrationFinalValidityPercentage=5 NumCalibrationPoints=1 InjectSecondsOpen=1" + (suffix == "96" ? "" :
+                        " XLoad=12000 XMeasure=6000 XCalibrate=6000 XBarcode=3000 ZLoad=6000 ZMeasure=13000 ZCalibrate=13000 ZBarcode=2000 " +
+                        "ZStrip=8000 ZInject=9000 ZWait=10000 ZTopMix=11000 ZBottomMix=13000 ZCalibrate2=12000 XStallCurrent=300 ZStallCurrent=200 " +
+                        "XOperationCurrent=600 ZOperationCurrent=500 AutozeroMin=40000 AutozeroMax=50000 AutozeroDefault=45000 O2Target=8000 " +
+                        "pHTarget=8000 MaximumLED=10000")).Split(' '))
                         settings.Set(setting.Split('=')[0] + suffix, setting.Split('=')[1], "");
-                // And the XFe8's calibrated motor positions and currents (the simulator keeps its own).
-                foreach (string setting in ("XLoad=12000 XMeasure=6000 XCalibrate=6000 XBarcode=3000 ZLoad=6000 ZMeasure=13000 " +
-                    "ZCalibrate=13000 ZBarcode=2000 ZStrip=8000 ZInject=9000 ZWait=10000 ZTopMix=11000 ZBottomMix=13000 ZCalibrate2=12000 " +
-                    "XStallCurrent=300 ZStallCurrent=200 XOperationCurrent=600 ZOperationCurrent=500").Split(' '))
-                    settings.Set(setting.Split('=')[0] + "8", setting.Split('=')[1], "");
             }
 
             // The window of a program started before in this process is not this one.

@@ -40,7 +40,8 @@ namespace TorviNia.Tests
                 app.Click(motor, "checkCloseGrippers_Click");
                 Assert.Equal(closed, app.Controller.ControllerMonitoring.GripperStatus);
 
-                // LED: a well's LED value and state, all off. (Read Channels shows nothing: the XFe8 EO reads no gains.)
+                // LED: a well's LED value and state, all off; the analyte's channel read (one on the XFe8: its
+                // reference diode at mid-scale, its high-gain diode as the controller reads it).
                 app.SelectTab("LEDTab");
                 var led = app.Control<LedTabStressTesterCtrl>("ledTabStressTesterCtrl");
                 string analyte = app.Ui(() => (string)App.Get<ComboBox>(led, "comboAnalyte").SelectedItem);
@@ -55,6 +56,12 @@ namespace TorviNia.Tests
                 app.Click(led, "buttonAllOff_Click");
                 Assert.False(Board.LedOn(app, analyte, 1, 0));
                 Assert.False(app.Ui(() => App.Get<CheckBox>(led, "checkLEDB").Checked));
+                app.Click(led, "buttonRead_Click");
+                Assert.InRange(long.Parse(app.Ui(() => App.Get<TextBox>(led, "textLowA").Text)), 32700, 32840);
+                var diodes = app.Controller.ControllerEO;
+                long high = diodes.GetHighGainPINDiodeData(diodes.MapBoard(analyte), diodes.MapChannelOnBoard(analyte, 0));
+                Assert.InRange(long.Parse(app.Ui(() => App.Get<TextBox>(led, "textHighA").Text)), high - 10, high + 10);
+                Assert.Equal("", app.Ui(() => App.Get<TextBox>(led, "textHighB").Text));
 
                 // Calibration: the O2 offset shown and set by hand; the parameters dialog.
                 app.SelectTab("CalibrationTab");
@@ -72,8 +79,33 @@ namespace TorviNia.Tests
                 Assert.Equal(1234, (int)app.Controller.GetCurrentCalibrationValue("O2", "Offset", 0));
                 string target = null;
                 app.Edit(calibration, "buttonCalibParameters_Click", f => target = App.Swap(f, "textO2Target", "16000"));
-                Assert.Equal("15000", target);
+                Assert.Equal("8000", target);
                 Assert.Equal(16000, app.Controller.GetLEDTarget("O2"));
+            }
+        }
+        [Fact]
+        public void The_8_well_calibration_loads_the_cartridge_and_runs_to_its_end()
+        {
+            using (var app = new App(true))
+            {
+                app.Operator("cartridge in");
+                app.SelectTab("CalibrationTab");
+                var tab = app.Control<CalibrationTabStressTesterCtrl>("calibrationTabStressTesterCtrl1");
+                app.Answer = (caption, text) => text.Contains("calibration info from the cartridge barcode") ? "No" : "OK";
+                app.Ui(() =>
+                {
+                    App.Get<ComboBox>(tab, "comboCalibrationSelection").SelectedItem = "O2";
+                    App.Get<ComboBox>(tab, "comboThingsSelection").SelectedIndex = 2;
+                    App.Get<CheckBox>(tab, "checkDoPreCalib").Checked = false;
+                });
+                app.Click(tab, "buttonCalibrate_Click_1");
+                Assert.True(App.WaitFor(() => !App.Get<bool>(tab, "_calibrating"), 300000));
+                Assert.True(app.Controller.CartridgeDetected);
+                Assert.Contains("cartridge=head", app.Operator("state"));
+                Assert.True((bool)app.Controller.GetCurrentCalibrationValue("O2", "CalibrationDone", 0));
+                for (int well = 0; well < 8; well++)
+                    Assert.InRange((int)app.Controller.GetCurrentCalibrationValue("O2", "LEDValue", well), 1, 10000);
+                Assert.True(app.Ui(() => App.Get<Button>(tab, "buttonCalibrate").Visible));
             }
         }
     }
