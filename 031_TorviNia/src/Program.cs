@@ -32,8 +32,11 @@ namespace TorviNia
 
         private static void OnUiThread(Control control, Action action)
         {
-            if (control.InvokeRequired)
-                control.Invoke(action);
+            // A control that has no handle yet is set on the main window's thread, so that its handle is made there
+            // (a handle made on an event thread would take its later calls to a thread that pumps no messages).
+            Control owner = control.IsHandleCreated || mf == null || !mf.IsHandleCreated ? control : mf;
+            if (owner.InvokeRequired)
+                owner.Invoke(action);
             else
                 action();
         }

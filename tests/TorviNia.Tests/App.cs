@@ -181,14 +181,15 @@ namespace TorviNia.Tests
         /// <summary>Types the file name into a file dialog, chooses its type and presses Open or Save.</summary>
         private void PickFile(Form dialog)
         {
-            if (FileName == null)
+            // Typed again each time the answerer sees the dialog until it closes: a name typed before the dialog
+            // has filled its boxes is lost.
+            if (FileName == null || !dialog.Visible)
                 return;
             ComboBox[] boxes = dialog.Controls.OfType<ComboBox>().ToArray();
             ComboBox type = boxes.FirstOrDefault(b => b.DropDownStyle == ComboBoxStyle.DropDownList);
             if (FileType > 0 && type != null)
                 type.SelectedIndex = FileType - 1;
             boxes.First(b => b.DropDownStyle == ComboBoxStyle.DropDown).Text = FileName;
-            FileName = null;
             dialog.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
         }
 
@@ -238,6 +239,7 @@ namespace TorviNia.Tests
             for (Type type = owner.GetType(); method == null; type = type.BaseType)
                 method = type.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
             Ui(() => method.Invoke(owner, new object[] { sender, EventArgs.Empty }));
+            FileName = null;
         }
 
         /// <summary>Opens a dialog with its button; in it the user does what <paramref name="user"/> says, then presses <paramref name="press"/>.</summary>
