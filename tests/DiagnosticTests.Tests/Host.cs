@@ -40,6 +40,7 @@ namespace DiagnosticTests.Tests
         public readonly List<TestStatusChange> Status = new List<TestStatusChange>();
         public readonly List<TestProgressChange> Progress = new List<TestProgressChange>();
         public readonly List<TestNeedUserAction> Prompts = new List<TestNeedUserAction>();
+        private readonly List<ClientAttentionRequest> Requests = new List<ClientAttentionRequest>();
         public readonly string Reports = Path.Combine(Path.GetTempPath(), "diagnostic-reports-" + Guid.NewGuid().ToString("N"));
         private readonly ManualResetEvent listCompleted = new ManualResetEvent(false);
 
@@ -75,6 +76,10 @@ namespace DiagnosticTests.Tests
                 foreach (string file in Directory.GetFiles(Path.Combine(Out, folder), "*.dll").Where(f => !Path.GetFileName(f).StartsWith("DocumentFormat")))
                     catalog.Catalogs.Add(new AssemblyCatalog(Assembly.LoadFrom(file)));
 
+            // The calibration settings of an installed instrument (Config.xml): dark target, LED targets and limits.
+            foreach (var setting in new[] { "DarkTarget=1000", "O2Target=15000", "pHTarget=30000", "MaximumLED=4000",
+                "CalibrationValidityPercentage=10", "CalibrationFinalValidityPercentage=5", "NumCalibrationPoints=1", "InjectSecondsOpen=1" })
+                Get<IConfigurationService>().Set(setting.Split('=')[0] + "96", setting.Split('=')[1], "");
             Events = Container.GetExportedValue<IEventAggregator>();
             Locator = Container.GetExportedValue<IAppAndInstrumentLocator>();
             Provider = (TestServiceProvider)Container.GetExportedValue<ITestServiceProvider>();
@@ -84,7 +89,12 @@ namespace DiagnosticTests.Tests
             Events.GetEvent<TestStatusChangedEventBackground>().Subscribe(OnStatus, ThreadOption.PublisherThread, true);
             Events.GetEvent<TestProgressEventBackground>().Subscribe(p => { lock (Progress) Progress.Add(p); }, ThreadOption.PublisherThread, true);
             Events.GetEvent<TestNeedUserActionEvent>().Subscribe(p => new Thread(() => OnPrompt(p)).Start(), ThreadOption.PublisherThread, true);
-            Events.GetEvent<ClientAttentionRequestedEvent_BG>().Subscribe(r => new Thread(() => { Thread.Sleep(100); Controller.ContinueAction(false); }).Start(), ThreadOption.PublisherThread, true);
+            Events.GetEvent<ClientAttentionRequestedEvent_BG>().Subscribe(r =>
+            {
+                lock (Requests)
+                    Requests.Add(r.ClientAttentionRequest);
+                new Thread(() => { Thread.Sleep(100); Controller.ContinueAction(false); }).Start();
+            }, ThreadOption.PublisherThread, true);
 
             Controller.InitController(instrument.CalibrationConfiguration, Get<IConfigurationService>(), Get<IXfeCartridgeService>(), Get<IXfePlateService>(),
                 Get<ICartridgeBarcodeCacheProvider>(), Get<IPlateBarcodeCacheProvider>(), Locator, Get<ICalibrationDataFileManager>(), Events,
@@ -135,12 +145,19 @@ namespace DiagnosticTests.Tests
             return WaitForList();
         }
 
-        public int WaitForList(int seconds = 120)
+        public int WaitForList(int seconds = 400)
         {
             if (!listCompleted.WaitOne(TimeSpan.FromSeconds(seconds)))
                 throw new TimeoutException("The test list did not complete.");
             lock (Status)
                 return Status.Last(s => s.Status == TestStatusChangeEventType.TestListCompleted).Value;
+        }
+
+        /// <summary>Whether the controller has asked the user for that.</summary>
+        public bool Seen(ClientAttentionRequest request)
+        {
+            lock (Requests)
+                return Requests.Contains(request);
         }
 
         /// <summary>Waits until a test has published that status.</summary>

@@ -129,17 +129,20 @@ namespace DiagnosticTests.Tests
         }
 
         [Fact]
-        public void ProbesCleanerStopsWhenAborted()
+        public void ProbesCleanerRefusesACellPlateAndStopsWhenAborted()
         {
             using (var host = new Host())
             {
                 ITestInterface test = host.Test("ProbesCleaner");
                 host.Provider.StartMultipleTest(host.Controller, new List<ITestInterface> { test });
-                // The simulated reader decodes no cleaning plate, so the cleaner keeps asking for one until aborted.
-                host.WaitFor(test, TestStatusChangeEventType.TestStatusRunning);
-                System.Threading.Thread.Sleep(2000);
+                // The simulated reader decodes only a cell plate (type V), which the cleaner refuses; it keeps asking
+                // for a cleaning plate until aborted.
+                DateTime end = DateTime.Now.AddSeconds(60);
+                while (!host.Seen(ClientAttentionRequest.PlateNotSupported) && DateTime.Now < end)
+                    System.Threading.Thread.Sleep(50);
                 host.Provider.AbortMultipleTest(false);
                 Assert.Equal(1, host.WaitForList());
+                Assert.True(host.Seen(ClientAttentionRequest.PlateNotSupported));
                 Assert.Equal(TestResult.Aborted, test.CurrentTestResult);
             }
         }
@@ -157,29 +160,32 @@ namespace DiagnosticTests.Tests
         }
 
         [Fact]
-        public void NoiseTestAbortsWhenTheCalibrationFails()
+        public void NoiseTestPassesWhenNoDarkChannelIsNoisierThanItsLimit()
         {
             using (var host = new Host())
             {
                 var test = host.Test("NoiseTest");
                 ((XFETestBase)test).MinimumConnectionTime = TimeSpan.Zero;
+                test.InitializeTest(host.Controller, false);
+                Assert.True(test.ModifyParameter("NumSamples", 50) && test.ModifyParameter("TimeInterval", 30));
                 host.Run(test);
-                // The simulator's autozero does not succeed.
-                Assert.Equal(TestResult.Aborted, test.CurrentTestResult);
-                Assert.Equal("Exception was thrown during calibration", test.TestResultDescription);
+                Assert.Equal(TestResult.Passed, test.CurrentTestResult);
+                Assert.Equal("PASSED", Cell(host.ReportOf(test), "FINAL_RESULT"));
             }
         }
 
         [Fact]
-        public void LightLeakTestAbortsWhenTheCalibrationFails()
+        public void LightLeakTestPassesWhenEveryWellReadsNearTheAverage()
         {
             using (var host = new Host())
             {
                 var test = host.Test("LightLeakTest");
                 ((XFETestBase)test).MinimumConnectionTime = TimeSpan.Zero;
+                test.InitializeTest(host.Controller, false);
+                Assert.True(test.ModifyParameter("NumPoints", 1));
                 host.Run(test);
-                Assert.Equal(TestResult.Aborted, test.CurrentTestResult);
-                Assert.Equal("ABORTED", Cell(host.ReportOf(test), "FINAL_RESULT"));
+                Assert.Equal(TestResult.Passed, test.CurrentTestResult);
+                Assert.Equal("PASSED", Cell(host.ReportOf(test), "FINAL_RESULT"));
             }
         }
 
@@ -189,7 +195,13 @@ namespace DiagnosticTests.Tests
             using (var host = new Host())
             {
                 ITestInterface test = host.Test("GainTest");
+                test.InitializeTest(host.Controller, false);
+                // No calibration target: the protocol runs (mix, wait, injection of A and B) but measures no level.
+                foreach (string target in new[] { "CalibrationTarget1", "CalibrationTarget2", "CalibrationTarget3" })
+                    Assert.True(test.ModifyParameter(target, 0));
+                Assert.True(test.ModifyParameter("Mix1Time", 0.0) && test.ModifyParameter("Mix2Time", 0.0));
                 host.Run(test);
+                Assert.True(host.Seen(ClientAttentionRequest.AssayEndedWithSuccess));
                 Assert.Equal(TestResult.Aborted, test.CurrentTestResult);
                 Assert.Equal("pH", Cell(host.ReportOf(test), "ANALYTE"));
             }
