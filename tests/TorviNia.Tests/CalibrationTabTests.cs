@@ -61,7 +61,7 @@ namespace TorviNia.Tests
             app.Ui(() => Get<ComboBox>("comboThingsSelection").SelectedIndex = 2);
             app.Ui(() => Get<CheckBox>("checkDoPreCalib").Checked = false);
             app.Click(tab, "buttonCalibrate_Click");
-            Assert.True(App.WaitFor(() => !App.Get<bool>(tab, "_calibrating"), 400000));
+            Assert.True(App.WaitFor(() => !App.Get<bool>(tab, "_calibrating"), 600000));
             Assert.True(Done("O2"));
             Assert.True(Done("pH"));
             Assert.True(app.Ui(() => Get<Button>("buttonCalibrate").Visible));

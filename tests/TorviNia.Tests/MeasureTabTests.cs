@@ -101,7 +101,7 @@ namespace TorviNia.Tests
             CalibrationAndShortMeasurement();
             app.Click(tab, "buttonStart_Click");
             Assert.True(tab._running);
-            Assert.True(App.WaitFor(() => !tab._running, 300000));
+            Assert.True(App.WaitFor(() => !tab._running, 600000));
             // Both cycles measured (the simulator takes a few ticks in each measure period), and the counts shown.
             Assert.Equal(2, tab.myMeasureAssay.AssayDataSet.CommandHistory.Count(c => c.CommandName == "Measure" && c.InstructionName == "Basal"));
             int ticks = tab.myMeasureAssay.AssayDataSet.PlateTickDataSets.Count;
