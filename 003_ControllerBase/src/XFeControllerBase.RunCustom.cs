@@ -9,8 +9,9 @@ namespace ControllerBase
     {
         /// <summary>
         /// Runs a custom cycle: its commands in list order, each for its duration in whole seconds (mix, wait,
-        /// measure), calculations through RunDeviceCommand. As in RunMeasure, the assay header goes out and the barcode usage
-        /// is counted before the run's first measurement.
+        /// measure), calculations through RunDeviceCommand, an interrupt (the plate swapped for a hydration plate and
+        /// returned) through RunInterrupt. As in RunMeasure, the assay header goes out and the barcode usage is counted
+        /// before the run's first measurement.
         /// </summary>
         public virtual void RunCustom(int CommandIndex, CustomCycleInstruction instruction, ref bool IncreaseUsage, ref bool FirstMeasure, IList<string> AnalytesSet = null)
         {
@@ -38,6 +39,8 @@ namespace ControllerBase
                 }
                 else if (command is CalculationCommand)
                     RunDeviceCommand((CalculationCommand)command);
+                else if (command is InterruptCommand)
+                    RunInterrupt(CommandIndex, ((InterruptCommand)command).DisableAutomaticDoorClosing);
             }
         }
     }

@@ -875,11 +875,11 @@ namespace TorviNia
             // light from _ZMotorStatus[8].
             if (Status)
             {
-                lightZAgitating.BackColor = Color.Red;
+                Program.SetBackcolor(lightZAgitating, Color.Red);
             }
             else
             {
-                lightZAgitating.BackColor = Color.DarkGray;
+                Program.SetBackcolor(lightZAgitating, Color.DarkGray);
             }
         }
 
@@ -1411,21 +1411,21 @@ namespace TorviNia
             if (GetController().ControllerCommunication.Connected)
             {
                 Program.SetText(textInstrumentStatus, "Connected (" + GetController().ControllerCommunication.PortName + ")");
-                lightInstrumentStatus.BackColor = Color.Lime;
+                Program.SetBackcolor(lightInstrumentStatus, Color.Lime);
             }
             else
             {
-                lightInstrumentStatus.BackColor = Color.Red;
+                Program.SetBackcolor(lightInstrumentStatus, Color.Red);
             }
 
             if (GetController().ControllerBarcode.Connected)
             {
-                lightBarcodeStatus.BackColor = Color.Lime;
+                Program.SetBackcolor(lightBarcodeStatus, Color.Lime);
                 Program.SetText(textBarcodeStatus, "Connected");
             }
             else
             {
-                lightBarcodeStatus.BackColor = Color.Red;
+                Program.SetBackcolor(lightBarcodeStatus, Color.Red);
                 Program.SetText(textBarcodeStatus, "----");
             }
             _Busy = false;
@@ -1618,7 +1618,7 @@ namespace TorviNia
                 // reported only once.
                 _offline = true;
                 _SpecialClose = true;
-                MessageBox.Show("Connection was lost with the instrument. Please check the cable and start the utility again.");
+                DialogService.OnMainThread(() => MessageBox.Show("Connection was lost with the instrument. Please check the cable and start the utility again."));
                 Program.ForceClose(textInstrumentStatus);
             }
             else if (GetController().ControllerCommunication.CheckConnection() && _offline)
@@ -1638,7 +1638,7 @@ namespace TorviNia
                 ClientAttentionRequestedEventArgs e2 = null;
                 e2 = new ClientAttentionRequestedEventArgs(ClientAttentionRequest.BarcodeReaderDisconnected, "The Barcode connection was lost. Please check the connection.", false, false, null);
                 EventAggregator.GetEvent<ClientAttentionRequestedEvent_BG >().Publish(e2);
-                lightBarcodeStatus.BackColor = Color.Red;
+                Program.SetBackcolor(lightBarcodeStatus, Color.Red);
                 Program.SetText(textBarcodeStatus, "----");
                 barcodeTabCtrl.EnableTab(false);
             }
@@ -1646,7 +1646,7 @@ namespace TorviNia
             {
                 _barcodeWasConnected = true;
                 EventAggregator.GetEvent<SystemStatusChangeEvent>().Publish(new SystemStatusChange(SystemStatusChangeEventType.BarcodeConnected));
-                lightBarcodeStatus.BackColor = Color.Lime;
+                Program.SetBackcolor(lightBarcodeStatus, Color.Lime);
                 Program.SetText(textBarcodeStatus, "Connected");
                 barcodeTabCtrl.EnableTab(true);
             }
@@ -1671,11 +1671,11 @@ namespace TorviNia
                         _DoorStatus = status;
                         if (status)
                         {
-                            lightDoorStatus.BackColor = Color.Red;
+                            Program.SetBackcolor(lightDoorStatus, Color.Red);
                         }
                         else
                         {
-                            lightDoorStatus.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightDoorStatus, Color.DarkGray);
                         }
                     }
                     status = GetController().ControllerMonitoring.CoverStatus1;
@@ -1684,11 +1684,11 @@ namespace TorviNia
                         _CoverStatus[0] = status;
                         if (status)
                         {
-                            lightCoverStatus1.BackColor = Color.Red;
+                            Program.SetBackcolor(lightCoverStatus1, Color.Red);
                         }
                         else
                         {
-                            lightCoverStatus1.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightCoverStatus1, Color.DarkGray);
                         }
                     }
                     status = GetController().ControllerMonitoring.CoverStatus2;
@@ -1697,11 +1697,11 @@ namespace TorviNia
                         _CoverStatus[1] = status;
                         if (status)
                         {
-                            lightCoverStatus2.BackColor = Color.Red;
+                            Program.SetBackcolor(lightCoverStatus2, Color.Red);
                         }
                         else
                         {
-                            lightCoverStatus2.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightCoverStatus2, Color.DarkGray);
                         }
                     }
 
@@ -1715,11 +1715,11 @@ namespace TorviNia
                             _GripperStatus[0] = status;
                             if (status)
                             {
-                                lightGripper1.BackColor = Color.Lime;
+                                Program.SetBackcolor(lightGripper1, Color.Lime);
                             }
                             else
                             {
-                                lightGripper1.BackColor = Color.DarkGray;
+                                Program.SetBackcolor(lightGripper1, Color.DarkGray);
                             }
                         }
                         //     Sensor #2
@@ -1729,11 +1729,11 @@ namespace TorviNia
                             _GripperStatus[1] = status;
                             if (status)
                             {
-                                lightGripper2.BackColor = Color.Lime;
+                                Program.SetBackcolor(lightGripper2, Color.Lime);
                             }
                             else
                             {
-                                lightGripper2.BackColor = Color.DarkGray;
+                                Program.SetBackcolor(lightGripper2, Color.DarkGray);
                             }
                         }
 
@@ -1751,11 +1751,11 @@ namespace TorviNia
                             _OverTempStatus[0] = status;
                             if (status)
                             {
-                                lightTrayStatus.BackColor = Color.Red;
+                                Program.SetBackcolor(lightTrayStatus, Color.Red);
                             }
                             else
                             {
-                                lightTrayStatus.BackColor = Color.DarkGray;
+                                Program.SetBackcolor(lightTrayStatus, Color.DarkGray);
                             }
                         }
                         status = (bool)GetController().ControllerTemperature.GetSpecialProperty("EnvOverTemp");
@@ -1764,11 +1764,11 @@ namespace TorviNia
                             _OverTempStatus[1] = status;
                             if (status)
                             {
-                                lightEnvWarning.BackColor = Color.Red;
+                                Program.SetBackcolor(lightEnvWarning, Color.Red);
                             }
                             else
                             {
-                                lightEnvWarning.BackColor = Color.DarkGray;
+                                Program.SetBackcolor(lightEnvWarning, Color.DarkGray);
                             }
                         }
                         status = (bool)GetController().ControllerTemperature.GetSpecialProperty("PlenumOverTemp");
@@ -1777,11 +1777,11 @@ namespace TorviNia
                             _OverTempStatus[2] = status;
                             if (status)
                             {
-                                lightPlenumWarning.BackColor = Color.Red;
+                                Program.SetBackcolor(lightPlenumWarning, Color.Red);
                             }
                             else
                             {
-                                lightPlenumWarning.BackColor = Color.DarkGray;
+                                Program.SetBackcolor(lightPlenumWarning, Color.DarkGray);
                             }
                         }
                     }
@@ -1826,20 +1826,20 @@ namespace TorviNia
                     {
                         if (_ZMotorStatus[8])
                         {
-                            lightZAgitating.BackColor = Color.Red;
+                            Program.SetBackcolor(lightZAgitating, Color.Red);
                         }
                         else
                         {
-                            lightZAgitating.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightZAgitating, Color.DarkGray);
                         }
 
                         if (_ZMotorStatus[0])
                         {
-                            lightZMoving.BackColor = Color.Red;
+                            Program.SetBackcolor(lightZMoving, Color.Red);
                         }
                         else
                         {
-                            lightZMoving.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightZMoving, Color.DarkGray);
                         }
 
 
@@ -1862,65 +1862,65 @@ namespace TorviNia
 
                         if (_ZMotorStatus[1])
                         {
-                            lightZStopped.BackColor = Color.Red;
+                            Program.SetBackcolor(lightZStopped, Color.Red);
                         }
                         else
                         {
-                            lightZStopped.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightZStopped, Color.DarkGray);
                         }
 
                         if (_ZMotorStatus[2])
                         {
-                            lightZHome.BackColor = Color.Red;
+                            Program.SetBackcolor(lightZHome, Color.Red);
                         }
                         else
                         {
-                            lightZHome.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightZHome, Color.DarkGray);
                         }
 
                         if (_ZMotorStatus[3])
                         {
-                            lightZBusy.BackColor = Color.Red;
+                            Program.SetBackcolor(lightZBusy, Color.Red);
                         }
                         else
                         {
-                            lightZBusy.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightZBusy, Color.DarkGray);
                         }
 
                         if (_ZMotorStatus[4])
                         {
-                            lightZVPos.BackColor = Color.Red;
+                            Program.SetBackcolor(lightZVPos, Color.Red);
                         }
                         else
                         {
-                            lightZVPos.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightZVPos, Color.DarkGray);
                         }
 
                         if (_ZMotorStatus[5])
                         {
-                            lightZError.BackColor = Color.Red;
+                            Program.SetBackcolor(lightZError, Color.Red);
                         }
                         else
                         {
-                            lightZError.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightZError, Color.DarkGray);
                         }
 
                         if (_ZMotorStatus[6])
                         {
-                            lightZStalled.BackColor = Color.Red;
+                            Program.SetBackcolor(lightZStalled, Color.Red);
                         }
                         else
                         {
-                            lightZStalled.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightZStalled, Color.DarkGray);
                         }
 
                         if (_ZMotorStatus[7])
                         {
-                            lightZInterlock.BackColor = Color.Red;
+                            Program.SetBackcolor(lightZInterlock, Color.Red);
                         }
                         else
                         {
-                            lightZInterlock.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightZInterlock, Color.DarkGray);
                         }
 
                     }
@@ -1930,11 +1930,11 @@ namespace TorviNia
                     {
                         if (_XMotorStatus[0])
                         {
-                            lightXMoving.BackColor = Color.Red;
+                            Program.SetBackcolor(lightXMoving, Color.Red);
                         }
                         else
                         {
-                            lightXMoving.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightXMoving, Color.DarkGray);
                         }
                         if (readStatus == true)
                         {
@@ -1950,59 +1950,59 @@ namespace TorviNia
 
                         if (_XMotorStatus[1])
                         {
-                            lightXStopped.BackColor = Color.Red;
+                            Program.SetBackcolor(lightXStopped, Color.Red);
                         }
                         else
                         {
-                            lightXStopped.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightXStopped, Color.DarkGray);
                         }
                         if (_XMotorStatus[2])
                         {
-                            lightXHome.BackColor = Color.Red;
+                            Program.SetBackcolor(lightXHome, Color.Red);
                         }
                         else
                         {
-                            lightXHome.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightXHome, Color.DarkGray);
                         }
                         if (_XMotorStatus[3])
                         {
-                            lightXBusy.BackColor = Color.Red;
+                            Program.SetBackcolor(lightXBusy, Color.Red);
                         }
                         else
                         {
-                            lightXBusy.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightXBusy, Color.DarkGray);
                         }
                         if (_XMotorStatus[4])
                         {
-                            lightXVPos.BackColor = Color.Red;
+                            Program.SetBackcolor(lightXVPos, Color.Red);
                         }
                         else
                         {
-                            lightXVPos.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightXVPos, Color.DarkGray);
                         }
                         if (_XMotorStatus[5])
                         {
-                            lightXError.BackColor = Color.Red;
+                            Program.SetBackcolor(lightXError, Color.Red);
                         }
                         else
                         {
-                            lightXError.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightXError, Color.DarkGray);
                         }
                         if (_XMotorStatus[6])
                         {
-                            lightXStalled.BackColor = Color.Red;
+                            Program.SetBackcolor(lightXStalled, Color.Red);
                         }
                         else
                         {
-                            lightXStalled.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightXStalled, Color.DarkGray);
                         }
                         if (_XMotorStatus[7])
                         {
-                            lightXInterlock.BackColor = Color.Red;
+                            Program.SetBackcolor(lightXInterlock, Color.Red);
                         }
                         else
                         {
-                            lightXInterlock.BackColor = Color.DarkGray;
+                            Program.SetBackcolor(lightXInterlock, Color.DarkGray);
                         }
                     }
 
@@ -2068,18 +2068,23 @@ namespace TorviNia
         /// </summary>
         private void ShowMessageWindow()
         {
-            // This is called on the threads started by OnClientAttentionRequestedEvent. ShowDialog
-            // blocks that thread until the window closes.
-            _MessageWindow.ShowDialog();
-            // Windows destroys a thread's windows when the thread ends, and the next ShowDialog makes the window
-            // anew on the thread that shows it. Mono keeps the window tied to the ended thread (the setters'
-            // Invoke then fails or hangs), so a fresh window, carrying DoHomeTray over, takes its place.
-            ActionMessage used = _MessageWindow;
-            ActionMessage next = new ActionMessage();
-            next.DoHomeTray = used.DoHomeTray;
-            next.Init();
-            _MessageWindow = next;
-            used.Dispose();
+            // This is called on the threads started by OnClientAttentionRequestedEvent, and blocks that thread until
+            // the window is hidden. Windows makes a dialog shown on this thread modal to this thread's windows only;
+            // Mono's ShowDialog disables every open form from here, the main window too, while the main window's
+            // thread draws it, and its message loop then fails. So the main window's thread shows the window.
+            try
+            {
+                Invoke(new Action(_MessageWindow.Show));
+            }
+            catch (InvalidOperationException)
+            {
+                // The main window has closed: the program is ending.
+                return;
+            }
+            while (_MessageWindow.Visible)
+            {
+                Thread.Sleep(100);
+            }
         }
         private void ButtonMotorStatus_Click(object sender, EventArgs e)
         {
@@ -2383,14 +2388,14 @@ namespace TorviNia
                 {
                     _XMotorStatus[0] = true;
                     ShowStopButton(true);
-                    lightXMoving.BackColor = Color.Red;
-                    lightXStopped.BackColor = Color.DarkGray;
-                    lightXHome.BackColor = Color.DarkGray;
-                    lightXBusy.BackColor = Color.DarkGray;
-                    lightXVPos.BackColor = Color.DarkGray;
-                    lightXError.BackColor = Color.DarkGray;
-                    lightXStalled.BackColor = Color.DarkGray;
-                    lightXInterlock.BackColor = Color.DarkGray;
+                    Program.SetBackcolor(lightXMoving, Color.Red);
+                    Program.SetBackcolor(lightXStopped, Color.DarkGray);
+                    Program.SetBackcolor(lightXHome, Color.DarkGray);
+                    Program.SetBackcolor(lightXBusy, Color.DarkGray);
+                    Program.SetBackcolor(lightXVPos, Color.DarkGray);
+                    Program.SetBackcolor(lightXError, Color.DarkGray);
+                    Program.SetBackcolor(lightXStalled, Color.DarkGray);
+                    Program.SetBackcolor(lightXInterlock, Color.DarkGray);
                     Program.SetText(textXPos, "NA");
                 }
                 else if (e.Status == DeviceStatusChangeEventType.ProbesMovingInactivity || e.Status == DeviceStatusChangeEventType.ZMotorStatus_Moving)
@@ -2399,16 +2404,16 @@ namespace TorviNia
 
                     ShowStopButton(true);
 
-                    lightZMoving.BackColor = Color.Red;
-                    lightZStopped.BackColor = Color.DarkGray;
-                    lightZHome.BackColor = Color.DarkGray;
-                    lightZBusy.BackColor = Color.DarkGray;
-                    lightZVPos.BackColor = Color.DarkGray;
-                    lightZError.BackColor = Color.DarkGray;
-                    lightZStalled.BackColor = Color.DarkGray;
-                    lightZInterlock.BackColor = Color.DarkGray;
+                    Program.SetBackcolor(lightZMoving, Color.Red);
+                    Program.SetBackcolor(lightZStopped, Color.DarkGray);
+                    Program.SetBackcolor(lightZHome, Color.DarkGray);
+                    Program.SetBackcolor(lightZBusy, Color.DarkGray);
+                    Program.SetBackcolor(lightZVPos, Color.DarkGray);
+                    Program.SetBackcolor(lightZError, Color.DarkGray);
+                    Program.SetBackcolor(lightZStalled, Color.DarkGray);
+                    Program.SetBackcolor(lightZInterlock, Color.DarkGray);
                     Program.SetText(textZPos, "NA");
-                    lightZAgitating.BackColor = Color.DarkGray;
+                    Program.SetBackcolor(lightZAgitating, Color.DarkGray);
                 }
                 else if (e.Status == DeviceStatusChangeEventType.Agitating)
                 {
@@ -2418,16 +2423,16 @@ namespace TorviNia
 
                     _ZMotorStatus[0] = true;   // Signal Z motor (SplitMixDispense signals to monitor X & Z from a stopped state).
                     ShowStopButton(true);
-                    lightZMoving.BackColor = Color.Red;
-                    lightZStopped.BackColor = Color.DarkGray;
-                    lightZHome.BackColor = Color.DarkGray;
-                    lightZBusy.BackColor = Color.DarkGray;
-                    lightZVPos.BackColor = Color.DarkGray;
-                    lightZError.BackColor = Color.DarkGray;
-                    lightZStalled.BackColor = Color.DarkGray;
-                    lightZInterlock.BackColor = Color.DarkGray;
+                    Program.SetBackcolor(lightZMoving, Color.Red);
+                    Program.SetBackcolor(lightZStopped, Color.DarkGray);
+                    Program.SetBackcolor(lightZHome, Color.DarkGray);
+                    Program.SetBackcolor(lightZBusy, Color.DarkGray);
+                    Program.SetBackcolor(lightZVPos, Color.DarkGray);
+                    Program.SetBackcolor(lightZError, Color.DarkGray);
+                    Program.SetBackcolor(lightZStalled, Color.DarkGray);
+                    Program.SetBackcolor(lightZInterlock, Color.DarkGray);
                     Program.SetText(textZPos, "NA");
-                    lightZAgitating.BackColor = Color.Red;
+                    Program.SetBackcolor(lightZAgitating, Color.Red);
                     _ZMotorStatus[8] = true;
                 }
                 else if (e.Status != DeviceStatusChangeEventType.Probes_Cartridge_Loaded && e.Status != DeviceStatusChangeEventType.Probes_Cartridge_Unloaded)

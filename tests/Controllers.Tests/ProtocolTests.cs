@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using XFE.Client.Domain.Assay;
 using XFE.Client.Domain.Assay.Protocol;
+using XFE.Client.Domain.Assay.Protocol.Commands;
 using XFE.Infrastructure.Events;
 using Xunit;
 
@@ -41,6 +42,31 @@ namespace Controllers.Tests
                 Assert.Equal(3, host.Ticks.Count);
                 Assert.All(host.Ticks, t => Assert.True(t.FirstTick && !t.CalibrationTick));
                 Assert.Equal(96, assay.AssayDataSet.PlateTickDataSets[2].AnalyteDataSetsByAnalyteName["O2"].CorrectedEmissionValues.Count);
+            }
+        }
+
+        [Fact]
+        public void InterruptInACustomCycleSwapsThePlateAndResumes()
+        {
+            using (var host = new SimulatorHost())
+            {
+                host.Controller.Connect(host.Instrument);
+                host.Controller.CurrentAssay = host.Instrument.CreateAssay();
+                var pause = new CustomCycleInstruction { Position = 2 };
+                pause.InstrumentCommands.Add(new InterruptCommand());
+                var protocol = new List<object>
+                {
+                    new CalibrationInstruction { Position = 1, InstructionName = "Calibrate", SkipPrecalibration = true, LoadPlateAfterCalibration = true },
+                    pause,
+                    new MeasurementInstruction { Position = 3, InstructionName = "Basal", LoopCount = 1, MixTime = TimeSpan.FromSeconds(1), MeasureTime = TimeSpan.FromSeconds(1) },
+                };
+                host.Controller.DoProtocol(protocol, true, null, false);
+
+                Assert.True(host.Asked(ClientAttentionRequest.AssayComplete));
+                lock (host.Requests)
+                    Assert.Equal(new[] { ClientAttentionRequest.WaitForPlateRemoval, ClientAttentionRequest.HydrationPlateRequest,
+                        ClientAttentionRequest.AssayResumeRequest, ClientAttentionRequest.PlateLoadRequest },
+                        host.Requests.SkipWhile(r => r != ClientAttentionRequest.WaitForPlateRemoval).Take(4).ToArray());
             }
         }
     }

@@ -299,10 +299,16 @@ namespace TorviNia.Tests
                     WaitFor(() => !Controller.RunningProtocol, 60000);
                 }
                 // Ends the program as a lost connection does: no questions; then the controller is closed.
+                // Its status timer and its other windows (the prompt, the status window) go with it, as with the
+                // program's process: the next program started in this process must not find them, tied to this
+                // program's ended thread (the timer would report the closed controller as a lost connection).
+                Get<System.Timers.Timer>(Window, "statusTimer")?.Dispose();
                 Ui(() =>
                 {
                     Window._SpecialClose = true;
                     Window.Close();
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                        form.Dispose();
                 });
                 ui.Join(30000);
                 Controller.Close();
