@@ -16,53 +16,53 @@ namespace TorviNia
     {
         public void Show(string title, string message, MessageBoxButton buttons, MessageBoxImage image)
         {
-            OnMainThread(() => MessageBox.Show(message, title, (MessageBoxButtons)(int)buttons, Icon(image)));
+            Program.ShowOnUiThread(() => MessageBox.Show(message, title, (MessageBoxButtons)(int)buttons, Icon(image)));
         }
 
         public void ShowMessage(string message, string caption)
         {
-            OnMainThread(() => MessageBox.Show(message, caption));
+            Program.ShowOnUiThread(() => MessageBox.Show(message, caption));
         }
 
         public MessageBoxResult ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image)
         {
-            return Result(OnMainThread(() => MessageBox.Show(message, title, (MessageBoxButtons)(int)buttons, Icon(image), MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly)));
+            return Result(Program.ShowOnUiThread(() => MessageBox.Show(message, title, (MessageBoxButtons)(int)buttons, Icon(image), MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly)));
         }
 
         public bool Question(string title, string text, string yesText, string noText)
         {
-            return OnMainThread(() => MessageBox.Show(text + "\n\n" + yesText + ": Yes     " + noText + ": No", title, MessageBoxButtons.YesNo, MessageBoxIcon.Question)) == DialogResult.Yes;
+            return Program.ShowOnUiThread(() => MessageBox.Show(text + "\n\n" + yesText + ": Yes     " + noText + ": No", title, MessageBoxButtons.YesNo, MessageBoxIcon.Question)) == DialogResult.Yes;
         }
 
         public bool? Question(string title, string text, string yesText, string noText, string cancelText)
         {
-            var result = OnMainThread(() => MessageBox.Show(text + "\n\n" + yesText + ": Yes     " + noText + ": No     " + cancelText + ": Cancel", title, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question));
+            var result = Program.ShowOnUiThread(() => MessageBox.Show(text + "\n\n" + yesText + ": Yes     " + noText + ": No     " + cancelText + ": Cancel", title, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question));
             return result == DialogResult.Cancel ? (bool?)null : result == DialogResult.Yes;
         }
 
         public void Show(string title, string message)
         {
-            OnMainThread(() => MessageBox.Show(message, title));
+            Program.ShowOnUiThread(() => MessageBox.Show(message, title));
         }
 
         public MessageBoxResult Show(string title, string message, MessageBoxButton buttons)
         {
-            return Result(OnMainThread(() => MessageBox.Show(message, title, (MessageBoxButtons)(int)buttons)));
+            return Result(Program.ShowOnUiThread(() => MessageBox.Show(message, title, (MessageBoxButtons)(int)buttons)));
         }
 
         public bool WarningQuestion(string title, string text, string yesText, string noText)
         {
-            return OnMainThread(() => MessageBox.Show(text + "\n\n" + yesText + ": Yes     " + noText + ": No", title, MessageBoxButtons.YesNo, MessageBoxIcon.Warning)) == DialogResult.Yes;
+            return Program.ShowOnUiThread(() => MessageBox.Show(text + "\n\n" + yesText + ": Yes     " + noText + ": No", title, MessageBoxButtons.YesNo, MessageBoxIcon.Warning)) == DialogResult.Yes;
         }
 
         public void ShowWarning(string title, string message, string okText)
         {
-            OnMainThread(() => MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Warning));
+            Program.ShowOnUiThread(() => MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Warning));
         }
 
         public void ShowSuccess(string title, string message, string okText)
         {
-            OnMainThread(() => MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Information));
+            Program.ShowOnUiThread(() => MessageBox.Show(message, title, MessageBoxButtons.OK, MessageBoxIcon.Information));
         }
 
         /// <summary>The engineering program saves its result files from its own tabs: it has no file-format dialog.</summary>
@@ -74,17 +74,6 @@ namespace TorviNia
         /// <summary>The program opens no dialog windows for the plug-ins besides message boxes.</summary>
         public void CloseDialog<T>(object window)
         {
-        }
-
-        /// <summary>
-        /// Shows a message box on the main window's thread. Windows makes a box shown on another thread modal to that
-        /// thread's windows only; Mono's disables every open form from there, the main window too, while the main
-        /// window's thread draws it, and two threads then draw at once.
-        /// </summary>
-        internal static DialogResult OnMainThread(System.Func<DialogResult> show)
-        {
-            Form main = Program.mf;
-            return main != null && main.IsHandleCreated && main.InvokeRequired ? (DialogResult)main.Invoke(show) : show();
         }
 
         private static MessageBoxIcon Icon(MessageBoxImage image)

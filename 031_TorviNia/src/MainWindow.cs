@@ -1618,7 +1618,7 @@ namespace TorviNia
                 // reported only once.
                 _offline = true;
                 _SpecialClose = true;
-                DialogService.OnMainThread(() => MessageBox.Show("Connection was lost with the instrument. Please check the cable and start the utility again."));
+                Program.ShowOnUiThread(() => MessageBox.Show("Connection was lost with the instrument. Please check the cable and start the utility again."));
                 Program.ForceClose(textInstrumentStatus);
             }
             else if (GetController().ControllerCommunication.CheckConnection() && _offline)

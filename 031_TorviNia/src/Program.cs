@@ -41,6 +41,20 @@ namespace TorviNia
                 action();
         }
 
+        /// <summary>
+        /// Shows a message box on the main window's thread. Windows makes a box shown on another thread modal to that
+        /// thread's windows only; Mono's disables every open form from there, the main window too, while the main
+        /// window's thread draws it, and two threads then draw at once.
+        /// </summary>
+        public static DialogResult ShowOnUiThread(Func<DialogResult> show)
+        {
+            if (mf == null)
+                return show();
+            DialogResult result = DialogResult.None;
+            OnUiThread(mf, () => result = show());
+            return result;
+        }
+
         public static void SetEnabled(Control control, bool enabled)
         {
             OnUiThread(control, () => control.Enabled = enabled);
