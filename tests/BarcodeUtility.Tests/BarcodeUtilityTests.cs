@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using BarcodeUtility;
 using ClosedXML.Excel;
@@ -143,6 +144,63 @@ namespace BarcodeUtility.Tests
             Assert.Equal((231.0).ToString("F6"), Text(decode, "textV1_3"));
             Assert.Equal(new[] { "K", "11122", "22233", "K" },
                 new[] { "textPlateType", "textPlateSerial", "textPlateLot", "textPlateOrientation" }.Select(b => Text(decode, b)));
+        }
+
+        /// <summary>
+        /// A press of the button as a user's click comes: a mouse down and up in the button, posted to its window's queue
+        /// and dispatched by the program's message loop (through Mono's message posting, which is not public).
+        /// </summary>
+        private static void Press(Button button)
+        {
+            Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+            MethodInfo post = xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null,
+                new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+            button.BeginInvoke(new Action(() =>
+            {
+                post.Invoke(null, new[] { button.Handle, Enum.ToObject(msg, 0x201), (object)(IntPtr)1, (IntPtr)0x50005 });
+                post.Invoke(null, new[] { button.Handle, Enum.ToObject(msg, 0x202), (object)IntPtr.Zero, (IntPtr)0x50005 });
+            }));
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+                Thread.Sleep(100);
+            return condition();
+        }
+
+        [Fact]
+        public void AnErrorOfADecodeIsShownAndAfterContinueTheProgramStillDecodes()
+        {
+            File.WriteAllLines(scannerFile, new[] { "plate=" + Plate });
+            var ui = new Thread(() => typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null));
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            // Once its window is made on the program's thread (Mono takes the thread after the handle).
+            Assert.True(WaitFor(() => Program.mf != null && Program.mf.InvokeRequired));
+            MainForm main = Program.mf;
+            var decode = Get<DecodeBarcodeTabCtrl>(main, "decodeBarcodeTabCtrl");
+            var button = Get<Button>(decode, "buttonDecodePlate");
+            main.Invoke(new Action(() =>
+            {
+                Get<TabControl>(main, "tabs").SelectedIndex = 1;
+                Get<TextBox>(decode, "textFullPlate").Text = "Q12";
+            }));
+
+            Press(button);
+            ThreadExceptionDialog dialog = null;
+            Assert.True(WaitFor(() => (dialog = Application.OpenForms.OfType<ThreadExceptionDialog>().FirstOrDefault()) != null && dialog.Visible));
+            dialog.BeginInvoke(new Action(dialog.Controls.OfType<Button>().Single(b => b.DialogResult == DialogResult.Ignore).PerformClick));
+            Assert.True(WaitFor(() => !dialog.Visible));
+            main.Invoke(new Action(() => Get<TextBox>(decode, "textFullPlate").Text = Plate));
+            Press(button);
+
+            Assert.True(WaitFor(() => (string)main.Invoke(new Func<string>(() => Text(decode, "textPlateSerial"))) == "45456"));
+            Assert.True(ui.IsAlive);
+            main.Invoke(new Action(main.Close));
+            Assert.True(ui.Join(10000));
+            Program.mf = null;
         }
 
         [Fact]
