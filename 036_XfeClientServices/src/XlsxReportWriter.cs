@@ -9,8 +9,9 @@ using XFE.Client.Domain.Assay.Data;
 namespace XFE.Client.Services
 {
     /// <summary>
-    /// Writes a report as an Excel workbook: a Levels sheet (measurement, well, time in minutes, then O2 and pH) and a
-    /// Rates sheet (measurement, well, time, then OCR, ECAR, PER), one row per well and tick or measurement.
+    /// Writes a report as an Excel workbook: a Calibration sheet (per well, each analyte's LED status, LED value, emission
+    /// and initial reference delta), a Levels sheet (measurement, well, time in minutes, then O2 and pH) and a Rates sheet
+    /// (measurement, well, time, then OCR, ECAR, PER), one row per well and tick or measurement.
     /// </summary>
     public static class XlsxReportWriter
     {
@@ -20,10 +21,32 @@ namespace XFE.Client.Services
             {
                 WorkbookPart workbookPart = document.AddWorkbookPart();
                 workbookPart.Workbook = new Workbook(new Sheets());
+                AddSheet(workbookPart, "Calibration", Calibration(report));
                 AddSheet(workbookPart, "Levels", Table(report, report.Levels, t => AssayReport.Title(t)));
                 AddSheet(workbookPart, "Rates", Table(report, report.Rates, report.RateTitle));
                 workbookPart.Workbook.Save();
             }
+        }
+
+        /// <summary>The assay's calibration as View Data's Calibration page shows it: a row per well, four columns per analyte.</summary>
+        private static List<List<object>> Calibration(AssayReport report)
+        {
+            var calibrations = report.Assay.AssayDataSet.AnalyteCalibrationsByAnalyteName;
+            var header = new List<object> { "Well" };
+            foreach (string analyte in calibrations.Keys)
+                header.AddRange(new object[] { analyte + " Status", analyte + " LED Value", analyte + " Emission", analyte + " Ref. Delta" });
+            var rows = new List<List<object>> { header };
+            int columns = report.Assay.Plate.ColumnCount;
+            for (int i = 0; i < report.Assay.Plate.RowCount; i++)
+                for (int j = 0; j < columns; j++)
+                {
+                    var row = new List<object> { report.WellName(i * columns + j) };
+                    foreach (AnalyteCalibration calibration in calibrations.Values)
+                        row.AddRange(new object[] { calibration.LedStatusValues[i][j].ToString(), (double)calibration.LedValues[i][j],
+                            calibration.CalibrationEmissionValues[i][j], (double)calibration.IntialReferenceDeltaValues[i][j] });
+                    rows.Add(row);
+                }
+            return rows;
         }
 
         /// <summary>The header and rows of one sheet; the quantities' series are joined point by point.</summary>

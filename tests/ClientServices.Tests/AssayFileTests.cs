@@ -48,6 +48,23 @@ namespace ClientServices.Tests
         }
 
         [Fact]
+        public void TheXlsxExportHoldsTheCalibrationOfEachAnalyteAndWell()
+        {
+            string workbook = Services.Fresh("Calibration.xlsx");
+            Services.Get<IXfeExportService>().ExportAssay(TestAssays.Make(), workbook, false);
+
+            using (SpreadsheetDocument document = SpreadsheetDocument.Open(workbook, false))
+            {
+                List<List<string>> calibration = Rows(document, "Calibration");
+                Assert.Equal(new[] { "Well", "O2 Status", "O2 LED Value", "O2 Emission", "O2 Ref. Delta",
+                    "pH Status", "pH LED Value", "pH Emission", "pH Ref. Delta" }, calibration[0]);
+                Assert.Equal(1 + 4, calibration.Count);
+                Assert.Equal(new[] { "B02", "Saturated", "4", "1000", "50", "Saturated", "4", "1000", "50" }, calibration[4]);
+                Assert.Equal(new[] { "A01", "Good", "1" }, calibration[1].Take(3));
+            }
+        }
+
+        [Fact]
         public void ThePrismExportHoldsATableForEachRate()
         {
             string prism = Services.Fresh("Saved.pzfx");

@@ -107,7 +107,12 @@ namespace ClientServices.Tests
             var calibration = new AnalyteCalibration { AnalyteName = analyte, TargetEmissionValue = 1000 };
             calibration.GainEquation.C4 = gain;
             for (int row = 0; row < 2; row++)
+            {
                 calibration.CalibrationEmissionValues.Add(new List<double> { CalibrationEmission, CalibrationEmission });
+                calibration.LedValues.Add(new List<int> { 2 * row + 1, 2 * row + 2 });
+                calibration.LedStatusValues.Add(new List<CalibrationQuality> { CalibrationQuality.Good, CalibrationQuality.Saturated });
+                calibration.IntialReferenceDeltaValues.Add(new List<int> { 50, 50 });
+            }
             return calibration;
         }
 
