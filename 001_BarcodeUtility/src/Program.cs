@@ -14,7 +14,7 @@ namespace BarcodeUtility
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             // An exception of an event handler is shown in the exception dialog and the program goes on when the user
-            // continues (Quit closes it), as Windows Forms does on .NET; Mono's, with no handler, prints it and ends.
+            // ignores it (Abort closes it), as Windows Forms does on .NET; Mono's, with no handler, prints it and ends.
             Application.ThreadException += (sender, e) => new ThreadExceptionDialog(e.Exception).ShowDialog();
             mf = new MainForm();
             Application.Run(mf);
