@@ -334,6 +334,11 @@ namespace XFeAutomationService
                     TrayStatus = TrayStatus.Open;
                     stateMachine.Request(AutomationTransition.WaitingForPlateInsertConfirmed);
                     break;
+                // The controller reports the end of the protocol's last instruction once per run; its
+                // protocol step End comes once per loop of each measure instruction.
+                case ClientAttentionRequest.AssayEndedWithSuccess:
+                    stateMachine.Request(AutomationTransition.MovePlateAway);
+                    break;
                 case ClientAttentionRequest.CARTRIDGE_UNLOAD:
                     TraceHelper.WriteError("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
                     TraceHelper.WriteError("Assay completed Successfully");
@@ -550,17 +555,14 @@ namespace XFeAutomationService
                 {
                     case ProtocolSubInstruction.CalibrateSensors:
                         // The start of calibration marks the tray Closed and moves the cartridge
-                        // state; the end of calibration and the end of a measure cycle move the
-                        // state on. Every other sub-instruction is only traced.
+                        // state; the end of calibration moves the state on. Every other
+                        // sub-instruction is only traced.
                         TrayStatus = TrayStatus.Closed;
                         stateMachine.Request(AutomationTransition.MoveCartridge);
                         break;
                     // The controller reports the end of calibration as a protocol step, not as an attention request.
                     case ProtocolSubInstruction.ActualCalibrationIsDone:
                         stateMachine.Request(AutomationTransition.SamplingStart);
-                        break;
-                    case ProtocolSubInstruction.End:
-                        stateMachine.Request(AutomationTransition.MovePlateAway);
                         break;
                     default:
                         TraceHelper.WriteInfo("Un handled protocol instruction: {0}", obj.ProtocolIndex);

@@ -73,10 +73,10 @@ namespace AutomationService.Tests
                 var automation = container.GetExportedValue<IXfeAutomationService>();
                 Assert.True(automation.Start());
 
-                // The shortest protocol with the calibrant and the cell plate: a calibration, then one measure cycle.
+                // A short protocol with the calibrant and the cell plate: a calibration, then a measure instruction of two cycles.
                 var template = (XfeAssay)container.GetExportedValue<IAppAndInstrumentLocator>().Instruments.First(i => i.Device == InstrumentTypeID.xfe96).CreateAssay();
                 template.Protocol.Instructions.Add(new CalibrationInstruction { Position = 1, InstructionName = "Calibrate", SkipPrecalibration = true, LoadPlateAfterCalibration = true });
-                template.Protocol.Instructions.Add(new MeasurementInstruction { Position = 2, InstructionName = "Basal", LoopCount = 1, MixTime = TimeSpan.FromSeconds(1), MeasureTime = TimeSpan.FromSeconds(1) });
+                template.Protocol.Instructions.Add(new MeasurementInstruction { Position = 2, InstructionName = "Basal", LoopCount = 2, MixTime = TimeSpan.FromSeconds(1), MeasureTime = TimeSpan.FromSeconds(1) });
                 string templateFile = Path.Combine(XfeSettings.DataDirectory, "Short.asyt");
                 Assert.True(files.Save(template, templateFile, asTemplate: true));
 

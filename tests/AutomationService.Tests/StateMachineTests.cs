@@ -52,7 +52,7 @@ namespace AutomationService.Tests
             Assert.True(client.OpenTray());
             Step(() => host.Attention(R.PlateRequest), "Waiting for Cell Plate");
             Step(() => client.LoadCellPlate(), "Running");
-            Step(() => host.Protocol(ProtocolSubInstruction.End), "Assay Finished");
+            Step(() => host.Attention(R.AssayEndedWithSuccess), "Assay Finished");
             Step(() => host.Attention(R.CARTRIDGE_UNLOAD), "Ready to Unload Cartridge");
             Assert.True(client.OpenTray());
             Step(() => host.Attention(R.REMOVE_CARTRIDGE_AND_PLATE), "Waiting for Unload Cartridge");
