@@ -808,6 +808,7 @@ namespace ControllerBase
             
             FileVersionInfo version = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
             InstrumentConfigurationData.VersionsSettings.Version = version.ProductVersion;
+            vInfo.SoftwareVersion = version.ProductVersion;
             
             this._configurationService.SaveInstrumentConfigurationData();
             

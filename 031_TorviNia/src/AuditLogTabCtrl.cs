@@ -33,7 +33,7 @@ namespace TorviNia
 
         public void Fill()
         {
-            _tests = Program.mf.TestServiceProvider.GetAvailableTests(Program.mf.GetController(), true, "MAINTENANCE");
+            _tests = Program.mf.TestServiceProvider.GetAvailableTests(Program.mf.GetController(), false, "MAINTENANCE");
             listTests.Items.Clear();
             foreach (ITestInterface test in _tests)
                 listTests.Items.Add(test.TestName);

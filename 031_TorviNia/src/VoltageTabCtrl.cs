@@ -21,7 +21,7 @@ namespace TorviNia
             gridVoltages.Columns.Clear();
             gridVoltages.Columns.Add("Channel", "Channel");
             gridVoltages.Columns.Add("Description", "Description");
-            gridVoltages.Columns.Add("Voltage", "Voltage (V)");
+            gridVoltages.Columns.Add("Voltage", "Voltage (mV)");
             gridVoltages.Columns.Add("Under", "Under voltage");
             _readTimer = new System.Timers.Timer(2000);
             _readTimer.Elapsed += (s, e) => ReadVoltages();

@@ -72,16 +72,21 @@ namespace DiagnosticTests.Tests
         {
             using (var host = new Host())
             {
-                ITestInterface noise = host.Test("NoiseTest"), stall = host.Test("MotorStallTest");
-                host.Provider.StartMultipleTest(host.Controller, new List<ITestInterface> { noise, stall }, 1, 0, false);
+                ITestInterface noise = host.Test("NoiseTest");
+                ITestInterface[] rest = { host.Test("MotorTest"), host.Test("LowCurrentStallTest"), host.Test("MotorStallTest") };
+                host.Provider.StartMultipleTest(host.Controller, new[] { noise }.Concat(rest).ToList(), 1, 0, false);
                 // The noise test first waits out five minutes of connection; it is aborted while it waits.
                 host.WaitFor(noise, TestStatusChangeEventType.TestStatusWaiting);
                 host.Provider.AbortMultipleTest(true);
 
-                Assert.Equal(2, host.WaitForList());
+                Assert.Equal(4, host.WaitForList());
+                // The list ends once, and none of the rest starts after it.
+                Thread.Sleep(10000);
+                Assert.Single(host.Status.ToArray(), s => s.Status == TestStatusChangeEventType.TestListCompleted);
                 Assert.Equal(TestResult.Aborted, noise.CurrentTestResult);
-                Assert.Equal(TestResult.Inconclusive, stall.CurrentTestResult);
-                Assert.False(host.Has(stall, TestStatusChangeEventType.TestStatusRunning));
+                Assert.All(rest, t => Assert.Equal(TestResult.Inconclusive, t.CurrentTestResult));
+                Assert.All(rest, t => Assert.False(host.Has(t, TestStatusChangeEventType.TestStatusRunning)));
+                Assert.False(host.Provider.RunningTests);
             }
         }
 

@@ -34,15 +34,41 @@ namespace TorviNia.Tests
             // The tests the provider has for the instrument; the ticked ones are kept while the user is on other tabs.
             var tests = Shown<TestTabCtrl>("TestTab", "testTabCtrl1");
             CheckedListBox list = App.Get<CheckedListBox>(tests, "listTests");
-            Assert.Equal(app.Window.TestServiceProvider.GetAvailableTests(app.Controller).Count, app.Ui(() => list.Items.Count));
+            Assert.Equal(app.Window.TestServiceProvider.GetAvailableTests(app.Controller, false).Count, app.Ui(() => list.Items.Count));
             app.Ui(() => list.SetItemChecked(0, true));
             app.SelectTab("GeneralInfoTab");
             app.SelectTab("TestTab");
             Assert.True(app.Ui(() => list.GetItemChecked(0)));
             var maintenance = Shown<AuditLogTabCtrl>("AuditLogTab", "auditLogTabCtrl");
+            Assert.Contains("Probe Cleaner", app.Ui(() => App.Get<CheckedListBox>(maintenance, "listTests").Items.Cast<string>().ToArray()));
             app.Ui(() => App.Get<TextBox>(maintenance, "textDetails").Text = "filter changed");
             app.Click(maintenance, "buttonAddEntry_Click");
             Assert.Contains("filter changed", app.Ui(() => App.Get<ListBox>(maintenance, "listLog").Items[0].ToString()));
+        }
+
+        [Fact]
+        public void The_tests_tab_runs_a_test_shows_its_prompts_and_its_result()
+        {
+            var tests = Shown<TestTabCtrl>("TestTab", "testTabCtrl1");
+            CheckedListBox list = App.Get<CheckedListBox>(tests, "listTests");
+            app.Ui(() => list.SetItemChecked(list.Items.IndexOf("Motor Stall Test"), true));
+            var prompts = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
+            // The test's own questions (Yes goes on) and the controller's prompts to it (OK goes on).
+            app.Answer = (caption, text) => prompts[text] = text.StartsWith("Block door") || text.StartsWith("Stop blocking") ? "Yes" : "OK";
+            try
+            {
+                app.Click(tests, "buttonRun_Click");
+                // No stall on the simulator: the test fails by its own rule.
+                Assert.True(App.WaitFor(() => Text(tests, "labelStatus").EndsWith("Motor Stall Test Failed"), 300000), Text(tests, "labelStatus"));
+            }
+            finally
+            {
+                app.Answer = (caption, text) => "OK";
+                app.Ui(() => list.SetItemChecked(list.Items.IndexOf("Motor Stall Test"), false));
+            }
+            Assert.Contains("Block door. Press OK to Continue.", prompts.Keys);
+            Assert.Contains("Stop blocking door. Press OK to Continue.", prompts.Keys);
+            Assert.True(App.WaitFor(() => !app.Window.TestServiceProvider.RunningTests, 10000));
         }
 
         [Fact]

@@ -596,7 +596,9 @@ namespace TestBase
                 // When all tests are aborted, each remaining compatible test is marked
                 // Inconclusive before the list ends. NextCompatibleTest returns -1 when no later
                 // test is compatible, so this loop relies on every remaining test being
-                // compatible.
+                // compatible. The handler is removed first, so that their completions start no
+                // further test and end the list no second time.
+                EventAggregator.GetEvent<TestStatusChangedEventBackground>().Unsubscribe(OnTestStatusChange);
                 while(_CurrentTestIndex < _CurrentTestList.Count-1) 
                 {
                     _CurrentTestIndex = NextCompatibleTest();
