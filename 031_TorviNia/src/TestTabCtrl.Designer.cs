@@ -64,10 +64,9 @@ namespace TorviNia
             // 
             // labelStatus
             // 
-            this.labelStatus.AutoSize = true;
-            this.labelStatus.Location = new System.Drawing.Point(150, 423);
+            this.labelStatus.Location = new System.Drawing.Point(10, 500);
             this.labelStatus.Name = "labelStatus";
-            this.labelStatus.Size = new System.Drawing.Size(300, 17);
+            this.labelStatus.Size = new System.Drawing.Size(450, 64);
             this.labelStatus.TabIndex = 3;
             this.labelStatus.Text = "";
             // 

@@ -59,7 +59,7 @@ namespace TorviNia.Tests
             {
                 app.Click(tests, "buttonRun_Click");
                 // No stall on the simulator: the test fails by its own rule.
-                Assert.True(App.WaitFor(() => Text(tests, "labelStatus").EndsWith("Motor Stall Test Failed"), 300000), Text(tests, "labelStatus"));
+                Assert.True(App.WaitFor(() => Text(tests, "labelStatus").EndsWith("Motor Stall Test Failed"), 120000), Text(tests, "labelStatus"));
             }
             finally
             {
