@@ -221,7 +221,7 @@ namespace Controller.XFe_8
                     motorError = true;
                     switch (status)
                     {
-                        case MotorStatus.BLOCKED:
+                        case MotorStatus.Stalled:
                             trayStatus = DeviceStatusChangeEventType.TrayStalled;
                             break;
                         case MotorStatus.Timeout:
@@ -290,7 +290,7 @@ namespace Controller.XFe_8
                     motorError = true;
                     switch (status)
                     {
-                        case MotorStatus.BLOCKED:
+                        case MotorStatus.Stalled:
                             probesStatus = DeviceStatusChangeEventType.ProbesStalled;
                             break;
                         case MotorStatus.Timeout:
@@ -355,11 +355,11 @@ namespace Controller.XFe_8
             ClientAttentionRequest request;
             // An X stall takes priority over any Z condition. Stalls are checked before timeouts;
             // a Z timeout is checked before an X timeout.
-            if (base.ControllerMotor.GetMotorStatus(MotorAxis.X) == MotorStatus.BLOCKED)
+            if (base.ControllerMotor.GetMotorStatus(MotorAxis.X) == MotorStatus.Stalled)
             {
                 request = ClientAttentionRequest.XMotorStalled;
             }
-            else if (base.ControllerMotor.GetMotorStatus(MotorAxis.Z) == MotorStatus.BLOCKED)
+            else if (base.ControllerMotor.GetMotorStatus(MotorAxis.Z) == MotorStatus.Stalled)
             {
                 long zPosition = base.ControllerMotor.ZMotorPositionValue;
                 // The stall region depends on the Z step count: below 7500 is top, below 12200 is

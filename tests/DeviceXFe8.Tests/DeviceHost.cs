@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Windows;
 using Microsoft.Practices.Prism.Events;
 using Microsoft.Practices.Prism.MefExtensions;
 using Microsoft.Practices.ServiceLocation;
@@ -21,7 +23,7 @@ namespace DeviceXFe8.Tests
     /// The instrument stand-in, and a host composed as 013's ModuleHandler composes one: the framework assemblies and
     /// the plug-in folders of out/ (the 036 services and 029's test provider among them) in a MEF container, the controller got from the
     /// locator by name, the instrument type by its device, the settings of an installed instrument in a fresh data
-    /// folder, then InitController. The user answers every prompt with OK.
+    /// folder, then InitController. The user answers every prompt with OK; the messages the tests show are dropped.
     /// </summary>
     public sealed class DeviceHost : IDisposable
     {
@@ -56,6 +58,7 @@ namespace DeviceXFe8.Tests
                 foreach (string file in Directory.GetFiles(Path.Combine(Out, folder), "*.dll"))
                     catalog.Catalogs.Add(new AssemblyCatalog(Assembly.LoadFrom(file)));
             Container = new CompositionContainer(catalog);
+            Container.ComposeExportedValue<IDialogService>(new Dialogs());
             var serviceLocator = new MefServiceLocatorAdapter(Container);
             ServiceLocator.SetLocatorProvider(() => serviceLocator);
 
@@ -91,11 +94,27 @@ namespace DeviceXFe8.Tests
                 Settings.Set(setting.Split('=')[0] + suffix, setting.Split('=')[1], "");
         }
 
+        /// <summary>Closes the controller and stops the stand-in; the parts stay (a test never initialized is not made to dispose).</summary>
         public void Dispose()
         {
             Controller.Close();
-            Container.Dispose();
             Instrument.Dispose();
+        }
+
+        private class Dialogs : IDialogService
+        {
+            public void Show(string title, string message, MessageBoxButton buttons, MessageBoxImage image) { }
+            public void ShowMessage(string message, string caption) { }
+            public MessageBoxResult ShowOnDesktop(string title, string message, MessageBoxButton buttons, MessageBoxImage image) => MessageBoxResult.OK;
+            public bool Question(string title, string text, string yesText, string noText) => true;
+            public bool? Question(string title, string text, string yesText, string noText, string cancelText) => true;
+            public void Show(string title, string message) { }
+            public MessageBoxResult Show(string title, string message, MessageBoxButton buttons) => MessageBoxResult.OK;
+            public bool WarningQuestion(string title, string text, string yesText, string noText) => true;
+            public void ShowWarning(string title, string message, string okText) { }
+            public void ShowSuccess(string title, string message, string okText) { }
+            public bool[] GetFileFormat(string title, string message, string okText, string cancelText, bool saveRequired, bool usbAvailable, bool networkAvailable) => new bool[5];
+            public void CloseDialog<T>(object window) { }
         }
     }
 }

@@ -1,6 +1,10 @@
 namespace XFE.Client.Domain
 {
-    /// <summary>The states a motor reports.</summary>
+    /// <summary>
+    /// The states a motor reports. The motor board's names (the XFe8's motor controller) and the tests' and simulator's
+    /// names of one state are one value: a stalled axis is BLOCKED (Stalled), one stopped away from home STALLED
+    /// (Stopped), one stopped at home DOOR_OPEN (XHome).
+    /// </summary>
     public enum MotorStatus
     {
         Aborted,
@@ -27,8 +31,8 @@ namespace XFE.Client.Domain
         RunAwayDetected,
         StallDetected,
         STALLED,
-        Stalled,
-        Stopped,
+        Stalled = BLOCKED,
+        Stopped = STALLED,
         TimedOut,
         Timeout,
         UnConditionedError,
@@ -36,7 +40,7 @@ namespace XFE.Client.Domain
         WillNotRun,
         XCartridgeDetected,
         XCenter,
-        XHome,
-        XInTransit
+        XInTransit,
+        XHome = DOOR_OPEN
     }
 }
