@@ -1,9 +1,14 @@
 // Stand-in for Windows' point-of-service barcode scanner API (Windows.Devices.PointOfService), its device enumeration
 // (Windows.Devices.Enumeration) and the buffer helpers (Windows.Storage.Streams, Windows.Security.Cryptography).
-// Outside Windows 10 there is no point-of-service device manager: the enumeration finds no scanner and a scanner
-// asked for by id is not there (null), as on Windows with no scanner attached. The asynchronous operations are tasks.
+// The scanner is the text file of stubs/Snapi's scanner: $SNAPI_SCANNER_FILE, else snapi-scanner.txt beside the
+// program. While the file exists the enumeration finds one scanner, of the model the controllers ask for
+// (PL-3307-B100R); claimed and enabled, each software trigger decodes the file's next label (one a line, a leading
+// "cartridge=" or "plate=" dropped), the first again after the last. Without the file it finds no scanner, as on
+// Windows with none attached. The asynchronous operations are tasks.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -17,10 +22,11 @@ namespace Windows.Devices.Enumeration
 
         public string Name { get; private set; }
 
-        /// <summary>The devices the selector names that the device manager knows of: none without Windows 10.</summary>
+        /// <summary>The devices the selector names that the device manager knows of: the scanner while its file exists.</summary>
         public static Task<IReadOnlyList<DeviceInformation>> FindAllAsync(string aqsFilter)
         {
-            return Task.FromResult<IReadOnlyList<DeviceInformation>>(new DeviceInformation[0]);
+            string file = Windows.Devices.PointOfService.BarcodeScanner.ScannerFile;
+            return Task.FromResult<IReadOnlyList<DeviceInformation>>(File.Exists(file) ? new[] { new DeviceInformation { Id = file, Name = "PL-3307-B100R" } } : new DeviceInformation[0]);
         }
     }
 }
@@ -83,7 +89,18 @@ namespace Windows.Devices.PointOfService
 
     public sealed class BarcodeScanner
     {
-        private BarcodeScanner() { }
+        private readonly string file;
+
+        private BarcodeScanner(string file) { this.file = file; }
+
+        internal static string ScannerFile
+        {
+            get
+            {
+                string file = Environment.GetEnvironmentVariable("SNAPI_SCANNER_FILE");
+                return string.IsNullOrEmpty(file) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "snapi-scanner.txt") : file;
+            }
+        }
 
         public static string GetDeviceSelector()
         {
@@ -93,19 +110,22 @@ namespace Windows.Devices.PointOfService
         /// <summary>The scanner with this device id, or null when it is not there.</summary>
         public static Task<BarcodeScanner> FromIdAsync(string deviceId)
         {
-            return Task.FromResult<BarcodeScanner>(null);
+            return Task.FromResult(File.Exists(deviceId) ? new BarcodeScanner(deviceId) : null);
         }
 
         public Task<ClaimedBarcodeScanner> ClaimScannerAsync()
         {
-            return Task.FromResult(new ClaimedBarcodeScanner());
+            return Task.FromResult(new ClaimedBarcodeScanner(file));
         }
     }
 
     /// <summary>A scanner claimed for this program: enabled, it reports each decoded label.</summary>
     public sealed class ClaimedBarcodeScanner : IDisposable
     {
-        internal ClaimedBarcodeScanner() { }
+        private readonly string file;
+        private int triggers;
+
+        internal ClaimedBarcodeScanner(string file) { this.file = file; }
 
         public event TypedEventHandler<ClaimedBarcodeScanner, BarcodeScannerDataReceivedEventArgs> DataReceived;
 
@@ -119,8 +139,15 @@ namespace Windows.Devices.PointOfService
             return Task.CompletedTask;
         }
 
+        /// <summary>Decodes the next label of the scanner's file, when the scanner is enabled and the file holds one.</summary>
         public Task StartSoftwareTriggerAsync()
         {
+            string[] labels = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0).ToArray() : new string[0];
+            if (IsEnabled && labels.Length > 0)
+            {
+                string label = labels[triggers++ % labels.Length];
+                OnDecoded(Encoding.UTF8.GetBytes(label.Substring(label.IndexOf('=') + 1).Trim()));
+            }
             return Task.CompletedTask;
         }
 
