@@ -304,7 +304,10 @@ namespace XFE.Client.Services
             return allDone;
         }
 
-        /// <summary>The runtime file of a running assay, named once, at its first save.</summary>
+        /// <summary>
+        /// The runtime file of a running assay, named once, at its first save; then the assay is stamped with the
+        /// version of the software that runs it (the data-QC tests refuse an assay without it).
+        /// </summary>
         private string RuntimeFileOf(IXfeAssay assay)
         {
             lock (_lock)
@@ -312,6 +315,7 @@ namespace XFE.Client.Services
                 string file;
                 if (!_runtimeFiles.TryGetValue(assay, out file))
                 {
+                    ((XfeAssay)assay).VersionStamp = typeof(XfeFileManager).Assembly.GetName().Version.ToString();
                     file = FreeName(RuntimeDirectory, BaseName((XfeAssay)assay), RuntimeExtension);
                     _runtimeFiles[assay] = file;
                 }

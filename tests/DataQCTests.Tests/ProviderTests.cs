@@ -9,6 +9,7 @@ using DataQCTestBase;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using Microsoft.Practices.Prism.Events;
+using XFE.Client.Domain;
 using XFE.Client.Domain.Assay;
 using XFE.Client.Services;
 using XFE.Infrastructure;
@@ -93,6 +94,24 @@ namespace DataQCTests.Tests
             RunAll(false, assay => assay.AssayDataSet.RateSpans.ForEach(span => span.VisibleRate = false));
             Assert.Equal(5, changes.Count(c => c.Status == DataQCTestStatusChangeEventType.Completed));
             Assert.Equal(0, results["Level"].NumBadWells + results["Temperature"].NumBadWells);
+        }
+
+        /// <summary>A run's assay has no version stamp until XfeFileManager saves it; the tests below 5.0 run on it.</summary>
+        [Fact]
+        public void Runs_on_an_assay_saved_as_a_run_saves_it()
+        {
+            XfeAssay run = AssayMaker.Make("");
+            AssayMaker.AddReadings(run, AssayCalculations.CalibrantpO2(run));
+            var files = new XfeFileManager();
+            files.SaveRuntimeFile(run);
+            string file = files.ConvertRuntimeFileToAnalysisFileAndSaveToAssaysDirectory(run);
+            XfeAssay assay = XfeAssaySerializer.Read(file);
+            File.Delete(file);
+            var calculator = new DataQCCalculator(host.Container.GetExportedValue<IAssayCalculationService>(), assay, true, null);
+            host.Provider.RunAllTest(assay, calculator, calculator, calculator, false);
+            Assert.True(finished.Wait(TimeSpan.FromSeconds(60)), "the run did not finish");
+            Assert.Equal(new[] { "Calibration", "Injection", "Level", "Rate" }, results.Keys.OrderBy(k => k));
+            Assert.Equal(new[] { 5, 12 }, results["Level"].ErrorWellsList.OrderBy(w => w));
         }
 
         [Fact]
