@@ -35,9 +35,9 @@ namespace TorviNia
 
         private static void OnUiThread(Control control, Action action)
         {
-            // A control that has no handle yet is set on the main window's thread, so that its handle is made there
-            // (a handle made on an event thread would take its later calls to a thread that pumps no messages).
-            Control owner = control.IsHandleCreated || mf == null || !mf.IsHandleCreated ? control : mf;
+            // Every control is set on the main window's thread, the one that pumps messages: a control whose handle
+            // another thread made (an event or timer thread) would take its calls to a thread that pumps none.
+            Control owner = mf == null || !mf.IsHandleCreated ? control : mf;
             if (owner.InvokeRequired)
                 owner.Invoke(action);
             else
