@@ -4,6 +4,7 @@ using System.ComponentModel.Composition;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using XFE.Client.Domain;
 using XFE.Client.Domain.Assay;
 using XFE.Infrastructure;
@@ -27,6 +28,7 @@ namespace XFE.Client.Services
 
         private readonly object _lock = new object();
         private readonly Dictionary<IXfeAssay, string> _runtimeFiles = new Dictionary<IXfeAssay, string>();
+        private readonly ConditionalWeakTable<IXfeAssay, string> _analysisFiles = new ConditionalWeakTable<IXfeAssay, string>();
         private readonly List<IXfeAssay> _openAssays = new List<IXfeAssay>();
 
         [Import]
@@ -63,22 +65,25 @@ namespace XFE.Client.Services
             }
         }
 
-        /// <summary>Writes the assay's last state as its analysis file and removes its runtime file.</summary>
+        /// <summary>
+        /// Writes the assay's last state as its analysis file and removes its runtime file. The controller converts a
+        /// run at its end while the program that ran it may convert it too: one at a time, into the same file.
+        /// </summary>
         public string ConvertRuntimeFileToAnalysisFileAndSaveToAssaysDirectory(IXfeAssay assay)
         {
             var xfeAssay = (XfeAssay)assay;
-            string analysisFile = FreeName(AssaysDirectory, BaseName(xfeAssay), AnalysisExtension);
-            XfeAssaySerializer.Write(xfeAssay, analysisFile);
             lock (_lock)
             {
+                string analysisFile = _analysisFiles.GetValue(assay, a => FreeName(AssaysDirectory, BaseName(xfeAssay), AnalysisExtension));
+                XfeAssaySerializer.Write(xfeAssay, analysisFile);
                 string runtimeFile;
                 if (_runtimeFiles.TryGetValue(assay, out runtimeFile))
                 {
                     File.Delete(runtimeFile);
                     _runtimeFiles.Remove(assay);
                 }
+                return analysisFile;
             }
-            return analysisFile;
         }
 
         /// <summary>

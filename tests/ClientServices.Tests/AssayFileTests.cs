@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -92,7 +93,11 @@ namespace ClientServices.Tests
             List<string> leftOver;
             Assert.False(running.CheckForAbandonedRunFiles(out leftOver));
 
-            string analysisFile = running.ConvertRuntimeFileToAnalysisFileAndSaveToAssaysDirectory(finished);
+            // The controller converts the run at its end while the program that ran it converts it too: one file.
+            string[] analysisFiles = Task.WhenAll(Task.Run(() => running.ConvertRuntimeFileToAnalysisFileAndSaveToAssaysDirectory(finished)),
+                Task.Run(() => running.ConvertRuntimeFileToAnalysisFileAndSaveToAssaysDirectory(finished))).Result;
+            string analysisFile = analysisFiles[0];
+            Assert.Equal(analysisFile, analysisFiles[1]);
             Assert.Equal(XfeFileManager.AssaysDirectory, Path.GetDirectoryName(analysisFile));
             Assert.Equal(6, XfeAssaySerializer.Read(analysisFile).AssayDataSet.PlateTickDataSets.Count);
 
