@@ -44,12 +44,12 @@ namespace TorviNia
             this.listTests.Name = "listTests";
             this.listTests.CheckOnClick = true;
             this.listTests.FormattingEnabled = true;
-            this.listTests.Size = new System.Drawing.Size(400, 180);
+            this.listTests.Size = new System.Drawing.Size(450, 180);
             this.listTests.TabIndex = 0;
             // 
             // buttonRun
             // 
-            this.buttonRun.Location = new System.Drawing.Point(420, 10);
+            this.buttonRun.Location = new System.Drawing.Point(10, 200);
             this.buttonRun.Name = "buttonRun";
             this.buttonRun.Size = new System.Drawing.Size(150, 30);
             this.buttonRun.TabIndex = 1;
@@ -59,7 +59,7 @@ namespace TorviNia
             // 
             // buttonAbort
             // 
-            this.buttonAbort.Location = new System.Drawing.Point(420, 45);
+            this.buttonAbort.Location = new System.Drawing.Point(170, 200);
             this.buttonAbort.Name = "buttonAbort";
             this.buttonAbort.Size = new System.Drawing.Size(150, 30);
             this.buttonAbort.TabIndex = 2;
@@ -70,7 +70,7 @@ namespace TorviNia
             // labelType
             // 
             this.labelType.AutoSize = true;
-            this.labelType.Location = new System.Drawing.Point(10, 208);
+            this.labelType.Location = new System.Drawing.Point(10, 248);
             this.labelType.Name = "labelType";
             this.labelType.Size = new System.Drawing.Size(60, 17);
             this.labelType.TabIndex = 3;
@@ -78,23 +78,23 @@ namespace TorviNia
             // 
             // comboEntryType
             // 
-            this.comboEntryType.Location = new System.Drawing.Point(75, 205);
+            this.comboEntryType.Location = new System.Drawing.Point(75, 245);
             this.comboEntryType.Name = "comboEntryType";
             this.comboEntryType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboEntryType.FormattingEnabled = true;
-            this.comboEntryType.Size = new System.Drawing.Size(180, 24);
+            this.comboEntryType.Size = new System.Drawing.Size(160, 24);
             this.comboEntryType.TabIndex = 4;
             // 
             // textDetails
             // 
-            this.textDetails.Location = new System.Drawing.Point(265, 205);
+            this.textDetails.Location = new System.Drawing.Point(245, 245);
             this.textDetails.Name = "textDetails";
-            this.textDetails.Size = new System.Drawing.Size(400, 22);
+            this.textDetails.Size = new System.Drawing.Size(215, 22);
             this.textDetails.TabIndex = 5;
             // 
             // buttonAddEntry
             // 
-            this.buttonAddEntry.Location = new System.Drawing.Point(675, 202);
+            this.buttonAddEntry.Location = new System.Drawing.Point(320, 277);
             this.buttonAddEntry.Name = "buttonAddEntry";
             this.buttonAddEntry.Size = new System.Drawing.Size(140, 30);
             this.buttonAddEntry.TabIndex = 6;
@@ -104,11 +104,11 @@ namespace TorviNia
             // 
             // listLog
             // 
-            this.listLog.Location = new System.Drawing.Point(10, 245);
+            this.listLog.Location = new System.Drawing.Point(10, 315);
             this.listLog.Name = "listLog";
             this.listLog.FormattingEnabled = true;
             this.listLog.ItemHeight = 16;
-            this.listLog.Size = new System.Drawing.Size(805, 310);
+            this.listLog.Size = new System.Drawing.Size(450, 240);
             this.listLog.TabIndex = 7;
             // 
             // AuditLogTabCtrl

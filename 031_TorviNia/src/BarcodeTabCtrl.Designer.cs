@@ -70,14 +70,14 @@ namespace TorviNia
             // 
             this.textCartridge.Location = new System.Drawing.Point(110, 50);
             this.textCartridge.Name = "textCartridge";
-            this.textCartridge.Size = new System.Drawing.Size(450, 22);
+            this.textCartridge.Size = new System.Drawing.Size(270, 22);
             this.textCartridge.TabIndex = 3;
             // 
             // buttonReadCartridge
             // 
-            this.buttonReadCartridge.Location = new System.Drawing.Point(570, 47);
+            this.buttonReadCartridge.Location = new System.Drawing.Point(390, 47);
             this.buttonReadCartridge.Name = "buttonReadCartridge";
-            this.buttonReadCartridge.Size = new System.Drawing.Size(90, 30);
+            this.buttonReadCartridge.Size = new System.Drawing.Size(70, 30);
             this.buttonReadCartridge.TabIndex = 4;
             this.buttonReadCartridge.Text = "Read";
             this.buttonReadCartridge.UseVisualStyleBackColor = true;
@@ -90,7 +90,7 @@ namespace TorviNia
             this.textCartridgeInfo.Multiline = true;
             this.textCartridgeInfo.ReadOnly = true;
             this.textCartridgeInfo.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.textCartridgeInfo.Size = new System.Drawing.Size(450, 70);
+            this.textCartridgeInfo.Size = new System.Drawing.Size(350, 70);
             this.textCartridgeInfo.TabIndex = 5;
             // 
             // labelPlate
@@ -106,14 +106,14 @@ namespace TorviNia
             // 
             this.textPlate.Location = new System.Drawing.Point(110, 165);
             this.textPlate.Name = "textPlate";
-            this.textPlate.Size = new System.Drawing.Size(450, 22);
+            this.textPlate.Size = new System.Drawing.Size(270, 22);
             this.textPlate.TabIndex = 7;
             // 
             // buttonReadPlate
             // 
-            this.buttonReadPlate.Location = new System.Drawing.Point(570, 162);
+            this.buttonReadPlate.Location = new System.Drawing.Point(390, 162);
             this.buttonReadPlate.Name = "buttonReadPlate";
-            this.buttonReadPlate.Size = new System.Drawing.Size(90, 30);
+            this.buttonReadPlate.Size = new System.Drawing.Size(70, 30);
             this.buttonReadPlate.TabIndex = 8;
             this.buttonReadPlate.Text = "Read";
             this.buttonReadPlate.UseVisualStyleBackColor = true;
@@ -126,7 +126,7 @@ namespace TorviNia
             this.textPlateInfo.Multiline = true;
             this.textPlateInfo.ReadOnly = true;
             this.textPlateInfo.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.textPlateInfo.Size = new System.Drawing.Size(450, 70);
+            this.textPlateInfo.Size = new System.Drawing.Size(350, 70);
             this.textPlateInfo.TabIndex = 9;
             // 
             // BarcodeTabCtrl

@@ -87,19 +87,19 @@ namespace TorviNia
             // 
             // comboAnalyte
             // 
-            this.comboAnalyte.Location = new System.Drawing.Point(85, 10);
+            this.comboAnalyte.Location = new System.Drawing.Point(75, 10);
             this.comboAnalyte.Name = "comboAnalyte";
             this.comboAnalyte.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboAnalyte.FormattingEnabled = true;
-            this.comboAnalyte.Size = new System.Drawing.Size(100, 24);
+            this.comboAnalyte.Size = new System.Drawing.Size(65, 24);
             this.comboAnalyte.TabIndex = 1;
             this.comboAnalyte.SelectedIndexChanged += new System.EventHandler(this.comboAnalyte_SelectedIndexChanged);
             // 
             // buttonAllOff
             // 
-            this.buttonAllOff.Location = new System.Drawing.Point(200, 7);
+            this.buttonAllOff.Location = new System.Drawing.Point(150, 7);
             this.buttonAllOff.Name = "buttonAllOff";
-            this.buttonAllOff.Size = new System.Drawing.Size(120, 30);
+            this.buttonAllOff.Size = new System.Drawing.Size(95, 30);
             this.buttonAllOff.TabIndex = 2;
             this.buttonAllOff.Text = "All LEDs Off";
             this.buttonAllOff.UseVisualStyleBackColor = true;
@@ -107,9 +107,9 @@ namespace TorviNia
             // 
             // buttonRead
             // 
-            this.buttonRead.Location = new System.Drawing.Point(330, 7);
+            this.buttonRead.Location = new System.Drawing.Point(255, 7);
             this.buttonRead.Name = "buttonRead";
-            this.buttonRead.Size = new System.Drawing.Size(130, 30);
+            this.buttonRead.Size = new System.Drawing.Size(100, 30);
             this.buttonRead.TabIndex = 3;
             this.buttonRead.Text = "Read Channels";
             this.buttonRead.UseVisualStyleBackColor = true;
@@ -118,9 +118,9 @@ namespace TorviNia
             // checkContinuous
             // 
             this.checkContinuous.AutoSize = true;
-            this.checkContinuous.Location = new System.Drawing.Point(470, 12);
+            this.checkContinuous.Location = new System.Drawing.Point(365, 12);
             this.checkContinuous.Name = "checkContinuous";
-            this.checkContinuous.Size = new System.Drawing.Size(110, 21);
+            this.checkContinuous.Size = new System.Drawing.Size(100, 21);
             this.checkContinuous.TabIndex = 4;
             this.checkContinuous.Text = "Continuous";
             this.checkContinuous.Click += new System.EventHandler(this.checkContinuous_Click);

@@ -45,7 +45,7 @@ namespace TorviNia
             this.textFirmware.Multiline = true;
             this.textFirmware.ReadOnly = true;
             this.textFirmware.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.textFirmware.Size = new System.Drawing.Size(600, 120);
+            this.textFirmware.Size = new System.Drawing.Size(450, 120);
             this.textFirmware.TabIndex = 0;
             // 
             // labelBoard
@@ -79,12 +79,12 @@ namespace TorviNia
             // 
             this.textFile.Location = new System.Drawing.Point(75, 180);
             this.textFile.Name = "textFile";
-            this.textFile.Size = new System.Drawing.Size(420, 22);
+            this.textFile.Size = new System.Drawing.Size(275, 22);
             this.textFile.TabIndex = 4;
             // 
             // buttonBrowse
             // 
-            this.buttonBrowse.Location = new System.Drawing.Point(505, 177);
+            this.buttonBrowse.Location = new System.Drawing.Point(360, 177);
             this.buttonBrowse.Name = "buttonBrowse";
             this.buttonBrowse.Size = new System.Drawing.Size(100, 30);
             this.buttonBrowse.TabIndex = 5;
@@ -104,10 +104,9 @@ namespace TorviNia
             // 
             // labelProgress
             // 
-            this.labelProgress.AutoSize = true;
-            this.labelProgress.Location = new System.Drawing.Point(240, 223);
+            this.labelProgress.Location = new System.Drawing.Point(10, 255);
             this.labelProgress.Name = "labelProgress";
-            this.labelProgress.Size = new System.Drawing.Size(370, 17);
+            this.labelProgress.Size = new System.Drawing.Size(450, 34);
             this.labelProgress.TabIndex = 7;
             this.labelProgress.Text = "";
             // 

@@ -55,26 +55,26 @@ namespace TorviNia
             // 
             // textXPosition
             // 
-            this.textXPosition.Location = new System.Drawing.Point(110, 15);
+            this.textXPosition.Location = new System.Drawing.Point(90, 15);
             this.textXPosition.Name = "textXPosition";
             this.textXPosition.ReadOnly = true;
-            this.textXPosition.Size = new System.Drawing.Size(200, 22);
+            this.textXPosition.Size = new System.Drawing.Size(130, 22);
             this.textXPosition.TabIndex = 1;
             // 
             // comboXPositions
             // 
-            this.comboXPositions.Location = new System.Drawing.Point(320, 15);
+            this.comboXPositions.Location = new System.Drawing.Point(230, 15);
             this.comboXPositions.Name = "comboXPositions";
             this.comboXPositions.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboXPositions.FormattingEnabled = true;
-            this.comboXPositions.Size = new System.Drawing.Size(130, 24);
+            this.comboXPositions.Size = new System.Drawing.Size(110, 24);
             this.comboXPositions.TabIndex = 2;
             // 
             // buttonMoveX
             // 
-            this.buttonMoveX.Location = new System.Drawing.Point(460, 12);
+            this.buttonMoveX.Location = new System.Drawing.Point(350, 12);
             this.buttonMoveX.Name = "buttonMoveX";
-            this.buttonMoveX.Size = new System.Drawing.Size(80, 30);
+            this.buttonMoveX.Size = new System.Drawing.Size(55, 30);
             this.buttonMoveX.TabIndex = 3;
             this.buttonMoveX.Text = "Move";
             this.buttonMoveX.UseVisualStyleBackColor = true;
@@ -82,9 +82,9 @@ namespace TorviNia
             // 
             // buttonHomeX
             // 
-            this.buttonHomeX.Location = new System.Drawing.Point(545, 12);
+            this.buttonHomeX.Location = new System.Drawing.Point(410, 12);
             this.buttonHomeX.Name = "buttonHomeX";
-            this.buttonHomeX.Size = new System.Drawing.Size(80, 30);
+            this.buttonHomeX.Size = new System.Drawing.Size(55, 30);
             this.buttonHomeX.TabIndex = 4;
             this.buttonHomeX.Text = "Home";
             this.buttonHomeX.UseVisualStyleBackColor = true;
@@ -101,26 +101,26 @@ namespace TorviNia
             // 
             // textZPosition
             // 
-            this.textZPosition.Location = new System.Drawing.Point(110, 55);
+            this.textZPosition.Location = new System.Drawing.Point(90, 55);
             this.textZPosition.Name = "textZPosition";
             this.textZPosition.ReadOnly = true;
-            this.textZPosition.Size = new System.Drawing.Size(200, 22);
+            this.textZPosition.Size = new System.Drawing.Size(130, 22);
             this.textZPosition.TabIndex = 6;
             // 
             // comboZPositions
             // 
-            this.comboZPositions.Location = new System.Drawing.Point(320, 55);
+            this.comboZPositions.Location = new System.Drawing.Point(230, 55);
             this.comboZPositions.Name = "comboZPositions";
             this.comboZPositions.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboZPositions.FormattingEnabled = true;
-            this.comboZPositions.Size = new System.Drawing.Size(130, 24);
+            this.comboZPositions.Size = new System.Drawing.Size(110, 24);
             this.comboZPositions.TabIndex = 7;
             // 
             // buttonMoveZ
             // 
-            this.buttonMoveZ.Location = new System.Drawing.Point(460, 52);
+            this.buttonMoveZ.Location = new System.Drawing.Point(350, 52);
             this.buttonMoveZ.Name = "buttonMoveZ";
-            this.buttonMoveZ.Size = new System.Drawing.Size(80, 30);
+            this.buttonMoveZ.Size = new System.Drawing.Size(55, 30);
             this.buttonMoveZ.TabIndex = 8;
             this.buttonMoveZ.Text = "Move";
             this.buttonMoveZ.UseVisualStyleBackColor = true;
@@ -128,9 +128,9 @@ namespace TorviNia
             // 
             // buttonHomeZ
             // 
-            this.buttonHomeZ.Location = new System.Drawing.Point(545, 52);
+            this.buttonHomeZ.Location = new System.Drawing.Point(410, 52);
             this.buttonHomeZ.Name = "buttonHomeZ";
-            this.buttonHomeZ.Size = new System.Drawing.Size(80, 30);
+            this.buttonHomeZ.Size = new System.Drawing.Size(55, 30);
             this.buttonHomeZ.TabIndex = 9;
             this.buttonHomeZ.Text = "Home";
             this.buttonHomeZ.UseVisualStyleBackColor = true;
@@ -149,7 +149,7 @@ namespace TorviNia
             // 
             this.buttonLoadCartridge.Location = new System.Drawing.Point(250, 100);
             this.buttonLoadCartridge.Name = "buttonLoadCartridge";
-            this.buttonLoadCartridge.Size = new System.Drawing.Size(150, 30);
+            this.buttonLoadCartridge.Size = new System.Drawing.Size(105, 30);
             this.buttonLoadCartridge.TabIndex = 11;
             this.buttonLoadCartridge.Text = "Load Cartridge";
             this.buttonLoadCartridge.UseVisualStyleBackColor = true;
@@ -157,9 +157,9 @@ namespace TorviNia
             // 
             // buttonStripCartridge
             // 
-            this.buttonStripCartridge.Location = new System.Drawing.Point(410, 100);
+            this.buttonStripCartridge.Location = new System.Drawing.Point(360, 100);
             this.buttonStripCartridge.Name = "buttonStripCartridge";
-            this.buttonStripCartridge.Size = new System.Drawing.Size(150, 30);
+            this.buttonStripCartridge.Size = new System.Drawing.Size(105, 30);
             this.buttonStripCartridge.TabIndex = 12;
             this.buttonStripCartridge.Text = "Strip Cartridge";
             this.buttonStripCartridge.UseVisualStyleBackColor = true;

@@ -64,22 +64,21 @@ namespace TorviNia
             // 
             // labelStatus
             // 
-            this.labelStatus.AutoSize = true;
-            this.labelStatus.Location = new System.Drawing.Point(410, 21);
+            this.labelStatus.Location = new System.Drawing.Point(10, 50);
             this.labelStatus.Name = "labelStatus";
-            this.labelStatus.Size = new System.Drawing.Size(120, 17);
+            this.labelStatus.Size = new System.Drawing.Size(450, 17);
             this.labelStatus.TabIndex = 3;
             this.labelStatus.Text = "";
             // 
             // gridGains
             // 
-            this.gridGains.Location = new System.Drawing.Point(10, 55);
+            this.gridGains.Location = new System.Drawing.Point(10, 75);
             this.gridGains.Name = "gridGains";
             this.gridGains.AllowUserToAddRows = false;
             this.gridGains.AllowUserToDeleteRows = false;
             this.gridGains.RowHeadersVisible = false;
             this.gridGains.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.gridGains.Size = new System.Drawing.Size(510, 460);
+            this.gridGains.Size = new System.Drawing.Size(450, 460);
             this.gridGains.TabIndex = 4;
             // 
             // PHGainTestTabCtrl

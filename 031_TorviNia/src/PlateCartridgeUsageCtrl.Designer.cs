@@ -38,7 +38,7 @@ namespace TorviNia
             this.textUsage.Multiline = true;
             this.textUsage.ReadOnly = true;
             this.textUsage.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-            this.textUsage.Size = new System.Drawing.Size(800, 540);
+            this.textUsage.Size = new System.Drawing.Size(450, 540);
             this.textUsage.TabIndex = 0;
             // 
             // PlateCartridgeUsageCtrl

@@ -40,7 +40,7 @@ namespace TorviNia
             this.gridVoltages.ReadOnly = true;
             this.gridVoltages.RowHeadersVisible = false;
             this.gridVoltages.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.gridVoltages.Size = new System.Drawing.Size(600, 300);
+            this.gridVoltages.Size = new System.Drawing.Size(450, 300);
             this.gridVoltages.TabIndex = 0;
             // 
             // VoltageTabCtrl

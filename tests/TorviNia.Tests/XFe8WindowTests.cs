@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using XFE.Client.Domain;
 using Xunit;
@@ -16,9 +18,25 @@ namespace TorviNia.Tests
                 Assert.Equal("ControllerXFe_8", app.Controller.Name);
                 Assert.DoesNotContain("SIMULATION", app.Ui(() => app.Window.Text));
                 Assert.Equal(15, app.Ui(() => app.Control<TabControl>("MainTab").TabCount));
+                // Every button of each tab shown (hidden ones too, as Abort) lies within its tab page, the 8-well tab
+                // area; but the first commit's Measure tab, laid out for the wide window.
+                var outside = new List<string>();
+                foreach (TabPage page in app.Ui(() => app.Control<TabControl>("MainTab").TabPages.Cast<TabPage>().Where(p => p.Name != "MeasureTab").ToArray()))
+                {
+                    app.SelectTab(page.Name);
+                    outside.AddRange(app.Ui(() => Buttons(page).Where(b => !page.ClientRectangle.Contains(
+                        page.RectangleToClient(b.RectangleToScreen(b.ClientRectangle)))).Select(b => page.Text + ": " + b.Name).ToArray()));
+                }
+                Assert.Empty(outside);
                 app.Operator("door open");
                 Assert.True(App.WaitFor(() => app.Control<Button>("lightDoorStatus").BackColor == Color.Red, 10000));
             }
+        }
+
+        private static IEnumerable<Button> Buttons(Control parent)
+        {
+            var children = parent.Controls.Cast<Control>();
+            return children.OfType<Button>().Concat(children.Where(c => c.Visible).SelectMany(Buttons));
         }
 
         [Fact]
