@@ -99,7 +99,7 @@ namespace TorviNia
             // 
             this.buttonAllOff.Location = new System.Drawing.Point(150, 7);
             this.buttonAllOff.Name = "buttonAllOff";
-            this.buttonAllOff.Size = new System.Drawing.Size(95, 30);
+            this.buttonAllOff.Size = new System.Drawing.Size(90, 30);
             this.buttonAllOff.TabIndex = 2;
             this.buttonAllOff.Text = "All LEDs Off";
             this.buttonAllOff.UseVisualStyleBackColor = true;
@@ -107,9 +107,9 @@ namespace TorviNia
             // 
             // buttonRead
             // 
-            this.buttonRead.Location = new System.Drawing.Point(255, 7);
+            this.buttonRead.Location = new System.Drawing.Point(245, 7);
             this.buttonRead.Name = "buttonRead";
-            this.buttonRead.Size = new System.Drawing.Size(100, 30);
+            this.buttonRead.Size = new System.Drawing.Size(115, 30);
             this.buttonRead.TabIndex = 3;
             this.buttonRead.Text = "Read Channels";
             this.buttonRead.UseVisualStyleBackColor = true;
@@ -118,9 +118,9 @@ namespace TorviNia
             // checkContinuous
             // 
             this.checkContinuous.AutoSize = true;
-            this.checkContinuous.Location = new System.Drawing.Point(365, 12);
+            this.checkContinuous.Location = new System.Drawing.Point(370, 12);
             this.checkContinuous.Name = "checkContinuous";
-            this.checkContinuous.Size = new System.Drawing.Size(100, 21);
+            this.checkContinuous.Size = new System.Drawing.Size(95, 21);
             this.checkContinuous.TabIndex = 4;
             this.checkContinuous.Text = "Continuous";
             this.checkContinuous.Click += new System.EventHandler(this.checkContinuous_Click);

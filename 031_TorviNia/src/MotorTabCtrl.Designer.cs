@@ -55,10 +55,10 @@ namespace TorviNia
             // 
             // textXPosition
             // 
-            this.textXPosition.Location = new System.Drawing.Point(90, 15);
+            this.textXPosition.Location = new System.Drawing.Point(100, 15);
             this.textXPosition.Name = "textXPosition";
             this.textXPosition.ReadOnly = true;
-            this.textXPosition.Size = new System.Drawing.Size(130, 22);
+            this.textXPosition.Size = new System.Drawing.Size(120, 22);
             this.textXPosition.TabIndex = 1;
             // 
             // comboXPositions
@@ -101,10 +101,10 @@ namespace TorviNia
             // 
             // textZPosition
             // 
-            this.textZPosition.Location = new System.Drawing.Point(90, 55);
+            this.textZPosition.Location = new System.Drawing.Point(100, 55);
             this.textZPosition.Name = "textZPosition";
             this.textZPosition.ReadOnly = true;
-            this.textZPosition.Size = new System.Drawing.Size(130, 22);
+            this.textZPosition.Size = new System.Drawing.Size(120, 22);
             this.textZPosition.TabIndex = 6;
             // 
             // comboZPositions
@@ -139,17 +139,17 @@ namespace TorviNia
             // checkReadBarcode
             // 
             this.checkReadBarcode.AutoSize = true;
-            this.checkReadBarcode.Location = new System.Drawing.Point(10, 105);
+            this.checkReadBarcode.Location = new System.Drawing.Point(265, 105);
             this.checkReadBarcode.Name = "checkReadBarcode";
-            this.checkReadBarcode.Size = new System.Drawing.Size(230, 21);
+            this.checkReadBarcode.Size = new System.Drawing.Size(200, 21);
             this.checkReadBarcode.TabIndex = 10;
             this.checkReadBarcode.Text = "Read the cartridge barcode";
             // 
             // buttonLoadCartridge
             // 
-            this.buttonLoadCartridge.Location = new System.Drawing.Point(250, 100);
+            this.buttonLoadCartridge.Location = new System.Drawing.Point(10, 100);
             this.buttonLoadCartridge.Name = "buttonLoadCartridge";
-            this.buttonLoadCartridge.Size = new System.Drawing.Size(105, 30);
+            this.buttonLoadCartridge.Size = new System.Drawing.Size(120, 30);
             this.buttonLoadCartridge.TabIndex = 11;
             this.buttonLoadCartridge.Text = "Load Cartridge";
             this.buttonLoadCartridge.UseVisualStyleBackColor = true;
@@ -157,9 +157,9 @@ namespace TorviNia
             // 
             // buttonStripCartridge
             // 
-            this.buttonStripCartridge.Location = new System.Drawing.Point(360, 100);
+            this.buttonStripCartridge.Location = new System.Drawing.Point(135, 100);
             this.buttonStripCartridge.Name = "buttonStripCartridge";
-            this.buttonStripCartridge.Size = new System.Drawing.Size(105, 30);
+            this.buttonStripCartridge.Size = new System.Drawing.Size(120, 30);
             this.buttonStripCartridge.TabIndex = 12;
             this.buttonStripCartridge.Text = "Strip Cartridge";
             this.buttonStripCartridge.UseVisualStyleBackColor = true;
