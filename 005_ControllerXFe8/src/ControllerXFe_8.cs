@@ -109,6 +109,9 @@ namespace Controller.XFe_8
             base.ControllerMotor.InitZDefaultPositions(base.InstrumentType.ZHome, base.InstrumentType.ZLoad, base.InstrumentType.ZMeasure, base.InstrumentType.ZCalibrate, base.InstrumentType.ZBarcode, base.InstrumentType.ZStrip, base.InstrumentType.ZInject, base.InstrumentType.ZWait, base.InstrumentType.ZTopMix, base.InstrumentType.ZBottomMix, base.InstrumentType.ZCalibrate2);
             base.ControllerMotor.InitXDefaultPositionsOffsets(base.InstrumentType.XHomeOffset, base.InstrumentType.XLoadOffset, base.InstrumentType.XCalibrateOffset, base.InstrumentType.XMeasureOffset, base.InstrumentType.XBarcodeOffset);
             base.ControllerMotor.InitZDefaultPositionsOffsets(base.InstrumentType.ZHomeOffset, base.InstrumentType.ZLoadOffset, base.InstrumentType.ZMeasureOffset, base.InstrumentType.ZCalibrateOffset, base.InstrumentType.ZBarcodeOffset, base.InstrumentType.ZStripOffset, base.InstrumentType.ZInjectOffset, base.InstrumentType.ZWaitOffset, base.InstrumentType.ZTopMixOffset, base.InstrumentType.ZBottomMixOffset, base.InstrumentType.ZCalibrate2Offset);
+            // The XFe8 lowers its probes over the plate with the tray at Measure (LoadPlate, LoadCartridge, StripCartridge);
+            // the base's probe moves and injection send the tray to its Cartridge position first.
+            base.ControllerMotor.SetMotorPositionValue(MotorAxis.X, MotorPosition.Cartridge, base.ControllerMotor.GetMotorPositionValue(MotorAxis.X, MotorPosition.Measure));
             base.ControllerMotor.InitAgitatorDefaultsForInstrument(base.InstrumentType.AgitatorDWell, base.InstrumentType.AgitatorSpeed, base.InstrumentType.AgitatorStrokeLength);
             // When the door is open, X is homed without first homing Z, and the normal interlock
             // is then restored.

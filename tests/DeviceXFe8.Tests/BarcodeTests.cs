@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Xunit;
 
 namespace DeviceXFe8.Tests
@@ -10,22 +8,12 @@ namespace DeviceXFe8.Tests
         [Fact]
         public void ReadsThePlateLabelThroughTheWindows10Scanner()
         {
-            string file = Path.GetTempFileName();
-            File.WriteAllText(file, "plate=D4545678901B\n");
-            Environment.SetEnvironmentVariable("SNAPI_SCANNER_FILE", file);
-            try
+            using (new ScannerFile("plate=D4545678901B"))
+            using (var device = new DeviceHost())
             {
-                using (var device = new DeviceHost())
-                {
-                    Assert.True(device.Controller.Connect(device.Type));
-                    Assert.Equal("D4545678901B", device.Controller.ControllerBarcode.ReadPlateBarcode());
-                    Assert.Equal("D", device.Controller.ControllerBarcode.GetPlateType());
-                }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("SNAPI_SCANNER_FILE", null);
-                File.Delete(file);
+                Assert.True(device.Controller.Connect(device.Type));
+                Assert.Equal("D4545678901B", device.Controller.ControllerBarcode.ReadPlateBarcode());
+                Assert.Equal("D", device.Controller.ControllerBarcode.GetPlateType());
             }
         }
     }

@@ -34,5 +34,33 @@ namespace DeviceXFe8.Tests
                 File.Delete(test.TestOutputFileName);
             }
         }
+
+        /// <summary>The probe cleaner, run as the engineering program runs it, reads the cleaning plate (D) with the tray
+        /// at Barcode and the probes up, and soaks it with the tray at Measure and the probes down at Measure.</summary>
+        [Fact]
+        public void ProbesCleanerSoaksWithTheTrayAndTheProbesAtMeasure()
+        {
+            using (new ScannerFile("plate=D4545678901B"))
+            using (var device = new DeviceHost())
+            {
+                Assert.True(device.Controller.Connect(device.Type));
+                ITestInterface test = device.Container.GetExportedValue<IAppAndInstrumentLocator>().Tests.Single(t => t.GetType().Name == "ProbesCleaner");
+                var ended = new ManualResetEvent(false);
+                device.Events.GetEvent<TestStatusChangedEventBackground>().Subscribe(s => ended.Set(), ThreadOption.PublisherThread, true,
+                    s => s.Status == TestStatusChangeEventType.TestListCompleted);
+                var provider = device.Container.GetExportedValue<ITestServiceProvider>();
+                provider.StartMultipleTest(device.Controller, new List<ITestInterface> { test });
+                var states = new List<string> { "" };
+                for (DateTime end = DateTime.Now.AddMinutes(2); !states.Last().Contains("Z=13000") && DateTime.Now < end; Thread.Sleep(20))
+                    states.Add(device.Instrument.Operator("state"));
+                // The probes' move ends and the soak begins; the test is aborted while it soaks.
+                Thread.Sleep(3000);
+                states.Add(device.Instrument.Operator("state"));
+                provider.AbortMultipleTest(true);
+                Assert.True(ended.WaitOne(TimeSpan.FromMinutes(2)));
+                Assert.Contains(states, s => s.Contains("X=3000 Z=0 "));
+                Assert.Contains("X=6000 Z=13000", states.Last());
+            }
+        }
     }
 }

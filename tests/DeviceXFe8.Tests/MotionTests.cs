@@ -18,7 +18,7 @@ namespace DeviceXFe8.Tests
                 Assert.Contains("X=12000 Z=0", device.Instrument.Operator("state"));
                 Assert.False(controller.DoMoveProbes(new MoveInfo(MotorAxis.Z, MotorPosition.Measure), false));
                 Assert.Equal(MotorPosition.Measure, controller.ControllerMotor.ZMotorPosition);
-                Assert.Contains("X=0 Z=13000", device.Instrument.Operator("state"));
+                Assert.Contains("X=6000 Z=13000", device.Instrument.Operator("state"));
             }
         }
 

@@ -41,4 +41,22 @@ namespace DeviceXFe8.Tests
             process.WaitForExit();
         }
     }
+
+    /// <summary>The Windows 10 scanner's labels (the scanner stand-in's file, SNAPI_SCANNER_FILE) for one test.</summary>
+    public sealed class ScannerFile : IDisposable
+    {
+        private readonly string file = Path.GetTempFileName();
+
+        public ScannerFile(string labels)
+        {
+            File.WriteAllText(file, labels + "\n");
+            Environment.SetEnvironmentVariable("SNAPI_SCANNER_FILE", file);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("SNAPI_SCANNER_FILE", null);
+            File.Delete(file);
+        }
+    }
 }

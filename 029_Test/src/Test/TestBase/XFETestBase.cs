@@ -859,14 +859,14 @@ namespace Test.TestBase
             _needToAbort = false;
             Controller.ControllerMotor.ForceStop = false;
 
-            MotorStatus axisZStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z);
-            MotorStatus axisXStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X);
+            MotorStatus axisZStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X);
+            MotorStatus axisXStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z);
 
             if ((axisXStatus != MotorStatus.Stopped && axisXStatus != MotorStatus.XHome) ||
                 (axisZStatus != MotorStatus.Stopped && axisZStatus != MotorStatus.XHome))
             {
-                Controller.ControllerMotor.HomeAxis(MotorAxis.X);
                 Controller.ControllerMotor.HomeAxis(MotorAxis.Z);
+                Controller.ControllerMotor.HomeAxis(MotorAxis.X);
             }
         }
 
@@ -1087,10 +1087,10 @@ namespace Test.TestBase
 
             // GoTo completes the test itself on failure, so this method only passes the true
             // result on.
-            if (GoTo(MotorAxis.X, MotorPosition.Home, -1, -1, true))
+            if (GoTo(MotorAxis.Z, MotorPosition.Home, -1, -1, true))
                 return true;
 
-            if (GoTo(MotorAxis.Z, MotorPosition.Home, -1, -1, true))
+            if (GoTo(MotorAxis.X, MotorPosition.Home, -1, -1, true))
                 return true;
 
             if (DoWait)
@@ -1178,8 +1178,8 @@ namespace Test.TestBase
 
             TestLogManager.AddTestLogEntry(LogEntry);
             SetHeartBeat(_oldHeartbeat);
-            Controller.ControllerMotor.HomeAxis(MotorAxis.X);
             Controller.ControllerMotor.HomeAxis(MotorAxis.Z);
+            Controller.ControllerMotor.HomeAxis(MotorAxis.X);
 
             // The report is built after _testEndTime is set, because WriteTestGeneralInfo writes
             // it as TIME_END.
@@ -1416,26 +1416,26 @@ namespace Test.TestBase
 
                 switch (Axis)
                 {
-                    case MotorAxis.Z:
-                        MoveInfo TrayInfo = new MoveInfo(MotorAxis.Z, Position, false, false, false);
+                    case MotorAxis.X:
+                        MoveInfo TrayInfo = new MoveInfo(MotorAxis.X, Position, false, false, false);
 
-                        // Z was not out before the move, so the X axis status is also checked
+                        // X was not out before the move, so the Z axis status is also checked
                         // afterwards.
-                        if (Controller.ControllerMotor.ZMotorPosition != MotorPosition.Home)
+                        if (Controller.ControllerMotor.XMotorPosition != MotorPosition.Home)
                             ZWasIn = true;
 
                         Controller.DoMoveTray(TrayInfo, false);
                         break;
 
-                    case MotorAxis.X:
-                        // Moving X away from In to anything but Out also leads to checking Z
+                    case MotorAxis.Z:
+                        // Moving Z away from In to anything but Out also leads to checking X
                         // afterwards.
-                        if ((Controller.ControllerMotor.XMotorPosition != MotorPosition.Measure) && (Position != MotorPosition.Home))
+                        if ((Controller.ControllerMotor.ZMotorPosition != MotorPosition.Measure) && (Position != MotorPosition.Home))
                         {
                             ZWasIn = true;
                         }
 
-                        MoveInfo ProbesInfo = new MoveInfo(MotorAxis.X, Position, false, false, false);
+                        MoveInfo ProbesInfo = new MoveInfo(MotorAxis.Z, Position, false, false, false);
                         Controller.DoMoveProbes(ProbesInfo, false);
                         break;
                 }
