@@ -859,8 +859,8 @@ namespace Test.TestBase
             _needToAbort = false;
             Controller.ControllerMotor.ForceStop = false;
 
-            MotorStatus axisZStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X);
-            MotorStatus axisXStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z);
+            MotorStatus axisZStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.Z);
+            MotorStatus axisXStatus = Controller.ControllerMotor.GetMotorStatus(MotorAxis.X);
 
             if ((axisXStatus != MotorStatus.Stopped && axisXStatus != MotorStatus.XHome) ||
                 (axisZStatus != MotorStatus.Stopped && axisZStatus != MotorStatus.XHome))
