@@ -112,6 +112,8 @@ namespace Controller.XFe_8
             // The XFe8 lowers its probes over the plate with the tray at Measure (LoadPlate, LoadCartridge, StripCartridge);
             // the base's probe moves and injection send the tray to its Cartridge position first.
             base.ControllerMotor.SetMotorPositionValue(MotorAxis.X, MotorPosition.Cartridge, base.ControllerMotor.GetMotorPositionValue(MotorAxis.X, MotorPosition.Measure));
+            // Its tray is out for the user's plate at Load; the base's plate prompts send the tray to LoadPlate.
+            base.ControllerMotor.SetMotorPositionValue(MotorAxis.X, MotorPosition.LoadPlate, base.ControllerMotor.GetMotorPositionValue(MotorAxis.X, MotorPosition.Load));
             base.ControllerMotor.InitAgitatorDefaultsForInstrument(base.InstrumentType.AgitatorDWell, base.InstrumentType.AgitatorSpeed, base.InstrumentType.AgitatorStrokeLength);
             // When the door is open, X is homed without first homing Z, and the normal interlock
             // is then restored.

@@ -35,8 +35,9 @@ namespace DeviceXFe8.Tests
             }
         }
 
-        /// <summary>The probe cleaner, run as the engineering program runs it, reads the cleaning plate (D) with the tray
-        /// at Barcode and the probes up, and soaks it with the tray at Measure and the probes down at Measure.</summary>
+        /// <summary>The probe cleaner, run as the engineering program runs it, asks for the cleaning plate with the tray
+        /// out at Load, reads its label (D) with the tray at Barcode and the probes up, and soaks it with the tray at
+        /// Measure and the probes down at Measure.</summary>
         [Fact]
         public void ProbesCleanerSoaksWithTheTrayAndTheProbesAtMeasure()
         {
@@ -48,6 +49,9 @@ namespace DeviceXFe8.Tests
                 var ended = new ManualResetEvent(false);
                 device.Events.GetEvent<TestStatusChangedEventBackground>().Subscribe(s => ended.Set(), ThreadOption.PublisherThread, true,
                     s => s.Status == TestStatusChangeEventType.TestListCompleted);
+                string atPrompt = null;
+                device.Events.GetEvent<ClientAttentionRequestedEvent_BG>().Subscribe(a => atPrompt = atPrompt ?? device.Instrument.Operator("state"),
+                    ThreadOption.PublisherThread, true, a => a.ClientAttentionRequest == ClientAttentionRequest.LoadPlate);
                 var provider = device.Container.GetExportedValue<ITestServiceProvider>();
                 provider.StartMultipleTest(device.Controller, new List<ITestInterface> { test });
                 var states = new List<string> { "" };
@@ -58,6 +62,7 @@ namespace DeviceXFe8.Tests
                 states.Add(device.Instrument.Operator("state"));
                 provider.AbortMultipleTest(true);
                 Assert.True(ended.WaitOne(TimeSpan.FromMinutes(2)));
+                Assert.Contains("X=12000 Z=0 ", atPrompt);
                 Assert.Contains(states, s => s.Contains("X=3000 Z=0 "));
                 Assert.Contains("X=6000 Z=13000", states.Last());
             }

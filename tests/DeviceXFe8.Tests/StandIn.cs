@@ -30,8 +30,11 @@ namespace DeviceXFe8.Tests
         /// <summary>An operator action ("door open", "cartridge in", ...); returns the instrument's state line.</summary>
         public string Operator(string action)
         {
-            process.StandardInput.WriteLine(action);
-            return process.StandardOutput.ReadLine();
+            lock (process)
+            {
+                process.StandardInput.WriteLine(action);
+                return process.StandardOutput.ReadLine();
+            }
         }
 
         public void Dispose()
