@@ -81,7 +81,7 @@ namespace Controller.XFe_8
             }
         }
 
-        /// <summary>The board stops answering for the given seconds (1 to 255) while another board is loaded.</summary>
+        /// <summary>Tells the board to go offline for the given seconds (1 to 255) while another board is loaded.</summary>
         public void GoOffline(BoardAddress Board, int duration)
         {
             if (!ControllerMonitoring.XFECommunication.Connected)

@@ -70,6 +70,8 @@ namespace TorviNia
         private void OnFirmwareLoad(LoadFirmwareChange change)
         {
             Program.SetText(labelProgress, change.Board + ": " + change.Type + " " + change.Info);
+            if (change.Type == LoadFirmwareChangeType.FirmwareUpdated || change.Type == LoadFirmwareChangeType.FwLoadAborted)
+                Program.mf.SetMonitoringStatus(true, "Instrument is Busy");
         }
 
         private void buttonBrowse_Click(object sender, EventArgs e)
@@ -85,6 +87,7 @@ namespace TorviNia
             if (_file.Length == 0)
                 return;
             Program.SetText(labelProgress, "Loading " + _file);
+            Program.mf.SetMonitoringStatus(false, "Loading firmware on " + Boards[_board]);
             Program.mf.GetController().DoLoadFirmwareOnBoard(Boards[_board], _file);
         }
     }

@@ -208,7 +208,6 @@ namespace InstrumentStandIn
         public readonly int[] ColCurrent = new int[12], ColRow = new int[12], LedDac = new int[96], AcqRow = new int[6];
         public readonly bool[,] AcqMask = new bool[6, 96];
         public bool Heartbeat, Loader;
-        public DateTime OfflineUntil;
         public int RiseDelta = 1, RiseSize = 100;
         public readonly List<int> RiseSamples = new List<int>();
 
@@ -247,7 +246,7 @@ namespace InstrumentStandIn
         readonly List<KeyValuePair<DateTime, string>> _text = new List<KeyValuePair<DateTime, string>>();
         bool _door, _heartbeat, _tray, _manifold, _env, _strip, _mainLoader, _pic24, _erased, _bootError;
         double _trayT = Ambient, _envT = Ambient + 2, _auxT = Ambient, _plenumT = Ambient + 1, _stripT = Ambient;
-        DateTime _stepped = DateTime.Now, _gripUntil, _offlineUntil, _zDownSince = DateTime.MaxValue;
+        DateTime _stepped = DateTime.Now, _gripUntil, _zDownSince = DateTime.MaxValue;
         Cartridge _cartridge;
         double _gripDepth = double.MaxValue;
         int _storeStep, _storeIndex, _storeHigh;
@@ -304,8 +303,8 @@ namespace InstrumentStandIn
                 byte dest = f[1];
                 EOBoard eo;
                 if (_eo.TryGetValue(dest, out eo))
-                    return now < eo.OfflineUntil ? null : EOFrame(dest, eo, f, now);
-                return now < _offlineUntil ? null : MainFrame(dest, f, now);
+                    return EOFrame(dest, eo, f, now);
+                return MainFrame(dest, f, now);
             }
         }
 
@@ -350,7 +349,7 @@ namespace InstrumentStandIn
                     return Reply(dest, data);
                 case 0x40: return Reply(dest, Encoding.ASCII.GetBytes(EOPart));
                 case 0x11: foreach (var e in _eo.Values) e.Loader = true; break;          // the EO boards' loader (EOHC12)
-                case 0xA5: b.OfflineUntil = now.AddSeconds(m[1]); break;
+                case 0xA5: break;                                                            // go offline while another board loads: still answers
                 case 0xF1: b.Heartbeat = m[1] == 1; break;
                 case 0xF2: return Reply(dest, 0, (byte)(b.Heartbeat ? 1 : 0), 0, 0);
                 case 0xFC: break;
@@ -407,7 +406,7 @@ namespace InstrumentStandIn
                 case 0xC6: _strip = m[1] == 1; break;                                        // strip heater
                 case 0xF1: _heartbeat = m[1] == 1; break;
                 case 0xF2: return Reply(dest, 0, (byte)(_heartbeat ? 1 : 0), 0, 0);
-                case 0xA5: _offlineUntil = now.AddSeconds(m[1]); break;
+                case 0xA5: break;                                                            // go offline while another board loads: still answers
                 case 0x95: Gripper(m[3] == 1, now); break;
                 case 0x99:                                                                    // home: 1 = X, 2 = Z
                     axis = m[1] == 2 ? _z : _x;

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using XFE.Client.Domain;
 using Xunit;
@@ -101,6 +103,41 @@ namespace TorviNia.Tests
                 Assert.Equal(16000, app.Controller.GetLEDTarget("O2"));
             }
         }
+        [Fact]
+        public void A_firmware_load_from_the_loader_tab_leaves_the_instrument_connected()
+        {
+            using (var app = new App(true))
+            {
+                // A short EO board file: a dozen 16-byte S1 records, revision 0.50 (the board has 0.45).
+                var lines = new List<string> { "S0030000FC" };
+                for (int address = 0x4000; address < 0x40C0; address += 16)
+                {
+                    var record = new List<byte> { 19, (byte)(address >> 8), (byte)address };
+                    record.AddRange(Enumerable.Range(address, 16).Select(b => (byte)b));
+                    lines.Add("S1" + string.Concat(record.Select(b => b.ToString("X2"))) + ((byte)~record.Sum(b => b)).ToString("X2"));
+                }
+                lines.Add("S9030000FC");
+                string dir = Path.Combine(Path.GetTempPath(), "torvinia-loader-" + System.Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(dir);
+                string file = Path.Combine(dir, "102869-251_H0_S50.s19");
+                File.WriteAllLines(file, lines);
+
+                app.SelectTab("LoaderTab");
+                var loader = app.Control<LoaderTabCtrl>("loaderTabCtrl");
+                app.FileName = file;
+                app.Click(loader, "buttonBrowse_Click");
+                app.Click(loader, "buttonLoad_Click");
+                // The status check is off while the load runs; the side panel says why.
+                Assert.Equal("Loading firmware on EOBoard1", app.Ui(() => app.Control<TextBox>("textBusyMessage").Text));
+                Assert.True(App.WaitFor(() => app.Ui(() => App.Get<Label>(loader, "labelProgress").Text) == "EOBoard1: FirmwareUpdated 0"));
+                // The status check, back on, runs every 1.5 s: a few of them after the load.
+                Thread.Sleep(6000);
+                Assert.False(app.Window.Offline);
+                Assert.False(app.Ui(() => app.Control<TextBox>("textMonitoringOFF").Visible));
+                Assert.True(app.Controller.ControllerCommunication.CheckConnection());
+            }
+        }
+
         [Fact]
         public void The_8_well_calibration_loads_the_cartridge_and_runs_to_its_end()
         {
