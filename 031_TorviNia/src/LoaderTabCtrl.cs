@@ -70,7 +70,7 @@ namespace TorviNia
         private void OnFirmwareLoad(LoadFirmwareChange change)
         {
             Program.SetText(labelProgress, change.Board + ": " + change.Type + " " + change.Info);
-            if (change.Type == LoadFirmwareChangeType.FirmwareUpdated || change.Type == LoadFirmwareChangeType.FwLoadAborted)
+            if (change.Type == LoadFirmwareChangeType.FirmwareUpdated || change.Type == LoadFirmwareChangeType.FwLoadAborted || change.Type == LoadFirmwareChangeType.Error)
                 Program.mf.SetMonitoringStatus(true, "Instrument is Busy");
         }
 
