@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using XFE.Client.Services;
@@ -43,8 +44,12 @@ namespace TalnoZaServices.Tests
                         done.Set();
                 });
                 Assert.True(done.WaitOne(20000));
-                Assert.Equal("GetSoftware 0 ", steps[0]);
-                Assert.Equal(new[] { "UpdateSoftware 100 ", "StartSoftware 0 ", "GetKey 100 418-332-907" }, steps.GetRange(steps.Count - 3, 3));
+                // WebClient raises its progress events on pool threads: the download's last percent can come after the start.
+                lock (steps)
+                {
+                    Assert.Equal(new[] { "GetSoftware 0 ", "StartSoftware 0 ", "GetKey 100 418-332-907" }, steps.Where(step => !step.StartsWith("UpdateSoftware")));
+                    Assert.Contains("UpdateSoftware 100 ", steps);
+                }
                 var session = System.Diagnostics.Process.GetProcessById(int.Parse(File.ReadAllText(pidFile)));
                 service.CloseSession();
                 Assert.True(session.WaitForExit(5000));
