@@ -28,19 +28,7 @@ namespace DeviceXFe8.Tests
         /// <summary>An S19 file of 64 data bytes in 16-byte S1 records, optionally one with a wrong checksum.</summary>
         private string Firmware(bool corrupt, string folder = null)
         {
-            var lines = new List<string> { "S0030000FC" };
-            for (int address = 0x4000; address < 0x4040; address += 16)
-            {
-                var record = new List<byte> { 19, (byte)(address >> 8), (byte)address };
-                record.AddRange(Enumerable.Range(address, 16).Select(b => (byte)b));
-                byte sum = (byte)~record.Sum(b => b);
-                if (corrupt && address == 0x4020) sum++;
-                lines.Add("S1" + string.Concat(record.Select(b => b.ToString("X2"))) + sum.ToString("X2"));
-            }
-            lines.Add("S9030000FC");
-            string file = Path.Combine(folder ?? dir, "102869-251_H0_S46.s19");
-            File.WriteAllLines(file, lines);
-            return file;
+            return XfeTests.S19File.Write(Path.Combine(folder ?? dir, "102869-251_H0_S46.s19"), corrupt);
         }
 
         private List<LoadFirmwareChangeType> Load(bool corrupt, out bool failed)

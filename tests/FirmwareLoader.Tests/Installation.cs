@@ -48,19 +48,7 @@ namespace FirmwareLoader.Tests
         /// revision 2.07), optionally with a record whose checksum is wrong.</summary>
         public string Firmware(bool corrupt = false)
         {
-            var lines = new List<string> { "S0030000FC" };
-            for (int address = 0x4000; address < 0x4040; address += 16)
-            {
-                var record = new List<byte> { 19, (byte)(address >> 8), (byte)address };
-                record.AddRange(Enumerable.Range(address, 16).Select(b => (byte)b));
-                byte sum = (byte)~record.Sum(b => b);
-                if (corrupt && address == 0x4020) sum++;
-                lines.Add("S1" + string.Concat(record.Select(b => b.ToString("X2"))) + sum.ToString("X2"));
-            }
-            lines.Add("S9030000FC");
-            string file = Path.Combine(Dir, "102276-251_H2_S07.s19");
-            File.WriteAllLines(file, lines);
-            return file;
+            return XfeTests.S19File.Write(Path.Combine(Dir, "102276-251_H2_S07.s19"), corrupt);
         }
 
         /// <summary>Runs the program to its end; returns its exit code, with what it printed.</summary>

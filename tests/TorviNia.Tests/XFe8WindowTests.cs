@@ -103,24 +103,15 @@ namespace TorviNia.Tests
                 Assert.Equal(16000, app.Controller.GetLEDTarget("O2"));
             }
         }
+
         [Fact]
         public void A_firmware_load_from_the_loader_tab_leaves_the_instrument_connected()
         {
             using (var app = new App(true))
             {
-                // A short EO board file: a dozen 16-byte S1 records, revision 0.50 (the board has 0.45).
-                var lines = new List<string> { "S0030000FC" };
-                for (int address = 0x4000; address < 0x40C0; address += 16)
-                {
-                    var record = new List<byte> { 19, (byte)(address >> 8), (byte)address };
-                    record.AddRange(Enumerable.Range(address, 16).Select(b => (byte)b));
-                    lines.Add("S1" + string.Concat(record.Select(b => b.ToString("X2"))) + ((byte)~record.Sum(b => b)).ToString("X2"));
-                }
-                lines.Add("S9030000FC");
-                string dir = Path.Combine(Path.GetTempPath(), "torvinia-loader-" + System.Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir);
-                string file = Path.Combine(dir, "102869-251_H0_S50.s19");
-                File.WriteAllLines(file, lines);
+                // A short EO board file, revision 0.50 (the board has 0.45).
+                string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "torvinia-loader-" + System.Guid.NewGuid().ToString("N"))).FullName;
+                string file = XfeTests.S19File.Write(Path.Combine(dir, "102869-251_H0_S50.s19"));
 
                 app.SelectTab("LoaderTab");
                 var loader = app.Control<LoaderTabCtrl>("loaderTabCtrl");
