@@ -70,7 +70,8 @@ namespace TorviNia
         private void OnFirmwareLoad(LoadFirmwareChange change)
         {
             Program.SetText(labelProgress, change.Board + ": " + change.Type + " " + change.Info);
-            if (change.Type == LoadFirmwareChangeType.FirmwareUpdated || change.Type == LoadFirmwareChangeType.FwLoadAborted || change.Type == LoadFirmwareChangeType.Error)
+            if (change.Type == LoadFirmwareChangeType.FirmwareUpdated || change.Type == LoadFirmwareChangeType.FwLoadAborted || change.Type == LoadFirmwareChangeType.Error
+                || change.Type == LoadFirmwareChangeType.FwLoadCancelled)
                 Program.mf.SetMonitoringStatus(true, "Instrument is Busy");
         }
 

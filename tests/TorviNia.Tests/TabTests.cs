@@ -47,6 +47,28 @@ namespace TorviNia.Tests
         }
 
         [Fact]
+        public void A_load_cancelled_at_the_not_newer_question_turns_monitoring_back_on()
+        {
+            // An EO board file of the revision the simulated board has (0.71): the controller asks whether to load it.
+            string file = XfeTests.S19File.Write(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "101567-251_H0_S71.s19"));
+            var loader = Shown<LoaderTabCtrl>("LoaderTab", "loaderTabCtrl");
+            app.Prompt = "Cancel";
+            try
+            {
+                app.FileName = file;
+                app.Click(loader, "buttonBrowse_Click");
+                app.Click(loader, "buttonLoad_Click");
+                Assert.True(App.WaitFor(() => Text(loader, "labelProgress") == "EOBoard1: FwLoadCancelled 1"));
+                Assert.True(App.WaitFor(() => !app.Ui(() => app.Control<TextBox>("textMonitoringOFF").Visible), 5000));
+            }
+            finally
+            {
+                app.Prompt = "OK";
+                System.IO.File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void The_tests_tab_runs_a_test_shows_its_prompts_and_its_result()
         {
             var tests = Shown<TestTabCtrl>("TestTab", "testTabCtrl1");
