@@ -242,11 +242,16 @@ namespace ControllerBase
             set { GoTo(MotorAxis.Z, value); }
         }
 
-        /// <summary>A move that was stopped or failed leaves MotionError set, so the next move homes first.</summary>
+        /// <summary>A move that was stopped or failed leaves MotionError set, so the next move homes first
+        /// (but for the home's own move closer, to StallTest).</summary>
         void GoTo(MotorAxis Axis, MotorPosition Position)
         {
             try
             {
+                // StallTest is HomeAxis' move closer: the home that MotionError asks for is running, so
+                // its move must not ask for another one.
+                if (Position == MotorPosition.StallTest)
+                    MotionError = false;
                 MotionError = MoveToPosition(Axis, MotorPositionToValue(Axis, Position));
                 _sentTo[(int)Axis] = Position;
             }
