@@ -110,8 +110,7 @@ namespace TorviNia.Tests
             using (var app = new App(true))
             {
                 // A short EO board file, revision 0.50 (the board has 0.45).
-                string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "torvinia-loader-" + System.Guid.NewGuid().ToString("N"))).FullName;
-                string file = XfeTests.S19File.Write(Path.Combine(dir, "102869-251_H0_S50.s19"));
+                string file = XfeTests.S19File.Write(Path.Combine(Path.GetTempPath(), "102869-251_H0_S50.s19"));
 
                 app.SelectTab("LoaderTab");
                 var loader = app.Control<LoaderTabCtrl>("loaderTabCtrl");
