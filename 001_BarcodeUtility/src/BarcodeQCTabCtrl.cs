@@ -97,7 +97,18 @@ namespace BarcodeUtility
                 if (File.Exists(OutputFile))
                 {
                     //Check if the selected sheetname exists.
-                    Infragistics.Documents.Excel.Workbook workbook = Infragistics.Documents.Excel.Workbook.Load(OutputFile);
+                    Infragistics.Documents.Excel.Workbook workbook;
+                    try
+                    {
+                        workbook = Infragistics.Documents.Excel.Workbook.Load(OutputFile);
+                    }
+                    catch (Exception)
+                    {
+                        MessageBox.Show("Error while opening the file.");
+                        OutputFile = "";
+                        textOutput.Text = "";
+                        return;
+                    }
                     try
                     {
                         // A missing sheet shows up as an exception from the name lookup. Only then
