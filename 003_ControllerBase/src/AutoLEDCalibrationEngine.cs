@@ -745,7 +745,7 @@ namespace ControllerBase
                                     emission[channel] = _EOController.GetHighGainPINDiodeData(targetBoard, ledColumn[channel]);
                                     ReferenceDataRaw[channel] = _EOController.GetReferencePINDiodeData(targetBoard, ledColumn[channel]);
 
-                                    bool sat = false;
+                                    bool sat = !AcceptSaturation && ReferenceDataRaw[channel] > 65000;
                                     if (_createDebugFile)
                                     {
                                         TraceHelper.WriteInfo("AutoLEDCalibrationEngine.AutoLED; Emission : " + emission[channel] + " Dark = " + Dark[channel]);
