@@ -482,6 +482,7 @@ namespace ControllerBase
             _ImagePath = FileName;
 
             // Enable the scanner:
+            _CurrentImage = null;
             _reading = true;
 
             // Take Snapshot:
@@ -493,7 +494,7 @@ namespace ControllerBase
             // Wait for decode/timeout:
             WaitForCompletion();
 
-            if (_ImagePath.Length > 0)
+            if (_ImagePath.Length > 0 && _CurrentImage != null)
             {
                 _CurrentImage.Image.Save(_ImagePath);
             }
