@@ -823,6 +823,7 @@ namespace ControllerBase
                         {
                             PortName = s;
                             BaudRate = baud;
+                            _CurrentBoardRevision = 0.0;
                             if (!Connect())
                             {
                                 TraceHelper.WriteDebug("ControllerCommunication.FindInstrument; Testing Port {0} BaudRate {1} Is Bad", s, baud);
