@@ -116,11 +116,10 @@ namespace ControllerBase
             _LEDValues = new Int64[_numEOBoards, 96];
             _LEDStatus = new Boolean[_numEOBoards, 96];
             _DriftSimulator = new Int64[_numEOBoards, 96];
-            // The mask's first dimension is the analyte count, yet EnableLEDForAcquisition and
-            // SetAcqRowLEDStatus index it by Acquisition - 1 for acquisitions 1 to 6. With the
-            // default two analytes, acquisitions 3 to 6 fall outside the array.
+            // The mask's first dimension covers at least acquisitions 1 to 6, since
+            // EnableLEDForAcquisition and SetAcqRowLEDStatus index it by Acquisition - 1.
             Int32 NumAnalytes = GetAvailableAnalytes().Count;
-            _LEDMask = new Boolean[NumAnalytes, 96];
+            _LEDMask = new Boolean[Math.Max(NumAnalytes, 6), 96];
             
             // Initialize gain array
             _sHighGain = new Int64[_numEOBoards, 96];
