@@ -208,9 +208,9 @@ namespace ControllerBase
                 line = Lines[i];
 
                 doInstrumentLoaderProgress(i, count);
-                // S0 header records are not sent. An empty line throws here because line[0] and
-                // line[1] are read.
-                if (line[0] != 'S' || line[1] != '0')
+                // S0 header records are not sent, nor lines too short to be a record, such as an
+                // empty line.
+                if (line.Length > 1 && (line[0] != 'S' || line[1] != '0'))
                 {
                     Diagnostics.TraceHelper.WriteDebug("ControllerLoaderBase.LoadFirmware; Writing " + line);
                     // Clearing before each record means the board's only reply read afterwards is
