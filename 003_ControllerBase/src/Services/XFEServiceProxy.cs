@@ -439,7 +439,10 @@ namespace ControllerBase.Services
 
                 // If there is no Status service available we;ll assume serious problems with the underlying system
                 if (StartStatusService() == SystemStatusChangeEventType.Error)
+                {
+                    _initializing = false;
                     return;
+                }
 
                 // Give the audit log access to the metrics log service
                 AuditLogManager.MetricsLogService = MetricsLogService;
@@ -469,6 +472,7 @@ namespace ControllerBase.Services
                     EventAggregator.GetEvent<SystemStatusChangeEvent>().Publish(new SystemStatusChange(SystemStatusChangeEventType.InstrumentConnectFailedAtStartup));
                     // When the controller cannot be created or connected, the handlers are never
                     // subscribed and IsRunning stays false. Dispose still unsubscribes them.
+                    _initializing = false;
                     return;
                 }
 
@@ -536,8 +540,8 @@ namespace ControllerBase.Services
             }
             catch (Exception ex)
             {
-                // _initializing is cleared on every path, including the early return above,
-                // because it is also set after the try block.
+                // _initializing is cleared on every path: the early returns above clear it
+                // themselves, the other paths also after the try block.
                 _initializing = false;
 
                 PublishError("XFEServiceProxy.StartServices; Exception Caught {0} {1}", ex.Message, ex.InnerException);
