@@ -371,9 +371,9 @@ namespace ControllerBase
             if (!ControllerCommunication.Connected)
             {
                 EndAction(false, 1);
-                // A missing connection is reported as a calibration error, which the caller maps
-                // to its calibration error prompt.
-                LastStripCartridgeResult = XFEStripCartridgeResultType.XFEStripCartridgeCalibrationError;
+                // A missing connection is reported as a communication error, which the caller maps
+                // to its communication error prompt.
+                LastStripCartridgeResult = XFEStripCartridgeResultType.XFEStripCartridgeCommunicationError;
                 return LastStripCartridgeResult;
             }
 
