@@ -168,7 +168,11 @@ namespace ControllerBase
                         LastMotorStatus = _controllerMotor.GetMotorStatus(MotorAxis.X);
                     } while (LastMotorStatus == MotorStatus.HomeStopped || LastMotorStatus == MotorStatus.Stopped);
                 }
-                catch (Exception) { }
+                catch (Exception)
+                {
+                    doControllerProtocolItemCompleted(ProtocolSubInstruction.UnloadCartridge, "Unload Cartridge Failure", -1);
+                    throw;
+                }
             }
 
             // When false, the tray is left wherever the last step put it.
