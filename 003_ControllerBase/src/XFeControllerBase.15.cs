@@ -270,6 +270,8 @@ namespace ControllerBase
         {
             ///we need to in a critical code
             _ChangingProtocol = true;
+            try
+            {
             // Positions of instructions inserted during this pass, kept in step with the later
             // inserts and deletes of the same pass. Example: an insert at 4 gives [4]; an insert
             // at 2 shifts it to [5, 2]; a delete of 2 then leaves [4].
@@ -435,8 +437,12 @@ namespace ControllerBase
                 }
             }
 
-            // Clearing the flag lets callers waiting in AskForProtocolChange go on.
-            _ChangingProtocol = false;
+            }
+            finally
+            {
+                // Clearing the flag lets callers waiting in AskForProtocolChange go on.
+                _ChangingProtocol = false;
+            }
         }
         private void InsertCommandInInstruction(int InstructionPosition, int CommandPosition, InstrumentCommandBase NewCommand)
         {
@@ -471,11 +477,8 @@ namespace ControllerBase
             InstrumentCommandBase cmd = (_runningProtocolList[InstructionPosition - 1] as CustomCycleInstruction).InstrumentCommands[OldCommandPosition];
             (_runningProtocolList[InstructionPosition - 1] as CustomCycleInstruction).InstrumentCommands.RemoveAt(OldCommandPosition);
             cmd.IndexPosition = NewCommandPosition;
-            //Insert in the new position but must fix the index if larger than the old position
-            if (NewCommandPosition > OldCommandPosition)
-                (_runningProtocolList[InstructionPosition - 1] as CustomCycleInstruction).InstrumentCommands.Insert(NewCommandPosition - 1, cmd);
-            else
-                (_runningProtocolList[InstructionPosition - 1] as CustomCycleInstruction).InstrumentCommands.Insert(NewCommandPosition, cmd);
+            //Insert in the new position
+            (_runningProtocolList[InstructionPosition - 1] as CustomCycleInstruction).InstrumentCommands.Insert(NewCommandPosition, cmd);
         }
         private void ModifyCommandInInstruction(int InstructionPosition, int CommandPosition, TimeSpan NewDuration)
         {
