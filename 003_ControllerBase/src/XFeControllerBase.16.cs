@@ -299,9 +299,9 @@ namespace ControllerBase
                             _timeToMeasureEachSec = 0;
                             // Normal precalibration
                             first.LoopCount = _readLoopCount;
-                            first.MixTime = TimeSpan.FromMinutes(_timeToMixSec);
-                            first.WaitTime = TimeSpan.FromMinutes(_timeToWaitSec);
-                            first.MeasureTime = TimeSpan.FromMinutes(_timeToMeasureEachSec);
+                            first.MixTime = TimeSpan.FromSeconds(_timeToMixSec);
+                            first.WaitTime = TimeSpan.FromSeconds(_timeToWaitSec);
+                            first.MeasureTime = TimeSpan.FromSeconds(_timeToMeasureEachSec);
 
                             // The loop, mix, wait and measure values just written are used only
                             // when equilibration follows calibration.
