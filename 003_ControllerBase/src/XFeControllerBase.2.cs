@@ -227,7 +227,6 @@ namespace ControllerBase
                     {
                         _controllerInjection = value;
                         ((ControllerInjectionSimulationBase)_controllerInjection).ControllerNewInjectionEvent += new ControllerInjectionBase.ControllerNewInjectionHandler(myInjectionEventHandler);
-                        ((ControllerInjectionSimulationBase)_controllerInjection).ControllerNewInjectionEvent += new ControllerInjectionBase.ControllerNewInjectionHandler(myInjectionEventHandler);
                     }
                 }
                 else if (value == null)
@@ -239,7 +238,6 @@ namespace ControllerBase
                 else
                 {
                     _controllerInjection = value;
-                    ((ControllerInjectionBase)_controllerInjection).ControllerNewInjectionEvent += new ControllerInjectionBase.ControllerNewInjectionHandler(myInjectionEventHandler);
                     ((ControllerInjectionBase)_controllerInjection).ControllerNewInjectionEvent += new ControllerInjectionBase.ControllerNewInjectionHandler(myInjectionEventHandler);
                 }
             }
@@ -399,18 +397,24 @@ namespace ControllerBase
             // plate type, and both are copied into one Plate record.
             IO2PlateCorrectionData w = this.AKOSPlateInfoFromType(PlateType);
             IO2TaberPlateCorrectionData zz = this.TaberPlateInfoFromType(PlateType);
-            o2DataModifiers.Plate.ChamberVolume = w.ChamberVolume;
-            o2DataModifiers.Plate.TauAC = w.TauAC;
-            o2DataModifiers.Plate.TauAW = w.TauAW;
-            o2DataModifiers.Plate.TauC = w.TauC;
-            o2DataModifiers.Plate.TauP = w.TauP;
-            o2DataModifiers.Plate.TauW = w.TauW;
-            o2DataModifiers.Plate.ALams = zz.ALams;
-            o2DataModifiers.Plate.CalFactor = zz.CalFactor;
-            o2DataModifiers.Plate.DeltaT = zz.DeltaT;
-            o2DataModifiers.Plate.StartTicks = zz.StartTicks;
-            o2DataModifiers.Plate.StopTicks = zz.StopTicks;
-            o2DataModifiers.Plate.Residues = zz.Residues;
+            if (w != null)
+            {
+                o2DataModifiers.Plate.ChamberVolume = w.ChamberVolume;
+                o2DataModifiers.Plate.TauAC = w.TauAC;
+                o2DataModifiers.Plate.TauAW = w.TauAW;
+                o2DataModifiers.Plate.TauC = w.TauC;
+                o2DataModifiers.Plate.TauP = w.TauP;
+                o2DataModifiers.Plate.TauW = w.TauW;
+            }
+            if (zz != null)
+            {
+                o2DataModifiers.Plate.ALams = zz.ALams;
+                o2DataModifiers.Plate.CalFactor = zz.CalFactor;
+                o2DataModifiers.Plate.DeltaT = zz.DeltaT;
+                o2DataModifiers.Plate.StartTicks = zz.StartTicks;
+                o2DataModifiers.Plate.StopTicks = zz.StopTicks;
+                o2DataModifiers.Plate.Residues = zz.Residues;
+            }
             o2DataModifiers.PlateVolume = VolumeFromType(PlateType);
             o2DataModifiers.KVolume = this.KVolumeFromType(PlateType);
             
