@@ -51,14 +51,15 @@ namespace ControllerBase
                 string WarningMessage = "";
 
                 AssayHelper.ValidateAssay(AppAndInstrumentLocator, _currentAssay, out WarningMessage);
-                // A failed save is only logged. The request still goes out, carrying whatever
-                // result file name was stored before.
+                // A failed save is only logged. The request still goes out, carrying an empty
+                // result file name.
                 try
                 {
                     _CurrentResultFileName = FileManager.ConvertRuntimeFileToAnalysisFileAndSaveToAssaysDirectory(_currentAssay);
                 }
                 catch (Exception ex)
                 {
+                    _CurrentResultFileName = String.Empty;
                     TraceHelper.WriteError(ex.Message);
                 }
                 // An assay without a file name is sent as the FileNameNull variant, even when the
