@@ -83,11 +83,15 @@ namespace ControllerBase
                 var retresult = AutoZeroCalibrationEngine.DoAutozero(ControllerTemperature.CurrentSampleTrayTemperature, Analytes, false, ChannelList, true);
                 var autoZeroRunTime = DateTime.Now - beforeAutozeroTime;
                 TraceHelper.WriteInfo("ControllerBase.CheckCurrentAutozero; Autozero time {0}", autoZeroRunTime.TotalSeconds);
-                // A failed autozero leaves usePd false; a successful one keeps the initial false
-                // as well, so the caller still sees false after a successful recalibration.
+                // A failed autozero leaves usePd false; a successful one sets it back to true,
+                // so the caller sees true after a successful recalibration.
                 if (retresult != CalibrationCompletionCode.Success)
                 {
                     usePd = false;
+                }
+                else
+                {
+                    usePd = true;
                 }
 
                 _controllerCommunication.AddEntryToAuditLog(AuditLogEntryType.ClientAction, "The autozero result is : " + retresult);
