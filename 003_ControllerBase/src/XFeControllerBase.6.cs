@@ -103,6 +103,8 @@ namespace ControllerBase
             // running.
             if (calibrateDescription.DoPreCalibration == true && ExecutePreCalibration(calibrateDescription) == true)
             {
+                EndAction(false);
+                Calibrating = false;
                 if (RunningProtocol == false)
                 {
                     TimeSpan calDuration = DateTime.Now - calStarTime;
@@ -192,6 +194,7 @@ namespace ControllerBase
                         if (calibrateDescription.DoOffset == true)
                         {
                             TraceHelper.WriteInfo("ControllerBase.Calibrate; DOING CALIBRATION OFFET");
+                            bool autoZeroReported = false;
                             try
                             {
                                 // The item size is channels per analyte times available analytes.
@@ -218,6 +221,7 @@ namespace ControllerBase
                                     }
                                     if (calibrateDescription.ThrowError == true)
                                     {
+                                        autoZeroReported = true;
                                         throw new XFEApplicationException("AutoZero failure", XFEApplicationExceptionType.AutoZeroFailure);
                                     }
                                     return;
@@ -225,6 +229,10 @@ namespace ControllerBase
                             }
                             catch (Exception e)
                             {
+                                if (autoZeroReported == true)
+                                {
+                                    throw;
+                                }
                                 ControllerCommunication.PublishError("ControllerBase.Calibrate; Exception Caught. Ending Assay  {0} {1}", e.Message, e.InnerException);
                                 EndAction(false, 13);
                                 Calibrating = false;
@@ -249,6 +257,7 @@ namespace ControllerBase
 
                         if (calibrateDescription.DoLed == true)
                         {
+                            bool autoLedReported = false;
                             try
                             {
                                 CControllerProtocolItemStatus itemSend = new CControllerProtocolItemStatus((int)ProtocolSubInstruction.CoarseCalibrate, progressTime, calInitTime, _calibrationCommandIndex, "CoarseCalibrate", ControllerEO.NumWellsPerAnalyte * ControllerEO.GetAvailableAnalytes().Count);
@@ -286,6 +295,7 @@ namespace ControllerBase
                                     }
                                     if (calibrateDescription.ThrowError == true)
                                     {
+                                        autoLedReported = true;
                                         throw new XFEApplicationException("AutoLED failure", XFEApplicationExceptionType.AutoLEDFailure);
                                     }
                                     return;
@@ -293,6 +303,10 @@ namespace ControllerBase
                             }
                             catch (Exception e)
                             {
+                                if (autoLedReported == true)
+                                {
+                                    throw;
+                                }
                                 ControllerCommunication.PublishError("ControllerBase.Calibrate; AutoLED Error thrown");
                                 ControllerEO.AllLEDOff();
                                 EndAction(false, 15);
@@ -603,6 +617,9 @@ namespace ControllerBase
                 }
 
                 ControllerEO.AllLEDOff(analyte);
+            }
+            if (Calibrating == false)
+            {
                 EndAction(true);
             }
         }
