@@ -1064,7 +1064,7 @@ namespace ControllerBase
             do
             {
                 LastLoadPlateResult = NewPreLoadPlateOperation(info);
-            } while (true);
+            } while ((LastLoadPlateResult != XFELoadPlateResultType.Success) && (ActionCanBeRetried == true) && (EndCurrentAction == false));
         }
         #endregion XFeControllerBase (Plate BaseInstruction Operations)
     }
