@@ -640,17 +640,16 @@ namespace ControllerBase
         {
             TraceHelper.WriteInfo("ControllerBase.DoProtocol; Do Protocal Was Called");
 
-            // The raw data and the run options are reset before the busy check. A refused call,
-            // which returns true, has therefore already cleared _RawData and replaced
-            // _AnalytesSetForRun and _keepLoadedCartridge.
-            _RawData.Reset();
-            _AnalytesSetForRun = AnalytesSet;
-            _keepLoadedCartridge = KeepLoadedCartridge;
+            // The raw data and the run options are reset only when a protocol is about to run,
+            // so a refused call, which returns true, leaves them as they were.
             
             // When the protocol runs on the caller's thread, the call blocks until RunProtocol
             // returns and always reports false. The thread slot is neither checked nor used.
             if (false == SeperatedThread)
             {
+                _RawData.Reset();
+                _AnalytesSetForRun = AnalytesSet;
+                _keepLoadedCartridge = KeepLoadedCartridge;
                 RunProtocol(Protocol);
                 return false;
             }
@@ -669,6 +668,9 @@ namespace ControllerBase
                 }
             }
 
+            _RawData.Reset();
+            _AnalytesSetForRun = AnalytesSet;
+            _keepLoadedCartridge = KeepLoadedCartridge;
             _RunThreadProtocol = new Thread(new ParameterizedThreadStart (RunProtocol));
 			_RunThreadProtocol.Name = "RunProtocolThread";
             _RunThreadProtocol.Start(Protocol);
