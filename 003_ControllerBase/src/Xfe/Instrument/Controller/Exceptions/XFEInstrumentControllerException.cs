@@ -13,10 +13,11 @@ namespace Xfe.Instrument.Controller.Exceptions
         private XFEInstrumentControllerExceptionType _XFEInstrumentControllerExceptionType;
 
         /// <summary>
-        /// The text is not passed to the base constructor, so read Message through this type to get
-        /// it.
+        /// The text is also passed to the base constructor, so Message reads the same through the
+        /// base type.
         /// </summary>
         public XFEInstrumentControllerException(String Message, XFEInstrumentControllerExceptionType XFEInstrumentControllerExceptionType)
+            : base(Message)
         {
             _Message = Message ;
             _XFEInstrumentControllerExceptionType = XFEInstrumentControllerExceptionType  ;
