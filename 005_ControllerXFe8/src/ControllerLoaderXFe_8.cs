@@ -285,7 +285,7 @@ namespace Controller.XFe_8
                 DataToLoad.Add(line);
 
                 // Each record is written into BytesToLoad at its own address. _NumBytesToLoad
-                // counts data bytes, not the highest address.
+                // holds one past the highest address written.
                 ConvertIntelHexToBinary(line);
                 NumLinesInData++;
             }
@@ -370,8 +370,8 @@ namespace Controller.XFe_8
 
             FirmwareLoadEvent ev = EventAggregator.GetEvent<FirmwareLoadEvent>();
 
-            // Adds one page as a margin over the counted byte total, capped at 36864. Example:
-            // 3000 data bytes become 3512, giving 3512/512 = 6 pages reported. The loop itself
+            // Adds one page as a margin over the end of the image, capped at 36864. Example:
+            // an image ending at 3000 becomes 3512, giving 3512/512 = 6 pages reported. The loop itself
             // runs while BytePointer < 3512, so it sends 7 pages.
             _NumBytesToLoad += 512;
             if (_NumBytesToLoad >= 36864)
@@ -508,7 +508,7 @@ namespace Controller.XFe_8
                     int tempWord;
                     tempWord = DownloadPack(Convert.ToByte(Line[iLineIndex]), Convert.ToByte(Line[iLineIndex + 1]));
                     BytesToLoad[address] = (byte)tempWord;
-                    _NumBytesToLoad++;
+                    _NumBytesToLoad = Math.Max(_NumBytesToLoad, address + 1);
                     // increment by one the first byte typically 10xx for an instruction
                     address++;
                     // increment to look at the next data to be converted in the hex file (look at next two bytes)
