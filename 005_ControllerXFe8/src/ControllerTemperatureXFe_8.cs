@@ -42,7 +42,7 @@ namespace Controller.XFe_8
             // A stored offset of -1 is replaced with 0 and saved, only on firmware 0.5 or later.
             if (InstrumentConfigurationData.TemperatureSettings.manifoldTargetOffset == -1 && ControllerMonitoring.XFECommunication.FirmwareRevision >= 0.5)
             {
-                InstrumentConfigurationData.TemperatureSettings.manifoldTargetOffset = 0;
+                ManifoldHeaterOffset = 0;
                 _configurationService.SaveInstrumentConfigurationData();
             }
             //in some cases continuous firmware is in a state in which it locks
@@ -53,12 +53,9 @@ namespace Controller.XFe_8
             // Re-sends the saved tray set point so the firmware takes the local setting rather
             // than keeping its own.
             TrayHeaterSetTemperature = temp;
-            if (_configurationService.Get<bool>(ConfigurationSetting.AllowManifoldHeater) == false)
-            {
-                // Only assigns when the manifold heater is disallowed; the setter returns early if
-                // the cached state is already false.
-                ManifoldHeaterStatus = false;
-            }
+            // Marks the cached state as on so the off command below always reaches the board once.
+            _ManifoldHeaterStatus = true;
+            ManifoldHeaterStatus = false;
 
             TraceHelper.WriteInfo("ControllerTemperatureXFe_8.InitTemperatures {0} {1} {2}",
                     _configurationService.Get<bool>(ConfigurationSetting.LastTrayHeaterstatus).ToString(),
