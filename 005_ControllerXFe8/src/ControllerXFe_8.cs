@@ -1672,10 +1672,10 @@ namespace Controller.XFe_8
                                 base.Calibration.GetCalibrationData(analyte).LEDValues[well] = base.CurrentData.RawData[bestTick].GetTickData(analyte).LEDUsed[well];
                                 base.Calibration.GetCalibrationData(analyte).Emissions[well] = base.CurrentData.RawData[bestTick].GetTickData(analyte).EmissionDelta(well);
                                 base.Calibration.GetCalibrationData(analyte).InitialReferenceDeltas[well] = base.CurrentData.RawData[bestTick].GetTickData(analyte).ReferenceDelta(well);
-                                // bestError / target is a fraction, while Measure2 compares a
-                                // percentage against the same FinalValidityPercentage. The two
-                                // methods therefore apply the threshold on different scales.
-                                double errorRatio = Math.Abs(bestError / base.AutoLEDCalibrationEngine.GetLEDTarget(analyte));
+                                // bestError / target is expressed as a percentage, as in Measure2,
+                                // and compared against the same FinalValidityPercentage. Both
+                                // methods therefore apply the threshold on the same scale.
+                                double errorRatio = Math.Abs(bestError / base.AutoLEDCalibrationEngine.GetLEDTarget(analyte)) * 100d;
                                 if (Math.Abs(errorRatio) > base.CalibrationConfig.FinalValidityPercentage)
                                 {
                                     base.Calibration.GetCalibrationData(analyte).LEDCalibrationQuality[well] = CalibrationQuality.Bad;
