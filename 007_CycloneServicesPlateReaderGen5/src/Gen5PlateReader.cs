@@ -62,6 +62,7 @@ namespace Cyclone.Services.PlateReader.Gen5
 
         public void Disconnect()
         {
+            _statusMonitor.Stop();
             ((IMonitorStatus)_tempMonitor).Stop();
             Gen5Proxy.Instance.Disconnect();
         }
