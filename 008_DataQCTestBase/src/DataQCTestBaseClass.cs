@@ -612,7 +612,7 @@ namespace DataQCTestBase {
 
 				asayVer += c.ToString();
 			}
-			return Convert.ToDouble(asayVer);
+			return Convert.ToDouble(asayVer, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
         public virtual void ResetTest()
@@ -876,7 +876,7 @@ namespace DataQCTestBase {
 			}
 
 			// The warning pass runs only when no well has an error, so errors always outrank
-			// warnings. This pass ignores BackgroundOnly and checks every well. It starts from
+			// warnings. This pass applies the same BackgroundOnly filter. It starts from
 			// numErrors, which is still 0 at this point, so a well needs at least one warning to
 			// be picked.
 			if (worstWellIndex == -1)
@@ -884,6 +884,9 @@ namespace DataQCTestBase {
 
 				foreach (Well well in TestCalculator.Assay.Plate.Wells)
 				{
+					if (BackgroundOnly && !well.IsBackground)
+						continue;
+
 					int wellIndex = well.RowIndex * TestCalculator.Assay.Plate.ColumnCount + well.ColumnIndex;
 					int wellWarnings = Results.GetWellNumWarnings(wellIndex);
 					if (wellWarnings > numErrors)
