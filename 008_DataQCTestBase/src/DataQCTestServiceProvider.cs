@@ -224,6 +224,7 @@ namespace DataQCTestBase
 
             if (_CurrentTestList.Count == 0)
             {
+                _Running = false;
                 return false;
             }
 
@@ -236,16 +237,16 @@ namespace DataQCTestBase
 
             TraceHelper.WriteInfo("DataTest StartMultipleTest StartTest");
 
-            // Every test gets all three calculators before any test starts, because later tests
-            // are started from the status handler, which does not set them.
+            // Every test gets all three calculators and the normalization flag before any test
+            // starts, because later tests are started from the status handler, which does not set them.
             for (int t = 0; t < _CurrentTestList.Count; t++)
             {
+                _CurrentTestList[t].UseNormalization = UseNormalization;
                 _CurrentTestList[t].Calculator = Calculator;
                 _CurrentTestList[t].CalculatorNoCorr = CalculatorNOBckgrndCorr;
                 _CurrentTestList[t].CalculatorNorm = CalculatorNormalized;
             }
 
-            _CurrentTestList[_CurrentTestIndex].UseNormalization = UseNormalization;
             _CurrentTestList[_CurrentTestIndex].StartTest();
             return true;
         }
@@ -601,10 +602,9 @@ namespace DataQCTestBase
             //Write All the Infomation 
             string sheetName = startCellInfo.SheetName;
             uint refRow = UInt32.Parse(startCellInfo.StartRow);
-            // The count excludes temperature results, because those are recorded against no well.
-            // An assay whose only failure is temperature therefore gets "ALL TESTS PASSED" in
-            // place of the temperature rows.
-            if (numWellsWithErrorsOrWarnings != 0)
+            // The count excludes temperature results, because those are recorded against no well,
+            // so the temperature flag is checked as well.
+            if (numWellsWithErrorsOrWarnings != 0 || _hasTemperatureError)
             {
                 refRow = WriteData(sheetName, refRow, Assay);
             }
