@@ -30,8 +30,8 @@ namespace FirmwareTool
 
 
         /// <summary>
-        /// Returns null if MainWindow cannot be composed; the error is shown and startup continues
-        /// with no shell.
+        /// Returns null if MainWindow cannot be composed; the error is shown and the application
+        /// is shut down.
         /// </summary>
         protected override DependencyObject CreateShell()
         {
@@ -50,6 +50,8 @@ namespace FirmwareTool
             catch (Exception e)
             {
                 ExceptionHelper.ShowException(e);
+                if (Application.Current != null)
+                    Application.Current.Shutdown();
             }
 
             return shell;
