@@ -314,6 +314,7 @@ namespace FirmwareTool
             var ea = ServiceLocator.Current.GetInstance<IEventAggregator>();
             var idialog = ServiceLocator.Current.GetInstance<IDialogService>();
 
+            ea.GetEvent<FirmwareLoadEvent>().Unsubscribe(OnFirmwareLoadEvent);
             ea.GetEvent<FirmwareLoadEvent>().Subscribe(OnFirmwareLoadEvent);
 
             var controller = Imgr.GetController();
@@ -423,6 +424,13 @@ namespace FirmwareTool
         private void UpdaterworkerOnRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs runWorkerCompletedEventArgs)
         {
             Busy = false;
+
+            if (runWorkerCompletedEventArgs.Error != null)
+            {
+                ConnectionState = "Error";
+                ExceptionHelper.HandleException(runWorkerCompletedEventArgs.Error, "While attempting to upload " + FirmwareFile);
+                Application.Current.Dispatcher.Invoke(() => Application.Current.Shutdown(1));
+            }
         }
 
         private void UpdaterworkerOnDoWork(object sender, DoWorkEventArgs doWorkEventArgs)
