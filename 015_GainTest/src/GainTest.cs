@@ -408,6 +408,7 @@ namespace GainTest
 
             // Create the protocol to execute test logic.
             BuildProtocol();
+            Controller.CurrentAssay = myAssays[Math.Max(0, _CalibrationToDo.IndexOf(true))];
 
             var testProtocol = new List<object>();
             foreach (var x in _TestProtocol)
@@ -470,12 +471,13 @@ namespace GainTest
 
         public override TestResult AnalyzeTestResults()
         {
-            TestResult result = TestResult.Passed;
+            TestResult result = _CalibrationToDo.Contains(true) ? TestResult.Passed : TestResult.Aborted;
 
-            // All three assays must hold exactly six plate ticks, which is the six levels reported
-            // in DoReport. This check also covers slots whose calibration did not run.
+            // The assays of slots that ran must hold exactly six plate ticks, which is the six
+            // levels reported in DoReport. Slots whose calibration did not run are not checked,
+            // but a run with no slot at all is aborted.
             for (int xx = 0; xx < 3; xx++)
-                if (myAssays[xx].AssayDataSet.PlateTickDataSets.Count != 6)
+                if (_CalibrationToDo[xx] && myAssays[xx].AssayDataSet.PlateTickDataSets.Count != 6)
                     result = TestResult.Aborted;
 
             return result;
@@ -858,14 +860,15 @@ namespace GainTest
                 }
 
                 // After the third slot, CurrentAssay goes back to myAssays[0]. After any other
-                // slot it moves to the next slot's assay.
+                // slot it moves to the next enabled slot's assay, or back to myAssays[0] if none.
                 if (calibrationTest == 2)
                 {
                     Controller.CurrentAssay = myAssays[0];
                 }
                 else
                 {
-                    Controller.CurrentAssay = myAssays[calibrationTest + 1];
+                    var nextSlot = _CalibrationToDo.FindIndex(calibrationTest + 1, x => x);
+                    Controller.CurrentAssay = myAssays[nextSlot < 0 ? 0 : nextSlot];
                 }
                 // The counter advances on every completion while running and is only reset in
                 // ResetTest.
