@@ -68,7 +68,8 @@ namespace InjectionTest
             base.Dispose();
             // _PortSelection is created only in InitializeTest, so it is null here if the test was
             // never initialized.
-            _PortSelection.Clear();
+            if (_PortSelection != null)
+                _PortSelection.Clear();
         }
 
         public override void LoadStyles()
@@ -263,6 +264,7 @@ namespace InjectionTest
             try
             {
                
+                _LoadCartridge = (bool)TestParameters[0].Value;
                 // When LoadCartridge is false, no cartridge check is done and the injection runs
                 // on whatever is in the instrument.
                 if (_LoadCartridge)
