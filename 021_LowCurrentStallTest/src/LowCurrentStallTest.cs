@@ -36,6 +36,7 @@ namespace LowCurrentStallTest
         private bool _previousZ;
         private int _previousCurrent;
         private int _previousOpCurrent;
+        private volatile bool _settingsCaptured;
         private List<bool> _up;
         private List<bool> _down;
 
@@ -177,6 +178,7 @@ namespace LowCurrentStallTest
                 return;
             }
 
+            _settingsCaptured = false;
             _range = (int)TestParameters[0].Value;
             _position = 1;
 
@@ -201,6 +203,7 @@ namespace LowCurrentStallTest
             _previousZ = Controller.ControllerMotor.ZStallSensing;
             _previousCurrent = Controller.ControllerMotor.ZStallDACCount;
             _previousOpCurrent = Controller.ControllerMotor.ZOperationDACCount;
+            _settingsCaptured = true;
             // Both the stall and the operation DAC counts get the same low value, so the head
             // really moves at reduced current rather than only stall detection being tuned.
             Controller.ControllerMotor.ZStallDACCount = (int)TestParameters[1].Value;
@@ -283,11 +286,15 @@ namespace LowCurrentStallTest
 
         /// <summary>
         /// This restores the values captured in DoTest; if abort comes before that capture, it
-        /// writes back the field defaults.
+        /// leaves the motor settings untouched.
         /// </summary>
         public override void TestAbortTask()
         {
             base.TestAbortTask();
+            if (!_settingsCaptured)
+            {
+                return;
+            }
             Controller.ControllerMotor.ZStallSensing = _previousZ;
             Controller.ControllerMotor.ZStallDACCount = _previousCurrent;
             Controller.ControllerMotor.ZOperationDACCount = _previousOpCurrent;
