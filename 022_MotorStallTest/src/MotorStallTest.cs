@@ -162,6 +162,7 @@ namespace MotorStallTest
 
                 //Move Z axis down until it stalls.
                 SetTestProgress("Testing Z stall", _position, _range, true);
+                Controller.ControllerMotor.ZStallSensing = true;
                 // The final argument is false here, unlike the ordinary moves; the result is
                 // judged afterwards from the motor status rather than from the return value alone.
                 if (GoTo(MotorAxis.Z, MotorPosition.Measure, _position, _range, false))
@@ -209,6 +210,7 @@ namespace MotorStallTest
 
             //Move X axis until it stall
             SetTestProgress("Testing X stall", _position, _range, true);
+            Controller.ControllerMotor.XStallSensing = true;
             // The door is blocked at this point, so X driving toward the thermal tray is expected
             // to stall; the status check below is what records the pass.
             if (GoTo(MotorAxis.X, MotorPosition.Load, _position, _range, false))
