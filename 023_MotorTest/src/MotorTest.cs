@@ -408,8 +408,8 @@ namespace MotorTest
 
         #region Private Methods
         /// <summary>
-        /// Z may only leave Home when X already reports Measure; otherwise no move is commanded and
-        /// false is returned. This is why DoTest sends X to Measure before Z to Load.
+        /// Z may only leave Home when X already stands at Measure; otherwise no move is commanded and
+        /// true (the failing value) is returned. This is why DoTest sends X to Measure before Z to Load.
         /// </summary>
         private bool MoveMotor(MotorAxis axis, MotorPosition position, bool wait = false)
         {
@@ -419,8 +419,8 @@ namespace MotorTest
                 // gated.
                 if ((axis == MotorAxis.Z) && (position != MotorPosition.Home))
                 {
-                    if (Controller.ControllerMotor.XMotorPosition != MotorPosition.Measure)
-                        return false;
+                    if (Controller.ControllerMotor.XMotorPositionValue != Controller.ControllerMotor.GetMotorPositionValue(MotorAxis.X, MotorPosition.Measure))
+                        return true;
                 }
 
                 // The named position is converted to the axis's raw target value here, so the same
