@@ -7,7 +7,7 @@ namespace Xfe.Services.Kiosk
     {
         private const string RemoteDesktopKey =
             @"SYSTEM\CurrentControlSet\Control\Terminal Server";
-        private const string RemoteDesktopValue = "fDenyTSConnection";
+        private const string RemoteDesktopValue = "fDenyTSConnections";
         
         /// <summary>
         /// Writes 1 as a DWORD so remote desktop connections are denied after the reboot that
