@@ -30,7 +30,8 @@ namespace Xfe.Services.Kiosk
         {
             // OpenSubKey returns null when the key is missing, and SetValue then throws. The
             // service's per-task catch logs that failure and moves on to the next task.
-            using (var key = Registry.LocalMachine.OpenSubKey(WinLogonKeyName, true))
+            using (var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+            using (var key = baseKey.OpenSubKey(WinLogonKeyName, true))
             {
                 key.SetValue(ShellValueName, ExplorerShellSettingLocked);
             }
@@ -38,7 +39,8 @@ namespace Xfe.Services.Kiosk
 
         public void Unlock()
         {
-            using (var key = Registry.LocalMachine.OpenSubKey(WinLogonKeyName, true))
+            using (var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+            using (var key = baseKey.OpenSubKey(WinLogonKeyName, true))
             {
                 key.SetValue(ShellValueName, ExplorerShellSettingUnlocked);
             }
