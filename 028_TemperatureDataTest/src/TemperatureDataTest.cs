@@ -98,15 +98,14 @@ namespace TemperatureDataTest
                 index++;
             }
 
-            // If no span is visible, there is nothing to check.
-            if(firstRateWithData < 0) // no rate spans have data? should not happen but make sure we test this
+            // If no span is visible or none is valid, there is nothing to check.
+            if(firstRateWithData < 0 || lastRateWithData < 0) // no rate spans have data? should not happen but make sure we test this
             {
                 CompleteTest(TestResult.Passed, "");
                 return;
             }
 
-            // If some span is visible but none is valid, lastRateWithData stays -1 and the index
-            // below throws.
+            // Both indices are known to be set here, so the lookups below are in range.
             int firstTick = this.TestCalculator.Assay.AssayDataSet.RateSpans[firstRateWithData].StartTickIndex;
             int lastTick = this.TestCalculator.Assay.AssayDataSet.RateSpans[lastRateWithData].EndTickIndex;
 
@@ -283,8 +282,10 @@ namespace TemperatureDataTest
 
             foreach (KeyValuePair<int, QCResult> kpResult in wellQCResults[WellIndex].QCResults)
             {
-                // RateOrTick is offset by one to give a one-based period number for display.
-                int MeasPeriod = kpResult.Value.RateOrTick + 1;
+                // RateOrTick holds a tick; its rate span index is offset by one to give a one-based period number for display.
+                int rateSpanIndex;
+                this.Assay.AssayDataSet.GetRateSpanIndexByTickIndex(kpResult.Value.RateOrTick, out rateSpanIndex);
+                int MeasPeriod = rateSpanIndex + 1;
                 double Confidence = kpResult.Value.Confidence;
 
                 if (Confidence == 0.0)
@@ -320,7 +321,7 @@ namespace TemperatureDataTest
                 index++;
             }
 
-            if (firstRateWithData < 0) // no rate spans have data? should not happen but make sure we test this
+            if (firstRateWithData < 0 || lastRateWithData < 0) // no rate spans have data? should not happen but make sure we test this
             {
                 return resultDict; // nothing to plot, return empty dictionary
             }
