@@ -781,6 +781,11 @@ namespace Test.TestBase
             WriteTestGeneralInfo();
             _xlsxwrapper.Document.WorkbookPart.Workbook.Save();
 
+            _xlsxwrapper.Dispose();
+            _xlsxwrapper = null;
+            _outputStream.Dispose();
+            _outputStream = null;
+
             return true;
         }
 
@@ -1183,7 +1188,15 @@ namespace Test.TestBase
 
             // The report is built after _testEndTime is set, because WriteTestGeneralInfo writes
             // it as TIME_END.
-            CreateReport();
+            try
+            {
+                CreateReport();
+            }
+            catch (Exception ex)
+            {
+                TraceHelper.WriteError("Error {0}: {1}.\r\n{2}",
+                    new object[] { ex.GetType().Name, ex.Message, ex.StackTrace });
+            }
 
             TestStatusChange info;
 
