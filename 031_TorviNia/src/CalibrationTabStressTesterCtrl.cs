@@ -970,7 +970,6 @@ namespace TorviNia
 
         private void radioLEDDisplayLED_Click_1(object sender, EventArgs e)
         {
-            SaveCalibLED();
             FillLEDCalibration();
         }
 
