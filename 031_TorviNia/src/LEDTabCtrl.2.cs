@@ -838,6 +838,12 @@ namespace TorviNia
                 if (interval < 500)
                 {
                     System.Windows.Forms.MessageBox.Show("Minimum interval is 500.", "ERROR", MessageBoxButtons.OK);
+                    if (_FileWriter != null)
+                    {
+                        _FileWriter.Close();
+                        _FileWriter.Dispose();
+                        _FileWriter = null;
+                    }
                     return;
                 }
                 // The main form's own monitoring is switched off for the whole run so its reads do
