@@ -231,6 +231,7 @@ namespace TorviNia
                 MessageBox.Show("You do not have permission to run this application. " +
                     "Check with your System Administrator.", "Permission Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Close();
+                return;
             }
 
             //Check to see if there is already an instance open
@@ -1265,11 +1266,12 @@ namespace TorviNia
             // Maps a MainTab index to the designer order: 0 General Info, 1 Motor Positions, 2
             // Tests, 3 Injection, 4 Maintenance, 5 LED, 6 Temperatures, 7 LCD, 8 Grippers, 9
             // Voltage, 10 Loader, 11 Calibration, 12 Barcode, 13 Measure, 14 Gain Test, 15 Plate /
-            // Cartridge Usage. On xfe8 and xfe8Back the LCD tab was removed at load, so every
+            // Cartridge Usage. On xfe8, xfe8Back and xfe8E the LCD tab was removed at load, so every
             // index from 7 up gains one. For example, a selected index of 7 (Grippers) becomes 8.
             // FillTab, SaveInfo, EnableTab and PauseMonitoring all switch on the translated value.
             int myIndex = Index;
-            if (GetController().Descriptor == InstrumentDescriptor.xfe8 || GetController().Descriptor == InstrumentDescriptor.xfe8Back)
+            if (GetController().Descriptor == InstrumentDescriptor.xfe8 || GetController().Descriptor == InstrumentDescriptor.xfe8Back
+                || GetController().Descriptor == InstrumentDescriptor.xfe8E)
             {
                 if (Index >= 7)
                 {
@@ -1723,7 +1725,7 @@ namespace TorviNia
                             }
                         }
                         //     Sensor #2
-                        status = (bool)GetController().ControllerMonitoring.GetSpecialProperty("GripperSensor1");
+                        status = (bool)GetController().ControllerMonitoring.GetSpecialProperty("GripperSensor2");
                         if (status != _GripperStatus[1])
                         {
                             _GripperStatus[1] = status;
@@ -2032,9 +2034,14 @@ namespace TorviNia
                 return;
             }
             // The current tab is saved before Close. FormClosing can still cancel the close.
+            bool timerWasRunning = statusTimer.Enabled;
             statusTimer.Stop();
             SaveInfo(MainTab.SelectedIndex);
             Close();
+            if (timerWasRunning && !IsDisposed)
+            {
+                statusTimer.Start();
+            }
             return;
         }
 
