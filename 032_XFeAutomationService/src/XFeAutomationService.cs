@@ -110,8 +110,8 @@ namespace XFeAutomationService
 
                 // Enable metadata publishing.
                 ServiceMetadataBehavior smd = new ServiceMetadataBehavior();
-                smd.HttpGetEnabled = true;
-                smd.HttpsGetEnabled = true;
+                smd.HttpGetEnabled = !UseSSL();
+                smd.HttpsGetEnabled = UseSSL();
                 selfHost.Description.Behaviors.Add(smd);
 
                 // Discovery
