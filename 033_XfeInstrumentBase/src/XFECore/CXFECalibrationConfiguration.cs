@@ -74,8 +74,8 @@ namespace XFECore
             _NumberOfAnalytes = CalibrationConfiguration.NumberOfAnalytes;
             // The copy constructor passes the lists through ListCloner, unlike the first
             // constructor.
-            _Descriptors = ListCloner<string>.Clone(CalibrationConfiguration.Descriptors as List<string>);
-            LEDTargets = ListCloner<Int64>.Clone(CalibrationConfiguration.LEDTargets as List<Int64>);
+            _Descriptors = ListCloner<string>.Clone(CalibrationConfiguration.Descriptors == null ? null : new List<string>(CalibrationConfiguration.Descriptors));
+            LEDTargets = ListCloner<Int64>.Clone(CalibrationConfiguration.LEDTargets == null ? null : new List<Int64>(CalibrationConfiguration.LEDTargets));
             DarkTarget = CalibrationConfiguration.DarkTarget;
             ValidityPercentage = CalibrationConfiguration.ValidityPercentage;
             MaximumLED = CalibrationConfiguration.MaximumLED;
