@@ -103,6 +103,7 @@ namespace TalnoZa.Controls
 				foreach (Axis axis in e.NewItems)
 				{
 					axis.SizeChanged += AxisSizeChanged;
+					axis.RangeChanged += AxisRangeChanged;
 				}
 			}
 			RefreshStrips();
