@@ -722,11 +722,12 @@ namespace TalnoZa.Controls
 
       TraceHelper.WriteDebug("Gesture: {0}", e.SystemGesture);
 
-      // Only the listed gestures are accepted, and none of them does anything. Any other value,
-      // Tap included, throws ArgumentOutOfRangeException.
+      // Only the listed gestures are accepted, and none of them does anything. Any other value
+      // throws ArgumentOutOfRangeException.
       switch (e.SystemGesture)
       {
         case SystemGesture.None:
+        case SystemGesture.Tap:
         case SystemGesture.RightTap:
         case SystemGesture.Drag:
         case SystemGesture.RightDrag:
@@ -826,9 +827,16 @@ namespace TalnoZa.Controls
 
           break;
         case NotifyCollectionChangedAction.Reset:
-          // A period Reset also removes the primary chart's scatter series, not just the strips.
-          // The secondary chart is left as it is.
+          // A period Reset also rebuilds the primary chart's scatter series from ItemsSource1,
+          // besides clearing the strips. The secondary chart is left as it is.
           this.ClearChart(this.primaryChart);
+          if (this.ItemsSource1 != null)
+          {
+            foreach (var wellGroupViewModel in this.ItemsSource1.ToList())
+            {
+              this.AddSeries(true, wellGroupViewModel);
+            }
+          }
           this.ClearInjection();
           break;
         case NotifyCollectionChangedAction.Remove:
