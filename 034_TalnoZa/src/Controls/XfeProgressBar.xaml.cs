@@ -35,8 +35,8 @@ namespace TalnoZa.Controls
       _timer.Tick += new EventHandler(OnTimer);
       // Controls how fast the progress bar will increment. The smaller the interval the faster it increments.
       _timer.Interval = new TimeSpan(0, 0, 1); 
-      // The timer starts ticking here, before IsRunning or TimeBased has been set.
-      _timer.Start();
+      // The timer state follows IsRunning and TimeBased from the start.
+      ControlTimer();
     }
 
     private void OnTimer(object sender, EventArgs e)
