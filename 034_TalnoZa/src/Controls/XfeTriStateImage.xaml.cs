@@ -252,8 +252,8 @@ namespace TalnoZa.Controls
                 if (newValue)
                 {
                     triStateButton.Disabled.Visibility = Visibility.Hidden;
-                    triStateButton.Pressed.Visibility = Visibility.Hidden;
-                    triStateButton.Normal.Visibility = Visibility.Visible;
+                    triStateButton.Pressed.Visibility = triStateButton.IsPressed ? Visibility.Visible : Visibility.Hidden;
+                    triStateButton.Normal.Visibility = triStateButton.IsPressed ? Visibility.Hidden : Visibility.Visible;
                     
                 }
                 else
