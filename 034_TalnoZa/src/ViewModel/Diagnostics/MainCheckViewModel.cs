@@ -343,8 +343,8 @@ namespace TalnoZa.ViewModel.Diagnostics
 
         public bool HasHelp
         {
-            // Returns the opposite of the tab's HasHelp value.
-            get { return !_CheckViews[SelectedTabIndex].HasHelp; }
+            // Returns the tab's HasHelp value.
+            get { return _CheckViews[SelectedTabIndex].HasHelp; }
         }
 
         /// <summary>
