@@ -222,15 +222,15 @@ namespace TalnoZa.ViewModel.Diagnostics
                     string cartridgeLocation = logRoot + @"\Data\Cartridges\CartridgeBarcodes.xml";
                     if (File.Exists(cartridgeLocation))
                     {
-                        // DotNetZip reads entry streams only when Save runs, so these FileStreams
-                        // have to stay open until then.
-                        zip.AddEntry("CartridgeBarcodes.xml", new FileStream(cartridgeLocation, FileMode.Open));
+                        // DotNetZip reads these files only when Save runs, and closes each one
+                        // after reading it.
+                        zip.AddFile(cartridgeLocation, "");
                     }
 
                     string plateBarcodes = logRoot + @"\Data\Plates\PlateBarcodes.xml";
                     if (File.Exists(plateBarcodes))
                     {
-                        zip.AddEntry("PlateBarcodes.xml", new FileStream(plateBarcodes, FileMode.Open));
+                        zip.AddFile(plateBarcodes, "");
                     }
 
                     // Plain concatenation, so DataDirectory is expected to end with a path
@@ -238,13 +238,13 @@ namespace TalnoZa.ViewModel.Diagnostics
                     string configurationdat = dataDrive + @"configuration.dat";
                     if (File.Exists(configurationdat))
                     {
-                        zip.AddEntry("configuration.dat", new FileStream(configurationdat, FileMode.Open));
+                        zip.AddFile(configurationdat, "");
                     }
 
                     string instrumentPersistanceDat = dataDrive + @"InstrumentConfiguration.xml";
                     if (File.Exists(instrumentPersistanceDat))
                     {
-                        zip.AddEntry("InstrumentConfiguration.xml", new FileStream(instrumentPersistanceDat, FileMode.Open));
+                        zip.AddFile(instrumentPersistanceDat, "");
                     }
 
                     //Write the Window Event Log entries to the file and onto the Zip file
@@ -267,7 +267,7 @@ namespace TalnoZa.ViewModel.Diagnostics
                     eventLogWriter.Dispose();
                     // The writer must be closed before this point, or the file could not be
                     // reopened for the zip entry.
-                    zip.AddEntry("WindowsEventLog.log", new FileStream(winEventLog, FileMode.Open));
+                    zip.AddFile(winEventLog, "");
 
                     //Capture the barcode reader image
                     if (!Directory.Exists(@"C:\Temp\")) Directory.CreateDirectory(@"C:\Temp\");
@@ -291,7 +291,7 @@ namespace TalnoZa.ViewModel.Diagnostics
                     // An image is added only if the snapshot actually produced a file.
                     if (File.Exists(savePathBarcodeImage))
                     {
-                        zip.AddEntry(barcodeImageName, new FileStream(savePathBarcodeImage, FileMode.Open));
+                        zip.AddFile(savePathBarcodeImage, "");
                     }
                     
                     //Final path for report 
@@ -300,11 +300,12 @@ namespace TalnoZa.ViewModel.Diagnostics
                     {
                         //Write out
                         var pathsToUsb = _driveManager.GetSuitableSaveLocation(false);
+                        var savedToUsb = false;
                         if (pathsToUsb[0] != null && pathsToUsb.Length != 0)
                         {
                             // Only the first suggested location is used, and only when it is a
-                            // removable drive. Otherwise nothing is saved, yet the status below
-                            // still reports Pass.
+                            // removable drive. Otherwise nothing is saved and the status below
+                            // reports Fail.
                             if (pathsToUsb[0] != null && pathsToUsb[0].DriveType == DriveType.Removable)
                             {
                                 // The drive entry's string form is expected to end with a
@@ -314,9 +315,12 @@ namespace TalnoZa.ViewModel.Diagnostics
                                 if (!string.IsNullOrWhiteSpace(savePath))
                                 {
                                     zip.Save(savePath);
+                                    savedToUsb = true;
                                 }
                             }
                         }
+                        if (!savedToUsb)
+                            throw new IOException("No removable drive was available to save the diagnostic report.");
                     }
                     else
                     {
