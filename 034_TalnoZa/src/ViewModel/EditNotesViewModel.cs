@@ -33,6 +33,7 @@ namespace TalnoZa.ViewModel
 					return;
 				// Notes are not cached; Assay must be set before the view binds.
 				Assay.Notes = value;
+				AreButtonsEnabled = true;
 				RaisePropertyChanged(() => Notes);
 			}
 		}
