@@ -817,7 +817,7 @@ namespace TalnoZa.ViewModel.Messages
             {
                 // On a miss, the fields CanAcceptInput requires are cleared, so Accept stays
                 // disabled until the user enters them by hand.
-                CartridgeType = null;
+                CartridgeType = string.Empty;
 
                 O2Coefficient0 = null;
                 O2Target       = null;
