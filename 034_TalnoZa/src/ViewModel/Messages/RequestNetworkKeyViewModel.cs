@@ -112,6 +112,7 @@ namespace TalnoZa.ViewModel.Messages
         {
             try
             {
+                this.Key = null;
                 this.CloseCurrentWindowCommand.Execute(null);
             }
             catch (Exception ex)
@@ -141,8 +142,8 @@ namespace TalnoZa.ViewModel.Messages
         {
             try
             {
-                // Continue closes the window exactly as Close does; the caller reads Key
-                // afterwards to tell what was entered.
+                // Continue closes the window and keeps Key, while Close clears it; the caller
+                // reads Key afterwards to tell what was entered.
                 this.CloseCurrentWindowCommand.Execute(null);
             }
             catch (Exception ex)
