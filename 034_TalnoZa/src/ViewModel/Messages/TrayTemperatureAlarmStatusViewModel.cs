@@ -276,9 +276,9 @@ namespace TalnoZa.ViewModel.Messages
         {
             if (ConfigurationService != null)
             {
-                // The drift is written with the current culture, unlike the flag on the next line,
-                // so the decimal separator depends on the UI language.
-                ConfigurationService.Set(ConfigurationSetting.TrayTargetTemperatureDrift, TrayTargetTemperatureDrift.ToString());
+                // The drift is written in invariant culture, like the flag on the next line,
+                // so the decimal separator does not depend on the UI language.
+                ConfigurationService.Set(ConfigurationSetting.TrayTargetTemperatureDrift, TrayTargetTemperatureDrift.ToString(CultureInfo.InvariantCulture));
                 ConfigurationService.Set(ConfigurationSetting.TrayTargetTemperatureDriftOn, TrayTargetTemperatureDriftOn.ToString(CultureInfo.InvariantCulture));
 
                 EventAggregator.GetEvent<TrayTemperatureSettingsChangeEvent>().Publish(DateTime.Now);
