@@ -77,9 +77,9 @@ namespace TalnoZa.ViewModel.Runtime
         }
 
         /// <summary>
-        /// This throws when no group has ever been selected.
+        /// This returns false when no group has ever been selected.
         /// </summary>
-        public bool IsSelectedGroupBackground { get { return SelectedGroup.IsBackground; } }
+        public bool IsSelectedGroupBackground { get { return SelectedGroup != null && SelectedGroup.IsBackground; } }
 
         public string AssayName { get { return Assay.Name; } }
 
