@@ -61,8 +61,8 @@ namespace TalnoZa.ViewModel.Runtime
                 }
 
                 // Define the x-axis max
-                var firstMeasure = Assay.AssayDataSet.CommandHistory.FirstOrDefault(c => c.CommandName == "Measure");
-                var lastMeasure = Assay.AssayDataSet.CommandHistory.LastOrDefault(c => c.CommandName == "Measure");
+                var firstMeasure = Assay.AssayDataSet.CommandHistory.FirstOrDefault(c => c.CommandName == "Measure" || c.CommandName == "XF - PC_Measure");
+                var lastMeasure = Assay.AssayDataSet.CommandHistory.LastOrDefault(c => c.CommandName == "Measure" || c.CommandName == "XF - PC_Measure");
                 if (firstMeasure != null && lastMeasure != null)
                 {
                     // Span runs from the first measure's start to the last measure's end; if the
