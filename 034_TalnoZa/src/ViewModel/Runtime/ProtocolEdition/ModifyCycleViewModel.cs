@@ -264,7 +264,11 @@ namespace TalnoZa.ViewModel.Runtime.ProtocolEdition
                         TimeDelta = timeDelta
                     });
                 }
-                else DialogService.ShowMessage("The new Number of Cycles was not accepted by the controller.", "OK");
+                else
+                {
+                    RevertTimeChange();
+                    DialogService.ShowMessage("The new Number of Cycles was not accepted by the controller.", "OK");
+                }
             }
 
             Close(this);
@@ -279,7 +283,11 @@ namespace TalnoZa.ViewModel.Runtime.ProtocolEdition
                     GetUIString("Yes_Label"), GetUIString("no")))
                     bExit = false;
             }
-            if (bExit) Close(this);
+            if (bExit)
+            {
+                RevertTimeChange();
+                Close(this);
+            }
         }
 
         public RelayCommand AddCyclesCommand { get; private set; }
@@ -460,6 +468,18 @@ namespace TalnoZa.ViewModel.Runtime.ProtocolEdition
         {
             SaveCommand.OnCanExecuteChanged();
             CancelCommand.OnCanExecuteChanged();
+        }
+
+        private void RevertTimeChange()
+        {
+            var delta = TotalProtocolTime - _originalTime;
+            if (delta == TimeSpan.Zero)
+                return;
+            var timeEventArgs = new ProtocolTimeChangeEventArgs();
+            timeEventArgs.TimeChange = delta.Duration();
+            timeEventArgs.IsAddition = delta < TimeSpan.Zero;
+            EventAggregator.GetEvent<ProtocolTimeChangeEvent>().Publish(timeEventArgs);
+            TotalProtocolTime = _originalTime;
         }
 
         #endregion
