@@ -69,6 +69,7 @@ namespace TalnoZa.ViewModel.Runtime
         public override void SetAssay(IXfeAssay assay, TalnoZaViewModelBase viewModel)
         {
             base.SetAssay(assay, viewModel);
+            _assayInstrument = null;
 
             // Old items are disposed before the clear so they drop whatever they hold before the
             // collection forgets them.
