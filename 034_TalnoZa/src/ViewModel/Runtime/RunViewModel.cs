@@ -1772,7 +1772,7 @@ namespace TalnoZa.ViewModel.Runtime
                 var channels = Wells.Where(w => w.IsSelected).Select(well => well.Channel).ToList();
                 foreach (var well in Wells)
                 {
-                    if (channels.Contains(well.Channel))
+                    if (!channels.Contains(well.Channel))
                     {
                         continue;
                     }
