@@ -286,13 +286,14 @@ namespace TalnoZa.ViewModel.Runtime
 
         /// <summary>
         /// Parses the ';'-separated list, keeps only valid addresses, and joins them with "; " for
-        /// display. If the list is blank, EmailAddressesString keeps its earlier value.
+        /// display. If the list is blank, EmailAddressesString is set to empty text.
         /// </summary>
         private void ReadNotificationList()
         {
             if (Assay == null)
                 return;
             EmailAddresses.Clear();
+            EmailAddressesString = "";
             if (!String.IsNullOrWhiteSpace(Assay.NotificationList))
             {
                 foreach (var address in Assay.NotificationList.Split(';'))
