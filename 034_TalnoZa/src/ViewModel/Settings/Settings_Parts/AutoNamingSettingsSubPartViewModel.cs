@@ -343,6 +343,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
         {
             var autoName = ConfigurationService.Get<string>(XFE.Infrastructure.Interfaces.Services.ConfigurationSetting.SpsAutoNameFields.ToString());
             _customName = ConfigurationService.Get<string>(XFE.Infrastructure.Interfaces.Services.ConfigurationSetting.SpsCustomName.ToString());
+            RaisePropertyChanged(() => CustomName);
 
             // The key is the enum value. A repeated field id in the stored string makes
             // Dictionary.Add throw, and so does a malformed entry through int.Parse or f[1].
