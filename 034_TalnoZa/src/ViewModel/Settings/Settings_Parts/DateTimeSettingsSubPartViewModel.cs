@@ -38,6 +38,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
         public void ResetForm()
         {
             Initialized = false;
+            _dateTimeChanged = false;
             // Changes the backing fields directly so the SelectedDate setter is bypassed and the
             // system clock is not set.
             _selectedDate = DateTime.Now;
@@ -55,6 +56,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
         private IXFpSettingsPart _parent;
         private bool _use24HourClock;
         private TimeZoneInfo _currenttimezone;
+        private bool _dateTimeChanged;
 
         /// <summary>
         /// Gets the a value indicating whether the calendar is displayed
@@ -92,6 +94,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
                     // day comes from _selectedTime. The combined value is written to the system
                     // clock immediately, not on Apply.
                     _selectedDate = value.Add(_selectedTime.TimeOfDay);
+                    _dateTimeChanged = true;
                     IsDirty = true;
                     RaisePropertyChanged(() => SelectedDate);
                     RaisePropertyChanged(() => SelectedDateString);
@@ -430,7 +433,11 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
                 {
                     // A failure to set the clock is reported, but the configuration values are
                     // still saved afterwards.
-                    DoSetDateTime();
+                    if (_dateTimeChanged)
+                    {
+                        DoSetDateTime();
+                    }
+                    _dateTimeChanged = false;
                 }
                 catch (Exception)
                 {
@@ -472,6 +479,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
         {
             if (!Initialized)
             {
+                _dateTimeChanged = false;
                 // fill time zone
                 CurrentTimeZone = GetLocalTimeZone();
 
