@@ -151,9 +151,10 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
             // controls stay disabled.
             if (_serviceProxy != null && _serviceProxy.XFEVersionInfo != null && !string.IsNullOrEmpty(_serviceProxy.XFEVersionInfo.MainBoard))
             {
-                double val = Convert.ToDouble(_serviceProxy.XFEVersionInfo.MainBoard); ;
+                double val;
+                bool parsed = double.TryParse(_serviceProxy.XFEVersionInfo.MainBoard.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out val);
 
-                TemperatureControlsEnabled = val >= TemperatureControlsMinimumFirmwareVersion;
+                TemperatureControlsEnabled = parsed && val >= TemperatureControlsMinimumFirmwareVersion;
             }
             else
             {
@@ -257,11 +258,21 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
             }
         }
 
+        private bool _temperatureControlsEnabled;
+
         /// <summary>
-        /// Plain auto-property that raises no notification. Setting it from PopulateSettings after
-        /// binding does not update the view on its own.
+        /// Raises a change notification, so setting it from PopulateSettings after binding updates
+        /// the view.
         /// </summary>
-        public bool TemperatureControlsEnabled { get; set; }
+        public bool TemperatureControlsEnabled
+        {
+            get { return _temperatureControlsEnabled; }
+            set
+            {
+                _temperatureControlsEnabled = value;
+                RaisePropertyChanged(() => TemperatureControlsEnabled);
+            }
+        }
 
         public double AtmosphericPressure
         {
