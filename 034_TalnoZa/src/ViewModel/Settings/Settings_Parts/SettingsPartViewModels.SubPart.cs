@@ -501,8 +501,8 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
         public RelayCommand ValidateNetworkShareCommand { get; private set; }
         public bool CanValidateNetworkShare(object arg) { return !string.IsNullOrWhiteSpace(NetworkSharepath); }
         /// <summary>
-        /// With the share turned off, this only unmounts when the last test passed and then resets
-        /// the status to None. With the share turned on, it starts a background access test, and
+        /// With the share turned off, this unmounts when the last test passed (resetting the status
+        /// to None) and saves. With the share turned on, it starts a background access test, and
         /// the test saves if it passes. A test that is already running is not restarted, so
         /// repeated clicks are ignored.
         /// </summary>
@@ -519,6 +519,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
                     IsDirty = true;
                     UpdateCommands();
                 }
+                Save();
             }
             else
             {
@@ -711,7 +712,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
 
         /// <summary>
         /// Saving always goes through validation. Settings are written only from Save(), after the
-        /// background access test passes.
+        /// background access test passes or with the share turned off.
         /// </summary>
         public override void SaveChanges()
         {
@@ -742,8 +743,8 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
 
         #endregion
         /// <summary>
-        /// Runs only after a passing access test. With ConfigurationService missing, nothing is
-        /// stored and a warning is shown instead.
+        /// Runs after a passing access test or with the share turned off. With ConfigurationService
+        /// missing, nothing is stored and a warning is shown instead.
         /// </summary>
         private void Save()
         {
