@@ -226,12 +226,11 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
 
         private bool CanStartTests(object arg)
         {
-			// Uses the selected tab's view while start and cancel act on index 0; both must refer
-			// to existing entries.
-			if (_CheckViews[_selectedTabIndex].AreTestsRunning)
+			// Uses the first check view, the same one that start and cancel act on.
+			if (_CheckViews[0].AreTestsRunning)
 				return false;
 
-			if (_CheckViews[_selectedTabIndex].NumTestsSelected == 0)
+			if (_CheckViews[0].NumTestsSelected == 0)
 				return false;
 
             return true;
@@ -329,12 +328,12 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
             TestResultViewModel _testResult = ServiceLocator.Current.GetInstance<TestResultViewModel>();
             _testResult.FirstUse = FirstUse;
             _testResult.ResultType = Type;
-			// The result dialog counts only tests completed on the selected tab.
-			_testResult.NumberOfTestsToInclude = _CheckViews[_selectedTabIndex].NumTestsCompleted;
+			// The result dialog counts only tests completed on the first check view.
+			_testResult.NumberOfTestsToInclude = _CheckViews[0].NumTestsCompleted;
 
             MiniChildWindow.Show(_testResult);
 			// Selection is re-enabled only after the result window has been shown.
-			_CheckViews[_selectedTabIndex].IsSelectable = true;
+			_CheckViews[0].IsSelectable = true;
         }
 
         public void OnImportsSatisfied()
