@@ -494,27 +494,27 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
 					var filePathForBarcodes = commonAppDataPath + @"\Data\Cartridges\CartridgeBarcodes.xml";
 					if (File.Exists(filePathForBarcodes))
 					{
-						// These FileStreams are handed to the zip and read only when Save runs, so
+						// These files are handed to the zip and read only when Save runs, so
 						// the files must stay in place until then.
-						zip.AddEntry("CartridgeBarcodes.xml", new FileStream(filePathForBarcodes, FileMode.Open));
+						zip.AddFile(filePathForBarcodes, "");
 					}
 					// .zip up plate barcodes in Common App Data
 					var filePathForPlateBarcodes = commonAppDataPath + @"\Data\Plates\PlateBarcodes.xml";
 					if (File.Exists(filePathForPlateBarcodes))
 					{
-						zip.AddEntry("PlateBarcodes.xml", new FileStream(filePathForPlateBarcodes, FileMode.Open));
+						zip.AddFile(filePathForPlateBarcodes, "");
 					}
 
                     // .zip up configuration files from Local
                     var filePathForConfig = XfeSettings.DataDirectory + @"configuration.dat";
 					if (File.Exists(filePathForConfig))
 					{
-						zip.AddEntry("configuration.dat", new FileStream(filePathForConfig, FileMode.Open));
+						zip.AddFile(filePathForConfig, "");
 					}
 					var filePathForConfigxml = XfeSettings.DataDirectory + @"InstrumentConfiguration.xml";
 					if (File.Exists(filePathForConfigxml))
 					{
-						zip.AddEntry("InstrumentConfiguration.xml", new FileStream(filePathForConfigxml, FileMode.Open));
+						zip.AddFile(filePathForConfigxml, "");
 					}
 
 					// Writes every Application event log message to the file, each followed by a
@@ -532,7 +532,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
 					}
 					streamWriter.Close();
 					streamWriter.Dispose();
-					zip.AddEntry("WindowsEventLog.log", new FileStream(filePathForAppEvents, FileMode.Open));
+					zip.AddFile(filePathForAppEvents, "");
 					// .zip up a fresh barcode window screen capture for the diagnostics files
 					if (Directory.Exists(@"C:\Temp\") == false)
 					{
@@ -551,7 +551,7 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
 					}
 					if (File.Exists(imagePath))
 					{
-						zip.AddEntry(imageFileName, new FileStream(imagePath, FileMode.Open));
+						zip.AddFile(imagePath, "");
 					}
 
 					// Example: saved at 14:05:09 on 3 Feb 2024 with serial 123 gives "Diagnostic
