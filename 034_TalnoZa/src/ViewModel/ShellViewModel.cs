@@ -818,7 +818,7 @@ namespace TalnoZa.ViewModel
 
                         // "N1" formats with the current culture; e.g. 37.46 rounds to 37.5 and
                         // splits into "37" and "5".
-                        string[] splitTemp = temp.ToString("N1").Split('.');
+                        string[] splitTemp = temp.ToString("N1").Split(new[] { System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator }, StringSplitOptions.None);
 
                         CurrentTemperature = splitTemp[0];
                         CurrentTemperatureDecimalPart = string.Format(".{0}{1}", splitTemp[1], (char)0xB0);
