@@ -175,7 +175,7 @@ namespace XFE.Presentation.Shell
                 AddCatalogFromPath(@"DataQCTests");
 
                 // controllerName is worked out, e.g. "Main" becomes "MainSim" in simulation mode,
-                // but only the folder is passed on, so every controller DLL is loaded.
+                // and only the controller DLL with that name and ControllerBase are loaded.
                 string controllerName = XfeSettings.ControllerName;
                 if (XfeSettings.IsSimulationMode)
                 {
@@ -184,7 +184,8 @@ namespace XFE.Presentation.Shell
                 }
                 // A missing folder throws XfeInstallationException; the catch below shows it and
                 // skips the rest of the loading.
-                AddCatalogFromPath(@"Controllers");
+                AddCatalogFromPath(@"Controllers", false, controllerName);
+                AddCatalogFromPath(@"Controllers", false, "ControllerBase");
             }
             catch (Exception e)
             {
