@@ -484,16 +484,14 @@ namespace InjectionQCTest
                 lindex++;
             }
 
-            // No visible rate span means there is nothing to chart, so an empty dictionary is
-            // returned.
-            if (lpreInjectionrateIndex < 0)
+            // No visible or no valid rate span means there is nothing to chart, so an empty
+            // dictionary is returned.
+            if (lpreInjectionrateIndex < 0 || lpostInjectionrateIndex < 0)
             {
                 return lwellData;
             }
 
             int ltickStart = lcalculator.Assay.AssayDataSet.RateSpans[lpreInjectionrateIndex].StartTickIndex;
-            // If no span is valid the index stays -1 and this lookup throws, so a visible span is
-            // assumed to come with at least one valid span.
             int ltickEnd = TestCalculator.Assay.AssayDataSet.RateSpans[lpostInjectionrateIndex].EndTickIndex;
 
             TimeSpan ltimeBase =
