@@ -364,9 +364,9 @@ namespace RateQCTest
                 }
                 i++;
             }
-            // With no visible span there is nothing to chart, so an empty dictionary comes back
-            // without the group average entry.
-            if (firstRate < 0)
+            // With no visible or no valid span there is nothing to chart, so an empty dictionary
+            // comes back without the group average entry.
+            if (firstRate < 0 || lastRate < 0)
                 return allData;
 
             // Not sure if this is needed, but just in case, should be the same as firstRate requires VisibleRate = true
