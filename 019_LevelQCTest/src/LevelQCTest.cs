@@ -125,7 +125,7 @@ namespace LevelQCTest
                 }
                 idx++;
             }
-            if (firstRateIndex < 0)
+            if (firstRateIndex < 0 || lastRateIndex < 0)
             {
                 CompleteTest(TestResult.Passed);
                 return;
@@ -629,7 +629,7 @@ namespace LevelQCTest
                 }
                 idx++;
             }
-            if (firstRateIndex < 0)
+            if (firstRateIndex < 0 || lastRateIndex < 0)
                 return returnData;
 
 
