@@ -11,10 +11,11 @@ namespace DataQCTests.Tests
     /// <summary>Each QC test on the assay of AssayMaker, run as the provider runs it (initialize, calculators, DoTest).</summary>
     public class QCTestRuleTests
     {
-        private static DataQCTestBaseClass Run(string name)
+        private static DataQCTestBaseClass Run(string name, System.Action<XfeAssay> change = null)
         {
             DataQCTestBaseClass test = new QCHost().Test(name);
             XfeAssay assay = AssayMaker.Make();
+            change?.Invoke(assay);
             DataQCCalculator calculator = AssayMaker.Calculator(assay);
             Assert.True(test.InitializeTest(assay, true));
             test.Calculator = calculator;
@@ -88,6 +89,13 @@ namespace DataQCTests.Tests
             Assert.Equal(0, chart[0][0].Data1);
             Assert.Equal(14, chart[0].Single(p => p.Data2 == 39.5).Data1);
             Assert.Equal(0, chart[0].Single(p => p.Data2 == 39.5).DataConfidence);
+        }
+
+        [Fact]
+        public void Tests_complete_and_chart_nothing_when_no_measurement_was_finished()
+        {
+            foreach (string name in new[] { "Injection", "Level", "Rate", "Temperature" })
+                Assert.Empty(Run(name, assay => assay.AssayDataSet.RateSpans.ForEach(span => span.ValideRate = false)).GetDataFromTest(1, 1, "OCR", "Range Test"));
         }
 
         [Fact]
