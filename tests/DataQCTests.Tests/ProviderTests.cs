@@ -183,6 +183,21 @@ namespace DataQCTests.Tests
             }
         }
 
+        [Fact]
+        public void Exports_a_temperature_failure_alone_in_place_of_all_tests_passed()
+        {
+            XfeAssay assay = RunAll(false);
+            string file = Path.Combine(Path.GetTempPath(), "dataqc-" + Guid.NewGuid().ToString("N") + ".xlsx");
+            host.Provider.ExportDataQC(file, assay, new Dictionary<string, IDataQCTestResult> { { "Temperature", results["Temperature"] } }, false);
+            using (SpreadsheetDocument document = SpreadsheetDocument.Open(file, false))
+            {
+                List<string> texts = document.WorkbookPart.WorksheetParts.SelectMany(w => w.Worksheet.Descendants<Cell>()).Select(c => c.CellValue?.Text ?? c.InlineString?.InnerText).ToList();
+                Assert.DoesNotContain("ALL TESTS PASSED", texts);
+                Assert.Contains(texts, t => t != null && t.EndsWith("is above the acceptable temperature of  38C."));
+            }
+            File.Delete(file);
+        }
+
         /// <summary>The style of the template cell that carries the style's name.</summary>
         private static uint? StyleOf(WorkbookPart workbook, string styleName)
         {
