@@ -95,6 +95,20 @@ namespace PlateReaderGen5.Tests
         }
 
         [Fact]
+        public void DisconnectStopsTheStatusPolling()
+        {
+            Host.Run(() =>
+            {
+                var host = new Host();
+                host.Reader.Connect();
+                host.Reader.Disconnect();
+                var status = host.Record<PlateReaderStatusUpdate, PlateReaderStatusEventArgs>();
+                System.Threading.Thread.Sleep(6000);
+                Assert.Empty(status);
+            });
+        }
+
+        [Fact]
         public void TrayMovesAreReportedAndAFailedMoveIsNotDetected()
         {
             Host.Run(() =>
