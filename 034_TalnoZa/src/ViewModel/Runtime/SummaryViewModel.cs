@@ -84,6 +84,7 @@ namespace TalnoZa.ViewModel.Runtime
             // call adds another subscription, and only Dispose removes one.
             SubscribeToEvents();
             base.SetAssay(assay, viewModel);
+            _assayInstrument = null;
             XfeAssay xfeAssay = assay as XfeAssay;
 
             AssayResultFileName = Assay.ResultFileName;
@@ -699,7 +700,7 @@ namespace TalnoZa.ViewModel.Runtime
         private IAppAndInstrumentLocator AppAndInstrumentLocator { get; set; }
 
         /// <summary>
-        /// Cached on first use and never reset, so a different assay set later still sees the first
+        /// Cached on first use and reset by SetAssay, so a different assay set later sees its own
         /// instrument.
         /// </summary>
         private IInstrumentType _assayInstrument;
