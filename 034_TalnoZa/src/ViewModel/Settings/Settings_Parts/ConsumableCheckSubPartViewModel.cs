@@ -235,13 +235,12 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
 
         private bool CanStartTests(object arg)
         {
-            // Indexed by the selected tab rather than by 0 as elsewhere. SelectedTabIndex must
-            // stay within CheckViews.
-            if (_CheckViews[this._selectedTabIndex].AreTestsRunning)
+            // Uses the first check view, the same one that start and cancel act on.
+            if (_CheckViews[0].AreTestsRunning)
             {
                 return false;
             }
-            if (_CheckViews[this._selectedTabIndex].NumTestsSelected == 0)
+            if (_CheckViews[0].NumTestsSelected == 0)
             {
                 return false;
             }
@@ -351,11 +350,11 @@ namespace TalnoZa.ViewModel.Settings.Settings_Parts
             TestResultViewModel resultViewModel = ServiceLocator.Current.GetInstance<TestResultViewModel>();
             resultViewModel.FirstUse = this.FirstUse;
             resultViewModel.ResultType = Type;
-            resultViewModel.NumberOfTestsToInclude = _CheckViews[_selectedTabIndex].NumTestsCompleted;
+            resultViewModel.NumberOfTestsToInclude = _CheckViews[0].NumTestsCompleted;
             MiniChildWindow.Show(resultViewModel);
             // Selection in the check view is enabled again only after the result window has been
             // shown.
-            _CheckViews[_selectedTabIndex].IsSelectable = true;
+            _CheckViews[0].IsSelectable = true;
         }
         /// <summary>
         /// Subscriptions are made after MEF imports are satisfied, because EventAggregator is not
