@@ -70,6 +70,8 @@ namespace Controller.XFe_24
             else
             {
                 TrayHeaterStatus = false;
+                // Marks the cached state as on so the off command always reaches the board once.
+                _EnvHeaterStatus = true;
                 EnvHeaterStatus = false;
             }
             
