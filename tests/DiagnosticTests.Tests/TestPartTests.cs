@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using LEDDriftTest;
 using Test.TestBase;
+using XFE.Client.Domain;
 using XFE.Infrastructure;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;
@@ -50,6 +51,19 @@ namespace DiagnosticTests.Tests
                 host.Run(test);
                 Assert.Equal(TestResult.Passed, test.CurrentTestResult);
                 Assert.Equal("PASSED", Cell(host.ReportOf(test), "FINAL_RESULT"));
+            }
+        }
+
+        [Fact]
+        public void MotorTestFailsTheZLoadStepWhenTheTrayDoesNotReachMeasure()
+        {
+            using (var host = new Host())
+            {
+                host.Controller.ControllerMotor = new TrayStuckBeforeMeasure(host.Controller, host.Container.GetExportedValue<IConfigurationService>());
+                ITestInterface test = host.Test("MotorTest");
+                host.Run(test);
+                Assert.Equal(TestResult.Failed, test.CurrentTestResult);
+                Assert.Contains("send Z to Load", test.TestResultDescription);
             }
         }
 
@@ -223,6 +237,16 @@ namespace DiagnosticTests.Tests
             row.DoStatistics();
             Assert.Equal(1000, row.Data[0].Average[0]);
             Assert.Equal(10.0, row.Slope[0], 6);
+        }
+
+        /// <summary>The simulated motors with a tray that cannot reach Measure (6000 steps): that move is refused.</summary>
+        private class TrayStuckBeforeMeasure : ControllerBase.ControllerMotorSimulationBase
+        {
+            public TrayStuckBeforeMeasure(IInstrumentController controller, IConfigurationService settings) : base(controller.ControllerMonitoring, settings)
+            {
+                InitXDefaultPositions(0, 12000, 6000, 6000, 3000);
+            }
+            public override bool PreMoveAction(MotorAxis Axis, MotorPosition Position, long PositionToGo) => Axis == MotorAxis.X && PositionToGo == 6000;
         }
 
         /// <summary>The simulated injection line with a leak: it loses 0.1 PSI at each reading once the compressor is off.</summary>
