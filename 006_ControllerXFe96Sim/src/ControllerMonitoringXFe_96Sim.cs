@@ -86,7 +86,7 @@ namespace Controller.XFe_96Sim
 				case "grippersensor1":
 					return GripperSensor1;
                 case "grippersensor2":
-					return GripperSensor1;
+					return GripperSensor2;
 				case "stripperoverload":
 					return StripperOverload;
 				case "gripperstatus":
