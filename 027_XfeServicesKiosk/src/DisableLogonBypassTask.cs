@@ -15,7 +15,8 @@ namespace Xfe.Services.Kiosk
         {
             // Shares the Winlogon key with the shell and logout tasks. Each task writes only its
             // own value name.
-            using (var key = Registry.LocalMachine.OpenSubKey(LogonBypassKey, true))
+            using (var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+            using (var key = baseKey.OpenSubKey(LogonBypassKey, true))
             {
                 // 1 ignores the Shift override at logon, so holding Shift cannot skip automatic
                 // logon into the kiosk shell.
@@ -25,7 +26,8 @@ namespace Xfe.Services.Kiosk
 
         public void Unlock()
         {
-            using (var key = Registry.LocalMachine.OpenSubKey(LogonBypassKey, true))
+            using (var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+            using (var key = baseKey.OpenSubKey(LogonBypassKey, true))
             {
                 key.SetValue(LogonBypassValue, 0, RegistryValueKind.DWord);
             }

@@ -17,7 +17,8 @@ namespace Xfe.Services.Kiosk
         /// </summary>
         public void Lock()
         {
-            using (var key = Registry.LocalMachine.OpenSubKey(DisableLogoutKey, true))
+            using (var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+            using (var key = baseKey.OpenSubKey(DisableLogoutKey, true))
             {
                 key.SetValue(DisableLogoutValue, 1, RegistryValueKind.DWord);
             }
@@ -25,7 +26,8 @@ namespace Xfe.Services.Kiosk
 
         public void Unlock()
         {
-            using (var key = Registry.LocalMachine.OpenSubKey(DisableLogoutKey, true))
+            using (var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
+            using (var key = baseKey.OpenSubKey(DisableLogoutKey, true))
             {
                 key.SetValue(DisableLogoutValue, 0, RegistryValueKind.DWord);
             }
