@@ -65,5 +65,18 @@ namespace TorviNia.Tests
             app.SelectTab("GeneralInfoTab");
             Assert.Equal(closed, app.Controller.ControllerMonitoring.GripperStatus);
         }
+
+        [Fact]
+        public void Exit_answered_Cancel_keeps_the_status_monitoring()
+        {
+            app.Answer = (caption, text) => text.StartsWith("Are you sure") ? "Cancel" : "OK";
+            app.Click(app.Window, "buttonExit_Click");
+            app.Answer = (caption, text) => "OK";
+            var monitoring = (ControllerMonitoringSimulationBase)app.Controller.ControllerMonitoring;
+            monitoring.DoorStatus = true;
+            Assert.True(App.WaitFor(() => app.Control<Button>("lightDoorStatus").BackColor == Color.Red, 10000));
+            monitoring.DoorStatus = false;
+            Assert.True(App.WaitFor(() => app.Control<Button>("lightDoorStatus").BackColor == Color.DarkGray, 10000));
+        }
     }
 }
