@@ -83,6 +83,7 @@ namespace ControllerBase
                 }
                 catch (Exception ex)
                 {
+                    _CurrentResultFileName = String.Empty;
                     TraceHelper.WriteError(ex.Message);
                 }
                 args = new ClientAttentionRequestedEventArgs(ClientAttentionRequest.HaveCompleteAssayDataButAssayFileNameNull, _CurrentResultFileName, ShowCancel, RunningTests, Qualifier);
@@ -95,6 +96,7 @@ namespace ControllerBase
                 }
                 catch (Exception ex)
                 {
+                    _CurrentResultFileName = String.Empty;
                     TraceHelper.WriteError(ex.Message);
                 }
                 args = new ClientAttentionRequestedEventArgs(ClientAttentionRequest.AssayComplete, _CurrentResultFileName, ShowCancel, RunningTests, Qualifier);
@@ -109,6 +111,7 @@ namespace ControllerBase
                 }
                 catch (Exception ex)
                 {
+                    _CurrentResultFileName = String.Empty;
                     TraceHelper.WriteError(ex.Message);
                 }
                 args = new ClientAttentionRequestedEventArgs(ClientAttentionRequest.AssayProtocolError, _CurrentResultFileName, ShowCancel, RunningTests, Qualifier);
