@@ -421,7 +421,7 @@ namespace ControllerBase
             // The LE method is kept only when it was already selected and the plate type has LEAP
             // parameters. In every other case the method is replaced by the plate type's own
             // method.
-            if (o2DataModifiers.O2CalculationMethod != O2CalculationMethod.LE || !PlateService.HasLeapParameters(PlateType))
+            if (o2DataModifiers.O2CalculationMethod != O2CalculationMethod.LE || PlateService == null || !PlateService.HasLeapParameters(PlateType))
             {
                 o2DataModifiers.O2CalculationMethod = O2CalcMethodFromType(PlateType);
             }
