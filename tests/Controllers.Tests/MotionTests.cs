@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using XFE.Client.Domain;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Instrument.Controller;
@@ -57,6 +59,18 @@ namespace Controllers.Tests
                 host.Controller.DoEjectPlate(false, "Remove the plate", ClientAttentionRequest.RemovePlate);
                 Assert.True(host.Asked(ClientAttentionRequest.RemovePlate));
                 Assert.Equal(MotorPosition.Home, host.Controller.ControllerMotor.XMotorPosition);
+            }
+        }
+
+        [Fact]
+        public void PlateLoadEntryReturnsOnceLoaded()
+        {
+            using (var host = new SimulatorHost())
+            {
+                host.Controller.Connect(host.Instrument);
+                var load = Task.Run(() => ((ControllerBase.XFeControllerBase)host.Controller).PerformLoadPlate(new LoadPlateInfo("", ClientAttentionRequest.LoadSupportPlate)));
+                Assert.True(load.Wait(TimeSpan.FromMinutes(1)));
+                Assert.Equal(XFELoadPlateResultType.Success, host.Controller.LastLoadPlateResult);
             }
         }
 
