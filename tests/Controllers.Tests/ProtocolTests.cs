@@ -46,6 +46,18 @@ namespace Controllers.Tests
         }
 
         [Fact]
+        public void AnInjectionDuringARunIsRecordedOnce()
+        {
+            using (var host = new SimulatorHost())
+            {
+                host.Controller.Connect(host.Instrument);
+                host.Controller.RunningProtocol = true;
+                host.Controller.DoInject(new List<int> { 0 }, false);
+                Assert.Single(((ControllerBase.XFeControllerBase)host.Controller).CurrentData.Injections);
+            }
+        }
+
+        [Fact]
         public void InterruptInACustomCycleSwapsThePlateAndResumes()
         {
             using (var host = new SimulatorHost())
