@@ -121,9 +121,9 @@ namespace ControllerBase
 
       var numberOfAnalytes = GetAvailableAnalytes().Count;
 
-      // The mask has one row per analyte, sized from GetAvailableAnalytes. An override that
-      // returns more analytes changes the valid Acquisition range.
-      _LEDMask = new bool[numberOfAnalytes, 96];
+      // The mask covers at least acquisitions 1 to 6, since EnableLEDForAcquisition and
+      // SetAcqRowLEDStatus index it by Acquisition - 1.
+      _LEDMask = new bool[System.Math.Max(numberOfAnalytes, 6), 96];
       _sHighGain = new long[_numEOBoards, 96];
       _sRefGain  = new int[_numEOBoards, 12];
 
