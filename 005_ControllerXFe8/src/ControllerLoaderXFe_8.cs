@@ -147,9 +147,9 @@ namespace Controller.XFe_8
                 doInstrumentLoaderProgress(a, NumLinesInData);
                 ev.Publish(LoadFirmwareData);
 
-                // Needs at least two characters per line; a shorter line throws. Lines whose
-                // second character is '0' are skipped and never sent.
-                if (line[1] != '0')
+                // Lines whose second character is '0' are skipped and never sent, and so are
+                // lines too short to be a record, such as an empty line.
+                if (line.Length > 1 && line[1] != '0')
                 {
                     // actual data and not segment or overide stuff
                     TraceHelper.WriteDebug("ControllerLoaderBase.LoadFirmware; Writing " + line);
