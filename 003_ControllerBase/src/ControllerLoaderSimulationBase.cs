@@ -74,9 +74,9 @@ namespace ControllerBase
                 line = Lines[i];
 
                 doInstrumentLoaderProgress(i, count);
-                // Non-S0 lines are paced at 100 ms to stand in for the serial send time. An empty
-                // line throws.
-                if (line[0] != 'S' || line[1] != '0')
+                // Non-S0 lines are paced at 100 ms to stand in for the serial send time. Lines too
+                // short to be a record, such as an empty line, are skipped.
+                if (line.Length > 1 && (line[0] != 'S' || line[1] != '0'))
                 {
                     Thread.Sleep(100);
                 }
