@@ -54,6 +54,18 @@ namespace DeviceXFe8.Tests
             Assert.Equal(LoadFirmwareChangeType.FirmwareUpdated, steps.Last());
         }
 
+        [Fact]
+        public void AnEmptyLineInTheFileIsNotSent()
+        {
+            using (var device = new DeviceHost())
+            {
+                Assert.True(device.Controller.Connect(device.Type));
+                string file = Firmware(false);
+                File.AppendAllText(file, Environment.NewLine);
+                Assert.False(device.Controller.LoadFirmwareFile(file, false));
+            }
+        }
+
         /// <summary>
         /// The touchscreen program's firmware update (IXfeFirmwareUpdateService): the file put in the Firmware folder is
         /// found, loaded through the program's controller (ControllerName) with its progress reported, and moved aside.
