@@ -1,12 +1,13 @@
 // Members of XFeControllerBase that stand twice in the first commit. The fuller copies (XFeControllerBase.cs,
-// .2, .3 and XfeControllerBase.14) are built; these repeats, moved here from .7 (field and auto-property block)
-// and .16 (delegates), are left out of the build (ControllerBase.csproj: Compile Remove).
+// .SettingsAndTypes, .EventsAndAssayData and .RunLoadPlateAndProtocolItems) are built; these repeats, moved here
+// from .BarcodeMoveAndPlate (field and auto-property block) and .RunProtocolWorker (delegates), are left out of the
+// build (ControllerBase.csproj: Compile Remove).
 
 namespace ControllerBase
 {
     public abstract partial class XFeControllerBase
     {
-        // from XFeControllerBase.7.cs
+        // from XFeControllerBase.BarcodeMoveAndPlate.cs
         /// <summary>
         /// Barcode typed in by the user. It is used once by the next cartridge or plate read and
         /// then cleared, so a later read goes back to the hardware reader.
@@ -98,7 +99,7 @@ namespace ControllerBase
 
         #endregion Properties
 
-        // from XFeControllerBase.16.cs
+        // from XFeControllerBase.RunProtocolWorker.cs
         public delegate void XFEInstrumentControllerExceptionEventHandler(object sender, XFEInstrumentControllerExceptionEventArgs args);
 
         public delegate void XFEApplicationExceptionEventHandler(object sender, XFEApplicationExceptionEventArgs args);

@@ -1,6 +1,6 @@
 // The other generation of LEDTabCtrl, moved aside from LEDTabCtrl.cs and left out of the build (see TorviNia.csproj):
 // it drives the LEDs through TorviNiaMainApp.DataCommunicator (3 LED chips x 12 rows x 8 columns) and repeats members
-// that LEDTabCtrl.2.cs and LEDTabCtrl.3.cs define for the controller's EO board.
+// that LEDTabCtrl.Methods.cs and LEDTabCtrl.Handlers.cs define for the controller's EO board.
 #region Using Directives
 
 using System;
