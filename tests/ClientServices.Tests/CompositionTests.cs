@@ -43,7 +43,7 @@ namespace ClientServices.Tests
         }
 
         /// <summary>
-        /// Every import of the service proxy finds its export in out/, but those of the parts other issues build: the
+        /// Every import of the service proxy finds its export in out/, but those of other parts: the
         /// application locator (037 and 035), the diagnostic test provider (029) and the data-QC provider (008). When
         /// they are there, the proxy composes.
         /// </summary>
