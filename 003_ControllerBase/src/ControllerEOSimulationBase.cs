@@ -1031,8 +1031,7 @@ namespace ControllerBase
       {
         throw new XFEInstrumentControllerException("Lost communication (GetArgusBoardStatus)", XFEInstrumentControllerExceptionType.LostCommunication);
       }
-      byte[] retVal = new byte[3];
-      return retVal;
+      return new byte[3];
     }
     //-----------------------------------------------------------------------------
     /// <summary>

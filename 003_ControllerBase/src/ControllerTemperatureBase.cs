@@ -315,8 +315,7 @@ namespace ControllerBase
                     throw new XFEInstrumentControllerException("Lost communication (Get DirectSampleTrayTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
                 }
 
-                double Temperature = ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float((byte)0x3F);
-                return Temperature;
+                return ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float((byte)0x3F);
             }
         }
 
@@ -380,8 +379,7 @@ namespace ControllerBase
                     throw new XFEInstrumentControllerException("Lost communication (Get DirectSampleTrayTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
                 }
 
-                double Temperature = ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float((byte)0x38);
-                return Temperature;
+                return ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float((byte)0x38);
             }
         }
 

@@ -187,8 +187,7 @@ namespace Controller.XFe_96Sim
 		public override bool[] CheckUnderVoltageStatus()
 		{
 			// return all false for under voltage status
-            bool[] result = new bool[6];
-            return result;
+            return new bool[6];
 		}
 		/// <summary>
 		/// Three overload channels, indexed as in GetOverloadDescription.

@@ -261,8 +261,7 @@ namespace Cyclone.Services.PlateReader.Gen5
 
             try
             {
-                var status = gen5App.GetReaderStatus();
-                return status;
+                return gen5App.GetReaderStatus();
             }
             catch (COMException e)
             {
