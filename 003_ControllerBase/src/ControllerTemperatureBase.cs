@@ -232,7 +232,7 @@ namespace ControllerBase
                 TrayHeaterStatus = false;
 
                 _currentTrayTargetTemperature = value;
-                ControllerMonitoring.XFECommunication.StoreInboundIEEE754Float((byte)0x23, (float)value);
+                ControllerMonitoring.XFECommunication.StoreInboundIEEE754Float(0x23, (float)value);
                 InstrumentConfigurationData.TemperatureSettings.trayTargetTemperature = value;
                 // The target is written both to the in-memory configuration data and the stored
                 // setting, then saved, so InitTemperatures reads it back next start.
@@ -265,14 +265,14 @@ namespace ControllerBase
                 }
 
 
-                Temperature = ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float((byte)0x3F);
+                Temperature = ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float(0x3F);
                 // A value below 1 is treated as a failed read and retried once after 50 ms.
                 if (Temperature < 1)
                 {
                     // on slow PC's wait and try again
                     TraceHelper.WriteWarning("ControllerTemperatureBase.GetCurrentSampleTrayTemperature; TEMP IS 0 retrying");
                     Thread.Sleep(50);
-                    Temperature = ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float((byte)0x3F);
+                    Temperature = ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float(0x3F);
                     if (Temperature < 1)
                     {
                         TraceHelper.WriteError("ControllerTemperatureBase.GetCurrentSampleTrayTemperature; TEMP IS still 0 ");
@@ -315,7 +315,7 @@ namespace ControllerBase
                     throw new XFEInstrumentControllerException("Lost communication (Get DirectSampleTrayTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
                 }
 
-                return ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float((byte)0x3F);
+                return ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float(0x3F);
             }
         }
 
@@ -337,14 +337,14 @@ namespace ControllerBase
                         return _lastEnvTemperature;
                 }
 
-                Temperature = ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float((byte)0x38);
+                Temperature = ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float(0x38);
 
                 if (Temperature < 1)
                 {
                     // on slow PC's wait and try again
                     TraceHelper.WriteWarning("ControllerTemperatureBase.GetCurrentEnvTemperature; ENV TEMP IS 0 retrying");
                     Thread.Sleep(50);
-                    Temperature = ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float((byte)0x38);
+                    Temperature = ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float(0x38);
                     if (Temperature < 1)
                     {
                         TraceHelper.WriteError("ControllerTemperatureBase.GetCurrentEnvTemperature; ENV TEMP IS still 0");
@@ -379,7 +379,7 @@ namespace ControllerBase
                     throw new XFEInstrumentControllerException("Lost communication (Get DirectSampleTrayTemperature)", XFEInstrumentControllerExceptionType.LostCommunication);
                 }
 
-                return ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float((byte)0x38);
+                return ControllerMonitoring.XFECommunication.FetchOutboundIEEE754Float(0x38);
             }
         }
 
