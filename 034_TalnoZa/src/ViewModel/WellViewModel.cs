@@ -508,8 +508,8 @@ namespace TalnoZa.ViewModel
         {
             try
             {
-                // Each mouse-over toggles exclusion, which also toggles gray through IsExcluded.
-                IsExcluded = !IsExcluded;
+                // A mouse-over marks the well as hovered, as entering it does.
+                IsHover = true;
             }
             catch (Exception ex)
             {
