@@ -472,8 +472,8 @@ namespace Cyclone.Services.PlateReader.Gen5
             }
 
             protocolPath = System.IO.Path.ChangeExtension(protocolPath, "xpt");
-            protocolPath = protocolPath.Replace(System.IO.Path.GetFileNameWithoutExtension(protocolPath),
-                System.IO.Path.GetFileNameWithoutExtension(protocolPath) + timeDate);
+            protocolPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(protocolPath),
+                System.IO.Path.GetFileNameWithoutExtension(protocolPath) + timeDate + System.IO.Path.GetExtension(protocolPath));
             return protocolPath;
         }
 
@@ -485,8 +485,8 @@ namespace Cyclone.Services.PlateReader.Gen5
             }
 
             protocolPath = System.IO.Path.ChangeExtension(protocolPath, "txt");
-            protocolPath = protocolPath.Replace(System.IO.Path.GetFileNameWithoutExtension(protocolPath),
-                System.IO.Path.GetFileNameWithoutExtension(protocolPath) + timeDate);
+            protocolPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(protocolPath),
+                System.IO.Path.GetFileNameWithoutExtension(protocolPath) + timeDate + System.IO.Path.GetExtension(protocolPath));
             return protocolPath;
         }
 

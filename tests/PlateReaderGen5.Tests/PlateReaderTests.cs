@@ -74,6 +74,25 @@ namespace PlateReaderGen5.Tests
         }
 
         [Fact]
+        public void TheExperimentIsSavedBesideAProtocolInAFolderOfItsName()
+        {
+            Host.Run(() =>
+            {
+                var host = new Host();
+                var runner = host.Record<ProtocolRunnerEvent, ProtocolRunnerEventArgs>();
+                string folder = Directory.CreateDirectory(Path.Combine(host.Folder, "Assay")).FullName;
+                var protocol = new ProtocolFile { FilePath = Path.Combine(folder, "Assay.prt"), Name = "Assay", IsFluorescent = true };
+                File.WriteAllText(protocol.FilePath, "Plate=1x2");
+                host.Reader.Connect();
+                host.Reader.Run(protocol);
+                Host.Until(() => runner.LastOrDefault()?.EventType == S.Idle);
+
+                Assert.Contains(runner, r => r.EventType == S.Complete);
+                Assert.Single(Directory.GetFiles(folder, "Assay_*.xpt"));
+            });
+        }
+
+        [Fact]
         public void StatusAndTemperatureMonitorsReportTheIncubator()
         {
             Host.Run(() =>
