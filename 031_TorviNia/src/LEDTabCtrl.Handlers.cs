@@ -111,7 +111,8 @@ namespace TorviNia
                             }
 
                             // The column count is checked per row, after parsing. Rows accepted
-                            // before a bad row have already been written to the controller.
+                            // before a bad row have already been written to the controller, so the
+                            // tab is refreshed to show them.
                             if (intValues.Count() != numColumns)
                             {
                                 reader.Close();
@@ -119,6 +120,8 @@ namespace TorviNia
                                 MessageBox.Show("Invalid Number Of Columns",
                                     "ERROR",
                                     System.Windows.Forms.MessageBoxButtons.OK);
+                                FillLEDValues();
+                                SetAllLEDStatus();
                                 Program.mf.PauseMonitoring(false);
                                 return;
                             }

@@ -98,6 +98,20 @@ namespace TorviNia.Tests
         }
 
         [Fact]
+        public void A_row_of_too_few_values_stops_the_load_and_the_rows_before_it_are_shown()
+        {
+            string analyte = App.Get<string>(tab, "_CurrentAnalyteName");
+            string row = string.Join(",", Enumerable.Repeat("1717", app.Controller.ControllerEO.NumColumnsPerAnalyte));
+            string file = Path.Combine(dir, "short.csv");
+            File.WriteAllText(file, "LED Values\n\n" + analyte + "\n\n" + row + "\n1,2,3\n\n");
+            app.FileName = file;
+            app.Click(tab, "buttonLoadLED_Click");
+            Assert.Equal(1717, LedValue(analyte, 0, 0));
+            Assert.Equal("1717", app.Ui(() => Get<TextBox>("textA1").Text));
+            Assert.True(App.Get<System.Timers.Timer>(app.Window, "statusTimer").Enabled);
+        }
+
+        [Fact]
         public void Channels_are_read_once_and_continuously_into_a_file()
         {
             app.Click(tab, "buttonReadData_Click");
