@@ -104,10 +104,17 @@ namespace TorviNia
                             words = filename.Split(delimiters);
                             foreach (string str in words)
                             {
-                                // Convert.ToInt32 throws on an empty or non-numeric field, so a
-                                // trailing comma or a space-only cell aborts the load. Values must
-                                // fit in an int even though they are stored as long.
-                                intValues.Add(Convert.ToInt32(str));
+                                // An empty or non-numeric field (a trailing comma, a space-only
+                                // cell) leaves the row without values, so the column check below
+                                // refuses it. Values must fit in an int even though they are
+                                // stored as long.
+                                int value;
+                                if (!int.TryParse(str, out value))
+                                {
+                                    intValues.Clear();
+                                    break;
+                                }
+                                intValues.Add(value);
                             }
 
                             // The column count is checked per row, after parsing. Rows accepted

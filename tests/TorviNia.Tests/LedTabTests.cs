@@ -112,6 +112,20 @@ namespace TorviNia.Tests
         }
 
         [Fact]
+        public void A_row_that_ends_in_a_comma_is_refused_and_monitoring_goes_on()
+        {
+            string analyte = App.Get<string>(tab, "_CurrentAnalyteName");
+            long before = LedValue(analyte, 0, 0);
+            string row = string.Join(",", Enumerable.Repeat(before + 1, app.Controller.ControllerEO.NumColumnsPerAnalyte));
+            string file = Path.Combine(dir, "comma.csv");
+            File.WriteAllText(file, "LED Values\n\n" + analyte + "\n\n" + row + ",\n\n");
+            app.FileName = file;
+            app.Click(tab, "buttonLoadLED_Click");
+            Assert.Equal(before, LedValue(analyte, 0, 0));
+            Assert.True(App.Get<System.Timers.Timer>(app.Window, "statusTimer").Enabled);
+        }
+
+        [Fact]
         public void Channels_are_read_once_and_continuously_into_a_file()
         {
             app.Click(tab, "buttonReadData_Click");
