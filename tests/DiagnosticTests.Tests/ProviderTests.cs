@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Test.TestBase;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces.Services;
@@ -87,6 +88,21 @@ namespace DiagnosticTests.Tests
                 Assert.All(rest, t => Assert.Equal(TestResult.Inconclusive, t.CurrentTestResult));
                 Assert.All(rest, t => Assert.False(host.Has(t, TestStatusChangeEventType.TestStatusRunning)));
                 Assert.False(host.Provider.RunningTests);
+            }
+        }
+
+        [Fact]
+        public void StartsTheNextLoopWhenNoLaterTestIsCompatible()
+        {
+            using (var host = new Host())
+            {
+                ITestInterface voltage = host.Test("VoltageTest"), motor = host.Test("MotorTest");
+                host.Provider.StartMultipleTest(host.Controller, new List<ITestInterface> { voltage, motor }, 2, 0, false);
+                // The motor test stops being compatible while the voltage test runs.
+                ((XFETestBase)motor).InstrumentList.Clear();
+                Assert.Equal(2, host.WaitForList(120));
+                Assert.Equal(2, host.Status.Count(s => s.Id == voltage.TestId && s.Status == TestStatusChangeEventType.TestStatusCompleted));
+                Assert.False(host.Has(motor, TestStatusChangeEventType.TestStatusRunning));
             }
         }
 

@@ -660,9 +660,10 @@ namespace TestBase
                         EndMultipleTest();
                         return;
                     }
-                    // Here the index is reset for the next loop, but no test is started, so the
-                    // run waits for another status event.
+                    // Here the index is reset and the first test starts the next loop.
                     _CurrentTestIndex = 0;
+                    _CurrentTestList[_CurrentTestIndex].Notes = TestNotes;
+                    _CurrentTestList[_CurrentTestIndex].StartTest(_RunFromUtility, true, _currentLoopIndex, _NumLoops);
                     return;
                 }                
                 _CurrentTestList[_CurrentTestIndex].Notes = TestNotes;
