@@ -107,6 +107,22 @@ namespace DiagnosticTests.Tests
         }
 
         [Fact]
+        public void AbortingAllEndsTheListWhenNoLaterTestIsCompatible()
+        {
+            using (var host = new Host())
+            {
+                ITestInterface noise = host.Test("NoiseTest"), motor = host.Test("MotorTest");
+                host.Provider.StartMultipleTest(host.Controller, new List<ITestInterface> { noise, motor }, 1, 0, false);
+                host.WaitFor(noise, TestStatusChangeEventType.TestStatusWaiting);
+                ((XFETestBase)motor).InstrumentList.Clear();
+                host.Provider.AbortMultipleTest(true);
+                Assert.Equal(2, host.WaitForList(60));
+                Assert.Equal(TestResult.Aborted, noise.CurrentTestResult);
+                Assert.False(host.Provider.RunningTests);
+            }
+        }
+
+        [Fact]
         public void ReadsTheTestsAndTheirParametersFromAFile()
         {
             using (var host = new Host())

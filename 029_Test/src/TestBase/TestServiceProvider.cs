@@ -595,11 +595,10 @@ namespace TestBase
             {
                 // When all tests are aborted, each remaining compatible test is marked
                 // Inconclusive before the list ends. NextCompatibleTest returns -1 when no later
-                // test is compatible, so this loop relies on every remaining test being
-                // compatible. The handler is removed first, so that their completions start no
-                // further test and end the list no second time.
+                // test is compatible, which ends the loop. The handler is removed first, so that
+                // their completions start no further test and end the list no second time.
                 EventAggregator.GetEvent<TestStatusChangedEventBackground>().Unsubscribe(OnTestStatusChange);
-                while(_CurrentTestIndex < _CurrentTestList.Count-1) 
+                while(_CurrentTestIndex < _CurrentTestList.Count-1 && NextCompatibleTest() >= 0) 
                 {
                     _CurrentTestIndex = NextCompatibleTest();
                     _CurrentTestList[_CurrentTestIndex].CompleteTest(TestResult.Inconclusive, "Aborting all tests");
