@@ -92,6 +92,20 @@ namespace DiagnosticTests.Tests
         }
 
         [Fact]
+        public void EndsTheListAtOnceWhenNoGivenTestIsCompatible()
+        {
+            using (var host = new Host())
+            {
+                ITestInterface motor = host.Test("MotorTest");
+                ((XFETestBase)motor).InstrumentList.Clear();
+                host.Provider.StartMultipleTest(host.Controller, new List<ITestInterface> { motor });
+                Assert.Equal(0, host.WaitForList(30));
+                Assert.False(host.Has(motor, TestStatusChangeEventType.TestStatusRunning));
+                Assert.False(host.Provider.RunningTests);
+            }
+        }
+
+        [Fact]
         public void StartsTheNextLoopWhenNoLaterTestIsCompatible()
         {
             using (var host = new Host())

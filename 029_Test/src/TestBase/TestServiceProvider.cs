@@ -293,6 +293,12 @@ namespace TestBase
             // TestListStarted carries the number of requested tests.
             TestStatusChange test = new TestStatusChange(Guid.Empty, TestStatusChangeEventType.TestListStarted, Tests.Count);
             TestStatusChangedEvent.Publish(test);
+            // With no compatible test the index is still -1, and the run ends at once.
+            if (_CurrentTestIndex < 0)
+            {
+                EndMultipleTest();
+                return;
+            }
             TraceHelper.WriteInfo("Test StartMultipleTest StartTest");
             _CurrentTestList[_CurrentTestIndex].Notes = TestNotes;
             // The first test starts with loop index 0, and the second argument is false because it
