@@ -26,6 +26,8 @@ namespace DiagnosticTests.Tests
                 // Every compatible motor test, released or not, by priority: 3, 4, 14.
                 Assert.Equal(new[] { "Motor Test", "Low Current Stall Test", "Motor Stall Test" },
                     host.Provider.GetAvailableTests(host.Controller, false, "motor").Select(t => t.TestName));
+                // No type, like an empty one, gives every type.
+                Assert.Equal(host.Provider.GetAvailableTests(host.Controller), host.Provider.GetAvailableTests(host.Controller, true, null));
             }
         }
 

@@ -229,9 +229,9 @@ namespace TestBase
                 {
                     if (OnlyReleasedTest == false || CurrentTest.TestIsReleased)
                     {
-                        // An empty TestType matches every type. The comparison ignores case
+                        // An empty or null TestType matches every type. The comparison ignores case
                         // because both sides are lowered.
-                        if (TestType.Length == 0 || string.Equals(TestType.ToLower(), CurrentTest.TestType.ToLower()))
+                        if (string.IsNullOrEmpty(TestType) || string.Equals(TestType.ToLower(), CurrentTest.TestType.ToLower()))
                         {
                             CompatibleTests.Add(CurrentTest);
                         }
