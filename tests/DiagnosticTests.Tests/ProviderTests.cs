@@ -160,5 +160,19 @@ namespace DiagnosticTests.Tests
                 Assert.True(host.Has(motor, TestStatusChangeEventType.TestStatusCompleted));
             }
         }
+
+        [Fact]
+        public void ReadsOnlyTheReleasedCompatibleTestsFromAFileWhenAsked()
+        {
+            using (var host = new Host())
+            {
+                ITestInterface barcode = host.Test("BarcodeTest"), motor = host.Test("MotorTest"), gain = host.Test("GainTest");
+                // Barcode and gain are released, motor is not; gain is made incompatible.
+                ((XFETestBase)gain).InstrumentList.Clear();
+                string file = Path.Combine(host.Reports, "tests.txt");
+                File.WriteAllLines(file, new[] { "{" + barcode.TestId + "}", "{" + motor.TestId + "}", "{" + gain.TestId + "}" });
+                Assert.Equal(new[] { barcode }, host.Provider.GetTestsFromFile(host.Controller, file));
+            }
+        }
     }
 }

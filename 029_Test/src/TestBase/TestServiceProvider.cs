@@ -419,10 +419,9 @@ namespace TestBase
                                 if (CurrentTest != null)
                                 {
                                     CurrentTest.InitializeTest(Controller, RunFromUtility);
-                                    // A test is kept when it is released or compatible, or when
-                                    // OnlyReleasedTest is false. A compatible test that is not
-                                    // released is still returned.
-                                    if (!OnlyReleasedTest || CurrentTest.TestIsReleased || CurrentTest.IsTestCompatible())
+                                    // A test is kept when it is both released and compatible, or
+                                    // when OnlyReleasedTest is false.
+                                    if (!OnlyReleasedTest || (CurrentTest.TestIsReleased && CurrentTest.IsTestCompatible()))
                                     {
                                         CompatibleTests.Add(CurrentTest);
                                     }
