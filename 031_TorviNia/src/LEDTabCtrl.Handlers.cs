@@ -104,14 +104,22 @@ namespace TorviNia
                             words = filename.Split(delimiters);
                             foreach (string str in words)
                             {
-                                // Convert.ToInt32 throws on an empty or non-numeric field, so a
-                                // trailing comma or a space-only cell aborts the load. Values must
-                                // fit in an int even though they are stored as long.
-                                intValues.Add(Convert.ToInt32(str));
+                                // An empty or non-numeric field (a trailing comma, a space-only
+                                // cell) leaves the row without values, so the column check below
+                                // refuses it. Values must fit in an int even though they are
+                                // stored as long.
+                                int value;
+                                if (!int.TryParse(str, out value))
+                                {
+                                    intValues.Clear();
+                                    break;
+                                }
+                                intValues.Add(value);
                             }
 
                             // The column count is checked per row, after parsing. Rows accepted
-                            // before a bad row have already been written to the controller.
+                            // before a bad row have already been written to the controller, so the
+                            // tab is refreshed to show them.
                             if (intValues.Count() != numColumns)
                             {
                                 reader.Close();
@@ -119,6 +127,8 @@ namespace TorviNia
                                 MessageBox.Show("Invalid Number Of Columns",
                                     "ERROR",
                                     System.Windows.Forms.MessageBoxButtons.OK);
+                                FillLEDValues();
+                                SetAllLEDStatus();
                                 Program.mf.PauseMonitoring(false);
                                 return;
                             }

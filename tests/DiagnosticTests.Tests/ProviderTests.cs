@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Test.TestBase;
 using XFE.Infrastructure.Diagnostics;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Interfaces.Services;
@@ -25,6 +26,8 @@ namespace DiagnosticTests.Tests
                 // Every compatible motor test, released or not, by priority: 3, 4, 14.
                 Assert.Equal(new[] { "Motor Test", "Low Current Stall Test", "Motor Stall Test" },
                     host.Provider.GetAvailableTests(host.Controller, false, "motor").Select(t => t.TestName));
+                // No type, like an empty one, gives every type.
+                Assert.Equal(host.Provider.GetAvailableTests(host.Controller), host.Provider.GetAvailableTests(host.Controller, true, null));
             }
         }
 
@@ -91,6 +94,51 @@ namespace DiagnosticTests.Tests
         }
 
         [Fact]
+        public void EndsTheListAtOnceWhenNoGivenTestIsCompatible()
+        {
+            using (var host = new Host())
+            {
+                ITestInterface motor = host.Test("MotorTest");
+                ((XFETestBase)motor).InstrumentList.Clear();
+                host.Provider.StartMultipleTest(host.Controller, new List<ITestInterface> { motor });
+                Assert.Equal(0, host.WaitForList(30));
+                Assert.False(host.Has(motor, TestStatusChangeEventType.TestStatusRunning));
+                Assert.False(host.Provider.RunningTests);
+            }
+        }
+
+        [Fact]
+        public void StartsTheNextLoopWhenNoLaterTestIsCompatible()
+        {
+            using (var host = new Host())
+            {
+                ITestInterface voltage = host.Test("VoltageTest"), motor = host.Test("MotorTest");
+                host.Provider.StartMultipleTest(host.Controller, new List<ITestInterface> { voltage, motor }, 2, 0, false);
+                // The motor test stops being compatible while the voltage test runs.
+                ((XFETestBase)motor).InstrumentList.Clear();
+                Assert.Equal(2, host.WaitForList(120));
+                Assert.Equal(2, host.Status.Count(s => s.Id == voltage.TestId && s.Status == TestStatusChangeEventType.TestStatusCompleted));
+                Assert.False(host.Has(motor, TestStatusChangeEventType.TestStatusRunning));
+            }
+        }
+
+        [Fact]
+        public void AbortingAllEndsTheListWhenNoLaterTestIsCompatible()
+        {
+            using (var host = new Host())
+            {
+                ITestInterface noise = host.Test("NoiseTest"), motor = host.Test("MotorTest");
+                host.Provider.StartMultipleTest(host.Controller, new List<ITestInterface> { noise, motor }, 1, 0, false);
+                host.WaitFor(noise, TestStatusChangeEventType.TestStatusWaiting);
+                ((XFETestBase)motor).InstrumentList.Clear();
+                host.Provider.AbortMultipleTest(true);
+                Assert.Equal(2, host.WaitForList(60));
+                Assert.Equal(TestResult.Aborted, noise.CurrentTestResult);
+                Assert.False(host.Provider.RunningTests);
+            }
+        }
+
+        [Fact]
         public void ReadsTheTestsAndTheirParametersFromAFile()
         {
             using (var host = new Host())
@@ -110,6 +158,20 @@ namespace DiagnosticTests.Tests
                 host.Provider.StartMultipleTest(host.Controller, file);
                 Assert.Equal(0, host.WaitForList());
                 Assert.True(host.Has(motor, TestStatusChangeEventType.TestStatusCompleted));
+            }
+        }
+
+        [Fact]
+        public void ReadsOnlyTheReleasedCompatibleTestsFromAFileWhenAsked()
+        {
+            using (var host = new Host())
+            {
+                ITestInterface barcode = host.Test("BarcodeTest"), motor = host.Test("MotorTest"), gain = host.Test("GainTest");
+                // Barcode and gain are released, motor is not; gain is made incompatible.
+                ((XFETestBase)gain).InstrumentList.Clear();
+                string file = Path.Combine(host.Reports, "tests.txt");
+                File.WriteAllLines(file, new[] { "{" + barcode.TestId + "}", "{" + motor.TestId + "}", "{" + gain.TestId + "}" });
+                Assert.Equal(new[] { barcode }, host.Provider.GetTestsFromFile(host.Controller, file));
             }
         }
     }

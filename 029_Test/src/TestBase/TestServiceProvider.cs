@@ -229,9 +229,9 @@ namespace TestBase
                 {
                     if (OnlyReleasedTest == false || CurrentTest.TestIsReleased)
                     {
-                        // An empty TestType matches every type. The comparison ignores case
+                        // An empty or null TestType matches every type. The comparison ignores case
                         // because both sides are lowered.
-                        if (TestType.Length == 0 || string.Equals(TestType.ToLower(), CurrentTest.TestType.ToLower()))
+                        if (string.IsNullOrEmpty(TestType) || string.Equals(TestType.ToLower(), CurrentTest.TestType.ToLower()))
                         {
                             CompatibleTests.Add(CurrentTest);
                         }
@@ -293,6 +293,12 @@ namespace TestBase
             // TestListStarted carries the number of requested tests.
             TestStatusChange test = new TestStatusChange(Guid.Empty, TestStatusChangeEventType.TestListStarted, Tests.Count);
             TestStatusChangedEvent.Publish(test);
+            // With no compatible test the index is still -1, and the run ends at once.
+            if (_CurrentTestIndex < 0)
+            {
+                EndMultipleTest();
+                return;
+            }
             TraceHelper.WriteInfo("Test StartMultipleTest StartTest");
             _CurrentTestList[_CurrentTestIndex].Notes = TestNotes;
             // The first test starts with loop index 0, and the second argument is false because it
@@ -413,10 +419,9 @@ namespace TestBase
                                 if (CurrentTest != null)
                                 {
                                     CurrentTest.InitializeTest(Controller, RunFromUtility);
-                                    // A test is kept when it is released or compatible, or when
-                                    // OnlyReleasedTest is false. A compatible test that is not
-                                    // released is still returned.
-                                    if (!OnlyReleasedTest || CurrentTest.TestIsReleased || CurrentTest.IsTestCompatible())
+                                    // A test is kept when it is both released and compatible, or
+                                    // when OnlyReleasedTest is false.
+                                    if (!OnlyReleasedTest || (CurrentTest.TestIsReleased && CurrentTest.IsTestCompatible()))
                                     {
                                         CompatibleTests.Add(CurrentTest);
                                     }
@@ -595,11 +600,10 @@ namespace TestBase
             {
                 // When all tests are aborted, each remaining compatible test is marked
                 // Inconclusive before the list ends. NextCompatibleTest returns -1 when no later
-                // test is compatible, so this loop relies on every remaining test being
-                // compatible. The handler is removed first, so that their completions start no
-                // further test and end the list no second time.
+                // test is compatible, which ends the loop. The handler is removed first, so that
+                // their completions start no further test and end the list no second time.
                 EventAggregator.GetEvent<TestStatusChangedEventBackground>().Unsubscribe(OnTestStatusChange);
-                while(_CurrentTestIndex < _CurrentTestList.Count-1) 
+                while(_CurrentTestIndex < _CurrentTestList.Count-1 && NextCompatibleTest() >= 0) 
                 {
                     _CurrentTestIndex = NextCompatibleTest();
                     _CurrentTestList[_CurrentTestIndex].CompleteTest(TestResult.Inconclusive, "Aborting all tests");
@@ -660,9 +664,10 @@ namespace TestBase
                         EndMultipleTest();
                         return;
                     }
-                    // Here the index is reset for the next loop, but no test is started, so the
-                    // run waits for another status event.
+                    // Here the index is reset and the first test starts the next loop.
                     _CurrentTestIndex = 0;
+                    _CurrentTestList[_CurrentTestIndex].Notes = TestNotes;
+                    _CurrentTestList[_CurrentTestIndex].StartTest(_RunFromUtility, true, _currentLoopIndex, _NumLoops);
                     return;
                 }                
                 _CurrentTestList[_CurrentTestIndex].Notes = TestNotes;
