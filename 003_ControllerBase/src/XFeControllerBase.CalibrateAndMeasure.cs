@@ -347,6 +347,11 @@ namespace ControllerBase
                             {
                                 DateTime calFineStartTime = DateTime.Now;
                                 ExecuteMeasure(MeasureDescription);
+                                // A problem the monitor reported during the measure fails the fine step.
+                                if (MonitorInstrument(false) == true)
+                                {
+                                    throw new XFEApplicationException("MonitorInstrument returned true.", XFEApplicationExceptionType.MeasureFailure);
+                                }
                                 DateTime calFineEndTime = DateTime.Now;
                                 // The measured fine duration is handed to the LED engine.
                                 AutoLEDCalibrationEngine.CalibFineDuration = calFineEndTime - calFineStartTime;

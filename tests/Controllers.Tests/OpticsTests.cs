@@ -74,6 +74,26 @@ namespace Controllers.Tests
         }
 
         [Fact]
+        public void DoorOpenedForTheFineStepFailsTheCalibration()
+        {
+            using (var host = new SimulatorHost())
+            {
+                host.Controller.Connect(host.Instrument);
+                host.Controller.DoLoadCartridge(true, false, false);
+                host.Controller.CurrentAssay = (XfeAssay)host.Instrument.CreateAssay();
+                var completed = new List<CalibrationCompletedEventData>();
+                host.Events.GetEvent<ControllerCalibrationCompletedEvent_BG>().Subscribe(completed.Add, ThreadOption.PublisherThread);
+                // The door opens as the fine step starts, so its measure cannot move the probes.
+                var monitoring = (ControllerBase.ControllerMonitoringSimulationBase)host.Controller.ControllerMonitoring;
+                host.Events.GetEvent<ProtocolItemChangeEvent_BG>().Subscribe(item => monitoring.DoorStatus |= item.ProtocolIndex == ProtocolSubInstruction.FineCalibrate,
+                    ThreadOption.PublisherThread, true);
+                Assert.Throws<Xfe.Instrument.Controller.Exceptions.XFEApplicationException>(() =>
+                    host.Controller.DoCalibration(CalibratedSimulator.Analytes, true, true, false, false, false, false, false, true, false, false));
+                Assert.False(completed.Single().Success);
+            }
+        }
+
+        [Fact]
         public void MeasureAddsTicksToTheAssayAndPublishesThem()
         {
             int before = sim.Assay.AssayDataSet.PlateTickDataSets.Count;
