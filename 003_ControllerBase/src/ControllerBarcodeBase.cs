@@ -1173,8 +1173,8 @@ namespace ControllerBase
                             {
                                 // A value is four mantissa digits and a two-character exponent.
                                 // For example "012302" gives 123 * 100 = 12300, and "0123-2" gives
-                                // 123 / 100 = 1.23. An exponent of 0 leaves the slot at 0.0 rather
-                                // than the mantissa, and text that fails to parse also gives 0.0.
+                                // 123 / 100 = 1.23. An exponent of 0 leaves the mantissa as it is,
+                                // and text that fails to parse gives 0.0.
                                 string xStr = Barcode.Substring(Location, 6);
                                 try
                                 {
@@ -1185,7 +1185,7 @@ namespace ControllerBase
                                     {
                                         vMul *= 10.0;
                                     }
-                                    if (exp > 0)
+                                    if (exp >= 0)
                                     {
                                         Values[i] = mantissa * vMul;
                                     }
