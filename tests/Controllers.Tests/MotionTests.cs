@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using XFE.Client.Domain;
 using XFE.Infrastructure.Events;
 using XFE.Infrastructure.Instrument.Controller;
+using XFE.Infrastructure.Interfaces;
+using XFE.Infrastructure.Interfaces.Services;
 using Xunit;
 
 namespace Controllers.Tests
@@ -24,6 +28,39 @@ namespace Controllers.Tests
                 Assert.Equal(MotorPosition.Measure, host.Controller.ControllerMotor.ZMotorPosition);
                 Assert.Equal(MotorPosition.Cartridge, host.Controller.ControllerMotor.XMotorPosition);
                 Assert.Equal(XFEMoveResultType.Success, host.Controller.LastMoveResult);
+            }
+        }
+
+        /// <summary>The host's instruments, with its controller under any name.</summary>
+        private class HostLocator : IAppAndInstrumentLocator
+        {
+            private readonly SimulatorHost host;
+            public HostLocator(SimulatorHost host) { this.host = host; }
+            public IEnumerable<IInstrumentType> Instruments => host.Locator.Instruments;
+            public IInstrumentType GetInstrument(Guid instrumentId) => host.Locator.GetInstrument(instrumentId);
+            public IInstrumentController GetController(string controllerName) => host.Controller;
+            public IEnumerable<ITestInterface> Tests => host.Locator.Tests;
+            public ITestInterface GetTest(Guid testId) => host.Locator.GetTest(testId);
+            public IEnumerable<IDataQCTestInterface> DataQCTests => host.Locator.DataQCTests;
+            public IDataQCTestInterface GetDataQCTest(Guid testId) => host.Locator.GetDataQCTest(testId);
+        }
+
+        [Fact]
+        public void ManagerMovesTheProbesDown()
+        {
+            using (var host = new SimulatorHost())
+            {
+                var parts = host.Container;
+                var manager = new ControllerBase.Services.XfeNewControllerManager(host.Events, null, parts.GetExportedValue<IXfeFileManager>(),
+                    parts.GetExportedValue<IAuditLogFileManager>(), parts.GetExportedValue<ICalibrationDataFileManager>(), parts.GetExportedValue<IXfeCartridgeService>(),
+                    parts.GetExportedValue<IXfePlateService>(), host.Settings, parts.GetExportedValue<ICartridgeBarcodeCacheProvider>(),
+                    parts.GetExportedValue<IPlateBarcodeCacheProvider>(), new HostLocator(host), parts.GetExportedValue<ITestServiceProvider>(), null);
+                host.Controller.Connect(host.Instrument);
+                manager.MoveProbes(false);
+                // The move runs on its own thread.
+                for (int i = 0; i < 100 && host.Controller.ControllerMotor.ZMotorPosition != MotorPosition.Down; i++)
+                    Thread.Sleep(50);
+                Assert.Equal(MotorPosition.Down, host.Controller.ControllerMotor.ZMotorPosition);
             }
         }
 

@@ -775,14 +775,14 @@ namespace ControllerBase.Services
         public MotorStatus MoveProbes(bool Up)
         {
             TraceHelper.WriteInfo("XfeNewControllerManager. MoveProbes " + Up);
-            MoveInfo moveInfo = new MoveInfo(MotorAxis.X, MotorPosition.None, true, true, true);
+            MoveInfo moveInfo = new MoveInfo(MotorAxis.Z, MotorPosition.None, true, true, true);
             if (Up)
             {
                 moveInfo.PositionToGo = MotorPosition.Up;
             }
             else
             {
-                moveInfo.PositionToGo = MotorPosition.Inside;
+                moveInfo.PositionToGo = MotorPosition.Down;
             }
              
             GetController().DoMoveProbes(moveInfo, true);
