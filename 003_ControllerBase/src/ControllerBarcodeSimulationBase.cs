@@ -256,13 +256,11 @@ namespace ControllerBase
         {
             get
             {
-                // This reads and writes the injection timeout, the same setting that
-                // BarcodeRetryTimeout uses, so setting either one changes both.
-                return InstrumentConfigurationData.InjectionSettings.timeoutInSeconds;
+                return InstrumentConfigurationData.BarcodeSettings.barcodeTimeout;
             }
             set
             {
-                InstrumentConfigurationData.InjectionSettings.timeoutInSeconds = value;
+                InstrumentConfigurationData.BarcodeSettings.barcodeTimeout = value;
                 _configurationService.SaveInstrumentConfigurationData();
             }
         }
@@ -276,11 +274,11 @@ namespace ControllerBase
         {
             get
             {
-                return InstrumentConfigurationData.InjectionSettings.timeoutInSeconds;
+                return InstrumentConfigurationData.BarcodeSettings.barcodeRetryTimeout;
             }
             set
             {
-                InstrumentConfigurationData.InjectionSettings.timeoutInSeconds = value;
+                InstrumentConfigurationData.BarcodeSettings.barcodeRetryTimeout = value;
                 _configurationService.SaveInstrumentConfigurationData();
             }
         }

@@ -85,6 +85,24 @@ namespace ControllerBase.Tests
             public void Reload() { }
         }
 
+        private class SimulatedReader : ControllerBarcodeSimulationBase
+        {
+            public SimulatedReader(IConfigurationService settings) : base(Plate, Cartridge, settings, new EventAggregator()) { }
+        }
+
+        [Fact]
+        public void SimulatedReaderKeepsEachTimeoutInItsOwnSetting()
+        {
+            var settings = new Settings();
+            var data = (XFE.Client.Domain.Instrument.XfeConfigurationData)settings.InstrumentConfigurationData;
+            var reader = new SimulatedReader(settings);
+            reader.BarcodeTimeout = 3;
+            reader.BarcodeRetryTimeout = 7;
+            Assert.Equal(3, reader.BarcodeTimeout);
+            Assert.Equal(7, data.BarcodeSettings.barcodeRetryTimeout);
+            Assert.Equal(0, data.InjectionSettings.timeoutInSeconds);
+        }
+
         [Fact]
         public void ReaderReadsTheCartridgeAndPlateLabelsInView()
         {
