@@ -631,6 +631,11 @@ namespace ControllerBase
         public virtual bool IsPlateCompatible(String plateType)
         {
             bool isCompatible = true;
+            // With no plate service, every plate counts as compatible.
+            if (this.PlateService == null)
+            {
+                return isCompatible;
+            }
             if (plateType.Length == 0)
             {
                 // Compatibility means the plate's well count equals the number of wells per

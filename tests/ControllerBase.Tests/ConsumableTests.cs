@@ -78,12 +78,13 @@ namespace ControllerBase.Tests
         }
 
         [Fact]
-        public void WithoutServicesEveryCartridgeFitsAndDefaultsApply()
+        public void WithoutServicesEveryCartridgeAndPlateFitsAndDefaultsApply()
         {
             controller.CartridgeService = null;
             controller.PlateService = null;
 
             Assert.True(controller.IsCartridgeCompatible("C"));
+            Assert.True(controller.IsPlateCompatible("P"));
             Assert.Equal(0, controller.HeightOffsetFromCartridge("W"));
             Assert.Equal(0.022, controller.DefaultKsvFromCartridgeType("W"));
             Assert.Equal(7, controller.VolumeFromType("V"));
