@@ -546,6 +546,7 @@ namespace LightLeakTest
             {
                 if (LoadCartridge(false, false, _position, _range, false, "Please replace the cartridge and the calibrant plate by an unspotted cartridge on a supporting plate. Make sure to remove the lid. Press OK when it is done.", ClientAttentionRequest.LoadCartridge, false))
                 {
+                    Controller.UseCartridgeDetection = UseCartridgeDetection;
                     return;
                 }
 

@@ -204,6 +204,20 @@ namespace DiagnosticTests.Tests
         }
 
         [Fact]
+        public void LightLeakTestRestoresCartridgeDetectionWhenTheUnspottedCartridgeFailsToLoad()
+        {
+            using (var host = new Host())
+            {
+                var test = host.Test("LightLeakTest");
+                ((XFETestBase)test).MinimumConnectionTime = TimeSpan.Zero;
+                host.Controller.ControllerMotor = new ProbesStuckOnceWithoutDetection(host.Controller, host.Container.GetExportedValue<IConfigurationService>());
+                host.Run(test);
+                Assert.Equal(TestResult.Aborted, test.CurrentTestResult);
+                Assert.True(host.Controller.UseCartridgeDetection);
+            }
+        }
+
+        [Fact]
         public void GainTestAbortsWhenAnAssayLacksItsSixLevels()
         {
             using (var host = new Host())
@@ -247,6 +261,16 @@ namespace DiagnosticTests.Tests
                 InitXDefaultPositions(0, 12000, 6000, 6000, 3000);
             }
             public override bool PreMoveAction(MotorAxis Axis, MotorPosition Position, long PositionToGo) => Axis == MotorAxis.X && PositionToGo == 6000;
+        }
+
+        /// <summary>The simulated motors with probes that fail once to rise from the cartridge while its detection is off (the load of the unspotted cartridge).</summary>
+        private class ProbesStuckOnceWithoutDetection : ControllerBase.ControllerMotorSimulationBase
+        {
+            private readonly IInstrumentController controller;
+            private bool stuck;
+            public ProbesStuckOnceWithoutDetection(IInstrumentController controller, IConfigurationService settings) : base(controller.ControllerMonitoring, settings) => this.controller = controller;
+            public override bool PreMoveAction(MotorAxis Axis, MotorPosition Position, long PositionToGo) => base.PreMoveAction(Axis, Position, PositionToGo)
+                || (Axis == MotorAxis.Z && Position == MotorPosition.Home && ZMotorPosition == MotorPosition.Cartridge && !controller.UseCartridgeDetection && !stuck && (stuck = true));
         }
 
         /// <summary>The simulated injection line with a leak: it loses 0.1 PSI at each reading once the compressor is off.</summary>
