@@ -248,7 +248,8 @@ namespace LightLeakTest
             uint orowIndex = uint.Parse(OutputCell.StartRow);
             int cColIndex;
 
-            foreach (string analyte in Controller.ControllerEO.GetAvailableAnalytes())
+            // An analysis that found no plate tick has no data for any analyte.
+            foreach (string analyte in Controller.ControllerEO.GetAvailableAnalytes().Where(_TestData.ContainsKey))
             {
                 this.Xlsxwrapper.SetValue(osheetName, OutputCell.StartColumn, orowIndex, "Analyte:", StyleMap["BOLD_STYLE"]);
                 this.Xlsxwrapper.SetValue(osheetName, OpenXMLUtil.ColumnNumberToLabel(2), orowIndex, analyte, StyleMap["CENTER_GRID_STYLE"]);

@@ -218,6 +218,19 @@ namespace DiagnosticTests.Tests
         }
 
         [Fact]
+        public void LightLeakTestReportsAFailureWithoutPlateTicks()
+        {
+            using (var host = new Host())
+            {
+                ITestInterface test = host.Test("LightLeakTest");
+                test.InitializeTest(host.Controller, false);
+                ((XFETestBase)test).Result = ((XFETestBase)test).AnalyzeTestResults();
+                Assert.True(test.CreateReport());
+                Assert.Equal("FAILED", Cell(host.ReportOf(test), "FINAL_RESULT"));
+            }
+        }
+
+        [Fact]
         public void GainTestAbortsWhenAnAssayLacksItsSixLevels()
         {
             using (var host = new Host())
