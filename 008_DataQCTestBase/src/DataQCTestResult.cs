@@ -24,11 +24,6 @@ namespace DataQCTestBase
             _badWells = new Dictionary<int, List<int>>();
             _warningWells = new Dictionary<int, List<int>>();
         }
-        
-        ~DataQCTestResult()
-        {
-            Dispose();
-        }
 
         /// <summary>
         /// Empties the collections but keeps them allocated, so the instance can still be refilled

@@ -143,5 +143,17 @@ namespace DataQCTests.Tests
             Assert.Equal(-1, results.GetWellConfidence("other", 2));
             Assert.Equal(11, results.GetWellRateOrTick("GlobalResults", 2));
         }
+
+        [Fact]
+        public void A_list_given_to_a_result_keeps_its_wells_once_the_result_is_collected()
+        {
+            var wells = new System.Collections.Generic.List<IQCWellResult> { new QCWellResult("A01", 0, 0) };
+            var thread = new System.Threading.Thread(() => new DataQCTestResult().AddEntry("T", wells));
+            thread.Start();
+            thread.Join();
+            System.GC.Collect();
+            System.GC.WaitForPendingFinalizers();
+            Assert.Single(wells);
+        }
     }
 }
