@@ -204,6 +204,8 @@ namespace ProbesCleaner
 
         public override string GetResultDescription()
         {
+            if (Result == TestResult.NotStarted)
+                return "Test Not Started.";
             return "Cleaning completed";
         }
     }

@@ -284,6 +284,8 @@ namespace HoldingPressureTest
                 return "";
             if (this.Result == TestResult.Aborted)
                 return "Test aborted";
+            if (this.Result == TestResult.NotStarted)
+                return "Test Not Started.";
             if (this.Result == TestResult.Failed)
                 return "The test failed. The pressure loss was " + this._pressureLoss.ToString();
             else

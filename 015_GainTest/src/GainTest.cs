@@ -493,6 +493,11 @@ namespace GainTest
                 return "Test aborted";
             }
 
+            if (Result == TestResult.NotStarted)
+            {
+                return "Test Not Started.";
+            }
+
             if (Result == TestResult.Failed)
             {
                 return "The test failed.";

@@ -388,6 +388,11 @@ namespace LowCurrentStallTest
                 return ("Test aborted");
             }
 
+            if (Result == TestResult.NotStarted)
+            {
+                return ("Test Not Started.");
+            }
+
             if (Result == TestResult.Failed)
             {
                 return ("Test Failed");

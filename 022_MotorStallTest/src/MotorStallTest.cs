@@ -389,6 +389,11 @@ namespace MotorStallTest
                 return "Test aborted";
             }
 
+            if (Result == TestResult.NotStarted)
+            {
+                return "Test Not Started.";
+            }
+
             if (Result == TestResult.Failed)
             {
                 // Each failing combination of the two flags gets its own message; a FAILED result
@@ -407,7 +412,7 @@ namespace MotorStallTest
                 }
             }
 
-            // Reached for PASSED and for any result not handled above, including NOT_STARTED.
+            // Reached for PASSED and for any result not handled above.
             return "Motor stall  test passed";
 
         }

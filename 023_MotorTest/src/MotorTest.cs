@@ -752,12 +752,13 @@ namespace MotorTest
 
         public override string GetResultDescription()
         {
-            // Unknown produces an empty description. NotStarted falls through to the final else
-            // and reads as passed.
+            // Unknown produces an empty description.
             if (Result == TestResult.Unknown)
                 return string.Empty;
             else if (Result == TestResult.Aborted)
                 return "Test aborted";
+            else if (Result == TestResult.NotStarted)
+                return "Test Not Started.";
             else if (Result == TestResult.Failed)
             {
                 // Each failing step adds its own fragment with its status, so several failures are

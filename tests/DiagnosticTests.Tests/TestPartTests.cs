@@ -126,6 +126,18 @@ namespace DiagnosticTests.Tests
         }
 
         [Fact]
+        public void TestsThatDidNotStartAreDescribedSo()
+        {
+            using (var host = new Host())
+                foreach (string name in new[] { "HoldingPressureTest", "MotorTest", "GainTest", "LowCurrentStallTest", "MotorStallTest", "ProbesCleaner" })
+                {
+                    var test = (XFETestBase)host.Test(name);
+                    test.Result = TestResult.NotStarted;
+                    Assert.Equal("Test Not Started.", test.GetResultDescription());
+                }
+        }
+
+        [Fact]
         public void InjectionTestPassesOnlyWhenEveryPortIsConfirmed()
         {
             using (var host = new Host())
