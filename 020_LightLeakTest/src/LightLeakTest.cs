@@ -248,7 +248,8 @@ namespace LightLeakTest
             uint orowIndex = uint.Parse(OutputCell.StartRow);
             int cColIndex;
 
-            foreach (string analyte in Controller.ControllerEO.GetAvailableAnalytes())
+            // An analysis that found no plate tick has no data for any analyte.
+            foreach (string analyte in Controller.ControllerEO.GetAvailableAnalytes().Where(_TestData.ContainsKey))
             {
                 this.Xlsxwrapper.SetValue(osheetName, OutputCell.StartColumn, orowIndex, "Analyte:", StyleMap["BOLD_STYLE"]);
                 this.Xlsxwrapper.SetValue(osheetName, OpenXMLUtil.ColumnNumberToLabel(2), orowIndex, analyte, StyleMap["CENTER_GRID_STYLE"]);
@@ -546,6 +547,7 @@ namespace LightLeakTest
             {
                 if (LoadCartridge(false, false, _position, _range, false, "Please replace the cartridge and the calibrant plate by an unspotted cartridge on a supporting plate. Make sure to remove the lid. Press OK when it is done.", ClientAttentionRequest.LoadCartridge, false))
                 {
+                    Controller.UseCartridgeDetection = UseCartridgeDetection;
                     return;
                 }
 
